@@ -1,0 +1,19 @@
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+
+namespace DRAVEVIO.SmartSensor.Common.DataModels.Contracts
+{
+    /// <summary>
+    /// Shared shape for a sensor's identity, credentials and firmware state, so any model carrying
+    /// these can be handled alike.
+    /// </summary>
+    public interface ISensorInformation
+    {
+        string DeviceID { get; set; }
+        SensorTypeKey SensorTypeKey { get; set; }
+        string AuthenticationID { get; set; }
+        string AuthenticationPassKey { get; set; }
+        string FirmwareVersion { get; set; }
+        FirmwareUpdateResponse FirmwareUpdate { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace DRAVEVIO.SmartSensor.Common.DataModels.Enums
+{
+    /// <summary>
+    /// Zero is Undefined; other states run from Created to Deleted in numeric order.
+    /// </summary>
+    public enum FirmwareState
+    {
+        Undefined = 0,
+
+        Created = 1,
+
+        Available = 2,
+
+        Online = 3,
+
+        PhasedOut = 4,
+
+        Deleted = 5
+    }
+}

@@ -1,0 +1,15 @@
+namespace DRAVEVIO.SmartSensor.Common.DataModels.Enums
+{
+    /// <summary>
+    /// Infinite is zero, so an unset interval means no rolling.
+    /// </summary>
+    public enum RollingInterval
+    {
+        Infinite = 0,
+        Year = 1,
+        Month = 2,
+        Day = 3,
+        Hour = 4,
+        Minute = 5
+    }
+}

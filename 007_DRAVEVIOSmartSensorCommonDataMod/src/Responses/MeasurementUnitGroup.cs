@@ -1,0 +1,18 @@
+namespace DRAVEVIO.SmartSensor.Common.DataModels.Responses
+{
+    public class MeasurementUnitGroup
+    {
+        public int MeasurementUnitGroupID { get; set; }
+        public string MeasurementUnitGroupName { get; set; }
+
+        public string MeasurementUnitDefault { get; set; }
+
+        /// <summary>
+        /// Shallow copy; the string fields are shared, but strings are immutable.
+        /// </summary>
+        public MeasurementUnitGroup Clone()
+        {
+            return MemberwiseClone() as MeasurementUnitGroup;
+        }
+    }
+}

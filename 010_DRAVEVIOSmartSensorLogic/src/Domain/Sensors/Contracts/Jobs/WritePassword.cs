@@ -1,0 +1,22 @@
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
+{
+    /// <summary>
+    /// Contract for changing the sensor password; it needs the old password and the new one.
+    /// </summary>
+    public static class WritePassword
+    {
+        public class Parameter : SdkJobParameterBase
+        {
+            public string OldPassword { get; set; }
+
+            public string NewPassword { get; set; }
+        }
+
+        public interface ICallback : ISdkJobCallback
+        {
+            void OnJobEnd(
+                bool isSuccessful,
+                string message);
+        }
+    }
+}

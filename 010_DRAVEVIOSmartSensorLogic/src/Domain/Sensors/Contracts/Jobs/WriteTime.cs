@@ -1,0 +1,17 @@
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
+{
+    /// <summary>
+    /// Contract for writing the time; it takes no input beyond the base parameter.
+    /// </summary>
+    public static class WriteTime
+    {
+        public class Parameter : SdkJobParameterBase
+        {
+        }
+
+        public interface ICallback : ISdkJobCallback
+        {
+            void OnJobEnd(bool isSuccessful, string message);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace DRAVEVIO.SmartSensor.Logic.Contracts.Model
+{
+    /// <summary>
+    /// Describes the type of a menu item
+    /// </summary>
+    public enum MenuItemType
+    {
+        /// <summary>
+        /// Separator and Header entries carry no action, yet they still share the full item model.
+        /// </summary>
+        Header, Item, Selectable, Group, Separator
+    }
+}

@@ -1,0 +1,90 @@
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
+
+namespace DRAVEVIO.DataTransferObjects.Enumerations
+{
+    /// <summary>
+    /// Keys are sorted by name and numbered from 1; add new keys at the end to keep the numbers.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum GenericConfigKey
+    {
+        Undefined = 0,
+        AdvancedAnalyticsCalculationBaseURL = 1,
+        ApiURL = 2,
+        AppURL = 3,
+        AppVersion = 4,
+        AssetID = 5,
+        AssetTypeID = 6,
+        ClientID = 7,
+        ClientScope = 8,
+        /// <summary>
+        /// Some keys such as this one name secret settings.
+        /// </summary>
+        ClientSecret = 9,
+        ContractNumber = 10,
+        DelayStartInHours = 11,
+        DelayStartInMinutes = 12,
+        DelayStartInSeconds = 13,
+        EmailAddress = 14,
+        EmailSubject = 15,
+        EmailTemplate = 16,
+        EnableLocking = 17,
+        EnableLogging = 18,
+        EndDay = 19,
+        EndTime = 20,
+        EventDismissalPeriod = 21,
+        ExternalOrderID = 22,
+        GenericWorkerName = 23,
+        GetReportFunctionURL = 24,
+        InstantReportAuthCode = 25,
+        InstantReportUrl = 26,
+        IsAutomaticRenewal = 27,
+        IsDefaultURL = 28,
+        IsEnabled = 29,
+        LastSetIDForPreviousMeasurementBatch = 30,
+        MaintenanceTypeID = 31,
+        MarketplaceClientKey = 32,
+        MarketplaceClientSecret = 33,
+        MarketplaceConsumerKey = 34,
+        MarketplaceConsumerSecret = 35,
+        MarketplaceContractType = 36,
+        MarketPlaceOriginatorURL = 37,
+        MarketplaceAuthURL = 38,
+        MarketplaceAuthScope = 39,
+        MarketplaceBillingPath = 40,
+        MeasurementBatchID = 41,
+        MethodApiHeaders = 42,
+        MethodApiTemplate = 43,
+        MethodApiURL = 44,
+        MethodApiVerb = 45,
+        MethodFileCount = 46,
+        MethodFileDestination = 47,
+        MethodFileExtension = 48,
+        MethodFileSource = 49,
+        MethodStorageLocation = 50,
+        OrganizationID = 51,
+        OSType = 52,
+        Parameters = 53,
+        PreviousMeasurementBatch = 54,
+        RequestReportFunctionURL = 55,
+        RunningIntervalInHours = 56,
+        RunningIntervalInMinutes = 57,
+        RunningIntervalInSeconds = 58,
+        SandboxOrganizationID = 59,
+        SandboxUserGroupID = 60,
+        SensorIdentifier = 61,
+        SensorTypeID = 62,
+        SensorTypeName = 63,
+        StartDay = 64,
+        StartTime = 65,
+        StartType = 66,
+        StopOnError = 67,
+        SubscriptionDuration = 68,
+        SubscriptionLevelID = 69,
+        SubscriptionLevelName = 70,
+        UseDWH = 71,
+        UseTupleList = 72,
+        WaitForNodeID = 73
+    }
+}
