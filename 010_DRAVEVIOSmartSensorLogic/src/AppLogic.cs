@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+
+namespace DRAVEVIO.SmartSensor.Logic
+{
+    /// <summary>
+    /// The program's own start: loads the parts, then opens the first page. Created on first use,
+    /// since the platform's crash hooks may fire before the app exists.
+    /// </summary>
+    public class AppLogic
+    {
+        private const string AssemblyPrefix = "DRAVEVIO.SmartSensor";
+
+        private static readonly Lazy<AppLogic> _current = new Lazy<AppLogic>(() => new AppLogic());
+
+        public static AppLogic Current => _current.Value;
+
+        private AppLogic()
+        {
+        }
+
+        public void Start()
+        {
+            LoadParts();
+            DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>();
+        }
+
+        public void OnSaveData()
+        {
+        }
+
+        public void OnCrash(Exception exception)
+        {
+        }
+
+        /// <summary>
+        /// DependencyManager scans only loaded assemblies, so every part beside this one is loaded
+        /// before the first resolve.
+        /// </summary>
+        private static void LoadParts()
+        {
+            var folder = Path.GetDirectoryName(typeof(AppLogic).Assembly.Location);
+            var loaded = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name).ToList();
+            foreach (var file in Directory.GetFiles(folder, AssemblyPrefix + "*.dll"))
+            {
+                var name = AssemblyName.GetAssemblyName(file);
+                if (!loaded.Contains(name.Name))
+                    Assembly.Load(name);
+            }
+        }
+    }
+}
