@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace DRAVEVIO.SmartSensor.Common.Utils.Basic
+{
+    public static class EnumerableUtils
+    {
+        /// <summary>
+        /// Joins the sequences in order; a null sequence counts as empty.
+        /// </summary>
+        public static IEnumerable<T> Concat<T>(params IEnumerable<T>[] sequences) =>
+            sequences.Where(s => s != null).SelectMany(s => s);
+
+        public static void Foreach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items)
+                action(item);
+        }
+    }
+}
