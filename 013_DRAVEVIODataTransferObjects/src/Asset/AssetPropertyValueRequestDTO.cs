@@ -1,0 +1,8 @@
+namespace DRAVEVIO.DataTransferObjects.Asset
+{
+    public class AssetPropertyValueRequestDTO : BaseDTO
+    {
+        public string assetPropertyType { get; set; }
+        public object assetPropertyValue { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DRAVEVIO.DataTransferObjects.Sensor
+{
+    public class HardwareRevisionResponseDTO : BaseDTO
+    {
+        public int hardwareRevisionID { get; set; }
+        public string hardwareRevisionName { get; set; }
+        public int hardwareVarianceID { get; set; }
+        public string hardwareVarianceName { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace DRAVEVIO.DataTransferObjects.Sensor
+{
+    public class SensorFeatureResponseDTO : BaseDTO
+    {
+        public string featureTypeName { get; set; }
+        public string featureTypeKey { get; set; }
+        public string featureDataType { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using DRAVEVIO.DataTransferObjects.SensorType;
+
+namespace DRAVEVIO.DataTransferObjects.Subscription
+{
+    public class SubscriptionWithSensorTypeDTO : SubscriptionDTO
+    {
+        public SensorTypeDTO sensorType { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRAVEVIO.DataTransferObjects.User
+{
+    public class UserLandingPageResponseDTO : UserLandingPageRequestDTO
+    {
+        public string landingPageValue { get; set; }
+    }
+}

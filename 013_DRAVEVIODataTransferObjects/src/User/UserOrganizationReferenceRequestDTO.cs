@@ -1,0 +1,7 @@
+namespace DRAVEVIO.DataTransferObjects.User
+{
+    public class UserOrganizationReferenceRequestDTO : BaseDTO
+    {
+        public string emailAddress { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRAVEVIO.DataTransferObjects.User
+{
+    public class UserOrganizationRequestDTO : BaseDTO
+    {
+        public string organizationName { get; set; }
+    }
+}
