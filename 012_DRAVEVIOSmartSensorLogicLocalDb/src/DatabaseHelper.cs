@@ -20,7 +20,9 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb
         private static readonly IAppLogger _logger;
         private static readonly SQLiteAsyncConnection _mainDatabaseConnection;
         private static readonly SQLiteAsyncConnection _cacheDatabaseConnection;
-        private static TaskCompletionSource<bool> _tcs;
+        // Queries that come before InitializeAsync has finished wait on this; RunContinuationsAsynchronously
+        // keeps waiting queries from running inline on the initializing thread.
+        private static readonly TaskCompletionSource<bool> _tcs = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
 
         static DatabaseHelper()
         {
@@ -35,10 +37,6 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb
 
         public static Task InitializeAsync() => Task.Run(async () =>
         {
-            // Callers that reach GetConnectionAsync before this line runs would await a null task,
-            // so InitializeAsync must be started first. RunContinuationsAsynchronously keeps
-            // waiting queries from running inline on this thread.
-            _tcs = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             var sw = Stopwatch.StartNew();
             // Mapping is configured before tables are created so repositories that resume after
             // the await can map at once.

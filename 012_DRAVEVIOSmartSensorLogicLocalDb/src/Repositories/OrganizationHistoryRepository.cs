@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
-using DRAVEVIO.SmartSensor.Logic.Contracts.Repositories;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Mapping.Extensions;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Models;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Utils;

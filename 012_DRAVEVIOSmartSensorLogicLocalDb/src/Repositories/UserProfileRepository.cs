@@ -22,15 +22,15 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories
         }
 
         /// <summary>
-        /// This reads only the Default database. It returns Smallar only when the first profile has
-        /// the flag set to true. No profile, or a false or null flag, gives Original.
+        /// This reads only the Default database. It returns ReducedSize only when the first profile
+        /// has the flag set to true. No profile, or a false or null flag, gives FullSize.
         /// </summary>
         public async Task<PictureSize> GetPreferredPictureSizeAsync()
         {
             var profiles = await GetAllAsync(DatabaseLocation.Default);
             return profiles.FirstOrDefault()?.UseReducedSizeForPictures == true
-                ? PictureSize.Smallar
-                : PictureSize.Original;
+                ? PictureSize.ReducedSize
+                : PictureSize.FullSize;
         }
     }
 

@@ -1,0 +1,38 @@
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Mapping.Extensions;
+using SQLite;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace DRAVEVIO.SmartSensor.Logic.LocalDb.Models
+{
+    [Table("EventLogDb")]
+    public class EventLogDb
+    {
+        [PrimaryKey]
+        public long EventLogId { get; set; }
+        public string EventTypeName { get; set; }
+        public string EventDescription { get; set; }
+        public int AssetID { get; set; }
+        public string AssetName { get; set; }
+        [Serialize(typeof(List<long>))]
+        public byte[] EventLogIDList { get; set; }
+        public DateTime EventLogCreatedOn { get; set; }
+        public EventLogType EventTypeID { get; set; }
+        public int EventLogCreatedByUserID { get; set; }
+        public string EventLogCreatedByUserName { get; set; }
+        public string MeasurementTypeName { get; set; }
+        public string MeasurementTypeCode { get; set; }
+        public DateTime? MeasurementCreatedOn { get; set; }
+        public bool? IsClosed { get; set; }
+        [Serialize(typeof(ObservableCollection<EventLogCommentResponse>))]
+        public byte[] Comments { get; set; }
+        public int CountOfEventLogs { get; set; }
+        public int EventLogSubtypeID { get; set; }
+        public string EventLogSubtypeName { get; set; }
+        public string EventLogSubtypeDisplayName { get; set; }
+        public EventClosingReason? ClosingReason { get; set; }
+    }
+}

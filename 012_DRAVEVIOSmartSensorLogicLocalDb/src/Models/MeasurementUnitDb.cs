@@ -1,0 +1,18 @@
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using SQLite;
+using SQLiteNetExtensions.Attributes;
+
+namespace DRAVEVIO.SmartSensor.Logic.LocalDb.Models
+{
+    [Table("MeasurementUnitDb")]
+    public class MeasurementUnitDb
+    {
+        [PrimaryKey, AutoIncrement]
+        public int Id { get; set; }
+        [ForeignKey(typeof(MeasurementUnitGroupDb))]
+        public int MeasurementUnitGroupID { get; set; }
+        public string MeasurementUnitSymbol { get; set; }
+        public MeasurementUnitStandard MeasurementUnitStandard { get; set; }
+        public decimal MeasurementUnitConversionRate { get; set; }
+    }
+}

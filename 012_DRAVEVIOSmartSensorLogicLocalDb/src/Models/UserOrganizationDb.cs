@@ -1,0 +1,15 @@
+using SQLite;
+using System;
+
+namespace DRAVEVIO.SmartSensor.Logic.LocalDb.Models
+{
+    [Table("UserOrganizationDb")]
+    public class UserOrganizationDb
+    {
+        [PrimaryKey]
+        public int? OrganizationID { get; set; }
+        public bool IsPrivateOrgarnization { get; set; }
+        public string OrganizationName { get; set; }
+        public DateTime? JoinedOn { get; set; }
+    }
+}
