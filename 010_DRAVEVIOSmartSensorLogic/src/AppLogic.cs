@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.LocalDb;
 
 namespace DRAVEVIO.SmartSensor.Logic
 {
@@ -26,6 +27,8 @@ namespace DRAVEVIO.SmartSensor.Logic
         public void Start()
         {
             LoadParts();
+            // Not awaited: repository calls wait until the database is ready.
+            _ = DatabaseHelper.InitializeAsync();
             DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>();
         }
 

@@ -97,7 +97,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 _localStorage.PutData("ConfigurationDate", DateTime.UtcNow);
                 // Mirrors the fresh Main data into Temp so later background refreshes start from
                 // the same state.
-                await CopyConfigDataAsync(DatabaseLocation.Main, DatabaseLocation.Temp);
+                await CopyConfigDataAsync(DatabaseLocation.Default, DatabaseLocation.Cache);
                 callback?.OnGetConfigSuccess();
             }
             else
@@ -119,19 +119,19 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 var cancellationToken = CancellationTokenSource.Token;
                 // Seeds Temp with the current Main data, so if a download below fails, Temp still
                 // holds the previous values for that part.
-                await CopyConfigDataAsync(DatabaseLocation.Temp, DatabaseLocation.Main, cancellationToken);
+                await CopyConfigDataAsync(DatabaseLocation.Cache, DatabaseLocation.Default, cancellationToken);
 
                 // Run one after another rather than together, so a cancel between steps stops the
                 // rest through ThrowIfCancellationRequested.
-                await GetPackageDropAsync(DatabaseLocation.Temp, cancellationToken);
+                await GetPackageDropAsync(DatabaseLocation.Cache, cancellationToken);
 
-                await GetAllFirmwareDetailsAsync(DatabaseLocation.Temp, cancellationToken);
+                await GetAllFirmwareDetailsAsync(DatabaseLocation.Cache, cancellationToken);
 
-                await GetUserProfileAsync(DatabaseLocation.Temp, cancellationToken);
+                await GetUserProfileAsync(DatabaseLocation.Cache, cancellationToken);
 
-                await GetUserMeasurementUnitsAsync(DatabaseLocation.Temp, cancellationToken);
+                await GetUserMeasurementUnitsAsync(DatabaseLocation.Cache, cancellationToken);
 
-                await GetOrganizationHistoryAsync(DatabaseLocation.Temp, cancellationToken);
+                await GetOrganizationHistoryAsync(DatabaseLocation.Cache, cancellationToken);
 
                 if (_error == null)
                 {
@@ -152,7 +152,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             CancellationTokenSource?.Cancel();
         }
 
-        private Task GetPackageDropAsync(DatabaseLocation database = DatabaseLocation.Main, CancellationToken cancellationToken = default)
+        private Task GetPackageDropAsync(DatabaseLocation database = DatabaseLocation.Default, CancellationToken cancellationToken = default)
         {
             // Checked before the request starts; a cancel later on depends on the token passed to
             // the API call.
@@ -166,7 +166,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 .OnFailure(e => _error = e));
         }
 
-        private async Task GetAllFirmwareDetailsAsync(DatabaseLocation database = DatabaseLocation.Main, CancellationToken cancellationToken = default)
+        private async Task GetAllFirmwareDetailsAsync(DatabaseLocation database = DatabaseLocation.Default, CancellationToken cancellationToken = default)
         {
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -186,7 +186,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 .OnFailure(e => _error = e));
         }
 
-        private Task GetUserProfileAsync(DatabaseLocation database = DatabaseLocation.Main, CancellationToken cancellationToken = default)
+        private Task GetUserProfileAsync(DatabaseLocation database = DatabaseLocation.Default, CancellationToken cancellationToken = default)
         {
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -198,7 +198,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                .OnFailure(e => _error = e));
         }
 
-        private Task GetUserMeasurementUnitsAsync(DatabaseLocation database = DatabaseLocation.Main, CancellationToken cancellationToken = default)
+        private Task GetUserMeasurementUnitsAsync(DatabaseLocation database = DatabaseLocation.Default, CancellationToken cancellationToken = default)
         {
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -210,7 +210,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 .OnFailure(e => _error = e));
         }
 
-        private Task GetOrganizationHistoryAsync(DatabaseLocation database = DatabaseLocation.Main, CancellationToken cancellationToken = default)
+        private Task GetOrganizationHistoryAsync(DatabaseLocation database = DatabaseLocation.Default, CancellationToken cancellationToken = default)
         {
             cancellationToken.ThrowIfCancellationRequested();
 
@@ -226,7 +226,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         /// Also takes on the profile's language. A missing or empty remote code never changes the
         /// local choice.
         /// </summary>
-        private async Task SaveUserProfileAsync(UserProfileResponse userProfile, DatabaseLocation database = DatabaseLocation.Main)
+        private async Task SaveUserProfileAsync(UserProfileResponse userProfile, DatabaseLocation database = DatabaseLocation.Default)
         {
             await _userProfileRepo.PutAfterCleanAsync(userProfile, database);
 

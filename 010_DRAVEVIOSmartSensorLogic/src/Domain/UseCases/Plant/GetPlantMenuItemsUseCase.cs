@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Plant
         {
             // Cached plants are reloaded on every call, while nearby sites are fetched once per
             // instance.
-            _localPlantsAndSites = await _plantRepository.GetAllAsync(DatabaseLocation.Cache);
+            _localPlantsAndSites = await _plantRepository.GetAllAsync();
 
             // A null result (offline, unmanaged user, no position, failed call) is not cached, so
             // the lookup is retried next time.
