@@ -1,0 +1,8 @@
+namespace DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes
+{
+    public enum CommunicationType
+    {
+        BluetoothLE,
+        RestApi
+    }
+}

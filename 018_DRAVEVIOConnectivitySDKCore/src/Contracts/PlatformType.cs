@@ -1,0 +1,8 @@
+namespace DRAVEVIO.Connectivity.SDK.Core.Contracts
+{
+    public enum PlatformType
+    {
+        Android,
+        iOS
+    }
+}
