@@ -1,5 +1,5 @@
 using System;
-using DRAVEVIO.Connectivity.SDK.Core.Models;
+using DRAVEVIO.Connectivity.SDK.Core.Model;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models
 {

@@ -78,6 +78,18 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models
         /// <summary>
         /// Denotes operation in progress
         /// </summary>
-        InProgress = 114
+        InProgress = 114,
+
+        // Codes the SDK sets itself, and the names the app reads some codes under.
+        NoError = 0,
+        RetryLater = 11,
+        InvalidValue = 34,
+        NoNameplateSet = 42,
+        Unknown = 255,
+        DeviceBusy = Busy,
+        DeviceDegradedModeError = DegradedMode,
+        ErrorNoRawData = NoData,
+        DataNotAvailable = NoData,
+        AnotherActionAlreadyPerformed = InProgress
     }
 }

@@ -48,6 +48,14 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models
         /// <summary>
         /// Denotes an authorization-related error.
         /// </summary>
-        Auth
+        Auth,
+
+        // The names the app reads some types under.
+        ConnectivityCoMoSdkError = ResponseError,
+        PortError = ResponseError,
+        ConnectivityCoMoDeviceAuthenticationFail = Auth,
+        NotSupported = FeatureNotSupported,
+        CommandNotSupported = FeatureNotSupported,
+        ParameterError = InvalidRequest
     }
 }

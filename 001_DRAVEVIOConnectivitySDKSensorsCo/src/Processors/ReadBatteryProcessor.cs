@@ -42,7 +42,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
                 return Task.FromResult(false);
             }
 
-            HandleHeaderErrors(header);
+            HandleHeaderErrors(header, 0, true);
             _batteryVoltage = CoMoDecoder.BuildBatteryVoltage(payload);
 
             Listeners.DispatchEvents(p => p.OnBatteryRead(_batteryVoltage));

@@ -30,11 +30,11 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
                 OnDataReceivedAsync, this);
             var result = new CoMoCalibrationOffset { SubType =subType };
 
-            // Offset and MEMSOffset both decode through the MEMS layout; every other subtype uses
-            // the plain offset layout.
+            // The MEMS subtypes decode through the three-axis layout; every other subtype uses the
+            // plain offset layout.
             switch (subType) {
-                case CalibrationOffsetType.Offset:
-                case CalibrationOffsetType.MEMSOffset:
+                case CalibrationOffsetType.MEMSAccelerometer:
+                case CalibrationOffsetType.MEMSMagnetometer:
                     result.MEMSOffset = CoMoDecoder.BuildCalibrationMEMSOffset(_buffer);
                     break;
                 default:

@@ -6,7 +6,6 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Base;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Configs.Utils;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
 using System;
 using System.Threading.Tasks;

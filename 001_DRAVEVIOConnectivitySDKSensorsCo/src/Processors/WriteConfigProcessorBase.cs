@@ -5,7 +5,6 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Constants;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models.Base;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Base;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Writers;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;

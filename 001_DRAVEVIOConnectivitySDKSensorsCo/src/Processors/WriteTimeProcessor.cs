@@ -2,7 +2,6 @@ using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
 using DRAVEVIO.Connectivity.SDK.Core.Extensions;
 using DRAVEVIO.Connectivity.SDK.Core.Processor;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Constants;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Exceptions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;

@@ -36,7 +36,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils
     using System.Collections.Generic;
     using System.Linq;
 
-    internal static class CoMoDecoder
+    internal static partial class CoMoDecoder
     {
         /// <summary>
         /// Gets a value indicating whether an encoded payload has an error flag

@@ -87,7 +87,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils
             }
         }
 
-        public static void IncrementSequenceNumber(ref int currentSequenceNumber)
+        public static void IncrementSequenceNumber(this ref int currentSequenceNumber)
         {
             // The sequence number cycles through 0, 1, 2, 3 and then returns to 0. A negative
             // input stays negative, because % keeps the sign of the dividend.
@@ -424,7 +424,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils
             return (int)request.SampleCount.Value * 6 + 32;
         }
 
-        public static string GetManufacturerId(byte[] manufacturerData)
+        public static string GetManufacturerId(this byte[] manufacturerData)
         {
             // Takes up to the first two bytes. A shorter array gives fewer bytes, and a null array
             // passes null on.
