@@ -14,6 +14,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid
         public async void OnCreate()
         {
             FormsPlatform.Init();
+            DRAVEVIO.Connectivity.SDK.Droid.ConnectivitySdk.Init(this);
             RegisterForUnhandledExceptions();
             var notificationReceived = RemoteNotification.IsNotificationIntent(null);
             LoadApplication(new App(this, notificationReceived));

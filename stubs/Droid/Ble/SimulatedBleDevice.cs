@@ -1,0 +1,95 @@
+// Stand-in: a simulated BLE sensor read from Data/sensors.json, in place of a real device in range.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth.Contracts;
+using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth.Contracts.Args;
+using DRAVEVIO.Connectivity.SDK.Core.Utils;
+using Newtonsoft.Json.Linq;
+
+namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
+{
+    /// <summary>
+    /// A sensor of the data file: its advertisement and, per written characteristic, the frames it
+    /// notifies in answer to a request (the first answer whose request bytes start the written
+    /// bytes; a "once" answer serves one request a connection). Keeps what the app wrote.
+    /// </summary>
+    public class SimulatedBleDevice : IBleDevice
+    {
+        private readonly List<Answer> _answers;
+        private readonly HashSet<Answer> _used = new HashSet<Answer>();
+        private readonly List<(Guid Characteristic, byte[] Data)> _written = new List<(Guid, byte[])>();
+
+        internal SimulatedBleDevice(JObject data)
+        {
+            Id = (string)data["id"];
+            Name = (string)data["name"];
+            Rssi = (int)data["rssi"];
+            AdvertisementRecords = data["advertisement"]
+                .Select(r => new AdvertisementRecord((int)r["type"], ((string)r["data"]).HexStringToByteArray()))
+                .ToList();
+            _answers = data["channels"].SelectMany(c => c["answers"].Select(a => new Answer
+            {
+                Write = Guid.Parse((string)c["write"]),
+                Notify = Guid.Parse((string)c["notify"]),
+                Request = ((string)a["request"]).HexStringToByteArray(),
+                Frames = a["frames"].Select(f => ((string)f).HexStringToByteArray()).ToList(),
+                Once = (bool?)a["once"] ?? false
+            })).ToList();
+        }
+
+        public string Id { get; }
+
+        public string Name { get; }
+
+        public int Rssi { get; }
+
+        public IReadOnlyList<AdvertisementRecord> AdvertisementRecords { get; }
+
+        public bool IsConnected { get; internal set; }
+
+        public IReadOnlyList<(Guid Characteristic, byte[] Data)> Written
+        {
+            get
+            {
+                lock (_written)
+                    return _written.ToList();
+            }
+        }
+
+        internal void OnConnected()
+        {
+            lock (_used)
+                _used.Clear();
+            IsConnected = true;
+        }
+
+        /// <summary>
+        /// Records the write and returns the characteristic and frames of the answer, if any.
+        /// </summary>
+        internal (Guid Notify, IReadOnlyList<byte[]> Frames)? OnWrite(Guid characteristic, byte[] data)
+        {
+            lock (_written)
+                _written.Add((characteristic, data));
+            lock (_used)
+            {
+                var answer = _answers.FirstOrDefault(a => a.Write == characteristic && !_used.Contains(a)
+                    && data.Length >= a.Request.Length && data.Take(a.Request.Length).SequenceEqual(a.Request));
+                if (answer == null)
+                    return null;
+                if (answer.Once)
+                    _used.Add(answer);
+                return (answer.Notify, answer.Frames);
+            }
+        }
+
+        private class Answer
+        {
+            public Guid Write;
+            public Guid Notify;
+            public byte[] Request;
+            public IReadOnlyList<byte[]> Frames;
+            public bool Once;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using DRAVEVIO.Connectivity.SDK.Core;
+using DRAVEVIO.Connectivity.SDK.Core.Enums;
+using DRAVEVIO.Connectivity.SDK.Core.Model;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.Gateway.Cassia.Configurations;
+using Xunit;
+
+namespace DRAVEVIO.SmartSensor.Tests.Sdk
+{
+    [Collection(SdkTestHost.Name)]
+    public class DeviceDiscoveryTests
+    {
+        [Fact]
+        public async Task ScanRecognisesCoMoAndCassiaAdvertisements()
+        {
+            _ = SdkTestHost.Radio;
+            var found = new ConcurrentDictionary<string, Device>();
+            using (var scan = new CancellationTokenSource(TimeSpan.FromMilliseconds(1500)))
+            {
+                await ConnectivityCoreSdk.Scanner.ScanAsync((device, change) =>
+                {
+                    if (change == SensorStautusChangeType.Discovered)
+                        found[device.Name] = device;
+                }, TimeSpan.FromSeconds(30), scan.Token);
+            }
+
+            Assert.Same(CoMoGenericDeviceType.Instance, found[SdkTestHost.Generic].DeviceType);
+            Assert.Equal("HighPerformance", found[SdkTestHost.Generic].HardwareType);
+            Assert.Same(CoMoOGDeviceType.Instance, found[SdkTestHost.OG].DeviceType);
+            Assert.Same(GatewayCassiaDeviceType.Instance, found["0A:1B:2C:3D:4E:5F"].DeviceType);
+            Assert.Equal(4, found.Count);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using DRAVEVIO.Connectivity.SDK.Core;
+using DRAVEVIO.Connectivity.SDK.Core.Config;
+using DRAVEVIO.Connectivity.SDK.Core.Model;
+using DRAVEVIO.Connectivity.SDK.Droid;
+using DRAVEVIO.SmartSensor.Apps.Droid.Ble;
+using Xunit;
+
+namespace DRAVEVIO.SmartSensor.Tests.Sdk
+{
+    /// <summary>
+    /// The SDK tests share the simulated radio and its sensors, so they run one after another.
+    /// </summary>
+    [CollectionDefinition(Name)]
+    public class SdkTestHost
+    {
+        public const string Name = "Sdk";
+        public const string Generic = "10150001";
+        public const string OG = "10150002";
+        public const string Faulty = "10150009";
+
+        public static SimulatedBleRadio Radio
+        {
+            get
+            {
+                ConnectivitySdk.Init(null);
+                return (SimulatedBleRadio)ConnectivityCoreSdk.BleRadio;
+            }
+        }
+
+        /// <summary>
+        /// The sensor as a scan recognises it, on a fresh connection.
+        /// </summary>
+        public static async Task<Device> DeviceAsync(string name)
+        {
+            var device = DeviceConfigRegistry.Resolve(Radio.Devices.Single(d => d.Name == name));
+            await ConnectivityCoreSdk.ConnectionManager.CloseConnectionAsync(device);
+            return device;
+        }
+    }
+
+    /// <summary>
+    /// A listener of any listener interface that records each call by method name.
+    /// </summary>
+    public class Recorder : DispatchProxy
+    {
+        public ConcurrentQueue<(string Method, object[] Args)> Calls { get; } = new ConcurrentQueue<(string, object[])>();
+
+        public static (T Listener, Recorder Recorder) Of<T>() where T : class
+        {
+            var listener = Create<T, Recorder>();
+            return (listener, (Recorder)(object)listener);
+        }
+
+        public object[] Args(string method) => Calls.FirstOrDefault(c => c.Method == method).Args;
+
+        public bool Has(string method) => Calls.Any(c => c.Method == method);
+
+        protected override object Invoke(MethodInfo targetMethod, object[] args)
+        {
+            Calls.Enqueue((targetMethod.Name, args));
+            return null;
+        }
+    }
+}
