@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -57,7 +58,7 @@ namespace DRAVEVIO.Connectivity.SDK.Core.Command
             var transporter = transporterType == typeof(BluetoothTransporter)
                 ? new BluetoothTransporter(connection)
                 : Activator.CreateInstance(transporterType);
-            return constructor.Invoke(new[] { transporter });
+            return constructor.Invoke(constructor.GetParameters().Select((p, i) => i == 0 ? transporter : p.DefaultValue).ToArray());
         }
     }
 }

@@ -80,8 +80,15 @@ namespace DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth
 
             public void RestartTimer()
             {
-                if (!_stopped && _timeout >= TimeSpan.Zero)
-                    _timer.Change(_timeout, Timeout.InfiniteTimeSpan);
+                try
+                {
+                    if (!_stopped && _timeout >= TimeSpan.Zero)
+                        _timer.Change(_timeout, Timeout.InfiniteTimeSpan);
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Stopped meanwhile.
+                }
             }
 
             public void Stop()
