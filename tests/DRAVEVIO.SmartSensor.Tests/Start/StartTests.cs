@@ -1,4 +1,3 @@
-using DRAVEVIO.SmartSensor.Apps.Droid;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using Xunit;
@@ -10,10 +9,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Start
         [Fact]
         public void HostStartOpensLoginPage()
         {
-            new MainActivity().OnCreate();
+            HostedApp.Start();
 
+            string screen = null;
+            MainLoop.Current.Invoke(() => screen = Screen.Render());
             Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
-            Assert.StartsWith("== Login ==", Screen.Render());
+            Assert.StartsWith("== Login ==", screen);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 
-namespace DRAVEVIO.SmartSensor.Tests.LocalDb
+namespace DRAVEVIO.SmartSensor.Tests
 {
     /// <summary>
     /// Starts the app once as the host's Program does, with its UI loop on a thread of its own, so
