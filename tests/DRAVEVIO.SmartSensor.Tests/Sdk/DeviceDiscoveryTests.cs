@@ -9,6 +9,9 @@ using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.Gateway.Cassia.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Configurations;
 using Xunit;
 
 namespace DRAVEVIO.SmartSensor.Tests.Sdk
@@ -34,7 +37,10 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Equal("HighPerformance", found[SdkTestHost.Generic].HardwareType);
             Assert.Same(CoMoOGDeviceType.Instance, found[SdkTestHost.OG].DeviceType);
             Assert.Same(GatewayCassiaDeviceType.Instance, found["0A:1B:2C:3D:4E:5F"].DeviceType);
-            Assert.Equal(4, found.Count);
+            Assert.Same(CoMoMotorDeviceType.Instance, found["10150003"].DeviceType);
+            Assert.Same(CoMoPumpDeviceType.Instance, found["10150004"].DeviceType);
+            Assert.Same(HandHeldDeviceType.Instance, found["10150010"].DeviceType);
+            Assert.Equal(7, found.Count);
         }
     }
 }

@@ -1,5 +1,5 @@
 using DRAVEVIO.Connectivity.SDK.Core.Command;
-using DRAVEVIO.Connectivity.SDK.Sensor.HandHeld.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Commands;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Listeners.Common;

@@ -1,0 +1,9 @@
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
+
+namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Listeners
+{
+    public interface IWriteNameplateListener : ICoMoProcessorListener
+    {
+        void OnNameplateWriteSuccess();
+    }
+}

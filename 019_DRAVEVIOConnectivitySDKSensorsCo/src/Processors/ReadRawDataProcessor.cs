@@ -1,0 +1,14 @@
+using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Utils;
+
+namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Processors
+{
+    internal class ReadRawDataProcessor : ReadRawDataProcessorBase
+    {
+        public ReadRawDataProcessor(BluetoothTransporter transporter) : base(transporter) { }
+
+        protected override CoMoRawDataRequest GetDefaultRequest(string hardwareType) => CoMoMotorEncoder.BuildDefaultRawDataRequest();
+    }
+}

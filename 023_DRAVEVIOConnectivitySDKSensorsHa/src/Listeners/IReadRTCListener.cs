@@ -1,0 +1,6 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Listeners
+{
+    public interface IReadRTCListener : IHandHeldProcessorListener
+    {
+    }
+}

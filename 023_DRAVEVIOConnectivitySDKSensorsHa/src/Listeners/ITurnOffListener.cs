@@ -1,0 +1,7 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Listeners
+{
+    public interface ITurnOffListener : IHandHeldProcessorListener
+    {
+        void OnDeviceTurnedOff();
+    }
+}

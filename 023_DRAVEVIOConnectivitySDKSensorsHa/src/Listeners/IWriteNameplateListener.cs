@@ -1,0 +1,7 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Listeners
+{
+    public interface IWriteNameplateListener : IHandHeldProcessorListener
+    {
+        void OnNameplateWriteSuccess();
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Listeners
+{
+    public interface IWriteRTCListener : IHandHeldProcessorListener
+    {
+        void OnWriteRTCSuccess();
+    }
+}
