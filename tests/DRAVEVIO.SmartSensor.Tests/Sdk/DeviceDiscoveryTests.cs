@@ -9,6 +9,7 @@ using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.Gateway.Cassia.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Pump.Configurations;
 using Xunit;
 
 namespace DRAVEVIO.SmartSensor.Tests.Sdk
@@ -34,7 +35,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Equal("HighPerformance", found[SdkTestHost.Generic].HardwareType);
             Assert.Same(CoMoOGDeviceType.Instance, found[SdkTestHost.OG].DeviceType);
             Assert.Same(GatewayCassiaDeviceType.Instance, found["0A:1B:2C:3D:4E:5F"].DeviceType);
-            Assert.Equal(4, found.Count);
+            Assert.Same(PumpSensorDeviceType.Instance, found["20250001"].DeviceType);
+            Assert.Equal(6, found.Count);
         }
     }
 }
