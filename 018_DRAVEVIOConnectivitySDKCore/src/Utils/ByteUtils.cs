@@ -14,7 +14,7 @@ namespace DRAVEVIO.Connectivity.SDK.Core.Utils
 
         public static bool GetBit(uint value, int index) => ((value >> index) & 1) == 1;
 
-        public static int GetBitsValue(this byte value, int start, int count) => (value >> start) & ((1 << count) - 1);
+        public static byte GetBitsValue(this byte value, int start, int count) => (byte)((value >> start) & ((1 << count) - 1));
 
         public static void SetBitsValue(ref byte value, int start, int count, int bitsValue)
         {
