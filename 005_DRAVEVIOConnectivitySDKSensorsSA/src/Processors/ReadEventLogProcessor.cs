@@ -1,6 +1,5 @@
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Constants;
-using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Exceptions;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models;

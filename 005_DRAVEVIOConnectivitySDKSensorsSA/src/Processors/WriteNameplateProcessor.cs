@@ -1,6 +1,8 @@
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
+using DRAVEVIO.Connectivity.SDK.Core.Extensions;
+using DRAVEVIO.Connectivity.SDK.Core.Processor;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models;

@@ -9,5 +9,6 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models.Enums
 		Auth,
 		NoCreditsGranted,
 		OtaUpdate,
+		AuthFailure = Auth,
 	}
 }

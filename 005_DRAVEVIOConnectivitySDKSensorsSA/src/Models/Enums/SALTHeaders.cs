@@ -84,6 +84,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models.Enums
         LC60 = 0x06,
         LC120 = 0x07,
         LC250 = 0x08,
+        None = NoLC,
     }
 
     /// <summary>
@@ -132,6 +133,14 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models.Enums
         Purge3    = 0x03,
         Finished  = 0x04,
         Cancelled = 0x05,
+        WaitingDispense = 0x06,
+
+        // The names the app reads some statuses under.
+        Started = WaitingDispense,
+        Part_1 = Purge1,
+        Part_2 = Purge2,
+        Part_3 = Purge3,
+        Stopped = Cancelled,
     }
 
     /// <summary>
