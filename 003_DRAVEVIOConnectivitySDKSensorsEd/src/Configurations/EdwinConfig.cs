@@ -1,0 +1,29 @@
+using System.Linq;
+using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth.Contracts;
+using DRAVEVIO.Connectivity.SDK.Core.Config;
+using DRAVEVIO.Connectivity.SDK.Core.Model;
+
+namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Configurations
+{
+    /// <summary>
+    /// An Edwin sensor advertises its sensor id, eight digits, as its name.
+    /// </summary>
+    [RegisterDeviceConfig(nameof(EdwinDeviceType), typeof(EdwinConfig))]
+    internal class EdwinConfig : DeviceConfig
+    {
+        private const int SensorIdLength = 8;
+
+        public override DeviceType DeviceType => EdwinDeviceType.Instance;
+
+        public override bool IsDeviceTypeMatching(object discoveredDevice)
+        {
+            var name = (discoveredDevice as IBleDevice)?.Name;
+            return name != null && name.Length == SensorIdLength && name.All(char.IsDigit);
+        }
+
+        public override Device ResolveDeviceModel(object discoveredDevice)
+        {
+            return IsDeviceTypeMatching(discoveredDevice) ? Device.Create((IBleDevice)discoveredDevice, DeviceType, ((IBleDevice)discoveredDevice).Name, null) : null;
+        }
+    }
+}

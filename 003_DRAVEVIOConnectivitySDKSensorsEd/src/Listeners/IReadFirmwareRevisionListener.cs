@@ -1,0 +1,7 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Listeners
+{
+    public interface IReadFirmwareRevisionListener : IEdwinBaseListener
+    {
+        void OnFirmwareRead(string firmwareVersion);
+    }
+}
