@@ -18,7 +18,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.MSR.Processors.Base
         {
             // Each processor built re-initializes the same transporter, so the timeout last passed
             // here is the one in effect.
-            transporter.Initialize("https://192.168.51.1", MSRSensorErrorFactory.Instance, MSRHttpMessageHandler.Instance, TimeSpan.FromSeconds(commandTimeout));
+            transporter.Initialize(Environment.GetEnvironmentVariable("DRAVEVIO_MSR_URL") ?? "https://192.168.51.1", MSRSensorErrorFactory.Instance, MSRHttpMessageHandler.Instance, TimeSpan.FromSeconds(commandTimeout));
         }
     }
 }

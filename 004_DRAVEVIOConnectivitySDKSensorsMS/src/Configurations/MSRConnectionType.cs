@@ -1,0 +1,8 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.MSR.Configurations
+{
+    public enum MSRConnectionType
+    {
+        Lan,
+        Gprs
+    }
+}

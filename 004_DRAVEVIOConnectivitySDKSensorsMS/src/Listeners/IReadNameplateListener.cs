@@ -1,0 +1,6 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.MSR.Listeners
+{
+    public interface IReadNameplateListener : IMSRProcessorListener
+    {
+    }
+}

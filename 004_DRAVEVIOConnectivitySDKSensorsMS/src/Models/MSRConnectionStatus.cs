@@ -1,0 +1,8 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models
+{
+    public enum MSRConnectionStatus
+    {
+        Disconnected,
+        Connected
+    }
+}

@@ -1,0 +1,18 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Requests
+{
+    public class MSRAssetRequest
+    {
+        public int AssetGroupID { get; set; }
+        public string AssetName { get; set; }
+        public int AssetTypeId { get; set; }
+
+        /// <summary>
+        /// The profile ids from firmware 3.0.0 on, one profile id before.
+        /// </summary>
+        public object ConfigurationProfileID { get; set; }
+
+        public int OrganizationId { get; set; }
+        public int PlantId { get; set; }
+        public string SerialNumber { get; set; }
+    }
+}
