@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DRAVEVIO.SmartSensor.Common.DataModels.Requests
 {
@@ -23,5 +24,13 @@ namespace DRAVEVIO.SmartSensor.Common.DataModels.Requests
         public string ApplicationVersion { get; set; }
 
         public IList<MeasurementTrendData> TrendData { get; set; }
+
+        public DateTime GetLastSyncDateTime() => MeasurementTakenOn;
+
+        /// <summary>
+        /// The newest trend entry's time, or MeasurementTakenOn when there is none.
+        /// </summary>
+        public DateTime GetLastMeasurementDateTime() =>
+            TrendData?.Count > 0 ? TrendData.Max(t => t.MeasurementCreatedOn) : MeasurementTakenOn;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace DRAVEVIO.SmartSensor.Common.Utils.Basic
 {
@@ -15,5 +16,20 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Basic
         /// The days left over after the whole months of GetMonths.
         /// </summary>
         public static int GetDays(this TimeSpan timeSpan) => timeSpan.Days % DaysPerMonth;
+
+        public static DateTime FromEpochSeconds(long seconds) => DateTimeOffset.FromUnixTimeSeconds(seconds).UtcDateTime;
+
+        public static long GetUtcEpochMillisNow() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        public static long GetUtcEpochSecondsNow() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+        public static long GetUtcEpochSecondsFrom(DateTime dateTime) => new DateTimeOffset(dateTime.ToUniversalTime()).ToUnixTimeSeconds();
+
+        public static DayOfWeek NextDay(DayOfWeek day) => (DayOfWeek)(((int)day + 1) % 7);
+
+        /// <summary>
+        /// Short date and time in the current culture's own pattern.
+        /// </summary>
+        public static string ToStringCultureSafe(this DateTime dateTime) => dateTime.ToString("g", CultureInfo.CurrentCulture);
     }
 }

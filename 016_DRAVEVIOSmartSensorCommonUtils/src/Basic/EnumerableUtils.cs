@@ -17,5 +17,20 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Basic
             foreach (var item in items)
                 action(item);
         }
+
+        public static void AddAll<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+                collection.Add(item);
+        }
+
+        public static void Remove<T>(this ICollection<T> collection, Func<T, bool> predicate)
+        {
+            foreach (var item in collection.Where(predicate).ToList())
+                collection.Remove(item);
+        }
+
+        public static TValue ValueOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key) =>
+            dictionary.TryGetValue(key, out var value) ? value : default;
     }
 }
