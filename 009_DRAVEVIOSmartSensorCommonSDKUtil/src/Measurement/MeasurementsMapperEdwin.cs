@@ -61,12 +61,12 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
                 {
                     trendDataFields.Add(MeasurementDataField.Build("PeakAcc", trend.Peak));
                     // A zero RMS would make the ratio undefined, so CrestFactorNew is then stored
-                    // as 0 with bad quality and a calculation-error reason. For example, Peak 6
+                    // as 0 flagged as not calculable. For example, Peak 6
                     // and AccRMS 2 give 3.
                     if (trend.AccRMS != 0)
                         trendDataFields.Add(MeasurementDataField.Build("CrestFactorNew", Math.Abs(trend.Peak / trend.AccRMS)));
                     else
-                        trendDataFields.Add(MeasurementDataField.Build("CrestFactorNew", 0, QualityIndex.Bad, QualityReason.CalculationError));
+                        trendDataFields.Add(MeasurementDataField.Build("CrestFactorNew", 0, QualityIndex.CannotBeDetermined, QualityReason.Undefined));
                 }
                 else
                 {
@@ -74,7 +74,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
                     if (trend.VelRMS != 0)
                         trendDataFields.Add(MeasurementDataField.Build("CrestFactorNew", Math.Abs(trend.Peak / trend.VelRMS)));
                     else
-                        trendDataFields.Add(MeasurementDataField.Build("CrestFactorNew", 0, QualityIndex.Bad, QualityReason.CalculationError));
+                        trendDataFields.Add(MeasurementDataField.Build("CrestFactorNew", 0, QualityIndex.CannotBeDetermined, QualityReason.Undefined));
                 }
             }
             else

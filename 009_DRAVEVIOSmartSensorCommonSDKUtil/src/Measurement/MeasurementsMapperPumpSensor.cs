@@ -143,7 +143,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
                     else
                     {
                         measurementField.Add(MeasurementDataField.Build(TrendKeys.PumpRunningSpeed,
-                            trend.PumpRunningSpeed, QualityIndex.Bad, QualityReason.OutOfRange));
+                            trend.PumpRunningSpeed, QualityIndex.OutOfRange, QualityReason.OutOfRange));
                     }
 
                     if (IsValidValue(trend.ExternalSpeed))
@@ -154,7 +154,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
                     else
                     {
                         measurementField.Add(MeasurementDataField.Build(TrendKeys.ExternalSpeed,
-                            trend.ExternalSpeed, QualityIndex.Bad, QualityReason.OutOfRange));
+                            trend.ExternalSpeed, QualityIndex.OutOfRange, QualityReason.OutOfRange));
                     }
                 }
                 else

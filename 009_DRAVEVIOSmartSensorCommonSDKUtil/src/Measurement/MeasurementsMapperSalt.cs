@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
                 {
                     MeasurementDataField.Build(TrendKeys.TxPowerLevel, trend.TxPowerLevel),
                     trend.CartridgeSize == 0
-                        ? MeasurementDataField.Build(TrendKeys.FillLevel, trend.FillLevel, QualityIndex.Bad, QualityReason.OutOfRange)
+                        ? MeasurementDataField.Build(TrendKeys.FillLevel, trend.FillLevel, QualityIndex.OutOfRange, QualityReason.OutOfRange)
                         : MeasurementDataField.Build(TrendKeys.FillLevel, trend.FillLevel),
                     MeasurementDataField.Build(TrendKeys.RunTime, trend.RunTime),
                     MeasurementDataField.Build(TrendKeys.DeviceStatus, trend.DeviceStatus)

@@ -137,14 +137,14 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
             };
 
             // A reading of exactly -1 marks a failed measurement. It is still emitted, but flagged
-            // Invalid with SensorError so the field set stays stable.
+            // as an invalid value so the field set stays stable.
             if (IsValidValue(trend.LineFrequency))
             {
                 trendValues.Add(MeasurementDataField.Build(TrendKeys.LineFrequencyType, trend.LineFrequency));
             }
             else
             {
-                trendValues.Add(MeasurementDataField.Build(TrendKeys.LineFrequencyType, trend.LineFrequency, QualityIndex.Invalid, QualityReason.SensorError));
+                trendValues.Add(MeasurementDataField.Build(TrendKeys.LineFrequencyType, trend.LineFrequency, QualityIndex.CannotBeDetermined, QualityReason.InvalidValue));
             }
 
             // Same -1 handling as line frequency, so a missing speed is kept as a flagged field
@@ -155,7 +155,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
             }
             else
             {
-                trendValues.Add(MeasurementDataField.Build(TrendKeys.SpeedType, trend.RunningSpeed, QualityIndex.Invalid, QualityReason.SensorError));
+                trendValues.Add(MeasurementDataField.Build(TrendKeys.SpeedType, trend.RunningSpeed, QualityIndex.CannotBeDetermined, QualityReason.InvalidValue));
             }
             
             // Harmonic KPI fields and AmplitudeFs are added only when the trend reports them.

@@ -25,10 +25,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
             // read back in the reverse mapping.
             var nameplate = new NameplateData
             {
-                NameplateProperties =
-                {
                     NameplateMapperHelpers.CreateProperty("MachineryCategory", sensorNameplate?.AssetType),
-                }
             };
             return nameplate;
         }

@@ -40,8 +40,6 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 
             var nameplateData = new NameplateData
             {
-                NameplateProperties =
-                {
                     NameplateMapperHelpers.CreateProperty("Nameplate_Voltage", nameplate?.Voltage),
                     NameplateMapperHelpers.CreateProperty("Nameplate_Current", nameplate?.Current),
                     NameplateMapperHelpers.CreateProperty("Nameplate_Speed", nameplate?.Speed),
@@ -52,7 +50,6 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
                     NameplateMapperHelpers.CreateProperty("Nameplate_DSBearing", sensorNameplate.DsBearing),
                     NameplateMapperHelpers.CreateProperty("Nameplate_NDSBearing", sensorNameplate.NdsBearing),
                     NameplateMapperHelpers.CreateProperty("RatedSlip", ratedSlip),
-                }
             };
             // Keeps the original sensor model so the reverse mapping can update it in place
             // instead of losing unmapped fields.

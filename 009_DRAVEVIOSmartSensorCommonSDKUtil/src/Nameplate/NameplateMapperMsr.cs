@@ -1,4 +1,5 @@
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Requests;
+using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Responses;
 using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -35,7 +36,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
             }
         }
 
-        public IMSRNameplateRequest Map(NameplateData nameplateData, string firmwareVersion, int? assetId, int? configProfileId = null, string configProfileCode = null, AssetTypeId assetTypeId = AssetTypeId.Undefined)
+        public IMSRNameplateRequest Map(NameplateData nameplateData, string firmwareVersion, int? assetId, int? configProfileId = null, string configProfileCode = null, AssetTypeId assetTypeId = AssetTypeId.Unknown)
         {
             // Versions are compared as parsed versions, not as strings. So "10.0.0" counts as
             // newer than "3.0.0", and any firmware from 3.0.0 up gets the generic format.
@@ -60,7 +61,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
                         // and would stay as it is.
                         propertyName = propertyName.Replace("GearBox_Runningfrequency", "Gearbox_RunningFrequency");
                         propertyName = propertyName.Replace("GearBox", "Gearbox");
-                        return NameplateMapperHelpers.CreateProperty(propertyName, p.AssetPropertyValue);
+                        return NameplateMapperHelpers.CreateProperty(propertyName, p.AssetPropertyValue?.ToString());
                     });
                 return new NameplateData(props);
             }
@@ -112,7 +113,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
             nameplate.Foreach(prop =>
             {
                 var propertyName = prop.AssetPropertyType;
-                if (assetTypeId == AssetTypeId.GearBox)
+                if (assetTypeId == AssetTypeId.Gearbox)
                 {
                     // This reverses the renaming done on read, but only for gearbox assets. For
                     // example, "Gearbox_RunningFrequency" becomes "GearBox_Runningfrequency". The

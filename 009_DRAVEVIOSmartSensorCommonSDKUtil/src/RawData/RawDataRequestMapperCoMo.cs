@@ -146,37 +146,37 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
                                     (float?)sensorRawDataRequest.SimultaneousRequest.ADCRequest.SampleCount
                             },
                             {
-                                RawDataParameterType.ADCBoost,
+                                RawDataParameterType.Boost,
                                 sensorRawDataRequest.SimultaneousRequest.ADCRequest.Boost == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.ADCRequest.Boost
                             },
                             {
-                                RawDataParameterType.ADCChannels,
+                                RawDataParameterType.Channels,
                                 sensorRawDataRequest.SimultaneousRequest.ADCRequest.Channels == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.ADCRequest.Channels
                             },
                             {
-                                RawDataParameterType.ADCDither,
+                                RawDataParameterType.Dither,
                                 sensorRawDataRequest.SimultaneousRequest.ADCRequest.Dither == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.ADCRequest.Dither
                             },
                             {
-                                RawDataParameterType.ADCGain,
+                                RawDataParameterType.Gain,
                                 sensorRawDataRequest.SimultaneousRequest.ADCRequest.Gain == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.ADCRequest.Gain
                             },
                             {
-                                RawDataParameterType.ADCPreDiv,
+                                RawDataParameterType.PreDiv,
                                 sensorRawDataRequest.SimultaneousRequest.ADCRequest.PreDiv == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.ADCRequest.PreDiv
                             },
                             {
-                                RawDataParameterType.ADCSNR,
+                                RawDataParameterType.SNR,
                                 sensorRawDataRequest.SimultaneousRequest.ADCRequest.SNR == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.ADCRequest.SNR
@@ -210,35 +210,35 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
                                     (float?)sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.SampleCount
                             },
                             {
-                                RawDataParameterType.MicCicStages,  // Edwin, CoMo
+                                RawDataParameterType.CicStages,  // Edwin, CoMo
                                 sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.CicStages == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.CicStages
                             },
                             {
-                                RawDataParameterType.MicCutoffFreq,  // Edwin, CoMo
+                                RawDataParameterType.CutoffFrequency,  // Edwin, CoMo
                                 sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.CutoffFrequency
                             },
                             {
-                                RawDataParameterType.MicDecimationRate, // Edwin, CoMo
+                                RawDataParameterType.DecimationRate, // Edwin, CoMo
                                 sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.DecimationRate == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.DecimationRate
                             },
                             {
-                                RawDataParameterType.MicCicFilterOrder,     // Edwin
+                                RawDataParameterType.FilterOrder,     // Edwin
                                 sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.FilterOrder == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.FilterOrder
                             },
                             {
-                                RawDataParameterType.MicOverSampleInterval, // Edwin, CoMo
+                                RawDataParameterType.OverSamplingInterval, // Edwin, CoMo
                                 sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.OverSamplingInterval == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.OverSamplingInterval
                             },
                             {
-                                RawDataParameterType.MicPdmClk, //  CoMo
+                                RawDataParameterType.PdmClk, //  CoMo
                                 sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.PdmClk == null ?
                                     null :
                                     (float?)sensorRawDataRequest.SimultaneousRequest.MicrophoneRequest.PdmClk
@@ -253,7 +253,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
             if (sensorRawDataRequest.SimultaneousRequest.HwSyncBatteryReadRequest != null)
             {
                 requestParameters.Add(
-                   RawDataRequestType.HWSync,
+                   RawDataRequestType.HwSyncBatteryRead,
                    new RawDataCollectionParametersModel()
                    {
                        Parameters = new System.Collections.Generic.Dictionary
@@ -266,7 +266,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
                                         (float?)sensorRawDataRequest.SimultaneousRequest.HwSyncBatteryReadRequest.StartTime
                                 },
                                 {
-                                    RawDataParameterType.HWSync,
+                                    RawDataParameterType.HwSync,
                                     sensorRawDataRequest.SimultaneousRequest.HwSyncBatteryReadRequest.HwSync == null ?
                                         null :
                                         (float?)sensorRawDataRequest.SimultaneousRequest.HwSyncBatteryReadRequest.HwSync
@@ -308,7 +308,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
             var microphoneRequest = rawDataRequest.Requests?.ValueOrDefault(RawDataRequestType.Microphone);
             // The HWSync entry carries the hardware sync, start time and battery read settings
             // together. It maps to the single CoMoHwSyncBatteryReadRequest.
-            var batteryReadRequest = rawDataRequest.Requests?.ValueOrDefault(RawDataRequestType.HWSync);
+            var batteryReadRequest = rawDataRequest.Requests?.ValueOrDefault(RawDataRequestType.HwSyncBatteryRead);
 
             // Accelerometer2 sits outside SimultaneousRequest, mirroring the structure that the
             // opposite Map reads from. The placement of each request must match its counterpart in
@@ -377,24 +377,24 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
                 SampleCount = source?.Parameters?.ValueOrDefault(RawDataParameterType.SampleCount) == null ?
                     null :
                     (uint?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.SampleCount)),
-                Boost = source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCBoost) == null ?
+                Boost = source?.Parameters?.ValueOrDefault(RawDataParameterType.Boost) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCBoost)),
-                Channels = source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCChannels) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.Boost)),
+                Channels = source?.Parameters?.ValueOrDefault(RawDataParameterType.Channels) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCChannels)),
-                Dither = source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCDither) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.Channels)),
+                Dither = source?.Parameters?.ValueOrDefault(RawDataParameterType.Dither) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCDither)),
-                Gain = source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCGain) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.Dither)),
+                Gain = source?.Parameters?.ValueOrDefault(RawDataParameterType.Gain) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCGain)),
-                PreDiv = source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCPreDiv) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.Gain)),
+                PreDiv = source?.Parameters?.ValueOrDefault(RawDataParameterType.PreDiv) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCPreDiv)),
-                SNR = source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCSNR) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.PreDiv)),
+                SNR = source?.Parameters?.ValueOrDefault(RawDataParameterType.SNR) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.ADCSNR))
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.SNR))
             };
         }
 
@@ -414,22 +414,22 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
                 SampleCount = source?.Parameters?.ValueOrDefault(RawDataParameterType.SampleCount) == null ?
                     null :
                     (uint?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.SampleCount)),  // Edwin, CoMo
-                CicStages = source?.Parameters?.ValueOrDefault(RawDataParameterType.MicCicStages) == null ?
+                CicStages = source?.Parameters?.ValueOrDefault(RawDataParameterType.CicStages) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.MicCicStages)), // Edwin
-                CutoffFrequency = source?.Parameters?.ValueOrDefault(RawDataParameterType.MicCutoffFreq), // Edwin, CoMo
-                DecimationRate = source?.Parameters?.ValueOrDefault(RawDataParameterType.MicDecimationRate) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.CicStages)), // Edwin
+                CutoffFrequency = source?.Parameters?.ValueOrDefault(RawDataParameterType.CutoffFrequency), // Edwin, CoMo
+                DecimationRate = source?.Parameters?.ValueOrDefault(RawDataParameterType.DecimationRate) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.MicDecimationRate)),  // Edwin, CoMo
-                FilterOrder = source?.Parameters?.ValueOrDefault(RawDataParameterType.MicCicFilterOrder) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.DecimationRate)),  // Edwin, CoMo
+                FilterOrder = source?.Parameters?.ValueOrDefault(RawDataParameterType.FilterOrder) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.MicCicFilterOrder)),  // Edwin
-                OverSamplingInterval = source?.Parameters?.ValueOrDefault(RawDataParameterType.MicOverSampleInterval) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.FilterOrder)),  // Edwin
+                OverSamplingInterval = source?.Parameters?.ValueOrDefault(RawDataParameterType.OverSamplingInterval) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.MicOverSampleInterval)),  // Edwin, CoMo
-                PdmClk = source?.Parameters?.ValueOrDefault(RawDataParameterType.MicPdmClk) == null ?
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.OverSamplingInterval)),  // Edwin, CoMo
+                PdmClk = source?.Parameters?.ValueOrDefault(RawDataParameterType.PdmClk) == null ?
                     null :
-                    (CoMoPdmClk?)(byte)(source?.Parameters?.ValueOrDefault(RawDataParameterType.MicPdmClk))  // CoMo
+                    (CoMoPdmClk?)(byte)(source?.Parameters?.ValueOrDefault(RawDataParameterType.PdmClk))  // CoMo
             };
         }
 
@@ -446,9 +446,9 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData
                 StartTime = source?.Parameters?.ValueOrDefault(RawDataParameterType.StartTime) == null ?
                     null :
                     (ushort?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.StartTime)),
-                HwSync = source?.Parameters?.ValueOrDefault(RawDataParameterType.HWSync) == null ?
+                HwSync = source?.Parameters?.ValueOrDefault(RawDataParameterType.HwSync) == null ?
                     null :
-                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.HWSync)),
+                    (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.HwSync)),
                 BatteryRead = source?.Parameters?.ValueOrDefault(RawDataParameterType.BatteryRead) == null ?
                     null :
                     (byte?)(source?.Parameters?.ValueOrDefault(RawDataParameterType.BatteryRead)),

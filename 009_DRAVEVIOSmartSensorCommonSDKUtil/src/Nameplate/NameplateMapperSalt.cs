@@ -1,13 +1,13 @@
-using Acme.Connectivity.SDK.Sensors.SALT.Base.Models;
-using Acme.Connectivity.SDK.Sensors.SALT.Base.Models.Calculator;
-using Acme.Connectivity.SDK.Sensors.SALT.Base.Models.Enums;
-using Acme.Connectivity.SDK.Sensors.SALT.Base.Models.Enums.Calculator;
-using Acme.Connectivity.SDK.Sensors.SALT.Base.Utils.SALTCalculator;
-using Acme.SmartSensor.Common.DataModels.Models;
-using Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate.Base;
+using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models;
+using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models.Calculator;
+using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models.Enums;
+using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Models.Enums.Calculator;
+using static DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Utils.SALTCalculator;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate.Base;
 using System.Collections.Generic;
 
-namespace Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate
+namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 {
     /// <summary>
     /// Maps SALT lubricator nameplates to and from the generic NameplateData property list, using
@@ -28,12 +28,9 @@ namespace Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 
             var NameplateData = new NameplateData
             {
-                NameplateProperty =
-                {
                     NameplateMapperHelpers.CreateProperty("SALT_cartridgeCapacity", sensorNameplate.CartridgeSize, _cartridgeCapacityMap)
-                },
-                SensorData = sensorNameplate
             };
+            NameplateData.SensorData = sensorNameplate;
 
             return NameplateData;
         }
@@ -138,19 +135,19 @@ namespace Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 
         private static readonly Dictionary<ReductionFactorPercentage, string> _reductionFactorPercentageMap = new Dictionary<ReductionFactorPercentage, string>()
         {
-            { ReductionFactorPercentage.Value10, "< 10%" },
-            { ReductionFactorPercentage.Value15, "10-15%" },
-            { ReductionFactorPercentage.Value25, "15-25%" },
-            { ReductionFactorPercentage.Value35, "25-35%" },
-            { ReductionFactorPercentage.ValueMore35, "> 35%" }
+            { ReductionFactorPercentage.SmallerThan10, "< 10%" },
+            { ReductionFactorPercentage.Between10And15, "10-15%" },
+            { ReductionFactorPercentage.Between15And25, "15-25%" },
+            { ReductionFactorPercentage.Between25And35, "25-35%" },
+            { ReductionFactorPercentage.GreaterThan35, "> 35%" }
         };
 
         private static readonly Dictionary<ReductionFactorTemperature, string> _reductionFactorTemperatureMap = new Dictionary<ReductionFactorTemperature, string>()
         {
-            { ReductionFactorTemperature.Value75, "75 °C" },
-            { ReductionFactorTemperature.Value75To85, "75-85 °C" },
-            { ReductionFactorTemperature.Value85To110, "85-110 °C" },
-            { ReductionFactorTemperature.ValueMore110, ">110 °C" }
+            { ReductionFactorTemperature.SmallerThan75, "75 °C" },
+            { ReductionFactorTemperature.Between75And85, "75-85 °C" },
+            { ReductionFactorTemperature.Between85And110, "85-110 °C" },
+            { ReductionFactorTemperature.GreaterThan110, ">110 °C" }
         };
 
         /// <summary>
@@ -172,21 +169,21 @@ namespace Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 
         private static readonly Dictionary<OperatingTimePerDay, string> _operatingHoursMap = new Dictionary<OperatingTimePerDay, string>()
         {
-            { OperatingTimePerDay.OperatingTimePerDay8, "8 hours" },
-            { OperatingTimePerDay.OperatingTimePerDay12, "12 hours" },
-            { OperatingTimePerDay.OperatingTimePerDay16, "16 hours" },
-            { OperatingTimePerDay.OperatingTimePerDay24, "24 hours" }
+            { OperatingTimePerDay.Hours8, "8 hours" },
+            { OperatingTimePerDay.Hours12, "12 hours" },
+            { OperatingTimePerDay.Hours16, "16 hours" },
+            { OperatingTimePerDay.Hours24, "24 hours" }
         };
 
         private static readonly Dictionary<WorkingDaysPerWeek, string> _workingDaysMap = new Dictionary<WorkingDaysPerWeek, string>()
         {
-            { WorkingDaysPerWeek.WorkingDaysPerWeek1, "1 day" },
-            { WorkingDaysPerWeek.WorkingDaysPerWeek2, "2 days" },
-            { WorkingDaysPerWeek.WorkingDaysPerWeek3, "3 days" },
-            { WorkingDaysPerWeek.WorkingDaysPerWeek4, "4 days" },
-            { WorkingDaysPerWeek.WorkingDaysPerWeek5, "5 days" },
-            { WorkingDaysPerWeek.WorkingDaysPerWeek6, "6 days" },
-            { WorkingDaysPerWeek.WorkingDaysPerWeek7, "7 days" }
+            { WorkingDaysPerWeek.One, "1 day" },
+            { WorkingDaysPerWeek.Two, "2 days" },
+            { WorkingDaysPerWeek.Three, "3 days" },
+            { WorkingDaysPerWeek.Four, "4 days" },
+            { WorkingDaysPerWeek.Five, "5 days" },
+            { WorkingDaysPerWeek.Six, "6 days" },
+            { WorkingDaysPerWeek.Seven, "7 days" }
         };
 
         /// <summary>

@@ -1,10 +1,10 @@
-using Acme.Connectivity.SDK.Sensors.SmartSensor.Motor.Models;
-using Acme.Connectivity.SDK.Sensors.SmartSensor.Motor.Utils;
-using Acme.SmartSensor.Common.DataModels.Models;
-using Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate.Base;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Motor.Models;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Motor.Utils;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate.Base;
 using System.Collections.Generic;
 
-namespace Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate
+namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 {
     /// <summary>
     /// Maps motor sensor nameplates to and from NameplateData. Electrical values come from
@@ -29,8 +29,6 @@ namespace Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 
             var NameplateData = new NameplateData
             {
-                NameplateProperty =
-                {
                     NameplateMapperHelpers.CreateProperty("Nameplate_Voltage",motorConfig?.Voltage),
                     NameplateMapperHelpers.CreateProperty("Nameplate_Current",motorConfig?.Current),
                     NameplateMapperHelpers.CreateProperty("Nameplate_Speed",motorConfig?.Speed),
@@ -41,9 +39,8 @@ namespace Acme.SmartSensor.Common.SDKUtils.Mappers.Nameplate
                     NameplateMapperHelpers.CreateProperty("Nameplate_DSBearing", sensorNameplate.DsBearing),
                     NameplateMapperHelpers.CreateProperty("Nameplate_NDSBearing", sensorNameplate.NdsBearing),
                     NameplateMapperHelpers.CreateProperty("RatedSlip", (long?)ratedSlip),
-                },
-                SensorData = sensorNameplate
             };
+            NameplateData.SensorData = sensorNameplate;
 
             return NameplateData;
         }
