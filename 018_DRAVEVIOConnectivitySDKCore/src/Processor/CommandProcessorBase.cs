@@ -51,7 +51,8 @@ namespace DRAVEVIO.Connectivity.SDK.Core.Processor
             if (ExecuteOncePerConnection && connectionData?[onceKey] is TOutput earlier)
                 return earlier;
 
-            using (cancellationToken.Register(() => _ = CancelSilentlyAsync()))
+            // CancelAsync runs where the cancellation is caught: a token callback could be
+            // unregistered by this method's own cleanup before it ran.
             {
                 for (var attempt = 1; ; attempt++)
                 {
@@ -70,6 +71,8 @@ namespace DRAVEVIO.Connectivity.SDK.Core.Processor
                     }
                     catch (Exception ex)
                     {
+                        if (ex is OperationCanceledException && cancellationToken.IsCancellationRequested)
+                            await CancelSilentlyAsync();
                         var reported = WrapRestError(ex);
                         if (reported is SensorErrorException sensorError && sensorError.Error is TError error)
                             Listeners.DispatchEvents(p => p.OnError(error));
