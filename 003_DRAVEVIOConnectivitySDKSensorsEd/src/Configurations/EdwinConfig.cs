@@ -6,7 +6,7 @@ using DRAVEVIO.Connectivity.SDK.Core.Model;
 namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Configurations
 {
     /// <summary>
-    /// An Edwin sensor advertises its sensor id, eight digits, as its name.
+    /// An Edwin sensor advertises its sensor id, eight digits, as its name, and no manufacturer data (by which the other families are known).
     /// </summary>
     [RegisterDeviceConfig(nameof(EdwinDeviceType), typeof(EdwinConfig))]
     internal class EdwinConfig : DeviceConfig
@@ -18,7 +18,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Configurations
         public override bool IsDeviceTypeMatching(object discoveredDevice)
         {
             var name = (discoveredDevice as IBleDevice)?.Name;
-            return name != null && name.Length == SensorIdLength && name.All(char.IsDigit);
+            return name != null && name.Length == SensorIdLength && name.All(char.IsDigit) && (discoveredDevice as IBleDevice).AdvertisementRecords?.Any(a => a.Type == Core.CommunicationTypes.Bluetooth.Contracts.Args.BleAdvertisementRecordType.MANUFACTURER_SPECIFIC_DATA) != true;
         }
 
         public override Device ResolveDeviceModel(object discoveredDevice)

@@ -12,6 +12,7 @@ using DRAVEVIO.Connectivity.SDK.Sensors.Gateway.Cassia.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Pump.Configurations;
 using Xunit;
 
 namespace DRAVEVIO.SmartSensor.Tests.Sdk
@@ -40,7 +41,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Same(CoMoMotorDeviceType.Instance, found["10150003"].DeviceType);
             Assert.Same(CoMoPumpDeviceType.Instance, found["10150004"].DeviceType);
             Assert.Same(HandHeldDeviceType.Instance, found["10150010"].DeviceType);
-            Assert.Equal(7, found.Count);
+            Assert.Same(PumpSensorDeviceType.Instance, found["20250001"].DeviceType);
+            Assert.Equal(9, found.Count);
         }
     }
 }

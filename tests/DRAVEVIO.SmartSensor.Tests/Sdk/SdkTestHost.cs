@@ -28,6 +28,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             get
             {
                 ConnectivitySdk.Init(null);
+                if (!(ConnectivityCoreSdk.BleRadio is SimulatedBleRadio))
+                    ConnectivityCoreSdk.Init(ConnectivityCoreSdk.PlatformServices, new SimulatedBleRadio(System.IO.Path.Combine(AppContext.BaseDirectory, "Data", "sensors.json")));
                 return (SimulatedBleRadio)ConnectivityCoreSdk.BleRadio;
             }
         }
