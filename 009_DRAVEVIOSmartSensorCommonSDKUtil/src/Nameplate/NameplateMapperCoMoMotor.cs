@@ -36,7 +36,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
             var nameplate = GetSelectedMotorConfig(sensorNameplate);
             // Rated slip is derived from the line frequency and rated speed and is only shown
             // here; the reverse mapping does not read it back.
-            var ratedSlip = SmartSensorMotorCalculator.CalculateSlipRPM(nameplate.LineFrequency, nameplate.Speed);
+            var ratedSlip = nameplate != null ? SmartSensorMotorCalculator.CalculateSlipRPM(nameplate.LineFrequency, nameplate.Speed) : (int?)null;
 
             var nameplateData = new NameplateData
             {

@@ -1,11 +1,17 @@
 using System.Collections.Generic;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.Gateway.Cassia.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.GenericMachine.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Motor.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Pump.Configurations;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.SDKUtils.Constants;
@@ -22,16 +28,24 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Utils
         private static readonly Dictionary<string, SensorTypeKey> _deviceTypeKeys = new Dictionary<string, SensorTypeKey>
         {
             { nameof(CoMoGenericDeviceType), SensorTypeKey.CoMoBaseGeneric },
+            { nameof(CoMoMotorDeviceType), SensorTypeKey.CoMoBaseMotor },
+            { nameof(CoMoPumpDeviceType), SensorTypeKey.CoMoBasePump },
             { nameof(CoMoOGDeviceType), SensorTypeKey.CoMoOGWimon },
             { nameof(EdwinDeviceType), SensorTypeKey.Edwin },
             { nameof(MSRDeviceType), SensorTypeKey.MachSenseRMotor },
             { nameof(GatewayCassiaDeviceType), SensorTypeKey.GatewayCassia },
+            { nameof(HandHeldDeviceType), SensorTypeKey.HandHeld },
+            { nameof(SmartSensorMotorDeviceType), SensorTypeKey.SmartSensor },
+            { nameof(PumpSensorDeviceType), SensorTypeKey.Pump },
+            { nameof(GenericMachineDeviceType), SensorTypeKey.GenericMachine },
             { DeviceConstants.DFUDeviceType.ID, SensorTypeKey.Dfu },
         };
 
         private static readonly Dictionary<SensorTypeKey, SensorTypeKey> _coMoLightKeys = new Dictionary<SensorTypeKey, SensorTypeKey>
         {
             { SensorTypeKey.CoMoBaseGeneric, SensorTypeKey.CoMoLightGeneric },
+            { SensorTypeKey.CoMoBaseMotor, SensorTypeKey.CoMoLightMotor },
+            { SensorTypeKey.CoMoBasePump, SensorTypeKey.CoMoLightPump },
         };
 
         public static SensorType[] GetCommissionableSensorTypes()

@@ -23,7 +23,7 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Basic
 
         public static long GetUtcEpochSecondsNow() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
-        public static long GetUtcEpochSecondsFrom(DateTime dateTime) => new DateTimeOffset(dateTime.ToUniversalTime()).ToUnixTimeSeconds();
+        public static long GetUtcEpochSecondsFrom(this DateTime dateTime) => new DateTimeOffset(dateTime.ToUniversalTime()).ToUnixTimeSeconds();
 
         public static DayOfWeek NextDay(DayOfWeek day) => (DayOfWeek)(((int)day + 1) % 7);
 
