@@ -20,12 +20,12 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
     {
         public AssetTypeApiProfile()
         {
-            CreateMap<AssetTypeDTO, AssetType>();
+            CreateMap<AssetTypeDTO, DataModels.Responses.AssetType>();
             CreateMap<PackageDropDTO, PackageDrop>();
             CreateMap<PackageDropAssetTypeDTO, PackageDropAssetType>();
             CreateMap<PackageDropAssetPropertyDTO, PackageDropAssetProperty>();
             CreateMap<PackageDropSensorTypeDTO, SensorTypeResponse>();
-            CreateMap<MeasurementTypeDTO, MeasurementType>();
+            CreateMap<MeasurementTypeDTO, DataModels.Responses.MeasurementType>();
             CreateMap<PackageDropConfigurationProfileDTO, ConfigurationProfile>();
             CreateMap<SensorPropertyValueResponseDTO, SensorPropertyValueResponse>();
             CreateMap<AssetPropertySuggestedValueDTO, AssetPropertySuggestedValue>();

@@ -9,7 +9,7 @@ using Device = DRAVEVIO.DataTransferObjects.Device;
 using DRAVEVIO.DataTransferObjects.Device;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using System;
-using DRAVEVIO.SmartSensor.Common.Network.Apis.Service;
+using DRAVEVIO.SmartSensor.Common.Network.Service.Apis;
 
 namespace DRAVEVIO.SmartSensor.Common.Network.Apis
 {

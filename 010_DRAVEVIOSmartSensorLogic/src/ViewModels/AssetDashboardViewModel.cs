@@ -282,7 +282,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         {
             // Forbidden is treated as losing access to the asset. The popup shows once per page,
             // and closing it returns to the asset list.
-            if (apiError.ErrorCode == System.Net.HttpStatusCode.Forbidden)
+            if (apiError.ErrorCode == ApiErrorCode.Forbidden)
             {
                 if (!_assetAccessDenied)
                 {

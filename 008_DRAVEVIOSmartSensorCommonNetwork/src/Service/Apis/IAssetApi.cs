@@ -1,7 +1,7 @@
 using DRAVEVIO.DataTransferObjects.Asset;
 using DRAVEVIO.DataTransferObjects.Enumerations;
 using DRAVEVIO.DataTransferObjects.Sensor;
-using DRAVEVIO.SmartSensor.Common.Network.Apis.Service.Helpers;
+using DRAVEVIO.SmartSensor.Common.Network.Service.Apis.Helpers;
 using Refit;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using DRAVEVIO.DataTransferObjects.User;
 using Refit;
-using DRAVEVIO.SmartSensor.Common.Network.Apis.Service.Helpers;
+using DRAVEVIO.SmartSensor.Common.Network.Service.Apis.Helpers;
 
 namespace DRAVEVIO.SmartSensor.Common.Network.Service.Apis
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.DataTransferObjects.Firmware;
-using DRAVEVIO.SmartSensor.Common.Network.Apis.Service.Helpers;
+using DRAVEVIO.SmartSensor.Common.Network.Service.Apis.Helpers;
 using Refit;
 
 namespace DRAVEVIO.SmartSensor.Common.Network.Service.Apis

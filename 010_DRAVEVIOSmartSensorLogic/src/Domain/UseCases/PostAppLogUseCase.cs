@@ -56,7 +56,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 OsVersion = DeviceParameterUtils.GetOsVersion(),
                 AppVersion = DeviceParameterUtils.GetAppVersion(),
                 DeviceUID = DeviceParameterUtils.GetDeviceUid(),
-                AppBuildType = BuildConfigurationType.Release.ToString(),
+                AppBuildType = Configuration.BuildConfiguration.ToString(),
             };
 
             if (parameters.AttachLogFile)

@@ -54,7 +54,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Sync.Tasks
                 OsVersion = DeviceParameterUtils.GetOsVersion(),
                 AppVersion = DeviceParameterUtils.GetAppVersion(),
                 DeviceUID = DeviceParameterUtils.GetDeviceUid(),
-                AppBuildType = BuildConfigurationType.UatRelease.ToString()
+                AppBuildType = Configuration.BuildConfiguration.ToString()
             };
 
             await InvokeApiAsync(jobName, AppLogApi.PostAppLog(request));

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Common.Network.Error;
+
+namespace DRAVEVIO.SmartSensor.Common.Network
+{
+    /// <summary>
+    /// Runs API calls with the session's token. A failure goes to the registered error handlers
+    /// first, then to the call's OnFailure; a 401 ends the session (OnSessionChanged(null)).
+    /// </summary>
+    public class ApiInvoker : IApiInvoker
+    {
+        private readonly ISessionStore _sessionStore;
+        private readonly IConnectivityManager _connectivityManager;
+        private readonly List<IApiErrorHandler> _errorHandlers = new List<IApiErrorHandler>();
+
+        public ApiInvoker(ISessionStore sessionStore, IConnectivityManager connectivityManager)
+        {
+            _sessionStore = sessionStore;
+            _connectivityManager = connectivityManager;
+        }
+
+        public async Task<T> InvokeAsync<T>(IApiCall<T> apiCall)
+        {
+            var call = (ApiCall<T>)apiCall;
+            ApiError error;
+            try
+            {
+                if (!_connectivityManager.IsNetworkAvailable())
+                    throw new System.Net.Http.HttpRequestException("Network not available");
+                ApiSettings.AuthToken.Value = _sessionStore.AuthSession?.AuthToken;
+                var result = await call.Body();
+                call.Success?.Invoke(result);
+                return result;
+            }
+            catch (Exception exception)
+            {
+                error = ApiError.From(exception);
+            }
+
+            if (error.ErrorCode == ApiErrorCode.NetworkError && call.SucceedsOffline)
+            {
+                call.Success?.Invoke(default);
+                return default;
+            }
+            if (error.ErrorCode == ApiErrorCode.Unauthorized && _sessionStore.AuthSession != null)
+                _sessionStore.ClearSession();
+
+            if (!_errorHandlers.ToList().Any(h => h.OnApiCallFailure(call, error)))
+                call.Failure?.Invoke(error);
+            return default;
+        }
+
+        public void AddApiErrorHandler(IApiErrorHandler handler) => _errorHandlers.Add(handler);
+
+        public void RemoveApiErrorHandler(IApiErrorHandler handler) => _errorHandlers.Remove(handler);
+    }
+}
