@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using DRAVEVIO.SmartSensor.Common.Network;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Configurations;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 
 namespace DRAVEVIO.SmartSensor.Logic
@@ -26,6 +28,8 @@ namespace DRAVEVIO.SmartSensor.Logic
         public void Start()
         {
             LoadParts();
+            Configuration.SetHostingLocation(HostingLocation.Global);
+            ApiSettings.SetApiUrl(Configuration.ApiUrl);
             DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>();
         }
 

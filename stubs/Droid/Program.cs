@@ -15,6 +15,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid
 
         public static void Main()
         {
+            if (Environment.GetEnvironmentVariable(Common.Network.ApiSettings.ApiUrlVariable) == null)
+                Environment.SetEnvironmentVariable(Common.Network.ApiSettings.ApiUrlVariable, Cloud.Stub.CloudStub.Start().Url);
             var activity = new MainActivity();
             var input = new Thread(() => ReadLines(activity)) { IsBackground = true };
             MainLoop.Current.Run(() =>

@@ -26,7 +26,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis.Base
             CreateMap<DtoSensorType, SensorType>().ConvertUsing(s => s == DtoSensorType.HandHeld ? SensorType.HandHeld : (SensorType)(int)s);
             CreateMap<SensorType, DtoSensorType>().ConvertUsing(s => s == SensorType.HandHeld ? DtoSensorType.HandHeld : (DtoSensorType)(int)s);
             CreateMap<DRAVEVIO.DataTransferObjects.SensorType.SensorTypeDTO, SensorType>().ConvertUsing((s, d, c) => c.Mapper.Map<SensorType>(s.sensorTypeID));
-            CreateMap<HealthStatusDTO, DataModels.Enums.AssetHealthStatus>().ConvertUsing(s => (DataModels.Enums.AssetHealthStatus)s.healthCode);
+            CreateMap<HealthStatusDTO, DataModels.Enums.AssetHealthStatus>().ConvertUsing(s => s == null ? default : (DataModels.Enums.AssetHealthStatus)s.healthCode);
 
             CreateMap<AssetExtendedResponseDTO, AssetExtendedResponse>();
             CreateMap<SensorDetailsResponseDTO, SensorDetailsResponse>();

@@ -1,0 +1,150 @@
+// Stand-in replacement of the cloud REST API: the routes of the app's Refit interfaces.
+using System;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+
+namespace DRAVEVIO.Cloud.Stub
+{
+    public sealed partial class CloudStub
+    {
+        private const int OrganizationId = 1;
+
+        private void AddRoutes()
+        {
+            Route("POST", "/Auth/BearerOAuth2", SignIn);
+            Route("GET", "/Auth/UTCTime", r => new JsonObject { ["utcTime"] = DateTime.UtcNow });
+
+            Route("GET", "/Asset", r => Items("asset").DeepClone());
+            Route("POST", "/Asset", r => AddAsset(r.Body));
+            Route("GET", "/Asset/{id}", r => Find("asset", "assetID", r["id"]));
+            Route("PUT", "/Asset/{id}", r => Merge(Find("asset", "assetID", r["id"]), r.Body));
+            Route("DELETE", "/Asset/{id}", r => Remove("asset", Find("asset", "assetID", r["id"])));
+            Route("PUT", "/Asset/Sensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
+            Route("DELETE", "/Asset/Sensor/{id}", r => Find("asset", "assetID", r["id"])["sensor"] = null);
+            Route("PUT", "/Asset/Favorite/{id}", r => Find("asset", "assetID", r["id"])["isFavorite"] = true);
+            Route("DELETE", "/Asset/Favorite/{id}", r => Find("asset", "assetID", r["id"])["isFavorite"] = false);
+            Route("PUT", "/Asset/Group/{id}", r => Find("asset", "assetID", r["id"])["assetGroupID"] = r.Body?["assetGroupID"]?.DeepClone());
+            Route("PUT", "/Asset/Responsible/{id}", r => Find("asset", "assetID", r["id"])["assetResponsibleID"] = 1);
+            Route("POST", "/Asset/ReplaceSensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
+            Route("PUT", "/Asset/Firmware/{id}", r => UpdateFirmware(Find("asset", "assetID", r["id"]), r["firmwareVersion"]));
+            Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
+            Route("GET", "/AssetGroup", r => Items("assetGroup").DeepClone());
+            Route("GET", "/AssetType", r => Items("assetType").DeepClone());
+            Route("GET", "/AssetType/PackageDrop", r => new JsonObject { ["assetTypes"] = Items("assetType").DeepClone() });
+
+            Route("GET", "/EventLog", r => Items("event").DeepClone());
+            Route("POST", "/EventLog", r => Add("event", "eventLogID", r.Body));
+            Route("GET", "/Firmware/Details", r => Items("firmware").DeepClone());
+            Route("GET", "/Measurement/Unit", r => Items("measurementUnit").DeepClone());
+            Route("POST", "/Measurement", r => Add("measurement", "measurementID", r.Body));
+            Route("GET", "/Measurement/Value", r => new JsonArray(Items("measurement").Where(m => m["assetID"]?.ToString() == r["assetID"]).Select(m => m.DeepClone()).ToArray()));
+            Route("DELETE", "/Notification/User/Broadcast/{id}", r => Remove("broadcast", Find("broadcast", "broadcastMessageID", r["id"])));
+
+            Route("GET", "/Plant", r => Items("plant").DeepClone());
+            Route("POST", "/Plant", r => Add("plant", "plantID", r.Body));
+            Route("GET", "/Site/Nearby", r => Items("plant").DeepClone());
+
+            Route("GET", "/User/OrganizationHistory", r => new JsonArray(new JsonObject { ["organizationID"] = OrganizationId, ["organizationName"] = "Organization" }));
+            Route("POST", "/User/Delete", r => _tokens.Remove(r.Token));
+            Route("GET", "/UserProfile", r => Profile().DeepClone());
+            Route("PUT", "/UserProfile", r => Merge(Profile(), r.Body));
+            Route("POST", "/UserProfile", r => Profile()["preferredUnitStandard"] = r["standard"]);
+
+            Route("GET", "/Sensor", r => Sensor(r["sensorIdentifier"], null, false));
+            Route("POST", "/Sensor/AID", r => SetSensorProperty(r.Body, "AuthenticationID"));
+            Route("POST", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
+            Route("PUT", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
+            Route("PUT", "/Sensor/Firmware", r => Sensor(r.Body?["sensorIdentifier"]?.ToString(), r.Body?["sensorTypeID"], true)["firmwareVersion"] = r.Body?["value"]?.DeepClone());
+            Route("POST", "/Sensor/Feature", r => Add("sensorFeature", "sensorFeatureRequestID", r.Body));
+            Route("POST", "/TimeBasedAnalytics/RawData", r => Add("rawData", "rawDataID", r.Body));
+            Route("POST", "/AppLog", r => Add("appLog", "appLogID", r.Body));
+
+            Route("GET", "/Device/AppVersion", r => new JsonObject { ["latestVersion"] = r["currentAppVersion"] });
+            Route("POST", "/Device/Register", r => Add("device", "deviceID", r.Body));
+            Route("GET", "/Device/Configuration/{uid}", r => Find("deviceConfiguration", "deviceUID", r["uid"]));
+            Route("PUT", "/Device/Configuration/{uid}", r => Add("deviceConfiguration", "deviceConfigurationID", new JsonObject { ["deviceUID"] = r["uid"], ["properties"] = r.Body?.DeepClone() }));
+            Route("POST", "/Device/Gateway", r => Add("gateway", "deviceID", Merge(new JsonObject { ["organizationID"] = OrganizationId, ["sensors"] = new JsonArray() }, r.Body)));
+            Route("GET", "/Device/Gateway", r => Items("gateway").DeepClone());
+            Route("GET", "/Device/Gateway/Sensor", r => Items("gateway").DeepClone());
+        }
+
+        /// <summary>
+        /// Any credentials get a token; its payload carries the user's claims as the app reads them.
+        /// </summary>
+        private JsonNode SignIn(Request request)
+        {
+            var user = request.Body?["clientId"]?.ToString() ?? "user";
+            var claims = new JsonObject
+            {
+                ["UserID"] = "1", ["UserName"] = user, ["FirstName"] = user, ["LastName"] = "",
+                ["OrganizationID"] = OrganizationId.ToString(), ["OrganizationName"] = "Organization", ["IsOrganizationAdmin"] = "true"
+            };
+            string Encode(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            var token = $"{Encode("{\"alg\":\"none\"}")}.{Encode(claims.ToJsonString())}.{Guid.NewGuid():N}";
+            _tokens.Add(token);
+            return new JsonObject { ["accessToken"] = token, ["tokenType"] = "Bearer", ["expiresIn"] = 3600, ["refreshToken"] = Guid.NewGuid().ToString("N"), ["scope"] = request.Body?["scope"]?.DeepClone() };
+        }
+
+        private JsonNode AddAsset(JsonNode body)
+        {
+            var asset = Add("asset", "assetID", AssetWithSensor(body));
+            asset["organizationID"] = OrganizationId;
+            asset["createdOn"] = DateTime.UtcNow;
+            return asset;
+        }
+
+        /// <summary>
+        /// An add request names the sensor by sensorIdentifier; the stored asset carries it as its sensor.
+        /// </summary>
+        private JsonObject AssetWithSensor(JsonNode body)
+        {
+            var asset = body?.DeepClone().AsObject() ?? new JsonObject();
+            var sensorId = asset["sensorIdentifier"]?.ToString();
+            if (sensorId != null)
+            {
+                if (Items("asset").OfType<JsonObject>().Any(a => a["sensor"]?["sensorIdentifier"]?.ToString() == sensorId && a["assetID"]?.ToString() != asset["assetID"]?.ToString()))
+                    throw new StubException(HttpStatusCode.Conflict, "AlreadyAssigned", $"Sensor {sensorId} is assigned to another asset");
+                asset["sensor"] = new JsonObject { ["sensorIdentifier"] = sensorId, ["firmwareVersion"] = asset["firmwareVersion"]?.DeepClone() };
+            }
+            return asset;
+        }
+
+        private static JsonNode UpdateFirmware(JsonObject asset, string firmwareVersion)
+        {
+            asset["firmwareVersion"] = firmwareVersion;
+            return new JsonObject { ["updateAvailable"] = false, ["firmwareVersion"] = firmwareVersion };
+        }
+
+        private JsonNode Remove(string collection, JsonObject item)
+        {
+            Items(collection).Remove(item);
+            return null;
+        }
+
+        private JsonObject Profile() =>
+            Items("userProfile").OfType<JsonObject>().FirstOrDefault() ?? Add("userProfile", "userProfileID", new JsonObject());
+
+        private JsonObject Sensor(string sensorIdentifier, JsonNode sensorTypeId, bool create)
+        {
+            var sensor = Items("sensor").OfType<JsonObject>().FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == sensorIdentifier);
+            if (sensor == null && !create)
+                throw new StubException(HttpStatusCode.NotFound, "SENSOR_ID_DOES_NOT_EXIST", $"Sensor {sensorIdentifier} is not registered");
+            return sensor ?? Add("sensor", "sensorID", new JsonObject
+            {
+                ["sensorIdentifier"] = sensorIdentifier,
+                ["sensorType"] = new JsonObject { ["sensorTypeID"] = sensorTypeId?.DeepClone() },
+                ["properties"] = new JsonArray()
+            });
+        }
+
+        private JsonNode SetSensorProperty(JsonNode body, string key)
+        {
+            var properties = Sensor(body?["sensorIdentifier"]?.ToString(), body?["sensorTypeID"], true)["properties"].AsArray();
+            properties.Remove(properties.FirstOrDefault(p => p["propertyKey"]?.ToString() == key));
+            properties.Add(new JsonObject { ["propertyKey"] = key, ["propertyValue"] = body?["value"]?.DeepClone() });
+            return null;
+        }
+    }
+}
