@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using DRAVEVIO.SmartSensor.Common.Network;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Configurations;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb;
 
@@ -29,6 +31,8 @@ namespace DRAVEVIO.SmartSensor.Logic
             LoadParts();
             // Not awaited: repository calls wait until the database is ready.
             _ = DatabaseHelper.InitializeAsync();
+            Configuration.SetHostingLocation(HostingLocation.Global);
+            ApiSettings.SetApiUrl(Configuration.ApiUrl);
             DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>();
         }
 
