@@ -2,6 +2,7 @@
 // (or a script on standard input) act on the screen; each change of the screen is printed.
 using System;
 using System.Threading;
+using DRAVEVIO.MsrDevice.Stub;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 
 namespace DRAVEVIO.SmartSensor.Apps.Droid
@@ -15,6 +16,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid
 
         public static void Main()
         {
+            if (Environment.GetEnvironmentVariable(MsrDeviceStub.UrlVariable) == null)
+                Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, new MsrDeviceStub().Start());
             var activity = new MainActivity();
             var input = new Thread(() => ReadLines(activity)) { IsBackground = true };
             MainLoop.Current.Run(() =>
