@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using DRAVEVIO.Connectivity.SDK.Core.Command;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Commands;
 using DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Configurations;
@@ -105,10 +106,10 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Edwin
             return Device.Create(sensor, EdwinDeviceType.Instance, sensor.Id, null);
         }
 
-        public void OnSelfTestRead(EdwinSelfTestData selfTest) => _events.Add($"SelfTest {selfTest.Index}");
-        public void OnRawDataProgress(int received, int total) => _events.Add($"Progress {received}/{total}");
-        public void OnRawDataEnd(EdwinRawData rawData) => _events.Add("RawDataEnd");
-        public void OnError(EdwinError error) => _errors.Add(error);
-        public void OnFail(Exception exception) => _failure = exception;
+        void IReadSelfTestListener.OnSelfTestRead(EdwinSelfTestData selfTest) => _events.Add($"SelfTest {selfTest.Index}");
+        void IReadRawDataListener.OnRawDataProgress(int received, int total) => _events.Add($"Progress {received}/{total}");
+        void IReadRawDataListener.OnRawDataEnd(EdwinRawData rawData) => _events.Add("RawDataEnd");
+        void IDeviceCommandListener<EdwinError>.OnError(EdwinError error) => _errors.Add(error);
+        void IDeviceCommandListener.OnFail(Exception exception) => _failure = exception;
     }
 }
