@@ -8,6 +8,8 @@ namespace DRAVEVIO.SmartSensor.UI.Phone
         protected override void Load(ContainerBuilder builder)
         {
             builder.RegisterType<NavigationManager>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<PopupManager>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<Localization>().AsImplementedInterfaces().SingleInstance();
         }
     }
 }

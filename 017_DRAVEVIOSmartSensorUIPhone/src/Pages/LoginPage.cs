@@ -1,13 +1,8 @@
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
-using Xamarin.Forms;
 
 namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
 {
-    public class LoginPage : ContentPage, ILoginPage
+    public class LoginPage : GenericPage, ILoginPage
     {
-        public LoginPage()
-        {
-            Title = "Login";
-        }
     }
 }
