@@ -13,6 +13,11 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid
         /// </summary>
         private static readonly TimeSpan SettleTime = TimeSpan.FromMilliseconds(300);
 
+        /// <summary>
+        /// A button that a scripted line taps may take this long to appear.
+        /// </summary>
+        private static readonly TimeSpan ButtonWaitTime = TimeSpan.FromSeconds(10);
+
         public static void Main()
         {
             var activity = new MainActivity();
@@ -35,15 +40,25 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid
                 line = Console.ReadLine()?.Trim();
                 if (string.IsNullOrEmpty(line))
                     continue;
-                MainLoop.Current.Invoke(() =>
+                var done = true;
+                var waitUntil = DateTime.UtcNow + ButtonWaitTime;
+                do
                 {
-                    if (line == "pause")
-                        activity.OnPause();
-                    else if (line == "back")
-                        activity.OnBackPressed();
-                    else if (line != "quit" && !Screen.Do(line))
-                        Console.WriteLine($"(nothing on the screen matches \"{line}\")");
-                });
+                    if (!done)
+                        Thread.Sleep(100);
+                    MainLoop.Current.Invoke(() =>
+                    {
+                        if (line == "pause")
+                            activity.OnPause();
+                        else if (line == "back")
+                            activity.OnBackPressed();
+                        else if (line != "quit")
+                            done = Screen.Do(line);
+                    });
+                }
+                while (!done && (line.StartsWith("tap ") || line.StartsWith("answer ")) && DateTime.UtcNow < waitUntil);
+                if (!done)
+                    Console.WriteLine($"(nothing on the screen matches \"{line}\")");
             }
             while (line != null && line != "quit");
             MainLoop.Current.Invoke(activity.OnDestroy);

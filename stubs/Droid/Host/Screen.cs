@@ -1,16 +1,17 @@
 // Android host stand-in: the phone's screen and touch, as text. Prints the current page and popup
-// (titles, labels, entries, buttons) and carries out typed lines on them.
+// (titles, labels, entries, pickers, buttons) and carries out typed lines on the one on top.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
 using Xamarin.Forms;
 
 namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
 {
     public static class Screen
     {
-        public const string Help = "tap <button> | type <entry> = <text> | back | pause | quit";
+        public const string Help = "tap <button> | answer <popup button> | type <entry or picker> = <text> | menu | back | pause | quit";
 
         /// <summary>
         /// The popup on top when one is shown, else the current page.
@@ -29,10 +30,20 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
 
         public static string Render()
         {
-            var page = Top;
-            if (page == null)
+            var main = Application.Current?.MainPage;
+            if (main == null)
                 return string.Empty;
-            var text = new StringBuilder($"== {page.Title} ==\n");
+            var text = new StringBuilder();
+            Append(text, "==", (main as NavigationPage)?.CurrentPage ?? main);
+            var popup = main.Navigation.ModalStack.LastOrDefault();
+            if (popup != null)
+                Append(text, "--", popup);
+            return text.ToString();
+        }
+
+        private static void Append(StringBuilder text, string frame, Page page)
+        {
+            text.AppendLine($"{frame} {page.Title} {frame}");
             foreach (var element in Elements(page))
             {
                 switch (element)
@@ -41,14 +52,16 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
                         text.AppendLine(label.Text);
                         break;
                     case Entry entry:
-                        text.AppendLine($"[{entry.Placeholder}: {entry.Text}]");
+                        text.AppendLine($"[{entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}]");
+                        break;
+                    case Picker picker:
+                        text.AppendLine($"[{picker.Title}: {picker.SelectedItem}] ({string.Join(" | ", picker.Items)})");
                         break;
                     case Button button when button.IsVisible:
                         text.AppendLine($"<{button.Text}>");
                         break;
                 }
             }
-            return text.ToString();
         }
 
         /// <summary>
@@ -57,19 +70,28 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
         public static bool Do(string line)
         {
             var page = Top;
-            if (line.StartsWith("tap "))
+            if (line.StartsWith("tap ") || line.StartsWith("answer "))
             {
-                var button = Elements(page).OfType<Button>().FirstOrDefault(b => Matches(b.Text, line.Substring(4)));
+                var button = Elements(page).OfType<Button>().FirstOrDefault(b => b.IsVisible && Matches(b.Text, line.Substring(line.IndexOf(' ') + 1)));
                 button?.Command?.Execute(button.CommandParameter);
                 return button != null;
             }
             if (line.StartsWith("type ") && line.Contains(" = "))
             {
                 var name = line.Substring(5, line.IndexOf(" = ") - 5);
+                var value = line.Substring(line.IndexOf(" = ") + 3);
                 var entry = Elements(page).OfType<Entry>().FirstOrDefault(e => Matches(e.Placeholder, name));
                 if (entry != null)
-                    entry.Text = line.Substring(line.IndexOf(" = ") + 3);
-                return entry != null;
+                    entry.Text = value;
+                var picker = Elements(page).OfType<Picker>().FirstOrDefault(p => Matches(p.Title, name));
+                if (picker != null)
+                    picker.SelectedIndex = picker.Items.ToList().FindIndex(i => Matches(i, value));
+                return entry != null || picker?.SelectedIndex >= 0;
+            }
+            if (line == "menu")
+            {
+                DependencyManager.Resolve<INavigationManager>().ShowNavigationMenu();
+                return true;
             }
             if (line == "back")
             {

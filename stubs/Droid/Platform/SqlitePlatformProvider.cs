@@ -11,7 +11,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Platform
 
         public string GetCacheDatabasePath() => Path.Combine(GetDataFolder(), "SmartSensorCache.db3");
 
-        private static string GetDataFolder()
+        internal static string GetDataFolder()
         {
             var folder = Environment.GetEnvironmentVariable("DRAVEVIO_DATA_DIR");
             if (string.IsNullOrEmpty(folder))

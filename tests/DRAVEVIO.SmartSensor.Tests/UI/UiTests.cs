@@ -1,0 +1,105 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using System.Threading.Tasks;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Utils;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using Xunit;
+
+namespace DRAVEVIO.SmartSensor.Tests.UI
+{
+    public class UiTests
+    {
+        /// <summary>
+        /// The shape of the callers' BarcodeScanParameters, which the barcode page reads by name.
+        /// </summary>
+        private class ScanParameters
+        {
+            public string Title { get; set; }
+
+            public Action<string> ScanEndAction { get; set; }
+
+            public string QRCode { get; set; }
+        }
+
+        public UiTests() => HostedApp.Start();
+
+        [Fact]
+        public async Task BarcodePageHandsManualEntryToScanEndAction()
+        {
+            string scanned = null;
+            var navigation = DependencyManager.Resolve<INavigationManager>();
+            await navigation.GoPageAsync<IBarcodeScanPage>(new ScanParameters { Title = "Serial number", ScanEndAction = code => scanned = code });
+
+            Assert.StartsWith("== Serial number ==", Do("type Code = 1234ABCD"));
+            Do("tap Done");
+            await navigation.GoBackAsync();
+
+            Assert.Equal("1234ABCD", scanned);
+            Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
+        }
+
+        [Fact]
+        public void BackClosesPageAndHandsItsDataToClosedCallback()
+        {
+            object returned = null;
+            var parameters = new ScanParameters();
+            DependencyManager.Resolve<INavigationManager>().GoPageAsync<IBarcodeScanPage>(parameters, data => returned = data).Wait();
+
+            Do("type Code = QR-42");
+            Do("tap Done");
+            WaitFor(() => returned != null);
+
+            Assert.Same(parameters, returned);
+            Assert.Equal("QR-42", parameters.QRCode);
+            Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
+        }
+
+        [Fact]
+        public void PopupButtonGivesDialogResult()
+        {
+            DialogResult? result = null;
+            DependencyManager.Resolve<IPopupManager>().ShowMessageAsync("Delete", "Delete the asset?", "Cancel", "Delete", r => result = r).Wait();
+
+            Assert.Contains("-- Delete --\nDelete the asset?\n<Cancel>\n<Delete>", Do("answer Delete"));
+            WaitFor(() => result != null);
+
+            Assert.Equal(DialogResult.Confirm, result);
+            Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
+        }
+
+        [Fact]
+        public void LocalizationAnswersKeysAndFormats()
+        {
+            var localization = DependencyManager.Resolve<ILocalization>();
+
+            Assert.Equal("OK", localization.GetString("Button_OK"));
+            Assert.Equal("Reading measurement 3 of 10", string.Format(localization.GetString("SmartSensorEvent_ReadingMeasurementValue"), 3, 10));
+            Assert.Equal("1 day 2 hours", DateDisplayUtils.TimeSpanToReadableText(TimeSpan.FromHours(26), false));
+            Assert.Null(localization.GetString("NoSuchKey"));
+        }
+
+        /// <summary>
+        /// Carries out a typed line on the UI thread and returns the screen as it was before.
+        /// </summary>
+        private static string Do(string line)
+        {
+            string screen = null;
+            MainLoop.Current.Invoke(() =>
+            {
+                screen = Screen.Render();
+                Assert.True(Screen.Do(line), line);
+            });
+            return screen;
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(5))
+                Thread.Sleep(20);
+        }
+    }
+}
