@@ -154,5 +154,21 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils
             w.Write(CoMoSensorUtils.ComputeChecksum(w.ToArray()));
             return w.ToArray();
         }
+
+        /// <summary>
+        /// The raw data read when the caller gives no request: 8192 samples of each accelerometer.
+        /// </summary>
+        internal static CoMoRawDataRequest BuildDefaultRawDataRequest()
+        {
+            return new CoMoRawDataRequest
+            {
+                SimultaneousRequest = new CoMoRawDataSimultaneousRequest
+                {
+                    AccelerometerRequest = new CoMoRawDataAccRequest { SamplingRate = 1660, SampleCount = 8192, Range = 4 },
+                    HwSyncBatteryReadRequest = new CoMoHwSyncBatteryReadRequest()
+                },
+                Accelerometer2Request = new CoMoRawDataAccRequest { SamplingRate = 6660, SampleCount = 8192, Range = 16 }
+            };
+        }
     }
 }

@@ -1,15 +1,8 @@
-using System.Collections.Generic;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Models;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Listeners
 {
-    public interface IReadTrendListener : ICoMoProcessorListener
+    public interface IReadTrendListener : Base.Listeners.IReadTrendListener<CoMoMotorTrendData>
     {
-        void OnTrendStart(int expectedCount);
-
-        void OnTrendProgress(int current, int total);
-
-        void OnTrendEnd(IEnumerable<CoMoMotorTrendData> trends);
     }
 }

@@ -1,10 +1,8 @@
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Models;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Listeners
 {
-    public interface IReadTrendOnDemandListener : ICoMoProcessorListener
+    public interface IReadTrendOnDemandListener : Base.Listeners.IReadTrendOnDemandListener<CoMoMotorTrendData>
     {
-        void OnTrendOnDemandRead(CoMoMotorTrendData trend);
     }
 }

@@ -1,6 +1,8 @@
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
+
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Models
 {
-    public class CoMoMotorNameplate
+    public class CoMoMotorNameplate : CoMoNameplateBase
     {
         public MotorType MotorType { get; set; }
 
@@ -18,10 +20,5 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Models
         /// 1 to 3: the configuration the motor runs at.
         /// </summary>
         public byte SelectedMotorConfig { get; set; } = 1;
-
-        /// <summary>
-        /// Set only when the sensor reported that no nameplate exists.
-        /// </summary>
-        public bool NoNameplateSet { get; internal set; }
     }
 }

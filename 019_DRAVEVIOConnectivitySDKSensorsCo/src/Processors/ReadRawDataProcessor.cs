@@ -1,7 +1,7 @@
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Utils;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Processors
 {
@@ -9,6 +9,6 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Processors
     {
         public ReadRawDataProcessor(BluetoothTransporter transporter) : base(transporter) { }
 
-        protected override CoMoRawDataRequest GetDefaultRequest(string hardwareType) => CoMoMotorEncoder.BuildDefaultRawDataRequest();
+        protected override CoMoRawDataRequest GetDefaultRequest(string hardwareType) => CoMoEncoder.BuildDefaultRawDataRequest();
     }
 }

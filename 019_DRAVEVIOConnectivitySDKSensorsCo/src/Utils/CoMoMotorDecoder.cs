@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using DRAVEVIO.Connectivity.SDK.Core.Utils.Binary;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Constants;
@@ -29,13 +27,6 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Utils
                 reader.ReadAndVerifyCrc();
                 return nameplate;
             }
-        }
-
-        internal static List<CoMoMotorTrendData> BuildMeasurements(byte[] data)
-        {
-            return Enumerable.Range(0, data.Length / MotorSensorParameters.TrendDataSize)
-                .Select(i => BuildTrend(data.Skip(i * MotorSensorParameters.TrendDataSize).Take(MotorSensorParameters.TrendDataSize).ToArray()))
-                .ToList();
         }
 
         internal static CoMoMotorTrendData BuildTrend(byte[] data)

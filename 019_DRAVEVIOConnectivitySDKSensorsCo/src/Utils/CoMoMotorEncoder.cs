@@ -1,5 +1,4 @@
 using DRAVEVIO.Connectivity.SDK.Core.Utils;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Constants;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Models;
@@ -25,22 +24,6 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Utils
                 writer.Write(CoMoSensorUtils.ComputeChecksum(writer.ToArray()));
                 return writer.ToArray();
             }
-        }
-
-        /// <summary>
-        /// The raw data read when the caller gives no request: 8192 samples of each accelerometer.
-        /// </summary>
-        internal static CoMoRawDataRequest BuildDefaultRawDataRequest()
-        {
-            return new CoMoRawDataRequest
-            {
-                SimultaneousRequest = new CoMoRawDataSimultaneousRequest
-                {
-                    AccelerometerRequest = new CoMoRawDataAccRequest { SamplingRate = 1660, SampleCount = 8192, Range = 4 },
-                    HwSyncBatteryReadRequest = new CoMoHwSyncBatteryReadRequest()
-                },
-                Accelerometer2Request = new CoMoRawDataAccRequest { SamplingRate = 6660, SampleCount = 8192, Range = 16 }
-            };
         }
     }
 }

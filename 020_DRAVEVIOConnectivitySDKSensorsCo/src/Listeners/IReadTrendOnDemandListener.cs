@@ -1,10 +1,8 @@
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Models;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Listeners
 {
-    public interface IReadTrendOnDemandListener : ICoMoProcessorListener
+    public interface IReadTrendOnDemandListener : Base.Listeners.IReadTrendOnDemandListener<CoMoPumpTrendData>
     {
-        void OnTrendOnDemandRead(CoMoPumpTrendData trend);
     }
 }

@@ -2,8 +2,7 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Listeners
 {
-    public interface IWriteNameplateListener : ICoMoProcessorListener
+    public interface IWriteNameplateListener : ICoMoWriteNameplateListener
     {
-        void OnNameplateWriteSuccess();
     }
 }

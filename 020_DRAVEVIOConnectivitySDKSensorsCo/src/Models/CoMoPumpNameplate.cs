@@ -1,6 +1,8 @@
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
+
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Models
 {
-    public class CoMoPumpNameplate
+    public class CoMoPumpNameplate : CoMoNameplateBase
     {
         public float Voltage { get; set; }
 
@@ -21,10 +23,5 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Models
         public byte NumberOfBlades { get; set; }
 
         public string Model { get; set; }
-
-        /// <summary>
-        /// Set only when the sensor reported that no nameplate exists.
-        /// </summary>
-        public bool NoNameplateSet { get; internal set; }
     }
 }

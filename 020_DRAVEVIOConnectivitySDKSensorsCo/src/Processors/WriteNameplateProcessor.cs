@@ -1,48 +1,15 @@
-using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
-using DRAVEVIO.Connectivity.SDK.Core.Extensions;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Constants;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Base;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Writers;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Constants;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Models;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Utils;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Processors
 {
-    /// <summary>
-    /// Writes the nameplate in packets that fit the MTU, then waits for the sensor's one answer.
-    /// </summary>
-    internal class WriteNameplateProcessor : CoMoProcessor<CoMoPumpNameplateWriteRequest, bool, IWriteNameplateListener>
+    internal class WriteNameplateProcessor : WriteNameplateProcessorBase<CoMoPumpNameplateWriteRequest>
     {
-        public WriteNameplateProcessor(BluetoothTransporter transporter) : base(transporter)
+        public WriteNameplateProcessor(BluetoothTransporter transporter) : base(transporter, PumpSensorParameters.NameplateRequestType, request => CoMoPumpEncoder.EncodeNameplate(request.NameplateModel))
         {
-        }
-
-        protected override async Task<bool> ExecuteAsync(CoMoPumpNameplateWriteRequest request)
-        {
-            var writer = new CoMoWriter(CoMoPumpEncoder.EncodeNameplate(request.NameplateModel), Transporter.ConnectionMTU);
-            await Transporter.WriteWithActionAndListenUntilCompleteAsync(Addresses.OperationalConfigAddress, async () =>
-            {
-                while (!writer.IsComplete())
-                {
-                    await Transporter.WriteToCharacteristicAsync(Addresses.OperationalConfigAddress.WriteAddress,
-                        CoMoRequestFactory.BuildWriteRequest(writer, PumpSensorParameters.NameplateRequestType, 0));
-                    writer.AddTxByteCount(writer.GetNextTxByteCount());
-                }
-            }, OnDataReceivedAsync, this);
-
-            Listeners.DispatchEvents(p => p.OnNameplateWriteSuccess());
-            return true;
-        }
-
-        private Task<bool> OnDataReceivedAsync(byte[] header, byte[] payload)
-        {
-            HandleHeaderErrors(header, 0, true);
-            return Task.FromResult(false);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using DRAVEVIO.Connectivity.SDK.Core.Utils.Binary;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
@@ -33,13 +31,6 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Utils
                 reader.ReadAndVerifyCrc();
                 return nameplate;
             }
-        }
-
-        internal static List<CoMoPumpTrendData> BuildMeasurements(byte[] data)
-        {
-            return Enumerable.Range(0, data.Length / PumpSensorParameters.TrendDataSize)
-                .Select(i => BuildTrend(data.Skip(i * PumpSensorParameters.TrendDataSize).Take(PumpSensorParameters.TrendDataSize).ToArray()))
-                .ToList();
         }
 
         internal static CoMoPumpTrendData BuildTrend(byte[] data)
