@@ -1,37 +1,17 @@
-using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
-using DRAVEVIO.Connectivity.SDK.Core.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Constants;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Base;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
 {
     /// <summary>
     /// Sets which data the next firmware update erases (flag byte).
     /// </summary>
-    internal class ConfigureDfuDataEraseProcessor : CoMoProcessor<CoMoDfuDataEraseFlag, bool, IConfigureDfuDataEraseListener>
+    internal class ConfigureDfuDataEraseProcessor : WriteDeviceConfigByteProcessorBase<CoMoDfuDataEraseFlag, IConfigureDfuDataEraseListener>
     {
-        public ConfigureDfuDataEraseProcessor(BluetoothTransporter transporter) : base(transporter)
+        public ConfigureDfuDataEraseProcessor(BluetoothTransporter transporter) : base(transporter, RequestType.DfuDataErase, p => p.OnDataEraseConfiguredForDfu())
         {
-        }
-
-        protected override async Task<bool> ExecuteAsync(CoMoDfuDataEraseFlag data)
-        {
-            var sendData = CoMoRequestFactory.BuildWriteRequest(new[] { (byte)data }, RequestType.DfuDataErase, 0);
-            await Transporter.WriteAndListenSingleNotifyAsync(Addresses.DeviceConfigAddress, sendData, OnAcknowledgementReceivedAsync, this);
-            Listeners.DispatchEvents(p => p.OnDataEraseConfiguredForDfu());
-            return true;
-        }
-
-        private Task<bool> OnAcknowledgementReceivedAsync(byte[] header, byte[] payload)
-        {
-            // The device answers with a single complete packet.
-            HandleHeaderErrors(header, 0, true);
-            return Task.FromResult(false);
         }
     }
 }

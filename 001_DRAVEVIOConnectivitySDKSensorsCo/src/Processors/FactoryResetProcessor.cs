@@ -1,37 +1,17 @@
-using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
-using DRAVEVIO.Connectivity.SDK.Core.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Constants;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Base;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
 {
     /// <summary>
     /// Resets the data selected by the flag byte to factory state.
     /// </summary>
-    internal class FactoryResetProcessor : CoMoProcessor<CoMoFactoryResetFlag, bool, IFactoryResetListener>
+    internal class FactoryResetProcessor : WriteDeviceConfigByteProcessorBase<CoMoFactoryResetFlag, IFactoryResetListener>
     {
-        public FactoryResetProcessor(BluetoothTransporter transporter) : base(transporter)
+        public FactoryResetProcessor(BluetoothTransporter transporter) : base(transporter, RequestType.FactoryReset, p => p.OnFactoryReset())
         {
-        }
-
-        protected override async Task<bool> ExecuteAsync(CoMoFactoryResetFlag data)
-        {
-            var sendData = CoMoRequestFactory.BuildWriteRequest(new[] { (byte)data }, RequestType.FactoryReset, 0);
-            await Transporter.WriteAndListenSingleNotifyAsync(Addresses.DeviceConfigAddress, sendData, OnAcknowledgementReceivedAsync, this);
-            Listeners.DispatchEvents(p => p.OnFactoryReset());
-            return true;
-        }
-
-        private Task<bool> OnAcknowledgementReceivedAsync(byte[] header, byte[] payload)
-        {
-            // The device answers with a single complete packet.
-            HandleHeaderErrors(header, 0, true);
-            return Task.FromResult(false);
         }
     }
 }

@@ -1,12 +1,5 @@
-using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
-using DRAVEVIO.Connectivity.SDK.Core.Extensions;
-using DRAVEVIO.Connectivity.SDK.Core.Utils;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Constants;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Extensions;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Base;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors.Writers;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Constants;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Models;
@@ -17,35 +10,11 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Processors
     /// <summary>
     /// Writes the WirelessHART network settings.
     /// </summary>
-    internal class WriteWHSettingsProcessor : CoMoProcessor<CoMoOGWirelessHartSettings, bool, IWriteWHSettingsListener>
+    internal class WriteWHSettingsProcessor : WriteOperationalConfigProcessorBase<CoMoOGWirelessHartSettings, IWriteWHSettingsListener>
     {
-        private CoMoWriter _writer;
-
-        public WriteWHSettingsProcessor(BluetoothTransporter transporter) : base(transporter)
+        public WriteWHSettingsProcessor(BluetoothTransporter transporter)
+            : base(transporter, CoMoOGParameters.WirelessHartSettingsRequest, CoMoOGEncoder.EncodeWirelessHartSettings, (p, data) => { p.OndWHSettingsWriteSuccess(data); p.OnResult(true); })
         {
-        }
-
-        protected override async Task<bool> ExecuteAsync(CoMoOGWirelessHartSettings data)
-        {
-            _writer = new CoMoWriter(CoMoOGEncoder.EncodeWirelessHartSettings(data), Transporter.ConnectionMTU);
-            await Transporter.WriteWithActionAndListenUntilCompleteAsync(Addresses.OperationalConfigAddress, async () =>
-            {
-                while (!_writer.IsComplete())
-                {
-                    var sendData = CoMoRequestFactory.BuildWriteRequest(_writer, CoMoOGParameters.WirelessHartSettingsRequest, 0);
-                    await Transporter.WriteToCharacteristicAsync(Addresses.OperationalConfigAddress.WriteAddress, sendData);
-                    _writer.AddTxByteCount(_writer.GetNextTxByteCount());
-                }
-            }, OnDataReceivedAsync, this);
-
-            Listeners.DispatchEvents(p => { p.OndWHSettingsWriteSuccess(data); p.OnResult(true); });
-            return true;
-        }
-
-        private Task<bool> OnDataReceivedAsync(byte[] header, byte[] payload)
-        {
-            HandleHeaderErrors(header, 0, true);
-            return Task.FromResult(false);
         }
     }
 }

@@ -1,4 +1,5 @@
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth;
+using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Listeners;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Constants;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Models;
@@ -6,9 +7,10 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Utils;
 
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Processors
 {
-    internal class WriteNameplateProcessor : WriteNameplateProcessorBase<CoMoMotorNameplate>
+    internal class WriteNameplateProcessor : WriteOperationalConfigProcessorBase<CoMoMotorNameplate, ICoMoWriteNameplateListener>
     {
-        public WriteNameplateProcessor(BluetoothTransporter transporter) : base(transporter, MotorSensorParameters.NameplateRequestType, CoMoMotorEncoder.EncodeNameplate)
+        public WriteNameplateProcessor(BluetoothTransporter transporter)
+            : base(transporter, MotorSensorParameters.NameplateRequestType, CoMoMotorEncoder.EncodeNameplate, (p, nameplate) => p.OnNameplateWriteSuccess())
         {
         }
     }

@@ -12,33 +12,40 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils;
 namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
 {
     /// <summary>
-    /// Writes the nameplate in packets that fit the MTU, then waits for the sensor's one answer.
+    /// Writes an encoded record to the operational channel in packets that fit the MTU, then waits
+    /// for the sensor's one answer.
     /// </summary>
-    internal abstract class WriteNameplateProcessorBase<TInput> : CoMoProcessor<TInput, bool, ICoMoWriteNameplateListener>
+    internal abstract class WriteOperationalConfigProcessorBase<TInput, TListener> : CoMoProcessor<TInput, bool, TListener>
+        where TListener : ICoMoProcessorListener
     {
         private readonly byte _requestType;
-        private readonly Func<TInput, byte[]> _encodeNameplate;
+        private readonly Func<TInput, byte[]> _encode;
+        private readonly Action<TListener, TInput> _onWritten;
 
-        protected WriteNameplateProcessorBase(BluetoothTransporter transporter, byte requestType, Func<TInput, byte[]> encodeNameplate) : base(transporter)
+        protected WriteOperationalConfigProcessorBase(BluetoothTransporter transporter, byte requestType, Func<TInput, byte[]> encode, Action<TListener, TInput> onWritten)
+            : base(transporter)
         {
             _requestType = requestType;
-            _encodeNameplate = encodeNameplate;
+            _encode = encode;
+            _onWritten = onWritten;
         }
+
+        protected virtual byte GetSubType(TInput input) => 0;
 
         protected override async Task<bool> ExecuteAsync(TInput input)
         {
-            var writer = new CoMoWriter(_encodeNameplate(input), Transporter.ConnectionMTU);
+            var writer = new CoMoWriter(_encode(input), Transporter.ConnectionMTU);
             await Transporter.WriteWithActionAndListenUntilCompleteAsync(Addresses.OperationalConfigAddress, async () =>
             {
                 while (!writer.IsComplete())
                 {
                     await Transporter.WriteToCharacteristicAsync(Addresses.OperationalConfigAddress.WriteAddress,
-                        CoMoRequestFactory.BuildWriteRequest(writer, _requestType, 0));
+                        CoMoRequestFactory.BuildWriteRequest(writer, _requestType, GetSubType(input)));
                     writer.AddTxByteCount(writer.GetNextTxByteCount());
                 }
             }, OnDataReceivedAsync, this);
 
-            Listeners.DispatchEvents(p => p.OnNameplateWriteSuccess());
+            Listeners.DispatchEvents(p => _onWritten(p, input));
             return true;
         }
 
