@@ -16,11 +16,17 @@ namespace DRAVEVIO.Connectivity.SDK.Core.Scanning
     public class DeviceScanner
     {
         private readonly IBleRadio _radio;
+        private readonly ConcurrentDictionary<string, Device> _known = new ConcurrentDictionary<string, Device>();
 
         public DeviceScanner(IBleRadio radio)
         {
             _radio = radio;
         }
+
+        /// <summary>
+        /// The device of that id as a scan last recognised it; null when no scan has seen it.
+        /// </summary>
+        public Device GetDevice(string name) => name != null && _known.TryGetValue(name, out var device) ? device : null;
 
         /// <summary>
         /// Scans until the token is cancelled. A device is Discovered on its first advertisement,
@@ -36,7 +42,7 @@ namespace DRAVEVIO.Connectivity.SDK.Core.Scanning
                 if (resolved == null)
                     return;
                 var known = seen.TryGetValue(resolved.Name, out var entry);
-                var device = known ? entry.Device : resolved;
+                var device = known ? entry.Device : _known.GetOrAdd(resolved.Name, resolved);
                 device.DiscoveredDevice = bleDevice;
                 seen[device.Name] = (device, DateTime.UtcNow, true);
                 onStatusChanged(device, !known ? SensorStautusChangeType.Discovered : entry.InRange ? SensorStautusChangeType.Updated : SensorStautusChangeType.Enters);

@@ -8,8 +8,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// Contract for the raw data job: a parameter with the collection request, a callback for
     /// progress and end, and the result the end callback receives.
     /// </summary>
-    public static class RetrieveRawData
+    namespace RetrieveRawData
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
             public RawDataCollectionRequestsModel RequestParameters { get; set; }

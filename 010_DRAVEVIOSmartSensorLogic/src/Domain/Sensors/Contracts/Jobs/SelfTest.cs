@@ -6,8 +6,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for the self-test job; the result carries the self-test feature to report.
     /// </summary>
-    public static class SelfTest
+    namespace SelfTest
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
             /// <summary>

@@ -8,7 +8,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for turning synchronisation on or off against a master sensor.
     /// </summary>
-    public static class SetSynchronization
+    namespace SetSynchronization
     {
         public interface ISdkJob : ISdkJob<Parameter, ICallback>
         {

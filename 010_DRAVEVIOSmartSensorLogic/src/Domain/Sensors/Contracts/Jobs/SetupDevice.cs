@@ -6,8 +6,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for device setup; it has no parameters beyond the common base.
     /// </summary>
-    public static class SetupDevice
+    namespace SetupDevice
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
         }

@@ -6,8 +6,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for the shock detection job; the result pairs the feature to report with a status.
     /// </summary>
-    public static class ShockDetection
+    namespace ShockDetection
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
             public string FirmwareVersion { get; set; }

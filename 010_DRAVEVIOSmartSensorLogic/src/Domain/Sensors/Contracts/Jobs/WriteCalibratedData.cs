@@ -5,8 +5,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for writing calibration computed from a measured current.
     /// </summary>
-    public static class WriteCalibratedData
+    namespace WriteCalibratedData
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
             public float MeasuredCurrent { get; set; }

@@ -8,7 +8,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for writing commissioning settings built from sensor properties and asset data.
     /// </summary>
-    public static class WriteCommissioningSettings
+    namespace WriteCommissioningSettings
     {
         public interface ISdkJob : ISdkJob<Parameter, ICallback>
         {

@@ -7,7 +7,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for writing a sensor configuration.
     /// </summary>
-    public static class WriteConfig
+    namespace WriteConfig
     {
         public interface ISdkJob : ISdkJob<Parameter, ICallback>
         {

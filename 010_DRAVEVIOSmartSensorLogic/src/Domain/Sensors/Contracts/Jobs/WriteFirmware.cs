@@ -5,7 +5,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for firmware upload, used for both application firmware and bootloader images.
     /// </summary>
-    public static class WriteFirmware
+    namespace WriteFirmware
     {
         public interface ISdkJob : ISdkJob<Parameter, ICallback>
         {

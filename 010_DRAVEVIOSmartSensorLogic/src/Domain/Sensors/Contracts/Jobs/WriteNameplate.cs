@@ -7,7 +7,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for writing nameplate data, which can also create an asset.
     /// </summary>
-    public static class WriteNameplate
+    namespace WriteNameplate
     {
         public interface ISdkJob : ISdkJob<Parameter, ICallback>
         {

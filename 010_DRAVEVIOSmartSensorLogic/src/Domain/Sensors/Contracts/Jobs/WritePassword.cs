@@ -3,8 +3,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for changing the sensor password; it needs the old password and the new one.
     /// </summary>
-    public static class WritePassword
+    namespace WritePassword
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
             public string OldPassword { get; set; }

@@ -3,8 +3,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for writing the time; it takes no input beyond the base parameter.
     /// </summary>
-    public static class WriteTime
+    namespace WriteTime
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
         }

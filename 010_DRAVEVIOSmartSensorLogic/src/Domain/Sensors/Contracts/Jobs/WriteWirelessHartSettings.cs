@@ -5,8 +5,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
     /// <summary>
     /// Contract for writing WirelessHART settings from the mapped feature model.
     /// </summary>
-    public static class WriteWirelessHartSettings
+    namespace WriteWirelessHartSettings
     {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
         public class Parameter : SdkJobParameterBase
         {
             public WirelessHartSensorFeatures WHSensorFeatures { get; set; }

@@ -1,0 +1,7 @@
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Core
+{
+    public interface IUseCaseBase
+    {
+        void Stop();
+    }
+}

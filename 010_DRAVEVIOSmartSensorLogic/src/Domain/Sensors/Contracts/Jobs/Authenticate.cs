@@ -1,0 +1,20 @@
+
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
+{
+    namespace Authenticate
+    {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
+        public class Parameter : SdkJobParameterBase
+        {
+            public string Passkey { get; set; }
+        }
+
+        public interface ICallback : ISdkJobCallback
+        {
+            void OnJobEnd(bool isSuccessful, string message);
+        }
+    }
+}

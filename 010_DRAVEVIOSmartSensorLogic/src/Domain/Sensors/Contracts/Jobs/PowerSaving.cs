@@ -1,0 +1,23 @@
+using DRAVEVIO.SmartSensor.Common.DataModels.SensorFeatureModels;
+
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
+{
+    namespace PowerSaving
+    {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
+        public class Parameter : SdkJobParameterBase
+        {
+            public PowerSavingConfig PowerSavingConfig { get; set; }
+
+            public int UtcOffset { get; set; }
+        }
+
+        public interface ICallback : ISdkJobCallback
+        {
+            void OnJobEnd(bool isSuccessful, string message);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
+{
+    namespace ReadFirmwareVersion
+    {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
+        public class Parameter : SdkJobParameterBase
+        {
+        }
+
+        public interface ICallback : ISdkJobCallback
+        {
+            void OnEnd(bool isSuccessful, string message, string firmwareVersion);
+        }
+    }
+}

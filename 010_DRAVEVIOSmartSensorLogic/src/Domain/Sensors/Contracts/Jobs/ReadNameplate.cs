@@ -1,0 +1,32 @@
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
+{
+    namespace ReadNameplate
+    {
+        public interface ISdkJob : ISdkJob<Parameter, ICallback>
+        {
+        }
+
+        public class Parameter : SdkJobParameterBase
+        {
+            public string FirmwareVersion { get; set; }
+
+            public NameplateData NameplateToBeRestored { get; set; }
+        }
+
+        public interface ICallback : ISdkJobCallback
+        {
+            void OnStatusChanged(string status);
+
+            void OnEnd(bool isSuccessful, bool noNameplateSet, string message, Result result);
+        }
+
+        public class Result
+        {
+            public NameplateData Nameplate { get; set; }
+
+            public string FirmwareVersion { get; set; }
+        }
+    }
+}

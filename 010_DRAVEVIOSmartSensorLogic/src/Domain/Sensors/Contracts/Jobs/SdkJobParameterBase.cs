@@ -1,0 +1,18 @@
+using DRAVEVIO.SmartSensor.Common.DataModels.Contracts;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+
+namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
+{
+    public abstract class SdkJobParameterBase
+    {
+        public ISensorInformation SensorInfo => (ISensorInformation)Asset ?? WithoutAsset;
+
+        public AssetExtendedResponse Asset { get; set; }
+
+        public ISensorInformation WithoutAsset { get; set; }
+
+        public bool ShowPopups { get; set; } = true;
+
+        public bool AutoConnectionClose { get; set; } = true;
+    }
+}

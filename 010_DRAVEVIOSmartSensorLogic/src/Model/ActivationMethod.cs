@@ -1,0 +1,10 @@
+namespace DRAVEVIO.SmartSensor.Logic.Model
+{
+    public enum ActivationMethod
+    {
+        Nfc,
+        ButtonClick,
+        Vibration,
+        ManualFlip
+    }
+}
