@@ -3,10 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using DRAVEVIO.SmartSensor.Common.Network;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Configurations;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb;
+using DRAVEVIO.SmartSensor.Logic.ViewModels;
 
 namespace DRAVEVIO.SmartSensor.Logic
 {
@@ -33,7 +35,11 @@ namespace DRAVEVIO.SmartSensor.Logic
             _ = DatabaseHelper.InitializeAsync();
             Configuration.SetHostingLocation(HostingLocation.Global);
             ApiSettings.SetApiUrl(Configuration.ApiUrl);
-            DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>();
+            var navigation = DependencyManager.Resolve<INavigationManager>();
+            if (DependencyManager.Resolve<ISessionStore>().AuthSession != null)
+                navigation.SetMainPage<IAssetListPage>(new AssetListViewModel.Parameters { IsSyncEnabled = true });
+            else
+                navigation.SetMainPage<ILoginPage>();
         }
 
         public void OnSaveData()

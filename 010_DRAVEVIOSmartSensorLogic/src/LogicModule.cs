@@ -3,11 +3,12 @@ using DRAVEVIO.SmartSensor.Logic.Utils;
 
 namespace DRAVEVIO.SmartSensor.Logic
 {
-    public class LogicModule : Module
+    public partial class LogicModule : Module
     {
         protected override void Load(ContainerBuilder builder)
         {
             builder.RegisterType<AppLogger>().AsImplementedInterfaces().SingleInstance();
+            RegisterViewModels(builder);
         }
     }
 }

@@ -21,7 +21,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Contracts
         Confirm = 1,
         Cancel = 2,
         Close = 3,
-        Neutral = 4
+        Neutral = 4,
+        // Names the callers use for the same buttons.
+        Ok = Confirm, OK = Confirm, Positive = Confirm, Yes = Confirm, OkOrRight = Confirm, Success = Confirm,
+        Primary = Confirm, Right = Confirm, Second = Confirm, SecondaryButton = Confirm, Action1 = Confirm,
+        Cancelled = Cancel, Center = Neutral
     }
 
     #endregion Dialog Result

@@ -287,7 +287,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 if (!_assetAccessDenied)
                 {
                     _assetAccessDenied = true;
-                    Popup.ShowMessageAsync(Localization.GetString("AssetNotAccessible_Title"), Localization.GetString("AssetNotAccessible_Descr"), null, null, result => Navigation.ReturnPageAsync<IAssetListPage>(), disableAutoDismiss: true);
+                    Popup.ShowMessageAsync(Localization.GetString("AssetNotAccessible_Title"), Localization.GetString("AssetNotAccessible_Descr"), null, null, result => Navigation.ReturnPageAsync<IAssetListPage>(), isRequired: true);
                 }
 
                 // Returning true marks a Forbidden error as handled here, including repeats after
@@ -1438,7 +1438,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                     {
                         if (result == DialogResult.Positive)
                             NavigateToReplaceSensorPage();
-                    }, disableAutoDismiss: true);
+                    }, isRequired: true);
             }
 
             private async void NavigateToReplaceSensorPage()

@@ -37,7 +37,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             CheckLanguageChangeUseCase checkLanguageChangeUseCase,
             PackageDropRepository packageDropRepository,
             IBrowserService browserService,
-            IAuthenticationService authenticationService): base(isNavigationMenuPage: false)
+            IAuthenticationService authenticationService): base(isSubModule: false)
         {
             _getConfigDataUseCase = getConfigDataUseCase;
             _checkLanguageChangeUseCase = checkLanguageChangeUseCase;
@@ -168,8 +168,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 await Popup.ShowMessageAsync(
                     title: Localization.GetString("SensorUpdatePopup_title"),
                     message: Localization.GetString("SensorUpdatePopup_message"),
-                    cancellationText: Localization.GetString("Button_Cancel"),
-                    commitText: Localization.GetString("Button_OK"),
+                    cancelText: Localization.GetString("Button_Cancel"),
+                    confirmText: Localization.GetString("Button_OK"),
                     closedCallback: async (DialogResult dialogResult) =>
                     {
                         if (dialogResult == DialogResult.Ok)
@@ -337,7 +337,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         public async void OnGetConfigFail(ApiError error)
         {
             // Notify user
-            await Popup.ShowMessageAsync(error.Message, autoHide: true);
+            await Popup.ShowMessageAndAutoHideAsync(null, error.Message);
         }
         #endregion
 

@@ -68,8 +68,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
         private async Task CmdDeleteImageAsync()
         {
-            await Popup.ShowMessageAsync(message: Localization.GetString("AssetImage_DeletionWarning"),
-                                         cancellationText: Localization.GetString("Button_Cancel"),
+            await Popup.ShowMessageAsync(title: null, message: Localization.GetString("AssetImage_DeletionWarning"),
+                                         cancelText: Localization.GetString("Button_Cancel"), confirmText: Localization.GetString("Button_OK"),
                                          closedCallback: (DialogResult result) =>
                                          {
                                              if (result == DialogResult.Ok)

@@ -7,6 +7,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
     {
         Both,
         Asset,
-        Nameplate
+        Nameplate,
+        RestrictToAssetTypePictureOnly = Asset,
+        RestrictToNameplateTypePictureOnly = Nameplate
     }
 }

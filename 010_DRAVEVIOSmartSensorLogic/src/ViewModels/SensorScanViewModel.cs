@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
-using DRAVEVIO.Connectivity.SDK.Core.Enums;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -253,7 +252,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             if (!string.IsNullOrEmpty(sensorIdFromQR))
                 PairSensorBySensorId(sensorIdFromQR, commissioningRule.Key);
             else
-                await Popup.ShowMessageAsync(Localization.GetString("Error_QRNoValidDeviceId"), isCancelable: false);
+                await Popup.ShowMessageAsync(Localization.GetString("Error_QRNoValidDeviceId"), isRequired: true);
 
             // Runs in both branches and leaves the barcode page. In the success branch, pairing
             // has already started at that point.
@@ -464,7 +463,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             async void WriteNameplateUseCase.ICallback.OnWriteNameplateFail(string message)
             {
                 await VM.Popup.ShowMessageAsync(VM.Localization.GetString("Text_Error"), VM.Localization.GetString("Text_WriteNameplateHandHeldFail"),
-                    hintMessage: VM.Localization.GetString("Button_OK"));
+                    confirmText: VM.Localization.GetString("Button_OK"));
                 VM.StartScanning();
             }
         }
@@ -656,7 +655,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                     // A warning keeps the message open until the user closes it. Without a
                     // warning, a self-hiding success message is shown. Both then go back.
                     await VM.Popup.ShowMessageAsync(VM.Localization.GetString("Text_ReplaceSensorSuccess"), warningMessage,
-                        closedHandler: r => VM.Navigation.GoBackAsync()
+                        closedCallback: r => VM.Navigation.GoBackAsync()
                         );
                 }
                 else
@@ -671,7 +670,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 // The error popup is skipped for an empty message, but scanning always resumes.
                 if (!string.IsNullOrEmpty(error))
                 {
-                    await VM.Popup.ShowMessageAsync(VM.Localization.GetString("Text_Error"), error, hintMessage: VM.Localization.GetString("Button_OK"));
+                    await VM.Popup.ShowMessageAsync(VM.Localization.GetString("Text_Error"), error, confirmText: VM.Localization.GetString("Button_OK"));
                 }
                 VM.StartScanning();
             }

@@ -5,7 +5,6 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Model;
-using DRAVEVIO.SmartSensor.Logic.Contracts.RestClient;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
@@ -14,7 +13,6 @@ using DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Gateway;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
-using DRAVEVIO.SmartSensor.Logic.Navigation;
 using DRAVEVIO.SmartSensor.Logic.Utils;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.Base;
 using System;
@@ -281,7 +279,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             {
                 // The progress mask blocks input while the list loads; it is hidden after the
                 // selection step.
-                await Popup.ShowProgressAsync(showMask: true);
+                await Popup.ShowProgressAsync();
 
                 PlantList = await _getPlantMenuItemsUseCase.ExecuteAsync();
 
@@ -389,7 +387,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             // when it runs.
             if (_barcodeScanParameters == null)
             {
-                await Popup.ShowProgressAsync(showMask: true);
+                await Popup.ShowProgressAsync();
 
                 if (await PermissionUtils.CheckPermissionAsync(PermissionType.Camera))
                 {
@@ -458,7 +456,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
         private async Task AddSiteAsPlantAsync()
         {
-            await Popup.ShowProgressAsync(showMask: true);
+            await Popup.ShowProgressAsync();
 
             // The client makes its own UniqueID for the new plant. Without a session,
             // OrganizationID falls back to 0.
@@ -596,7 +594,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             private async Task GetServIsNameplateAsync()
             {
-                await VM.Popup.ShowProgressAsync(showMask: true);
+                await VM.Popup.ShowProgressAsync();
 
                 var result = await _getSensorInfoUseCase.ExecuteAsync(new GetSensorInfoUseCase.Parameters
                 {
@@ -750,7 +748,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             private async void EditAsset()
             {
-                await VM.Popup.ShowProgressAsync(showMask: true);
+                await VM.Popup.ShowProgressAsync();
 
                 await _editAssetUseCase.ExecuteAsync(new EditAssetUseCase.Parameters
                 {

@@ -2,6 +2,7 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Utils.Basic;
+using DRAVEVIO.SmartSensor.Logic.Constants;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
@@ -421,7 +422,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             {
                 // An invalid result shows only the message and does not confirm, so the user stays
                 // on the summary.
-                await Popup.ShowMessageAsync(message, isAnimated: true);
+                await Popup.ShowMessageAsync(message);
             }
         }
 
@@ -522,11 +523,11 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         private async void ShowSynchronousMotorPopup(AssetPropertyResponse motorTypeNameplate)
         {
             await Popup.ShowMessageAsync(
-                messageTitle: Localization.GetString(StringResources.Title_SynchronousMotorSettings),
-                messageText: Localization.GetString(StringResources.Text_SynchronousMotorSettings),
+                title: Localization.GetString(StringResources.Title_SynchronousMotorSettings),
+                message: Localization.GetString(StringResources.Text_SynchronousMotorSettings),
                 cancelText: Localization.GetString(StringResources.Text_Induction),
-                okText: Localization.GetString(StringResources.Text_Synchronous),
-                closedEvent: async result =>
+                confirmText: Localization.GetString(StringResources.Text_Synchronous),
+                closedCallback: async result =>
                 {
                     if (result == DialogResult.OK)
                     {
@@ -539,10 +540,10 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                         motorTypeNameplate.AssetPropertyValue = "Induction";
 
                         await Popup.ShowMessageAsync(
-                            messageTitle: Localization.GetString(StringResources.Text_Warning),
-                            messageText: Localization.GetString(StringResources.Text_SynchronousMotorWarning),
+                            title: Localization.GetString(StringResources.Text_Warning),
+                            message: Localization.GetString(StringResources.Text_SynchronousMotorWarning),
                             cancelText: null,
-                            okText: Localization.GetString(StringResources.Button_OK));
+                            confirmText: Localization.GetString(StringResources.Button_OK));
                     }
                 });
         }

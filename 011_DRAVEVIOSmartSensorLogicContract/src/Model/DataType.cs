@@ -11,6 +11,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Contracts.Model
         Text = 3,
         Epochtime = 4,
         DateTime = 5,
-        Boolean = 6
+        Boolean = 6,
+        String = Text,
+        Float = Decimal
     }
 }

@@ -19,7 +19,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Contracts.Model
             { "Boolean", DataType.Boolean },
         };
 
-        public static DataType FromPropertyDataType(string assetPropertyDataType)
+        public static DataType FromPropertyDataType(this string assetPropertyDataType)
         {
             // Unknown or unlisted names give default(DataType), the enum member with value zero; a
             // null name throws.

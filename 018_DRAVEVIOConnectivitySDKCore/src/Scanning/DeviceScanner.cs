@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth.Contracts;
 using DRAVEVIO.Connectivity.SDK.Core.Config;
-using DRAVEVIO.Connectivity.SDK.Core.Enums;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
 
 namespace DRAVEVIO.Connectivity.SDK.Core.Scanning

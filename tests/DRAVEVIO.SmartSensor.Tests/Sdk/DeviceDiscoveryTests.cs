@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core;
-using DRAVEVIO.Connectivity.SDK.Core.Enums;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Configurations;

@@ -22,9 +22,10 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.Base
 
         protected bool IsPageActive { get; private set; }
 
-        public PageBaseViewModel(bool isSubModule = false)
+        public PageBaseViewModel(bool isSubModule = false, bool isLoginRequired = true)
         {
             _isSubModule = isSubModule;
+            IsAuthenticationRequired = isLoginRequired;
         }   
 
         public virtual void OnCreate(object navigationData)

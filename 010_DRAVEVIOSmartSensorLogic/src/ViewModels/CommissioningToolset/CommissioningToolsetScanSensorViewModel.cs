@@ -183,7 +183,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset
                         var newDeviceModel = new DeviceModel(sensorDevice) { CommissionStatus = commissionStatus };
                         NearbyDevices.AddSorted(newDeviceModel, Comparer<DeviceModel>.Create((first, second) => CompareDeviceModel(first, second)));
                         break;
-                    case SensorStautusChangeType.Update:
+                    case SensorStautusChangeType.Updated:
                         if (alreadyPresentDevice != null)
                         {
                             var sensorRange = SensorDataUtils.GetSensorRangeFrom((float)sensorDevice.SignalStrength);

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.Connection;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
+using DRAVEVIO.SmartSensor.Logic.Constants;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Platform;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;

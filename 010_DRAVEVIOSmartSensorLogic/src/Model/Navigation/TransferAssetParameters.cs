@@ -1,0 +1,9 @@
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+
+namespace DRAVEVIO.SmartSensor.Logic.Model.Navigation
+{
+    public class TransferAssetParameters
+    {
+        public AssetExtendedResponse Asset { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace DRAVEVIO.SmartSensor.Logic.Utils
+{
+    public class ObservableCollection<T> : System.Collections.ObjectModel.ObservableCollection<T>
+    {
+        public ObservableCollection()
+        {
+        }
+
+        public ObservableCollection(IEnumerable<T> items) : base(items ?? Enumerable.Empty<T>())
+        {
+        }
+
+        public bool HasAny => Count > 0;
+
+        public void AddAll(IEnumerable<T> items)
+        {
+            foreach (var item in items ?? Enumerable.Empty<T>())
+                Add(item);
+        }
+    }
+
+    public static class CollectionExtensions
+    {
+        public static void AddAll<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items ?? Enumerable.Empty<T>())
+                collection.Add(item);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.LocalDb;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
+using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
+using DRAVEVIO.SmartSensor.Logic.Utils;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.Base;
+
+namespace DRAVEVIO.SmartSensor.Logic.ViewModels
+{
+    /// <summary>
+    /// Home: the organization's assets as the sync engine stored them; refreshed whenever the
+    /// asset store changes.
+    /// </summary>
+    public class AssetListViewModel : PageBaseViewModel
+    {
+        public class Parameters
+        {
+            public bool IsSyncEnabled { get; set; }
+        }
+
+        private readonly AssetRepository _assetRepository;
+
+        public AssetListViewModel(AssetRepository assetRepository)
+        {
+            _assetRepository = assetRepository;
+            CreateCommand<AssetExtendedResponse>(CmdOpenAssetAsync);
+            CreateCommand(CmdShowMenu);
+        }
+
+        public ObservableCollection<AssetExtendedResponse> Assets
+        {
+            get => Get<ObservableCollection<AssetExtendedResponse>>();
+            set => Set(value);
+        }
+
+        public override async void OnCreate(object navigationData)
+        {
+            base.OnCreate(navigationData);
+            _assetRepository.Modified += OnAssetsModified;
+            await LoadAssetsAsync();
+            if ((navigationData as Parameters)?.IsSyncEnabled != false)
+                await (SyncEngine?.StartAsync() ?? Task.CompletedTask);
+        }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            _assetRepository.Modified -= OnAssetsModified;
+        }
+
+        private async void OnAssetsModified(RepositoryModifyAction action, IEnumerable<AssetExtendedResponse> assets) => await LoadAssetsAsync();
+
+        private async Task LoadAssetsAsync()
+        {
+            Assets = new ObservableCollection<AssetExtendedResponse>(await _assetRepository.GetShrunkAssetsAsync(SessionStore.AuthSession?.OrganizationID));
+        }
+
+        private async Task CmdOpenAssetAsync(AssetExtendedResponse asset)
+        {
+            await Navigation.GoPageAsync<IAssetDashboardPage>(new AssetDashboardParameters(asset, DashboardCardType.Asset));
+        }
+
+        private void CmdShowMenu() => Navigation.ShowNavigationMenu();
+    }
+}
