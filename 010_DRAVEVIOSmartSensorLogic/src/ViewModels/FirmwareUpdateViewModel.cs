@@ -28,6 +28,9 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ReadConfig;
+using LoadMeasurements = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.LoadMeasurements;
+using ReadConfig = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ReadConfig;
+using ReadSensorValues = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ReadSensorValues;
 
 namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 {

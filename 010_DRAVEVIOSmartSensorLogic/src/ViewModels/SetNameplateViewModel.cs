@@ -1,4 +1,5 @@
 using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
+using DRAVEVIO.SmartSensor.Common.DataModels.Contracts;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Utils.Basic;

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using DRAVEVIO.SmartSensor.Common.DataModels.Contracts;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
+using DRAVEVIO.SmartSensor.Logic.ViewModels;
+
+namespace DRAVEVIO.SmartSensor.Logic.Model.Navigation
+{
+    /// <summary>
+    /// Opens the picture list; pictures taken but not saved (SavePictures false) come back in
+    /// UnsavedPicturesResult.
+    /// </summary>
+    public class AssetPictureParameters
+    {
+        public AssetExtendedResponse Asset { get; set; }
+
+        public AssetTypeId AssetTypeId { get; set; }
+
+        public IAssetImageSet AssetImageSet { get; set; }
+
+        public RequestedPictureTypes RequestedPictureTypes { get; set; }
+
+        public bool SavePictures { get; set; }
+
+        public ICollection<AddPictureForAssetUseCase.Parameter> UnsavedPicturesResult { get; set; }
+    }
+}
