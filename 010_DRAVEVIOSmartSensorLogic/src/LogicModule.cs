@@ -1,13 +1,134 @@
 using Autofac;
+using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Base.Commands;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Platform;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Pump.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Wimon.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Pump.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Pump.Utils;
 using DRAVEVIO.SmartSensor.Logic.Utils;
+using static DRAVEVIO.SmartSensor.Common.DataModels.Models.SensorTypeKey;
+using Jobs = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
 
 namespace DRAVEVIO.SmartSensor.Logic
 {
     public class LogicModule : Module
     {
+        private static readonly SensorTypeKey[] CoMoGeneric = { CoMoBaseGeneric, CoMoLightGeneric };
+        private static readonly SensorTypeKey[] CoMoMotor = { CoMoBaseMotor, CoMoLightMotor };
+        private static readonly SensorTypeKey[] CoMoPump = { CoMoBasePump, CoMoLightPump };
+        private static readonly SensorTypeKey[] CoMoAll = { CoMoBaseGeneric, CoMoLightGeneric, CoMoBaseMotor, CoMoLightMotor, CoMoBasePump, CoMoLightPump, CoMoOGWimon };
+        private static readonly SensorTypeKey[] SmartSensors = { SensorTypeKey.SmartSensor, Pump };
+        private static readonly SensorTypeKey[] Msr = { MachSenseRMotor, MachSenseRPump, MachSenseRFan, MachSenseRBearing, MachSenseRGearbox };
+        private static readonly SensorTypeKey[] Salt = { SALTStar, SALTUltra };
+
         protected override void Load(ContainerBuilder builder)
         {
             builder.RegisterType<AppLogger>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterInstance(SmartSensorBaseCommands.Instance);
+
+            Job<ActivateBootloadeModeCoMoJob, Jobs.ActivateBootloaderMode.ISdkJob>(builder, CoMoAll);
+            Job<AuthenticateCoMoJob, Jobs.Authenticate.ISdkJob>(builder, CoMoAll);
+            Job<ReadBatteryModeCoMoJob, Jobs.ReadBatteryMode.ISdkJob>(builder, CoMoAll);
+            Job<ReadFirmwareVersionCoMoJob, Jobs.ReadFirmwareVersion.ISdkJob>(builder, CoMoAll);
+            Job<ResetSensorDataCoMoJob, Jobs.ResetSensorData.ISdkJob>(builder, CoMoAll);
+            Job<SelfTestCoMoJob, Jobs.SelfTest.ISdkJob>(builder, CoMoAll);
+            Job<WritePasswordCoMoJob, Jobs.WritePassword.ISdkJob>(builder, CoMoAll);
+
+            Job<LoadMeasurementsCoMoGenericJob, Jobs.LoadMeasurements.ISdkJob>(builder, CoMoGeneric);
+            Job<ReadConfigCoMoGenericJob, Jobs.ReadConfig.ISdkJob>(builder, CoMoGeneric);
+            Job<ReadNameplateCoMoGenericJob, Jobs.ReadNameplate.ISdkJob>(builder, CoMoGeneric);
+            Job<WriteConfigCoMoGenericJob, Jobs.WriteConfig.ISdkJob>(builder, CoMoGeneric);
+            Job<WriteNameplateCoMoGenericJob, Jobs.WriteNameplate.ISdkJob>(builder, CoMoGeneric);
+
+            Job<LoadMeasurementsCoMoMotorJob, Jobs.LoadMeasurements.ISdkJob>(builder, CoMoMotor);
+            Job<ReadConfigCoMoMotorJob, Jobs.ReadConfig.ISdkJob>(builder, CoMoMotor);
+            Job<ReadNameplateCoMoMotorJob, Jobs.ReadNameplate.ISdkJob>(builder, CoMoMotor);
+            Job<ReadSensorValuesCoMoMotorJob, Jobs.ReadSensorValues.ISdkJob>(builder, CoMoMotor);
+            Job<WriteConfigCoMoMotorJob, Jobs.WriteConfig.ISdkJob>(builder, CoMoMotor);
+            Job<WriteNameplateCoMoMotorJob, Jobs.WriteNameplate.ISdkJob>(builder, CoMoMotor);
+
+            Job<LoadMeasurementsCoMoPumpJob, Jobs.LoadMeasurements.ISdkJob>(builder, CoMoPump);
+            Job<ReadConfigCoMoPumpJob, Jobs.ReadConfig.ISdkJob>(builder, CoMoPump);
+            Job<ReadNameplateCoMoPumpJob, Jobs.ReadNameplate.ISdkJob>(builder, CoMoPump);
+            Job<ReadSensorValuesCoMoPumpJob, Jobs.ReadSensorValues.ISdkJob>(builder, CoMoPump);
+            Job<WriteConfigCoMoPumpJob, Jobs.WriteConfig.ISdkJob>(builder, CoMoPump);
+            Job<WriteNameplateCoMoPumpJob, Jobs.WriteNameplate.ISdkJob>(builder, CoMoPump);
+
+            Job<ReadConfigCoMoOGJob, Jobs.ReadConfig.ISdkJob>(builder, CoMoOGWimon);
+            Job<ReadNameplateCoMoOGJob, Jobs.ReadNameplate.ISdkJob>(builder, CoMoOGWimon);
+            Job<ReadSensorValuesCoMoOGJob, Jobs.ReadSensorValues.ISdkJob>(builder, CoMoOGWimon);
+            Job<ReadWHSettingsCoMoOGJob, Jobs.ReadWirelessHartSettings.ISdkJob>(builder, CoMoOGWimon);
+            Job<WriteConfigCoMoOGJob, Jobs.WriteConfig.ISdkJob>(builder, CoMoOGWimon);
+            Job<WriteNameplateCoMoOGJob, Jobs.WriteNameplate.ISdkJob>(builder, CoMoOGWimon);
+            Job<WriteWHSettingsCoMoOGJob, Jobs.WriteWirelessHartSettings.ISdkJob>(builder, CoMoOGWimon);
+
+            Job<AuthenticateSmartSensorJob, Jobs.Authenticate.ISdkJob>(builder, SmartSensors);
+            Job<PowerSavingSmartSensorJob, Jobs.PowerSaving.ISdkJob>(builder, SmartSensors);
+            Job<ReadConfigSmartSensorJob, Jobs.ReadConfig.ISdkJob>(builder, SmartSensors);
+            Job<ReadFirmwareVersionSmartSensorJob, Jobs.ReadFirmwareVersion.ISdkJob>(builder, SmartSensors);
+            Job<ResetSensorDataSmartSensorJob, Jobs.ResetSensorData.ISdkJob>(builder, SmartSensors);
+            Job<ShockDetectionSmartSensorJob, Jobs.ShockDetection.ISdkJob>(builder, SmartSensors);
+            Job<WriteConfigSmartSensorJob, Jobs.WriteConfig.ISdkJob>(builder, SmartSensors);
+            Job<WriteFirmwareSmartSensorJob, Jobs.WriteFirmware.ISdkJob>(builder, SensorTypeKey.SmartSensor, Pump, Dfu);
+            Job<WritePasswordSmartSensorJob, Jobs.WritePassword.ISdkJob>(builder, SmartSensors);
+            Job<WriteTimeSmartSensorJob, Jobs.WriteTime.ISdkJob>(builder, SmartSensors);
+            Job<LoadMeasurementsPumpSensorJob, Jobs.LoadMeasurements.ISdkJob>(builder, Pump);
+
+            Job<DisconnectHandHeldJob, Jobs.Disconnect.ISdkJob>(builder, HandHeld);
+            Job<ReadNameplateHandHeldJob, Jobs.ReadNameplate.ISdkJob>(builder, HandHeld);
+            Job<WriteNameplateHandHeldJob, Jobs.WriteNameplate.ISdkJob>(builder, HandHeld);
+
+            Job<AuthenticateMsrJob, Jobs.Authenticate.ISdkJob>(builder, Msr);
+            Job<GetProfileConnectionInfoMsrJob, Jobs.GetProfileConnectionInfo.ISdkJob>(builder, Msr);
+            Job<ReadFirmwareVersionMsrJob, Jobs.ReadFirmwareVersion.ISdkJob>(builder, Msr);
+            Job<ReadNameplateMsrJob, Jobs.ReadNameplate.ISdkJob>(builder, Msr);
+            Job<ReadSensorValuesMsrJob, Jobs.ReadSensorValues.ISdkJob>(builder, Msr);
+            Job<WriteNameplateMsrJob, Jobs.WriteNameplate.ISdkJob>(builder, Msr);
+
+            Job<AuthenticateSaltJob, Jobs.Authenticate.ISdkJob>(builder, Salt);
+            Job<CheckBootloaderSaltJob, Jobs.CheckBootloaderMode.ISdkJob>(builder, Salt);
+            Job<ReadFirmwareVersionSaltJob, Jobs.ReadFirmwareVersion.ISdkJob>(builder, Salt);
+            Job<ReadNameplateSaltJob, Jobs.ReadNameplate.ISdkJob>(builder, Salt);
+            Job<ReadSelfTestSaltJob, Jobs.SelfTest.ISdkJob>(builder, Salt);
+            Job<ReadSensorValuesSaltJob, Jobs.ReadSensorValues.ISdkJob>(builder, Salt);
+            Job<WriteFirmwareSaltJob, Jobs.WriteFirmware.ISdkJob>(builder, Salt);
+            Job<WriteNameplateSaltJob, Jobs.WriteNameplate.ISdkJob>(builder, Salt);
+            Job<WritePasswordSaltJob, Jobs.WritePassword.ISdkJob>(builder, Salt);
+
+            Keyed<EventTranslatorCoMo, EventTranslatorBase>(builder, CoMoAll);
+            foreach (var key in CoMoAll)
+                builder.Register(c => new SensorActivationCoMo(key, c.Resolve<INfcService>())).Keyed<ISensorActivation>(key);
+            Keyed<FirmwareUtilsSmartSensor, ISensorFirmwareUtils>(builder, SmartSensors);
+            Keyed<SmartSensorPumpUtils, ISensorUtils>(builder, Pump);
+            Keyed<ConnectionImprovementConfigSmartSensor, IConnectionImprovementConfig>(builder, SmartSensors);
+            Keyed<EventTranslatorPumpSensor, EventTranslatorBase>(builder, Pump);
+            builder.Register(c => new SensorCommissioningDefault(New(SensorType.None, AssetTypeId.Unknown))).As<ISensorCommissioning>();
+        }
+
+        private static void Job<TJob, TContract>(ContainerBuilder builder, params SensorTypeKey[] keys)
+        {
+            Keyed<TJob, TContract>(builder, keys);
+        }
+
+        private static void Keyed<TType, TService>(ContainerBuilder builder, params SensorTypeKey[] keys)
+        {
+            var registration = builder.RegisterType<TType>();
+            foreach (var key in keys)
+                registration.Keyed<TService>(key);
         }
     }
 }

@@ -163,6 +163,13 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common
                 await Popup.ShowMessageAsync(message);
         }
 
+        protected async Task ShowMessageAsync(string title, string message)
+        {
+            _shownMessage = message;
+            if (Parameter?.ShowPopups != false && Popup != null)
+                await Popup.ShowMessageAsync(title, message);
+        }
+
         protected virtual void OnStatusChanged(Device device, string status)
         {
         }

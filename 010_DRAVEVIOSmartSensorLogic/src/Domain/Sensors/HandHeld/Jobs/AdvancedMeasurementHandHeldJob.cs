@@ -19,7 +19,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Jobs
     /// Takes an inspection measurement on a handheld device and returns the mapped measurements
     /// together with the raw data serialized as BSON.
     /// </summary>
-    public class AdvancedMeasurementHandHeldJob : SdkJobHandHeldBase<Parameter, ICallback>
+    public class AdvancedMeasurementHandHeldJob : SdkJobHandHeldBase<Parameter, ICallback>, ISdkJob
     {
         #region Fields
 

@@ -8,7 +8,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Jobs
     /// <summary>
     /// Switches a handheld device off and reports the outcome to the callback.
     /// </summary>
-    public class DisconnectHandHeldJob : SdkJobHandHeldBase<Parameter, ICallback>
+    public class DisconnectHandHeldJob : SdkJobHandHeldBase<Parameter, ICallback>, ISdkJob
     {
         #region Constructors
 

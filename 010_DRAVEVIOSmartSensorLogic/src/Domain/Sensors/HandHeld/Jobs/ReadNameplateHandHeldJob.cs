@@ -10,7 +10,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Jobs
     /// Reads the nameplate from a handheld device and hands the mapped nameplate to the callback
     /// when the job ends.
     /// </summary>
-    public class ReadNameplateHandHeldJob : SdkJobHandHeldBase<Parameter, ICallback>
+    public class ReadNameplateHandHeldJob : SdkJobHandHeldBase<Parameter, ICallback>, ISdkJob
     {
         #region Fields
 

@@ -6,7 +6,7 @@ using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Listeners.Common;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Models;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
-using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.CustomFlowEvents;
+using static DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.CustomFlowEvents;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
 using System.Threading.Tasks;
 

@@ -35,7 +35,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
                 {
                     // EndAsync is reached only when both begin and authenticate succeed; failures
                     // are left to the base class to end the job.
-                    await EndAsync(true, dispatchEventType: Default);
+                    await EndAsync(true, dispatchEndEvent: Default);
                 }
             }
         }

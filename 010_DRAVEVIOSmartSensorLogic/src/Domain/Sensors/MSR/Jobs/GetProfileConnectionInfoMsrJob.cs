@@ -51,7 +51,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
                         _result.ChannelDetails = mappedChannelDetails;
                         _result.FeatureRequest = BuildFeatureRequest(mappedChannelDetails);
 
-                        await EndAsync(true, dispatchEventType: Default);
+                        await EndAsync(true, dispatchEndEvent: Default);
                     }
                 }
             }

@@ -34,7 +34,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
 
                     if (_firmwareVersion != null)
                     {
-                        await EndAsync(true, dispatchEventType: Default);
+                        await EndAsync(true, dispatchEndEvent: Default);
                     }
                 }
             }

@@ -54,7 +54,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
                     {
                         _result.Nameplate = _nameplateMapper.Map(nameplateRequest);
 
-                        await EndAsync(true, dispatchEventType: Default);
+                        await EndAsync(true, dispatchEndEvent: Default);
                     }
                 }
             }

@@ -101,43 +101,43 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
             await ExecuteCommandAsync(
                 MSRCommands.Instance.AddNewAsset,
                 listener: this,
-                commandParameter: assetRequest);
+                customData: assetRequest);
 
         protected async Task<bool> DeleteAssetAsync(int assetId) =>
             await ExecuteCommandAsync(
                 MSRCommands.Instance.DeleteAsset,
                 listener: this,
-                commandParameter: assetId);
+                customData: assetId);
 
         protected async Task<IMSRNameplateRequest> ReadNameplateAsync(MSRReadNameplateRequest nameplateRequest) =>
             await ExecuteCommandAsync(
                 MSRCommands.Instance.ReadNameplate,
                 listener: this,
-                commandParameter: nameplateRequest);
+                customData: nameplateRequest);
 
         protected async Task<bool> WriteNameplateAsync(MSRWriteNameplateRequest nameplateRequest) =>
             await ExecuteCommandAsync(
                 MSRCommands.Instance.WriteNameplate,
                 listener: this,
-                commandParameter: nameplateRequest);
+                customData: nameplateRequest);
 
         protected async Task<bool> SetCommonPlatformKeyAsync(MSRPlatformEnvironmentRequest environment) =>
             await ExecuteCommandAsync(
                 MSRCommands.Instance.SetPlatformEnvironment,
                 listener: this,
-                commandParameter: environment);
+                customData: environment);
 
         protected async Task<bool> SetNetworkConfigurationAsync(MSRNetworkConfigurationRequest network) =>
             await ExecuteCommandAsync(
                 MSRCommands.Instance.SetNetworkConfiguration,
                 listener: this,
-                commandParameter: network);
+                customData: network);
 
         protected async Task<MSRProfileConnectionInfoResponse> GetProfileConnectionInfoAsync(List<int> profileIds) =>
             await ExecuteCommandAsync(
                 MSRCommands.Instance.GetProfileConnectionInfo,
                 listener: this,
-                commandParameter: profileIds);
+                customData: profileIds);
 
         protected async Task<MSRMeasurementIntervalResponse> ReadMeasurementIntervalAsync() =>
             await ExecuteCommandAsync(

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Requests;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Responses;

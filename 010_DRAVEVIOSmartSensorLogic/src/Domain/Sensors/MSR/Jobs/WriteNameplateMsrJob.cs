@@ -19,7 +19,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
     /// Writes a nameplate to an MSR sensor, optionally registering a new asset in the cloud first
     /// and deleting that asset again if the write fails.
     /// </summary>
-    public class WriteNameplateMsrJob : SdkJobMsrBase<Parameter, ICallback>
+    public class WriteNameplateMsrJob : SdkJobMsrBase<Parameter, ICallback>, ISdkJob
     {
         #region Constants
 
@@ -125,7 +125,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
             // Each value prefers the freshly created asset and falls back to the asset already in
             // the parameter.
             int? assetID = asset?.AssetID ?? parameter?.Asset?.AssetID;
-            var assetType = asset?.AssetType?.AssetTypeID != null ? (SmartSensor.Common.DataModels.Enums.AssetTypeId)asset?.AssetType?.AssetTypeID : parameter?.Asset?.AssetType;
+            var assetType = asset?.AssetType?.AssetTypeID != null ? (DRAVEVIO.SmartSensor.Common.DataModels.Enums.AssetTypeId)asset?.AssetType?.AssetTypeID : parameter?.Asset?.AssetType;
             int? assetProfileID = asset?.ConfigurationProfiles?.FirstOrDefault()?.ConfigurationProfileID ?? parameter.Asset?.ConfigurationProfiles?.FirstOrDefault()?.ConfigurationProfileId;
             string assetProfileCode = asset?.ConfigurationProfiles?.FirstOrDefault()?.ConfigurationProfileCode ?? parameter.Asset?.ConfigurationProfiles?.FirstOrDefault()?.ConfigurationProfileCode;
             // assetType.Value throws when neither the new asset nor the parameter asset supplies a

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models.Exceptions;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ChangeOperatingMode;

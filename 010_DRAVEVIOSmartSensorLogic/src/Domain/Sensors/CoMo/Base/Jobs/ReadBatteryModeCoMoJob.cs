@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.FeatureFactory;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
@@ -33,7 +34,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs
                     if (batteryMode.HasValue)
                     {
                         _result = new Result();
-                        _result.BatteryMode = batteryMode.Value;
+                        _result.BatteryMode = (BatteryMode)batteryMode.Value;
                         // Assumes Parameter.Asset is an AssetSensorResponse. Any other type makes
                         // the cast throw.
                         _result.BatteryModeFeature = _featureFactory.BuildBatteryModeFeature((AssetSensorResponse)Parameter.Asset, batteryMode.Value);

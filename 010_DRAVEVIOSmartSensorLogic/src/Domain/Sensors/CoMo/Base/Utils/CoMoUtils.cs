@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DRAVEVIO.SmartSensor.AssetApi;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
@@ -15,9 +14,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils
     /// </summary>
     public class CoMoUtils : ISensorUtils
     {
-        private readonly SensorType _sensorType;
+        private readonly SensorTypeKey _sensorType;
 
-        public CoMoUtils(SensorType sensorType) 
+        public CoMoUtils(SensorTypeKey sensorType) 
         {
             _sensorType = sensorType;
         }        
@@ -66,11 +65,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils
         public SensorType[] GetSupportedSensorTypesForReplacement()
         {
             // A pump tag may be replaced by an OG or pump tag; every other type only by an OG tag.
-            switch (_sensorType)
+            switch (_sensorType.AssetType)
             {
-                case SensorType.CoMoOG:
+                case AssetTypeId.Wimon:
                     return new SensorType[] { SensorType.CoMoOG };
-                case SensorType.CoMoPump:
+                case AssetTypeId.Pump:
                     return new SensorType[] { SensorType.CoMoOG, SensorType.CoMoPump };
                 default:
                     return new SensorType[] { SensorType.CoMoOG };
@@ -81,7 +80,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils
         {
             // Only a motor sensor on the G16 range counts as inactive; every other combination is
             // active.
-            return _sensorType != SensorType.CoMoMotor || (SensorRange)asset.SensorRange != SensorRange.G16;
+            return _sensorType.AssetType != AssetTypeId.Motor || (SensorRange)asset.SensorRange != SensorRange.G16;
         }
     }
 }

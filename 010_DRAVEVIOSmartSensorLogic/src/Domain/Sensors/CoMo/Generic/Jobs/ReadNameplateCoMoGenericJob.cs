@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Models;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Jobs;
 using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Base.Models.Nameplate;
 using DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate;
 using DRAVEVIO.SmartSensor.Logic.Contracts;

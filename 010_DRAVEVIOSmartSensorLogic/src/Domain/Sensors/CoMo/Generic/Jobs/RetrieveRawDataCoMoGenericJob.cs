@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Jobs;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.RawData;
 using DRAVEVIO.SmartSensor.Logic.Contracts;

@@ -9,7 +9,7 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Models;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
-using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.CustomFlowEvents;
+using static DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.CustomFlowEvents;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
 using System;
 using System.Collections.Generic;
@@ -47,7 +47,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs
                                          (CoMoMotorCommands.Instance.ReadMeasurements,
                                          null,
                                          this,
-                                         request: request);
+                                         customData: request);
         }
 
         protected async Task<CoMoMotorNameplate> ReadNameplateAsync()
@@ -67,7 +67,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs
 
         protected async Task<bool> WriteConfigAsync(CoMoExtendedTagConfig config)
         {
-            return await ExecuteCommandAsync<CoMoDeviceType, IWriteConfigListener, CoMoExtendedTagConfig, bool>(CoMoMotorCommands.Instance.WriteConfig, CustomFlowEvents.WriteConfig, this, request: config);
+            return await ExecuteCommandAsync<CoMoDeviceType, IWriteConfigListener, CoMoExtendedTagConfig, bool>(CoMoMotorCommands.Instance.WriteConfig, CustomFlowEvents.WriteConfig, this, customData: config);
         }
 
         protected async Task<bool> WriteNameplateAsync(CoMoMotorNameplate nameplate)
@@ -75,7 +75,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs
             return await ExecuteCommandAsync<CoMoMotorDeviceType, IWriteNameplateListener, CoMoMotorNameplate, bool>(CoMoMotorCommands.Instance.WriteNameplate,
                                          CustomFlowEvents.WriteNameplateEvent,
                                          this,
-                                         request: nameplate);
+                                         customData: nameplate);
         }
 
         protected async Task<CoMoRawData> ReadRawDataAsync(CoMoRawDataRequest request)
@@ -85,7 +85,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs
             return await ExecuteCommandAsync<CoMoDeviceType, IReadRawDataListener, CoMoRawDataRequest, CoMoRawData>(CoMoMotorCommands.Instance.ReadRawData,
                                                CustomFlowEvents.ReadingRawDataEvent,
                                                this,
-                                               request: request);
+                                               customData: request);
         }
 
         #region Common

@@ -74,7 +74,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Pump.Jobs
 
             MapMeasurements(measurements);
 
-            await EndAsync(true, endEvent: DispatchEndEvent.Default);
+            await EndAsync(true, dispatchEndEvent: DispatchEndEvent.Default);
         }
 
         protected override void OnEnd(DRAVEVIO.Connectivity.SDK.Core.Model.Device device, bool isSuccessful, string message) =>

@@ -8,6 +8,7 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using ReadSensorValues = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ReadSensorValues;
 
 namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Wimon.Jobs
 {

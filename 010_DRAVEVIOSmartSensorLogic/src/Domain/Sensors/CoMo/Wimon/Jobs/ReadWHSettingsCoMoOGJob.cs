@@ -5,6 +5,7 @@ using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
 using System.Threading.Tasks;
+using ReadWirelessHartSettings = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ReadWirelessHartSettings;
 
 namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Wimon.Jobs
 {

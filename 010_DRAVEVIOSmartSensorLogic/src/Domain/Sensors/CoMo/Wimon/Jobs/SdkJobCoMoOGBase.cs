@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Wimon.Jobs
         protected async Task<bool> WriteWirelessHartSettingsAsync(CoMoOGWirelessHartSettings request) =>
             await ExecuteCommandAsync<CoMoOGDeviceType, IWriteWHSettingsListener, CoMoOGWirelessHartSettings, bool>(
                     CoMoOGCommands.Instance.WriteWirelessHartSettings,
-                    request: request
+                    customData: request
                 );
 
         /// <summary>
@@ -55,13 +55,13 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Wimon.Jobs
         protected async Task<CoMoOGMOSchedule> ReadMOScheduleAsync(byte scheduleID) =>
             await ExecuteCommandAsync<CoMoOGDeviceType, IReadMOScheduleListener, byte, CoMoOGMOSchedule>(
                     CoMoOGCommands.Instance.ReadMOSchedule,
-                    request: scheduleID
+                    customData: scheduleID
                 );
 
         protected async Task<bool> WriteMOScheduleAsync(CoMoOGMOSchedule request) =>
             await ExecuteCommandAsync<CoMoOGDeviceType, IWriteMOScheduleListener, CoMoOGMOSchedule, bool>(
                     CoMoOGCommands.Instance.WriteMOSchedule,
-                    request: request
+                    customData: request
                 );
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Wimon.Jobs
             await ExecuteCommandAsync<CoMoDeviceType, IWriteConfigListener, CoMoExtendedTagConfig, bool>(
                     CoMoOGCommands.Instance.WriteConfig,
                     CustomFlowEvents.WriteConfig,
-                    request: config
+                    customData: config
                 );
 
         #region Listeners

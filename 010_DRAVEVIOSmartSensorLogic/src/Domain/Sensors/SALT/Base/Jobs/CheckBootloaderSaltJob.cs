@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
-
 using CheckBootloaderModeJob = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.CheckBootloaderMode;
 
 namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Jobs

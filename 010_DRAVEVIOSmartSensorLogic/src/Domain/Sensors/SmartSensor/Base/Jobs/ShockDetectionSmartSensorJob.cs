@@ -43,7 +43,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Jobs
                     {
                         // A missing or empty damage list counts as no damage.
                         _result.Status = (damageReport.DamageReport?.Any() == true) ?
-                            ResultStatus.DamageDetected : ResultStatus.NoDamageDetected;
+                            ResultStatus.DamageDetected : ResultStatus.NoDamage;
 
                         if (_result.Status == ResultStatus.DamageDetected)
                         {

@@ -16,8 +16,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Utils
         /// may clear stored data.
         /// </summary>
         public IEnumerable<Model.FirmwareUpdateClearFlag> GetFirmwareUpdateClearFlags(
-            Common.DataModels.Responses.FirmwareFileResponse firmwareFile,
-            Common.DataModels.Responses.FirmwareDetailsResponse firmwareDetails)
+            DRAVEVIO.SmartSensor.Common.DataModels.Responses.FirmwareFileResponse firmwareFile,
+            DRAVEVIO.SmartSensor.Common.DataModels.Responses.FirmwareDetailsResponse firmwareDetails)
         {
             byte ereaseOptions = 0;
             // OR-ing the two bytes keeps a flag if either header sets it; for example 0x01 | 0x04

@@ -1,0 +1,25 @@
+using System.Linq;
+using System.Threading.Tasks;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+
+namespace DRAVEVIO.SmartSensor.Logic.Utils
+{
+    public static class SensorFeatureUtils
+    {
+        private const string SelfTestFeature = "SensorSelfTest";
+
+        /// <summary>
+        /// Whether the firmware of that sensor type has the feature enabled, as the stored firmware
+        /// details say; unknown firmware has none.
+        /// </summary>
+        public static async Task<bool> HasFeatureAsync(SensorType sensorType, string firmwareVersion, string featureKey)
+        {
+            var details = await FirmwareRepositoryUtils.GetFirmwareDetailsAsync(sensorType, firmwareVersion);
+            return details?.SensorFeatures?.Any(f => f.IsEnabled && f.FeatureTypeKey == featureKey) == true;
+        }
+
+        public static async Task<bool> IsSelfTestRequiredAsync(AssetExtendedResponse asset) =>
+            asset?.SensorTypeKey != null && await HasFeatureAsync(asset.SensorTypeKey.SensorType, asset.FirmwareVersion, SelfTestFeature);
+    }
+}
