@@ -10,7 +10,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
         private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         private Thread _thread;
 
-        public static MainLoop Current { get; } = new MainLoop();
+        public static new MainLoop Current { get; } = new MainLoop();
 
         public bool IsOnMainThread => Thread.CurrentThread == _thread;
 
