@@ -7,6 +7,7 @@ using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Configurations;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb;
+using Microsoft.Extensions.Logging;
 
 namespace DRAVEVIO.SmartSensor.Logic
 {
@@ -33,15 +34,27 @@ namespace DRAVEVIO.SmartSensor.Logic
             _ = DatabaseHelper.InitializeAsync();
             Configuration.SetHostingLocation(HostingLocation.Global);
             ApiSettings.SetApiUrl(Configuration.ApiUrl);
+            _ = DependencyManager.Resolve<ISyncEngine>().StartAsync();
             DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>();
         }
 
+        /// <summary>
+        /// The process may be killed after a pause, so the logs kept in memory are written out.
+        /// </summary>
         public void OnSaveData()
         {
+            _ = DependencyManager.Resolve<IAppLogger>().SaveLogsAsync();
         }
 
+        /// <summary>
+        /// Logs the crash, writes the logs out and queues a crash report for the next sync.
+        /// </summary>
         public void OnCrash(Exception exception)
         {
+            var logger = DependencyManager.Resolve<IAppLogger>();
+            logger.Log($"Crash: {exception}", LogLevel.Critical);
+            DependencyManager.Resolve<ISyncEngine>().CreateCrashLog();
+            logger.SaveLogsAsync().Wait();
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
             var cancelText = flow.CurrentTask.IsOptional ? localization.GetString("Button_Skip") : localization.GetString("Button_Cancel");
             await popup.ShowMessageAsync(title, localization.GetString(messageKey), cancelText, localization.GetString("Button_Retry"), dialogResult =>
             {
-                if (dialogResult == DialogResult.Primary)
+                if (dialogResult == DialogResult.Confirm)
                 {
                     flow.Retry();
                 }

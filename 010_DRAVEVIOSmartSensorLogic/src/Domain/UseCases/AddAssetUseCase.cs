@@ -329,7 +329,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 result =>
                 {
                     // The dashboard opens only when the dialog is confirmed with Ok.
-                    if (result == DialogResult.Ok)
+                    if (result == DialogResult.Confirm)
                         GoAssetDashboardPage(_asset);
                 });
 

@@ -1,7 +1,6 @@
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
-using DRAVEVIO.SmartSensor.Common.ExtensionMethods;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Common.Network.Error;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
@@ -63,7 +62,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 (result, comment, reasonId, resetSensor, deleteAsset) =>
                 {
                     // Any result other than Action1 ends the use case without any change.
-                    if (result == DialogResult.Action1)
+                    if (result == DialogResult.Confirm)
                     {
                         _comment = comment;
                         _deleteReasonId = reasonId;
@@ -133,7 +132,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                     _localization.GetString("Text_Confirm"),
                  async (result) =>
              {
-                 if (result == DialogResult.Action1)
+                 if (result == DialogResult.Confirm)
                      await DecommissionOrDeleteAssetAsync();
              });
             }

@@ -48,7 +48,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 async result =>
                 {
                     // Right is the OK button. Cancel ends the flow without any API call.
-                    if (result == DialogResult.Right)
+                    if (result == DialogResult.Confirm)
                     {
                         // The progress popup is hidden only on the success path. The failure
                         // handler shows the error message without a hide call.

@@ -2,7 +2,6 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
-using DRAVEVIO.SmartSensor.Common.ExtensionMethods;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Common.Network.Mapping;
@@ -20,7 +19,7 @@ using static DRAVEVIO.SmartSensor.Logic.Contracts.DependencyManager;
 using DRAVEVIO.SmartSensor.Common.Network.Error;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.WriteCommissioningSettings;
-using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.WriteCommissioningSettings.Parameter;
+using static DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.WriteCommissioningSettings.Parameter;
 
 namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
 {

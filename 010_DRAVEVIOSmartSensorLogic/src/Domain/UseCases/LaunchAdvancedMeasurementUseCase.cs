@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 async dialogResult =>
                 {
                     // Right maps to the second button, OK. Cancel does nothing further.
-                    if (dialogResult == DialogResult.Right)
+                    if (dialogResult == DialogResult.Confirm)
                     {
                         await LoadMeasurementsAsync();
                     }
@@ -95,10 +95,10 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                     // nothing.
                     switch (dialogResult)
                     {
-                        case DialogResult.Right:
+                        case DialogResult.Confirm:
                             await LoadMeasurementsAsync();
                             break;
-                        case DialogResult.Center:
+                        case DialogResult.Neutral:
                             await NavigateToAdvancedMeasurementPageAsync();
                             break;
                     }

@@ -49,7 +49,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         {
             var request = new AppLogRequest
             {
-                LogType = LogType.Application,
+                LogType = LogType.App,
                 LogLevel = parameters.LogLevel,
                 FeedbackMessage = parameters.FeedbackMessage,
                 AttachLogFile = parameters.AttachLogFile,

@@ -351,10 +351,10 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         private bool IsLoadOldSensorMeasurementsRequired()
         {
             // Measurements are loaded from the old sensor only when it is not marked out of range.
-            return _parameters.OriginalAsset.SensorRange != SensorRange.Outside;
+            return _parameters.OriginalAsset.SensorRange != SensorRange.OutOfRange;
         }
 
-        void LoadMeasurementsUseCase.ICallback.OnMeasurementsSuccess(Result result)
+        void LoadMeasurementsUseCase.ICallback.OnMeasurementsSuccess(Sensors.Contracts.Jobs.LoadMeasurements.Result result)
         {
             _flow.Next();
         }
@@ -376,7 +376,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 dialogResult =>
                 {
                     // Second is the Continue button; Cancel fails the whole flow.
-                    if (dialogResult == DialogResult.Second)
+                    if (dialogResult == DialogResult.Neutral)
                         _flow.Next();
                     else
                         _flow.Fail(_localization.GetString("Title_OldSensorNotInRange"));
@@ -437,7 +437,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             await _writeCommissioningSettingsUseCase.ExecuteAsync(new WriteCommissioningSettingsUseCase.Parameter
             {
                 WithoutAsset = _parameters.NewSensor,
-                SettingsDataSource = new WriteCommissioningSettings.Parameter.DataSource
+                SettingsDataSource = new Sensors.Contracts.Jobs.WriteCommissioningSettings.Parameter.DataSource
                 {
                     Asset = _parameters.OriginalAsset,
                     SensorProperties = _newSensorInfoResult.Sensor.Properties
@@ -450,14 +450,14 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         private async Task<bool> IsWriteCommissioningSettingsRequiredAsync()
         {
             return await _writeCommissioningSettingsUseCase.IsSupportedAsync(_parameters.NewSensor.SensorTypeKey,
-                _parameters.NewSensor.FirmwareVersion, new WriteCommissioningSettings.Parameter.DataSource
+                _parameters.NewSensor.FirmwareVersion, new Sensors.Contracts.Jobs.WriteCommissioningSettings.Parameter.DataSource
                 {
                     Asset = _parameters.OriginalAsset,
                     SensorProperties = _newSensorInfoResult.Sensor.Properties
-                }, isReplaceSensor: true);
+                }, isFeatureValueIgnored: true);
         }
 
-        void WriteCommissioningSettingsUseCase.ICallback.OnWriteCommissioningSettingsSuccess(WriteCommissioningSettings.Result result)
+        void WriteCommissioningSettingsUseCase.ICallback.OnWriteCommissioningSettingsSuccess(Sensors.Contracts.Jobs.WriteCommissioningSettings.Result result)
         {
             AddSensorFeatures(result.FeatureRequest.Features);
             _flow.Next();
@@ -521,7 +521,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             return await _readSensorConfigUseCase.IsSupportedAsync(_parameters.NewSensor.SensorTypeKey, _parameters.NewSensor.FirmwareVersion);
         }
 
-        void ReadSensorConfigUseCase.ICallback.OnReadConfigSuccess(Result result)
+        void ReadSensorConfigUseCase.ICallback.OnReadConfigSuccess(Sensors.Contracts.Jobs.ReadConfig.Result result)
         {
             _sensorConfig = result?.SensorConfig;
             _flow.Next();

@@ -59,6 +59,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         }
 
         /// <inheritdoc />
+        protected override System.Func<Common.DataModels.Models.SensorConfigData, DialogClosedEventHandler, Task> GetEditConfigPopup() => (config, closed) => _popup.ShowSetAccelerometerRangePopupAsync(config, closed);
+
         protected override void DispatchSuccess(AssetExtendedResponse assetExtendedResponse)
         {
             // The success callback fires only after the auto-hiding popup task completes. It runs

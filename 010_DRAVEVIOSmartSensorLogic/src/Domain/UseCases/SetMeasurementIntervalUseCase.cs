@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Core;
@@ -45,6 +46,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         }
 
         /// <inheritdoc />
+        protected override System.Func<Common.DataModels.Models.SensorConfigData, DialogClosedEventHandler, Task> GetEditConfigPopup() => (config, closed) => _popup.ShowSetMeasurementIntervalPopupAsync(config, closed);
+
         protected override void DispatchSuccess(AssetExtendedResponse assetExtendedResponse)
         {
             // The popup task is discarded, so this method returns before the user chooses and
@@ -53,7 +56,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 (DialogResult dialogResult) =>
                 {
                     // Right is the Load button. Skip and any other result count as declining.
-                    bool isLoadMeasurementsRequested = dialogResult == DialogResult.Right;
+                    bool isLoadMeasurementsRequested = dialogResult == DialogResult.Confirm;
                     // The callback is notified before Stop so that a caller wanting to load
                     // measurements can still use the connection that KeepConnection left open.
                     _callback?.OnSetMeasurementIntervalSuccess(isLoadMeasurementsRequested);

@@ -53,7 +53,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 _powerSavingConfig = Parameters.Asset.GetPowerSavingConfiguration();
                 _powerSavingPopup = await Popup.ShowPowerSavingConfigPopupAsync(_powerSavingConfig, ValidateTimeIntervals, (dialogResult, powerSavingConfig) =>
                 {
-                    if (dialogResult == DialogResult.Ok)
+                    if (dialogResult == DialogResult.Confirm)
                     {
                         _powerSavingConfig = powerSavingConfig;
                         Parameters.PowerSavingConfig = powerSavingConfig;

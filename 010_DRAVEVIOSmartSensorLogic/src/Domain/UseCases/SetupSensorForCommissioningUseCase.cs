@@ -372,13 +372,13 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         {
             // A degraded or critical battery aborts commissioning. The failure carries no text
             // because the message popup has already been shown.
-            if (result.BatteryMode == BatteryMode.Degraded || result.BatteryMode == BatteryMode.Critical)
+            if (result.BatteryMode == BatteryMode.Degraded1 || result.BatteryMode == BatteryMode.BatteryDrained)
             {
                 await _popup.ShowMessageAsync(
                     _localization.GetString("Text_Degraded_Mode_Error"),
-                    isUserDismissable: true,
-                    cancelHandler: null);
-                _flow.Fail(errorMessage: null);
+                    isRequired: false,
+                    closedCallback: null);
+                _flow.Fail(null);
                 return;
             }
 
@@ -561,7 +561,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             {
                 // With no profile chosen, an existing real asset sets the asset type. The profiles
                 // are then loaded locally for the resulting key.
-                if (_parameters.ExistingAsset != null && _parameters.ExistingAsset.AssetType != AssetTypeId.NoAsset)
+                if (_parameters.ExistingAsset != null && _parameters.ExistingAsset.AssetType != AssetTypeId.Unknown)
                 {
                     _parameters.Sensor.SensorTypeKey = SensorTypeKey.New(sensorTypeKey.SensorType, _parameters.ExistingAsset.AssetType);
                 }

@@ -61,7 +61,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Sync.Tasks
             _getFwJobName = _localization.GetString("Sync_GetFirmware");
             // This change log exists only for progress reporting of the firmware job. It is never
             // queued.
-            _getFwChangeLog = new ChangeLog { Type = EntityType.DeviceDownload, Method = ChangeMethod.Put };
+            _getFwChangeLog = new ChangeLog { Type = EntityType.Firmware, Method = ChangeMethod.Get };
             // The firmware job is announced before the asset request so it is visible from the
             // start. Each path below must end it with a success or a failure.
             Callback.OnSyncJobStart(_getFwChangeLog, _getFwJobName);

@@ -34,7 +34,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Sync.Tasks
                 return;
 
             var jobName = _localization.GetString("Sync_GetEvents");
-            await InvokeApiAsync(jobName, EventLogApi.GetEventLogs(EventLogType.Account, orgId).OnSuccess(async response =>
+            await InvokeApiAsync(jobName, EventLogApi.GetEventLogs(EventLogType.All, orgId).OnSuccess(async response =>
             {
                 // The local events are cleared and replaced only on success, so a failed call
                 // keeps the old data.

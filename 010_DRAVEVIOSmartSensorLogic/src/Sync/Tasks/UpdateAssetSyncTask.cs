@@ -5,7 +5,6 @@ using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
-using DRAVEVIO.SmartSensor.Logic.Services;
 using DRAVEVIO.SmartSensor.Logic.Sync.Tasks.Base;
 
 namespace DRAVEVIO.SmartSensor.Logic.Sync.Tasks

@@ -144,7 +144,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Firmware
                                     _localization.GetString("Button_UpdateSensorFirmware"),
                                     result =>
                                     {
-                                        if (result == DialogResult.Positive)
+                                        if (result == DialogResult.Confirm)
                                             _flow.Next();
                                         else
                                             _flow.Fail(null);

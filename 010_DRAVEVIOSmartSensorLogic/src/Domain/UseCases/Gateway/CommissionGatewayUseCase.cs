@@ -50,7 +50,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Gateway
         {
             // The progress popup is shown before building the request; if the conversion below
             // throws, the popup is not hidden here.
-            await _popup.ShowProgressAsync(cancel: true);
+            await _popup.ShowProgressAsync(closePopups: true);
             var request = new GatewayAddRequest
             {
                 DeviceUid = _parameter.CommissioningParameters.SensorIdentifier, GatewayTypeId = ConvertToGatewayType(_parameter.CommissioningParameters.SensorTypeKey.SensorType),
@@ -90,7 +90,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Gateway
         {
             return sensorType switch
             {
-                SensorType.Monitor => GatewayDeviceType.Monitor,
+                SensorType.GatewayCassia => GatewayDeviceType.Cassia,
                 _ => throw new NotSupportedException()
             };
         }

@@ -71,7 +71,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Gateway
                 null,
                 result =>
                 {
-                    if (result == DialogResult.Positive)
+                    if (result == DialogResult.Confirm)
                         _flow.Next();
                     else
                         _flow.Fail(null);

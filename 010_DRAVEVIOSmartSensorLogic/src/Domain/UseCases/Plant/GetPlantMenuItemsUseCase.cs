@@ -54,7 +54,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Plant
 
             var plantList = new List<IMenuItemModel>
             {
-                new MenuItemModel(_localization.GetString("Dropdown_Plant_Title"), -1, MenuItemType.General, null, true, true)
+                new MenuItemModel(_localization.GetString("Dropdown_Plant_Title"), -1, MenuItemType.Header, null, true, true)
             };
 
             var menuItems = GetPlantAndSiteMenuItems(_localPlantsAndSites, _nearbySites);
@@ -86,7 +86,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Plant
                 pastPlantVisits = localPlantsAndSites.Where(l => l.SiteIdentifier != null);
 
                 unmanagedSites = localPlantsAndSites.Where(p => p.SiteIdentifier == null)
-                    .Select(p => new MenuItemModel(p.PlantName, p.UniqueID, MenuItemType.PlantDropDownItem, "site_unmanaged"))
+                    .Select(p => new MenuItemModel(p.PlantName, p.UniqueID, MenuItemType.Selectable, "site_unmanaged"))
                     .OrderBy(p => p.Label);
             }
 
@@ -99,7 +99,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Plant
                     // A group member with a UniqueID is preferred, so an already visited site
                     // keeps its plant id over the bare site identifier.
                     var plantResponse = p.FirstOrDefault(q => q.UniqueID != null) ?? p.First();
-                    return new MenuItemModel(plantResponse.PlantName, plantResponse.UniqueID ?? plantResponse.SiteIdentifier, MenuItemType.PlantDropDownItem, "site_managed");
+                    return new MenuItemModel(plantResponse.PlantName, plantResponse.UniqueID ?? plantResponse.SiteIdentifier, MenuItemType.Selectable, "site_managed");
                 })
                 .OrderBy(p => p.Label);
 

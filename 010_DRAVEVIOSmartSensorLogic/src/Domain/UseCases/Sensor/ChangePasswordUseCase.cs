@@ -118,7 +118,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
                 {
                     // Any other dialog result never advances the flow, so cancelling leaves it
                     // waiting and neither callback fires.
-                    if (dialogResult == DialogResult.Ok)
+                    if (dialogResult == DialogResult.Confirm)
                     {
                         _oldPassword = oldPassword;
                         _newPassword = newPassword;
@@ -235,11 +235,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
             await _popup.HideProgressAsync();
             await _popup.ShowMessageAsync(
                 message: string.IsNullOrEmpty(error) ? _localization.GetString("Text_ChangePasswordFail") : error,
-                positiveResult: async result =>
+                closedCallback: async result =>
                 {
                     // Retrying runs the whole flow again from the network check, so the user
                     // enters both passkeys again.
-                    if (result == DialogResult.Ok && _canRetry) await ExecuteAsync(_parameters, _callback);
+                    if (result == DialogResult.Confirm && _canRetry) await ExecuteAsync(_parameters, _callback);
                     else _callback?.OnChangePasswordFail(error);
                 }
             );

@@ -6,14 +6,7 @@ using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Common.Utils;
 using DRAVEVIO.SmartSensor.Common.Utils.Flow;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
-using DRAVEVIO.SmartSensor.Logic.Contracts.Model.Ambient.Sensor;
-using DRAVEVIO.SmartSensor.Logic.Contracts.Model.Ambient.Ui;
-using DRAVEVIO.SmartSensor.Logic.Contracts.Model.Configuration;
-using DRAVEVIO.SmartSensor.Logic.Contracts.Model.SmartSensor.Sensor;
-using DRAVEVIO.SmartSensor.Logic.Contracts.Model.SmartSensor.Ui;
-using DRAVEVIO.SmartSensor.Logic.Contracts.Model.Sonic.Ui;
 using DRAVEVIO.SmartSensor.Logic.Domain.Core;
-using DRAVEVIO.SmartSensor.Logic.Domain.Core.Model;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ReadConfig;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.WriteConfig;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
@@ -121,7 +114,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
             {
                 // Cancelling, or pressing OK with nothing changed, fails the flow, which skips the
                 // write and stops the inner use cases.
-                if (result == DialogResult.Ok && _sensorConfig.IsModifiedFlag)
+                if (result == DialogResult.Confirm && _sensorConfig.IsModifiedFlag)
                     _flow.Next();
                 else
                     _flow.Fail(null);

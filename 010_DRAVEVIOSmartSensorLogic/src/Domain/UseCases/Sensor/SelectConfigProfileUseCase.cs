@@ -67,7 +67,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
                         _parameters.WithoutAsset, _supportedConfigProfiles,
                         async (dialogResult, configProfiles, featureRequest) =>
                         {
-                            if (dialogResult == DialogResult.Ok)
+                            if (dialogResult == DialogResult.Confirm)
                             {
                                 _isProgressShown = true;
                                 await _popup.ShowProgressAsync();
@@ -142,11 +142,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
             End(false, false, message);
         }
 
-        private async Task<IEnumerable<ConfigurationProfile>> GetSupportedConfigProfilesAsync(string fwVersion, SensorType type = SensorType.Unknown)
+        private async Task<IEnumerable<ConfigurationProfile>> GetSupportedConfigProfilesAsync(string fwVersion, SensorType type = SensorType.None)
         {
-            // SensorType.Unknown means the type was not given, so the current sensor's own type is
+            // SensorType.None means the type was not given, so the current sensor's own type is
             // used.
-            var sensorType = type != SensorType.Unknown ? type : _parameters.SensorInfo.SensorTypeKey.SensorType;
+            var sensorType = type != SensorType.None ? type : _parameters.SensorInfo.SensorTypeKey.SensorType;
             return await FirmwareRepositoryUtils.GetSupportedConfigProfilesAsync(fwVersion, sensorType);
         }
 

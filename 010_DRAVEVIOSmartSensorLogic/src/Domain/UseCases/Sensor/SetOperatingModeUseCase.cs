@@ -52,7 +52,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
             // reports nothing.
             await _popup.ShowChangeOperatingModePopupAsync(supportedModes, currentModeItem, (dialogResult, selectedModeItem) =>
             {
-                if (dialogResult == DialogResult.Ok)
+                if (dialogResult == DialogResult.Confirm)
                 {
                     ChangeOperatingMode(currentModeItem, selectedModeItem);
                 }
@@ -145,7 +145,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
             // can either turn it on or leave it as it is.
             var supportedModes = currentModeItem.IsSensorOn
                 ? operatingModes
-                : operatingModes.Where(p => p.OperatingMode == OperatingMode.Default || p.OperatingMode == currentMode);
+                : operatingModes.Where(p => p.OperatingMode == OperatingMode.StandardMode || p.OperatingMode == currentMode);
             // Assumes currentMode is in the list the sensor utils return; otherwise this throws
             // instead of leaving nothing selected.
             supportedModes.FirstOrDefault(p => p.OperatingMode == currentMode).IsSelected = true;
@@ -161,7 +161,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
             {
                 await _popup.ShowSuccessMessageAndAutoHideAsync(_localization.GetString("Text_ChangeOperatingModeSuccess"), null, null);
                 if (_sensorWillBeOff)
-                    _parameters.Asset.SensorRange = SensorRange.None;
+                    _parameters.Asset.SensorRange = SensorRange.OutOfRange;
             }
             else
             {

@@ -94,7 +94,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
 
         private async void OnWirelessHartPopupClosed(DialogResult dialogResult, WirelessHartSettings whSettings)
         {
-            if (dialogResult == DialogResult.Ok)
+            if (dialogResult == DialogResult.Confirm)
             {
                 // On an invalid entry the popup is closed without the flow moving on or failing;
                 // only the error message is shown.
