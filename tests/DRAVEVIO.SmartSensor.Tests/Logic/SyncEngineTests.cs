@@ -83,7 +83,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
             var useCase = DependencyManager.Resolve<ReadFirmwareVersionUseCase>();
             await useCase.ExecuteAsync(new ReadFirmwareVersionUseCase.Parameter
             {
-                WithoutAsset = new SensorInformation { DeviceID = "X", SensorTypeKey = SensorTypeKey.Pump },
+                WithoutAsset = new SensorInformation { DeviceID = "X", SensorTypeKey = SensorTypeKey.HandHeld },
                 ShowPopups = false
             }, new FirmwareCallback(m => failure = m));
 
