@@ -23,7 +23,6 @@ namespace DRAVEVIO.SmartSensor.Logic
         private void RegisterViewModels(ContainerBuilder builder)
         {
             builder.RegisterType<DashboardMenu>().AsSelf();
-            builder.RegisterAssemblyTypes(typeof(SqlRepositoryBase).Assembly).Where(t => typeof(SqlRepositoryBase).IsAssignableFrom(t) && !t.IsAbstract).AsSelf().SingleInstance();
             var types = ThisAssembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters
                 && (typeof(ViewModelBase).IsAssignableFrom(t) || typeof(IViewModelComponent).IsAssignableFrom(t)));
             foreach (var type in types)

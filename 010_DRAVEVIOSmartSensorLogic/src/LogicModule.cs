@@ -1,4 +1,7 @@
 using Autofac;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Logic.Sync;
+using DRAVEVIO.SmartSensor.Logic.Sync.Tasks.Base;
 using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Base.Commands;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -39,6 +42,9 @@ namespace DRAVEVIO.SmartSensor.Logic
         {
             builder.RegisterType<AppLogger>().AsImplementedInterfaces().SingleInstance();
             RegisterViewModels(builder);
+            RegisterUseCases(builder);
+            RegisterSync(builder);
+            RegisterServices(builder);
             builder.RegisterInstance(SmartSensorBaseCommands.Instance);
             Job<ActivateBootloadeModeCoMoJob, Jobs.ActivateBootloaderMode.ISdkJob>(builder, CoMoAll);
             Job<AuthenticateCoMoJob, Jobs.Authenticate.ISdkJob>(builder, CoMoAll);
@@ -109,6 +115,30 @@ namespace DRAVEVIO.SmartSensor.Logic
             Keyed<EventTranslatorPumpSensor, EventTranslatorBase>(builder, Pump);
             builder.Register(c => new SensorCommissioningDefault(New(SensorType.None, AssetTypeId.Unknown))).As<ISensorCommissioning>();
         }
+
+        private void RegisterUseCases(ContainerBuilder builder)
+        {
+            builder.RegisterAssemblyTypes(ThisAssembly)
+                .Where(t => t.Namespace != null && t.Namespace.StartsWith("DRAVEVIO.SmartSensor.Logic.Domain.UseCases") && t.Name.EndsWith("UseCase") && !t.IsAbstract)
+                .AsSelf()
+                .InstancePerDependency();
+        }
+
+        private void RegisterSync(ContainerBuilder builder)
+        {
+            builder.RegisterAssemblyTypes(ThisAssembly).AssignableTo<ISyncTask>().Where(t => !t.IsAbstract).As<ISyncTask>();
+            builder.RegisterType<ChangeLogQueue>().AsSelf().SingleInstance();
+            builder.RegisterType<SyncEngine>().AsImplementedInterfaces().SingleInstance();
+        }
+
+        private void RegisterServices(ContainerBuilder builder)
+        {
+            builder.RegisterAssemblyTypes(typeof(AssetRepository).Assembly)
+                .Where(t => t.Namespace == typeof(AssetRepository).Namespace && t.Name.EndsWith("Repository") && !t.IsAbstract)
+                .AsSelf()
+                .SingleInstance();
+        }
+
         private static void Job<TJob, TContract>(ContainerBuilder builder, params SensorTypeKey[] keys)
         {
             Keyed<TJob, TContract>(builder, keys);

@@ -21,13 +21,4 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
                 Add(item);
         }
     }
-
-    public static class CollectionExtensions
-    {
-        public static void AddAll<T>(this ICollection<T> collection, IEnumerable<T> items)
-        {
-            foreach (var item in items ?? Enumerable.Empty<T>())
-                collection.Add(item);
-        }
-    }
 }

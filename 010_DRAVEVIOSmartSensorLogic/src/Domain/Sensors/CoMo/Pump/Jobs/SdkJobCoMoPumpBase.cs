@@ -10,7 +10,6 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Listeners.Common;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Models;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs;
-using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Configurations;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
 using static DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.CustomFlowEvents;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
