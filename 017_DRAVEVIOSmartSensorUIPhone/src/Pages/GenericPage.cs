@@ -1,9 +1,12 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Windows.Input;
+using AISS.XForms.Controls.Mvvm;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.ViewModels;
 using Xamarin.Forms;
@@ -12,8 +15,9 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
 {
     /// <summary>
     /// Lays out a view model plainly: its writable texts as entries, its other values as labels, its
-    /// commands as buttons; laid out again whenever a value changes. Without a view model it shows
-    /// its title.
+    /// commands as buttons; laid out again whenever a value changes. A list shows a row per item, with
+    /// a button for each command that takes such an item; a command that takes an enum gets a button
+    /// per member. Without a view model it shows its title.
     /// </summary>
     public class GenericPage : ContentPage
     {
@@ -66,9 +70,16 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
         protected virtual void Refresh()
         {
             Layout.Children.Clear();
-            var viewModel = BindingContext;
-            if (viewModel == null)
-                return;
+            if (BindingContext != null)
+                Lay(BindingContext, (BindingContext as IPageViewModel)?.Commands ?? new Dictionary<string, ICommand>());
+        }
+
+        /// <summary>
+        /// Adds the values of the view model (or of a part of it) and the given commands to the layout.
+        /// </summary>
+        protected void Lay(object viewModel, IDictionary<string, ICommand> commands)
+        {
+            var listed = new List<Type>();
             foreach (var property in Values(viewModel.GetType()))
             {
                 object value;
@@ -80,13 +91,29 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                     entry.TextChanged += (s, e) => property.SetValue(viewModel, e.NewTextValue);
                     Layout.Children.Add(entry);
                 }
-                else if (value is IEnumerable items && !(value is string))
-                    Layout.Children.Add(new Label { Text = $"{property.Name}: {string.Join(", ", items.Cast<object>())}" });
+                else if (property.PropertyType != typeof(string) && ItemType(property.PropertyType) is Type itemType)
+                {
+                    listed.Add(itemType);
+                    Layout.Children.Add(new Label { Text = $"{property.Name}:" });
+                    foreach (var item in (value as IEnumerable)?.Cast<object>().Where(i => i != null) ?? Enumerable.Empty<object>())
+                    {
+                        Layout.Children.Add(new Label { Text = $"- {ItemText(item)}" });
+                        foreach (var command in commands.Where(c => ParameterType(c.Value)?.IsInstanceOfType(item) == true))
+                            Layout.Children.Add(new Button { Text = $"{command.Key} {ItemText(item)}", Command = command.Value, CommandParameter = item });
+                    }
+                }
                 else
-                    Layout.Children.Add(new Label { Text = $"{property.Name}: {value}" });
+                    Layout.Children.Add(new Label { Text = $"{property.Name}: {(value == null ? null : ItemText(value))}" });
             }
-            foreach (var command in (viewModel as IPageViewModel)?.Commands ?? new Dictionary<string, System.Windows.Input.ICommand>())
-                Layout.Children.Add(new Button { Text = command.Key, Command = command.Value });
+            foreach (var command in commands)
+            {
+                var type = ParameterType(command.Value);
+                if (type != null && listed.Any(type.IsAssignableFrom))
+                    continue;
+                var members = type?.IsEnum == true ? Enum.GetValues(type).Cast<object>() : new object[] { null };
+                foreach (var member in members)
+                    Layout.Children.Add(new Button { Text = $"{command.Key} {member}".Trim(), Command = command.Value, CommandParameter = member });
+            }
         }
 
         protected void PostRefresh()
@@ -109,5 +136,31 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
         private static IEnumerable<PropertyInfo> Values(System.Type type) =>
             type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => p.DeclaringType.Assembly == type.Assembly && p.GetIndexParameters().Length == 0 && p.Name != nameof(IPageViewModel.Commands));
+
+        /// <summary>
+        /// The item type of a list type, or null.
+        /// </summary>
+        private static Type ItemType(Type type) =>
+            type.GetInterfaces().Append(type).FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))?.GetGenericArguments()[0]
+            ?? (typeof(IEnumerable).IsAssignableFrom(type) ? typeof(object) : null);
+
+        /// <summary>
+        /// The argument type of a RelayCommand&lt;T&gt;; null for a command without an argument of its own.
+        /// </summary>
+        private static Type ParameterType(ICommand command)
+        {
+            for (var type = command.GetType(); type != null; type = type.BaseType)
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(RelayCommand<>))
+                    return type.GetGenericArguments()[0] == typeof(object) ? null : Nullable.GetUnderlyingType(type.GetGenericArguments()[0]) ?? type.GetGenericArguments()[0];
+            return null;
+        }
+
+        protected static string ItemText(object item)
+        {
+            if (item.GetType().GetMethod(nameof(ToString), Type.EmptyTypes).DeclaringType != typeof(object))
+                return item.ToString();
+            return new[] { "Name", "Label", "DisplayName", "AssetName", "DeviceName", "Title" }
+                .Select(name => item.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(item) as string).FirstOrDefault(text => !string.IsNullOrEmpty(text)) ?? item.ToString();
+        }
     }
 }

@@ -142,10 +142,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
         /// </summary>
         public static object CreateViewModel(string name)
         {
-            var type = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(a => a.FullName.StartsWith("DRAVEVIO.SmartSensor"))
-                .SelectMany(a => a.GetTypes())
-                .FirstOrDefault(t => t.Name == name && !t.IsAbstract);
+            var type = ViewModelType(name);
             if (type == null)
                 return null;
             try
@@ -157,6 +154,15 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
                 return null;
             }
         }
+
+        /// <summary>
+        /// The class of the given name among the loaded DRAVEVIO.SmartSensor assemblies, or null.
+        /// </summary>
+        public static Type ViewModelType(string name) =>
+            AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a.FullName.StartsWith("DRAVEVIO.SmartSensor"))
+                .SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => t.Name == name && !t.IsAbstract);
 
         private Page Create<T>(object navigationData, Action<object> closedCallback) where T : class, IPage
         {

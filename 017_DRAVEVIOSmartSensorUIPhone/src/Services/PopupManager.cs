@@ -232,10 +232,19 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
         public Task ShowConfigureTriAxisRawDataPopupAsync(SensorConfigData sensorConfig, DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
 
         /// <summary>
-        /// Left for when CommissioningSelectionViewModel builds.
+        /// The commissioning selection (asset type, profiles, channels) over CommissioningSelectionViewModel;
+        /// the popup closes before the callback gets the selection.
         /// </summary>
-        public Task<IPopup> ShowCommissioningPopupAsync(ISensorInformation sensorInformation, IEnumerable<ConfigurationProfile> configurationProfiles, SelectAssetTypeEventHandler closedCallback) =>
-            throw new NotImplementedException("The commissioning selection popup needs CommissioningSelectionViewModel.");
+        public async Task<IPopup> ShowCommissioningPopupAsync(ISensorInformation sensorInformation, IEnumerable<ConfigurationProfile> configurationProfiles, SelectAssetTypeEventHandler closedCallback)
+        {
+            var type = NavigationManager.ViewModelType("CommissioningSelectionViewModel")
+                ?? throw new NotSupportedException("The commissioning selection popup needs CommissioningSelectionViewModel.");
+            var popup = new CommissioningPopupPage();
+            SelectAssetTypeEventHandler closed = (result, profiles, featureRequest) => Close(popup, () => closedCallback?.Invoke(result, profiles, featureRequest));
+            popup.BindingContext = Activator.CreateInstance(type, sensorInformation, configurationProfiles, closed);
+            await Device.InvokeOnMainThreadAsync(() => Navigation.PushModalAsync(popup, false));
+            return popup;
+        }
 
         public async Task ShowCommissioningChannelDetailsPopupAsync(ProfileConnectionInfo channelDetails, DialogClosedEventHandler closedCallback = null)
         {
@@ -247,7 +256,8 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
 
         public async Task ShowProgressAsync(string description = null, bool closePopups = true)
         {
-            if (closePopups)
+            // The commissioning selection shows progress over itself while it fetches its next step.
+            if (closePopups && !(Navigation.ModalStack.LastOrDefault() is CommissioningPopupPage))
                 await HideAllPopupsAsync();
             if (_progress != null)
             {
@@ -320,7 +330,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
                 popup.Dismissed = () => Close(popup, () => closed(DialogResult.Close));
         }
 
-        private async void Close(PopupPage popup, Action closed)
+        private async void Close(IPopup popup, Action closed)
         {
             await HidePopupAsync(popup);
             closed();

@@ -3,14 +3,18 @@ using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
 
 namespace DRAVEVIO.SmartSensor.Tests.UI
 {
-    public class UiTests
+    public class UiTests : IClassFixture<CloudFixture>
     {
         /// <summary>
         /// The shape of the callers' BarcodeScanParameters, which the barcode page reads by name.
@@ -24,7 +28,7 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
             public string QRCode { get; set; }
         }
 
-        public UiTests() => HostedApp.Start();
+        public UiTests(CloudFixture cloud) => HostedApp.Start();
 
         [Fact]
         public async Task BarcodePageHandsManualEntryToScanEndAction()
@@ -68,6 +72,26 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
 
             Assert.Equal(DialogResult.Confirm, result);
             Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
+        }
+
+        [Fact]
+        public async Task ListRowButtonRunsCommandWithItsItem()
+        {
+            Do("tap Login");
+            WaitFor(() => Screen.Top.Title == "Sign in");
+            Do("type Email = rows@example.com");
+            Do("tap Sign in");
+            WaitFor(() => Screen.Top is IAssetListPage);
+            var organizationId = DependencyManager.Resolve<ISessionStore>().AuthSession.OrganizationID ?? 0;
+            await DependencyManager.Resolve<AssetRepository>().PutAsync(new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Pump 3", OrganizationID = organizationId });
+            WaitFor(() => Screen.Render().Contains("<OpenAsset Pump 3>"));
+
+            Do("tap OpenAsset Pump 3");
+            WaitFor(() => Screen.Top is IAssetDashboardPage);
+
+            Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
+            MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>());
+            DependencyManager.Resolve<ISessionStore>().ClearSession();
         }
 
         [Fact]
