@@ -9,6 +9,7 @@ using DRAVEVIO.SmartSensor.Logic.Contracts.Configurations;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using Microsoft.Extensions.Logging;
 
 namespace DRAVEVIO.SmartSensor.Logic
 {
@@ -35,6 +36,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             _ = DatabaseHelper.InitializeAsync();
             Configuration.SetHostingLocation(HostingLocation.Global);
             ApiSettings.SetApiUrl(Configuration.ApiUrl);
+            _ = DependencyManager.Resolve<ISyncEngine>().StartAsync();
             var navigation = DependencyManager.Resolve<INavigationManager>();
             if (DependencyManager.Resolve<ISessionStore>().AuthSession != null)
                 navigation.SetMainPage<IAssetListPage>(new AssetListViewModel.Parameters { IsSyncEnabled = true });
@@ -42,12 +44,23 @@ namespace DRAVEVIO.SmartSensor.Logic
                 navigation.SetMainPage<ILoginPage>();
         }
 
+        /// <summary>
+        /// The process may be killed after a pause, so the logs kept in memory are written out.
+        /// </summary>
         public void OnSaveData()
         {
+            _ = DependencyManager.Resolve<IAppLogger>().SaveLogsAsync();
         }
 
+        /// <summary>
+        /// Logs the crash, writes the logs out and queues a crash report for the next sync.
+        /// </summary>
         public void OnCrash(Exception exception)
         {
+            var logger = DependencyManager.Resolve<IAppLogger>();
+            logger.Log($"Crash: {exception}", LogLevel.Critical);
+            DependencyManager.Resolve<ISyncEngine>().CreateCrashLog();
+            logger.SaveLogsAsync().Wait();
         }
 
         /// <summary>

@@ -19,6 +19,9 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Pump.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Pump.Utils;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Logic.Sync;
+using DRAVEVIO.SmartSensor.Logic.Sync.Tasks.Base;
 using DRAVEVIO.SmartSensor.Logic.Utils;
 using static DRAVEVIO.SmartSensor.Common.DataModels.Models.SensorTypeKey;
 using Jobs = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
@@ -39,6 +42,9 @@ namespace DRAVEVIO.SmartSensor.Logic
         {
             builder.RegisterType<AppLogger>().AsImplementedInterfaces().SingleInstance();
             RegisterViewModels(builder);
+            RegisterUseCases(builder);
+            RegisterSync(builder);
+            RegisterServices(builder);
             builder.RegisterInstance(SmartSensorBaseCommands.Instance);
             Job<ActivateBootloadeModeCoMoJob, Jobs.ActivateBootloaderMode.ISdkJob>(builder, CoMoAll);
             Job<AuthenticateCoMoJob, Jobs.Authenticate.ISdkJob>(builder, CoMoAll);
@@ -118,6 +124,28 @@ namespace DRAVEVIO.SmartSensor.Logic
             var registration = builder.RegisterType<TType>();
             foreach (var key in keys)
                 registration.Keyed<TService>(key);
+        }
+        private void RegisterUseCases(ContainerBuilder builder)
+        {
+            builder.RegisterAssemblyTypes(ThisAssembly)
+                .Where(t => t.Namespace != null && t.Namespace.StartsWith("DRAVEVIO.SmartSensor.Logic.Domain.UseCases") && t.Name.EndsWith("UseCase") && !t.IsAbstract)
+                .AsSelf()
+                .InstancePerDependency();
+        }
+
+        private void RegisterSync(ContainerBuilder builder)
+        {
+            builder.RegisterAssemblyTypes(ThisAssembly).AssignableTo<ISyncTask>().Where(t => !t.IsAbstract).As<ISyncTask>();
+            builder.RegisterType<ChangeLogQueue>().AsSelf().SingleInstance();
+            builder.RegisterType<SyncEngine>().AsImplementedInterfaces().SingleInstance();
+        }
+
+        private void RegisterServices(ContainerBuilder builder)
+        {
+            builder.RegisterAssemblyTypes(typeof(AssetRepository).Assembly)
+                .Where(t => t.Namespace == typeof(AssetRepository).Namespace && t.Name.EndsWith("Repository") && !t.IsAbstract)
+                .AsSelf()
+                .SingleInstance();
         }
     }
 }
