@@ -23,6 +23,13 @@ namespace DRAVEVIO.SmartSensor.Common.DataModels.Enums
         /// <summary>
         /// used for far range measuring (main measurement in NO LOAD trouble shooting, "GET MOTOR RPM", "GET RPM")
         /// </summary>
-        Far
+        Far,
+
+        /// <summary>
+        /// Master and Single: the asset's role in speed synchronisation, not a distance.
+        /// </summary>
+        Master,
+
+        Single
     }
 }

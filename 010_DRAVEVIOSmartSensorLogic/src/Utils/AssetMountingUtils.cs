@@ -22,11 +22,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
         /// </summary>
         private static readonly Dictionary<string, string> _mountingImageDictionary = new Dictionary<string, string>
         {
-            { AssetMountingType.Foot.ToString(), "foot"},
-            { AssetMountingType.Flange.ToString(), "flange"},
-            { AssetMountingType.Face.ToString(), "face"},
-            { AssetMountingType.FlangeFoot.ToString(), "flangefoot"},
-            { AssetMountingType.FaceFoot.ToString(), "facefoot"},
+            { AssetMountingType.FootMount.ToString(), "foot"},
+            { AssetMountingType.FlangeMount.ToString(), "flange"},
+            { AssetMountingType.FaceMount.ToString(), "face"},
+            { AssetMountingType.FootMountFlangeMount.ToString(), "flangefoot"},
+            { AssetMountingType.FootMountFaceMount.ToString(), "facefoot"},
 
             { TerminalBoxPosition.Top.ToString(), "top"},
             { TerminalBoxPosition.Bottom.ToString(), "bottom"},
@@ -55,7 +55,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
         public static string GetMountingImageName(string mountingPopertyValue)
         {
             // An unknown value throws KeyNotFoundException and null throws ArgumentNullException.
-            // Matching is case-sensitive, so "Foot" maps to "foot" but "foot" fails.
+            // Matching is case-sensitive, so "FootMount" maps to "foot" but "footmount" fails.
             return _mountingImageDictionary[mountingPopertyValue];
         }
     }

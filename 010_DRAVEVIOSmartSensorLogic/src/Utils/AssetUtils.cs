@@ -1,5 +1,7 @@
 using System;
 using System.Web;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
 
 namespace DRAVEVIO.SmartSensor.Logic.Utils
 {
@@ -17,6 +19,17 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
             if (Uri.TryCreate(qrCode.Trim(), UriKind.Absolute, out var uri) && !string.IsNullOrEmpty(uri.Query))
                 return HttpUtility.ParseQueryString(uri.Query).Get(SerialNumberKey);
             return qrCode.Trim();
+        }
+
+        /// <summary>
+        /// The measurement status shown for an asset: when it last measured, or that it has no measurement yet.
+        /// </summary>
+        public static string BuildAssetStatus(AssetExtendedResponse asset)
+        {
+            var localization = DependencyManager.Resolve<ILocalization>();
+            if (asset.LastMeasurementTimeStamp == default)
+                return localization.GetString("AssetStatus_NoMeasurement");
+            return string.Format(localization.GetString("AssetStatus_LastMeasurement"), asset.LastMeasurementTimeStamp.ToLocalTime());
         }
     }
 }

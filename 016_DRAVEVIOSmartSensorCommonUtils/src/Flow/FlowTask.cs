@@ -20,6 +20,11 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Flow
 
         internal Action EndAction { get; private set; }
 
+        /// <summary>
+        /// The name of the method that starts the step.
+        /// </summary>
+        public string Key => Action.Method.Name;
+
         public bool IsOptional { get; private set; }
 
         internal bool RunsEvenIfFlowFails { get; private set; }

@@ -270,10 +270,10 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             // to be sent as ReasonID.
             var menuReasons = new List<MenuItemModel>
             {
-                new MenuItemModel(GetLocalizedReason(DeletetionReason.ReplacedBySameType), (int)DeletetionReason.ReplacedBySameType),
-                new MenuItemModel(GetLocalizedReason(DeletetionReason.EntityCommissionedWrong), (int)DeletetionReason.EntityCommissionedWrong),
-                new MenuItemModel(GetLocalizedReason(DeletetionReason.EntityToBeOutOfOrder), (int)DeletetionReason.EntityToBeOutOfOrder),
-                new MenuItemModel(GetLocalizedReason(DeletetionReason.ReplacedBySameModel), (int)DeletetionReason.ReplacedBySameModel),
+                new MenuItemModel(GetLocalizedReason(DeletetionReason.Maintenance), (int)DeletetionReason.Maintenance),
+                new MenuItemModel(GetLocalizedReason(DeletetionReason.AssetUpgrade), (int)DeletetionReason.AssetUpgrade),
+                new MenuItemModel(GetLocalizedReason(DeletetionReason.BrokenAsset), (int)DeletetionReason.BrokenAsset),
+                new MenuItemModel(GetLocalizedReason(DeletetionReason.SensorChange), (int)DeletetionReason.SensorChange),
                 new MenuItemModel(GetLocalizedReason(DeletetionReason.Other), (int)DeletetionReason.Other)
             };
 
@@ -289,12 +289,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             switch (reasonType)
             {
                 // These two texts contain a format placeholder that is filled with the asset type.
-                case DeletetionReason.ReplacedBySameType:
-                case DeletetionReason.EntityToBeOutOfOrder:
+                case DeletetionReason.Maintenance:
+                case DeletetionReason.BrokenAsset:
                     return String.Format(reason, _parameter.Asset.AssetType.ToString());
                 case DeletetionReason.Other:
-                case DeletetionReason.ReplacedBySameModel:
-                case DeletetionReason.EntityCommissionedWrong:
+                case DeletetionReason.SensorChange:
+                case DeletetionReason.AssetUpgrade:
                     return reason;
                 // A reason not listed here gets an empty label.
                 default:
