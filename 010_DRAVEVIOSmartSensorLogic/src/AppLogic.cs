@@ -36,7 +36,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             _ = DatabaseHelper.InitializeAsync();
             Configuration.SetHostingLocation(HostingLocation.Global);
             ApiSettings.SetApiUrl(Configuration.ApiUrl);
-            _ = DependencyManager.Resolve<ISyncEngine>().StartAsync();
+            // The asset list starts the sync engine; without a session there is nothing to sync.
             var navigation = DependencyManager.Resolve<INavigationManager>();
             if (DependencyManager.Resolve<ISessionStore>().AuthSession != null)
                 navigation.SetMainPage<IAssetListPage>(new AssetListViewModel.Parameters { IsSyncEnabled = true });

@@ -91,6 +91,7 @@ namespace DRAVEVIO.Cloud.Stub
         {
             var asset = Add("asset", "assetID", AssetWithSensor(body));
             asset["organizationID"] = OrganizationId;
+            asset["uniqueID"] ??= Guid.NewGuid().ToString();
             asset["createdOn"] = DateTime.UtcNow;
             return asset;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using Xamarin.Forms;
 
 namespace DRAVEVIO.SmartSensor.Tests
 {
@@ -11,20 +12,27 @@ namespace DRAVEVIO.SmartSensor.Tests
     /// </summary>
     internal static class HostedApp
     {
-        private static readonly Lazy<bool> _started = new Lazy<bool>(() =>
+        private static readonly Lazy<Page> _started = new Lazy<Page>(() =>
         {
+            Page first = null;
             using (var created = new ManualResetEventSlim())
             {
                 new Thread(() => MainLoop.Current.Run(() =>
                 {
                     new MainActivity().OnCreate();
+                    first = Screen.Top;
                     created.Set();
                 })) { IsBackground = true }.Start();
                 created.Wait();
             }
-            return true;
+            return first;
         });
 
         public static void Start() => _ = _started.Value;
+
+        /// <summary>
+        /// The page the start opened, whatever later tests did.
+        /// </summary>
+        public static Page FirstPage => _started.Value;
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using DRAVEVIO.Cloud.Stub;
+using DRAVEVIO.SmartSensor.Common.Network;
 using Xunit;
 
 // The app's start and its database are one per process, so the tests run one at a time.
@@ -15,10 +17,18 @@ namespace DRAVEVIO.SmartSensor.Tests
         /// </summary>
         public static readonly string DataFolder = Path.Combine(Path.GetTempPath(), "dravevio-tests-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>
+        /// One cloud replacement for the whole run, as the host starts one: sessions it issued stay
+        /// valid from one test class to the next.
+        /// </summary>
+        public static CloudStub Cloud { get; private set; }
+
         [ModuleInitializer]
         internal static void Initialize()
         {
             Environment.SetEnvironmentVariable("DRAVEVIO_DATA_DIR", DataFolder);
+            Cloud = CloudStub.Start();
+            Environment.SetEnvironmentVariable(ApiSettings.ApiUrlVariable, Cloud.Url);
             AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(DataFolder, true);
         }
     }

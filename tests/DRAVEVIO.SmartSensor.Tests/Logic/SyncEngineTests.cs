@@ -17,20 +17,15 @@ using Xunit;
 
 namespace DRAVEVIO.SmartSensor.Tests.Logic
 {
-    public sealed class HostedCloudFixture : IDisposable
+    public sealed class HostedCloudFixture
     {
         public HostedCloudFixture()
         {
-            Environment.SetEnvironmentVariable(ApiSettings.ApiUrlVariable, Cloud.Url);
             HostedApp.Start();
             ApiSettings.SetApiUrl(null);
             var login = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AuthApi.Login(new LoginClientCredentialsRequest { ClientId = "tester", ClientSecret = "x" })).Result;
             DependencyManager.Resolve<ISessionStore>().SetSession(login, "tester@example.com", null);
         }
-
-        public CloudStub Cloud { get; } = CloudStub.Start();
-
-        public void Dispose() => Cloud.Dispose();
     }
 
     /// <summary>
@@ -58,7 +53,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
             });
             _queue.Add(ChangeLogTaskId.AddSensorFeature, "SYNC-1");
 
-            await _engine.StartAsync();
+            await SyncAsync();
 
             Assert.Empty(_queue.GetAll());
             Assert.Contains(_events, e => e.ChangeLog.EntityId == "SYNC-1" && e.Status == JobStatus.Success);
@@ -70,7 +65,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
         {
             _engine.CreateCrashLog();
 
-            await _engine.StartAsync();
+            await SyncAsync();
 
             Assert.Empty(_queue.GetAll());
             Assert.Contains(_events, e => ChangeLogQueue.GetTaskId(e.ChangeLog) == ChangeLogTaskId.AddLogReport && e.Status == JobStatus.Success);
@@ -88,6 +83,19 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
             }, new FirmwareCallback(m => failure = m));
 
             Assert.Equal("Feature not supported", failure);
+        }
+
+        /// <summary>
+        /// A run started elsewhere (the asset list) may still hold the engine: start again until
+        /// the queue is sent.
+        /// </summary>
+        private async Task SyncAsync()
+        {
+            for (var i = 0; i < 50 && _queue.GetAll().Any(); i++)
+            {
+                await _engine.StartAsync();
+                await Task.Delay(100);
+            }
         }
 
         private class FirmwareCallback : ReadFirmwareVersionUseCase.ICallback

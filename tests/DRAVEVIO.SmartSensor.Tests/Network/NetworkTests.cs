@@ -17,17 +17,14 @@ using Xunit;
 
 namespace DRAVEVIO.SmartSensor.Tests.Network
 {
-    public sealed class CloudFixture : IDisposable
+    public sealed class CloudFixture
     {
         public CloudFixture()
         {
-            Environment.SetEnvironmentVariable(ApiSettings.ApiUrlVariable, Cloud.Url);
             ApiSettings.SetApiUrl("https://api.smartsensor.example/V8_7");
         }
 
-        public CloudStub Cloud { get; } = CloudStub.Start();
-
-        public void Dispose() => Cloud.Dispose();
+        public CloudStub Cloud => TestSetup.Cloud;
     }
 
     /// <summary>

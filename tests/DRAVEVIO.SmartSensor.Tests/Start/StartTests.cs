@@ -1,4 +1,3 @@
-using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using Xunit;
 
@@ -9,12 +8,10 @@ namespace DRAVEVIO.SmartSensor.Tests.Start
         [Fact]
         public void HostStartOpensLoginPage()
         {
-            HostedApp.Start();
+            var first = HostedApp.FirstPage;
 
-            string screen = null;
-            MainLoop.Current.Invoke(() => screen = Screen.Render());
-            Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
-            Assert.StartsWith("== Login ==", screen);
+            Assert.IsAssignableFrom<ILoginPage>(first);
+            Assert.Equal("Login", first.Title);
         }
     }
 }
