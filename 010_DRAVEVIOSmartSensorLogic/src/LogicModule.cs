@@ -137,6 +137,8 @@ namespace DRAVEVIO.SmartSensor.Logic
                 .Where(t => t.Namespace == typeof(AssetRepository).Namespace && t.Name.EndsWith("Repository") && !t.IsAbstract)
                 .AsSelf()
                 .SingleInstance();
+            builder.RegisterAssemblyTypes(typeof(Common.SDKUtils.Mappers.FeatureFactory.Base.FeatureFactoryBase).Assembly)
+                .Where(t => t.Name.StartsWith("FeatureFactory")).AsSelf();
         }
 
         private static void Job<TJob, TContract>(ContainerBuilder builder, params SensorTypeKey[] keys)

@@ -28,6 +28,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("PUT", "/Asset/Group/{id}", r => Find("asset", "assetID", r["id"])["assetGroupID"] = r.Body?["assetGroupID"]?.DeepClone());
             Route("PUT", "/Asset/Responsible/{id}", r => Find("asset", "assetID", r["id"])["assetResponsibleID"] = 1);
             Route("POST", "/Asset/ReplaceSensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
+            Route("PUT", "/Asset/Label/{id}", r => AddLabel(Find("asset", "assetID", r["id"]), r.Body?["labelValue"]?.ToString()));
             Route("PUT", "/Asset/Firmware/{id}", r => UpdateFirmware(Find("asset", "assetID", r["id"]), r["firmwareVersion"]));
             Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
             Route("GET", "/AssetGroup", r => Items("assetGroup").DeepClone());
@@ -36,6 +37,9 @@ namespace DRAVEVIO.Cloud.Stub
 
             Route("GET", "/EventLog", r => Items("event").DeepClone());
             Route("POST", "/EventLog", r => Add("event", "eventLogID", r.Body));
+            Route("POST", "/EventLog/Comment", r => Find("event", "eventLogID", r.Body?["eventLogID"]?.ToString())["comment"] = r.Body?["comment"]?.DeepClone());
+            Route("PUT", "/EventLog/Close", r => CloseEvents(r.Body));
+            Route("POST", "/EventLog/SupportRequest", r => Find("event", "eventLogID", r.Body?["eventLogID"]?.ToString()).DeepClone());
             Route("GET", "/Firmware/Details", r => Items("firmware").DeepClone());
             Route("GET", "/Measurement/Unit", r => Items("measurementUnit").DeepClone());
             Route("POST", "/Measurement", r => Add("measurement", "measurementID", r.Body));
@@ -57,6 +61,10 @@ namespace DRAVEVIO.Cloud.Stub
             Route("POST", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
             Route("PUT", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
             Route("PUT", "/Sensor/Firmware", r => Sensor(r.Body?["sensorIdentifier"]?.ToString(), r.Body?["sensorTypeID"], true)["firmwareVersion"] = r.Body?["value"]?.DeepClone());
+            Route("POST", "/Sensor/Subscription", r => Sensor(r.Body?["sensorIdentifier"]?.ToString(), null, false)["subscription"] = new JsonObject
+            {
+                ["isTrialSubscription"] = true, ["startDate"] = DateTime.UtcNow, ["endDate"] = DateTime.UtcNow.AddDays(30)
+            });
             Route("POST", "/Sensor/Feature", r => Add("sensorFeature", "sensorFeatureRequestID", r.Body));
             Route("POST", "/TimeBasedAnalytics/RawData", r => Add("rawData", "rawDataID", r.Body));
             Route("POST", "/AppLog", r => Add("appLog", "appLogID", r.Body));
@@ -137,6 +145,19 @@ namespace DRAVEVIO.Cloud.Stub
                 ["sensorType"] = new JsonObject { ["sensorTypeID"] = sensorTypeId?.DeepClone() },
                 ["properties"] = new JsonArray()
             });
+        }
+
+        private JsonNode CloseEvents(JsonNode body)
+        {
+            foreach (var id in body?["eventLogIDList"]?.AsArray() ?? new JsonArray())
+                Merge(Find("event", "eventLogID", id?.ToString()), new JsonObject { ["isClosed"] = true, ["closingReason"] = body["closingReason"]?.DeepClone(), ["comment"] = body["comment"]?.DeepClone() });
+            return null;
+        }
+
+        private JsonNode AddLabel(JsonObject asset, string label)
+        {
+            (asset["labels"] ??= new JsonArray()).AsArray().Add(label);
+            return new JsonObject { ["labelID"] = asset["labels"].AsArray().Count, ["labelAssignedOn"] = DateTime.UtcNow, ["labelValue"] = label };
         }
 
         private JsonNode SetSensorProperty(JsonNode body, string key)

@@ -81,6 +81,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
         public static IApiCall<BearingDataResponse> GetBearingData(string bearingPartNumber) =>
             CreateApiCall(async () => Map<BearingDataResponse>(await Api.GetBearingDataAsync(bearingPartNumber)));
 
+        public static IApiCall<AssetLabelResponse> AddLabel(int assetId, AssetLabelAddRequest request) =>
+            CreateApiCall(async () => Map<AssetLabelResponse>(await Api.AddLabelAsync(assetId, Map<AssetLabelAddRequestDTO>(request))));
+
         protected override Profile ProvideMapProfile() => new AssetApiProfile();
     }
 
@@ -100,6 +103,8 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
             CreateMap<AssetTransferToGroupRequest, AssetToGroupRequestDTO>();
             CreateMap<SensorReplaceRequest, SensorReplaceRequestDTO>();
             CreateMap<BearingDataResponseDTO, BearingDataResponse>();
+            CreateMap<AssetLabelAddRequest, AssetLabelAddRequestDTO>();
+            CreateMap<AssetLabelResponseDTO, AssetLabelResponse>();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AutoMapper;
 using DRAVEVIO.DataTransferObjects.EventLog;
+using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis.Base;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
@@ -17,6 +18,26 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
             CreateApiCall(async () => Map<List<EventLogResponse>>(
                 await Api.GetEventLogsAsync(Map<DataTransferObjects.Enumerations.EventLogType>(eventLogType), true, organizationId)));
 
+        public static IApiCall<EventLogResponse> AddEvent(EventLogAddRequest request) =>
+            CreateApiCall(async () => Map<EventLogResponse>(await Api.AddEventAsync(Map<EventLogAddRequestDTO>(request))));
+
+        public static IApiCall<bool> PostComment(EventLogCommentRequest request) =>
+            CreateApiCall(async () =>
+            {
+                await Api.PostCommentAsync(Map<EventLogCommentRequestDTO>(request));
+                return true;
+            });
+
+        public static IApiCall<bool> CloseEventLogs(EventLogListUpdateRequest request) =>
+            CreateApiCall(async () =>
+            {
+                await Api.CloseEventLogAsync(Map<EventLogListUpdateRequestDTO>(request));
+                return true;
+            });
+
+        public static IApiCall<EventLogResponse> RequestSupport(EventLogCommentRequest request) =>
+            CreateApiCall(async () => Map<EventLogResponse>(await Api.RequestSupportAsync(Map<EventLogCommentRequestDTO>(request))));
+
         protected override Profile ProvideMapProfile() => new EventLogApiProfile();
     }
 
@@ -25,6 +46,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
         public EventLogApiProfile()
         {
             CreateMap<EventLogResponseDTO, EventLogResponse>();
+            CreateMap<EventLogAddRequest, EventLogAddRequestDTO>();
+            CreateMap<EventLogCommentRequest, EventLogCommentRequestDTO>();
+            CreateMap<EventLogListUpdateRequest, EventLogListUpdateRequestDTO>();
         }
     }
 }

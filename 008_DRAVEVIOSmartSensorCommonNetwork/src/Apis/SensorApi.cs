@@ -33,6 +33,10 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
                 return true;
             });
 
+        public static IApiCall<SensorSubscriptionDetailsResponse> ActivateSubscription(string sensorId) =>
+            CreateApiCall(async () => Map<SensorSubscriptionDetailsResponse>(
+                await Api.ActivateSubscriptionAsync(new SensorValueRequestDTO { sensorIdentifier = sensorId })));
+
         private static IApiCall<bool> Send(string sensorId, int sensorType, string value, System.Func<SensorValueRequestDTO, System.Threading.Tasks.Task> call) =>
             CreateApiCall(async () =>
             {

@@ -1243,7 +1243,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
         private bool IsCancelAllowed()
         {
-            if (_parameters.SensorInfo.SensorTypeKey.AssetType == AssetTypeId.PumpAsset)
+            if (_parameters.SensorInfo.SensorTypeKey.AssetType == AssetTypeId.Pump)
             {
                 var firmwareVersion = _parameters?.SensorInfo?.FirmwareVersion;
                 var firmwareVersionDouble = ParseUtils.ParseDouble(firmwareVersion);

@@ -15,6 +15,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     public class CommissioningToolsetScanSensorPage : GenericPage, ICommissioningToolsetScanSensorPage { }
     public class CommissioningToolsetSensorDetailPage : GenericPage, ICommissioningToolsetSensorDetailPage { }
     public class CommissioningToolsetSensorListPage : GenericPage, ICommissioningToolsetSensorListPage { }
+    public class FirmwareUpdatePage : GenericPage, IFirmwareUpdatePage { }
     public class HelpPage : GenericPage, IHelpPage { }
     public class JoinOrganizationPage : GenericPage, IJoinOrganizationPage { }
     public class LaserWarningPage : GenericPage, ILaserWarningPage { }

@@ -24,5 +24,8 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Service.Apis
 
         [Post("/Sensor/Feature")]
         Task PostSensorFeaturesAsync([Body] SensorFeatureRequestDTO request);
+
+        [Post("/Sensor/Subscription")]
+        Task<SensorActiveSubscriptionResponseDTO> ActivateSubscriptionAsync([Body] SensorValueRequestDTO request);
     }
 }

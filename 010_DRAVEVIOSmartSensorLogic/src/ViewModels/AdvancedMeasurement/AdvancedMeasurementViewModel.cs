@@ -182,7 +182,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement
             {
                 AssetCurrent = _parameters.Asset,
                 Title = Localization.GetString("Text_SelectHandheldDevice"),
-                FilterBySensorTypes = new[] { SensorType.UnknownHandHelds },
+                FilterBySensorTypes = new[] { SensorType.HandHeld },
                 Scenario = ScanSensorScenario.AdvancedMeasurement
             }, OnSensorSelectionDone);
         }
@@ -253,12 +253,12 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement
 
         void AdvancedMeasurementUseCase.ICallback.OnMeasurementBatteryPercentageRead(byte batteryPercentage)
         {
-            // Bands: 50 to 100 is Full, 20 to 49 is Improper, below 20 is Low. For example, 35
-            // gives Improper.
+            // Bands: 50 to 100 is Full, 20 to 49 is Medium, below 20 is Low. For example, 35
+            // gives Medium.
             if (batteryPercentage >= 50)
                 CumulativeBattery = BatteryLevel.Full;
             else if (batteryPercentage < 50 && batteryPercentage >= 20)
-                CumulativeBattery = BatteryLevel.Improper;
+                CumulativeBattery = BatteryLevel.Medium;
             else
                 CumulativeBattery = BatteryLevel.Low;
         }
