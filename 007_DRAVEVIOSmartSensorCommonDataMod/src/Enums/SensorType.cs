@@ -7,6 +7,8 @@ namespace DRAVEVIO.SmartSensor.Common.DataModels.Enums
     /// </summary>
     public enum SensorType
     {
+        MasterSafety = -4,
+
         /// <summary>
         /// GatewayCassia is negative, so any check for real sensors as values above zero leaves it
         /// out.

@@ -141,7 +141,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 OrganizationName = !session.IsPrivateOrganization ? session.OrganizationName : string.Empty;
                 // Both conditions are needed. The repository lookup only runs for managed users,
                 // because && stops at the first false value.
-                IsQueryProductInformationEnabled = session.IsManagedUser && await _packageDropRepo.IsAppConfigurationEnabledAsync(AppConfigKey.Intelligence);
+                IsQueryProductInformationEnabled = session.IsManagedUser && await _packageDropRepo.IsAppConfigurationEnabledAsync(AppConfigKey.EnableQueryProductInformation);
             }
         }
         #endregion

@@ -261,10 +261,10 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
         private void PairSensorBySensorId(string sensorId, SensorTypeKey sensorTypeKey)
         {
-            // A device entered by QR has no signal reading, so it gets a fixed Normal range.
+            // A device entered by QR has no signal reading, so it gets a fixed Medium range.
             _pairingDevice = new DeviceModel(sensorId, sensorTypeKey)
             {
-                Range = SensorRange.Normal
+                Range = SensorRange.Medium
             };
             // Marks the device as pairing before CmdPair runs, so OnStart and OnStop on the way
             // back from the barcode page do not restart scanning.

@@ -109,7 +109,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset
 
             _blankChartData = new List<ChartModel>
             {
-                new ChartModel(SensorRange.Unknown, 1, false)
+                new ChartModel(SensorRange.OutOfRange, 1, false)
             };
 
             CreateCommand(CmdStartStopScan);
@@ -267,9 +267,9 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset
 
         private int CompareDeviceModel(DeviceModel first, DeviceModel second)
         {
-            // Devices sort from Close to Far, then Unknown last. Within the same range they sort
+            // Devices sort from Close to Far, then OutOfRange last. Within the same range they sort
             // by Name.
-            var sortOrder = new List<SensorRange>() { SensorRange.Close, SensorRange.Medium, SensorRange.Far, SensorRange.Unknown };
+            var sortOrder = new List<SensorRange>() { SensorRange.Close, SensorRange.Medium, SensorRange.Far, SensorRange.OutOfRange };
             if (first.Range != second.Range)
             {
                 var firstIndex = sortOrder.IndexOf(first.Range);
@@ -289,7 +289,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset
 
             if (sensorTypeKey?.SensorType != null)
             {
-                return _deviceFilterList.Contains(sensorTypeKey.SensorType.Value);
+                return _deviceFilterList.Contains(sensorTypeKey.SensorType);
             }
 
             // Devices with no known sensor type are filtered out as well.

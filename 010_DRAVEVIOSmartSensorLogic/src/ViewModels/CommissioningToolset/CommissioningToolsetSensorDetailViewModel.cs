@@ -82,9 +82,9 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset
                                   .SelectMany(p => p.Sensors)
                                   .FirstOrDefault(p => p.SensorIdentifier == _navigationData.Asset.DeviceID);
 
-      // The row is shown only when the collecting device is an iGateway. Any other collector type,
+      // The row is shown only when the collecting device is a gateway. Any other collector type,
       // or no match, adds nothing.
-      if (sensor?.CollectedByDeviceTypeID == DeviceType.iGateway)
+      if (sensor?.CollectedByDeviceTypeID == DeviceType.Gateway)
         AddSensorField("Text_CollectedBy", sensor.CollectedByDeviceUniqueID);
     }
 
