@@ -14,6 +14,7 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Utils;
@@ -30,6 +31,7 @@ namespace DRAVEVIO.SmartSensor.Logic
         private static readonly SensorTypeKey[] CoMoGeneric = { CoMoBaseGeneric, CoMoLightGeneric };
         private static readonly SensorTypeKey[] CoMoMotor = { CoMoBaseMotor, CoMoLightMotor };
         private static readonly SensorTypeKey[] CoMoPump = { CoMoBasePump, CoMoLightPump };
+        private static readonly SensorTypeKey[] CoMoProfiles = { CoMoBaseGeneric, CoMoLightGeneric, CoMoBaseMotor, CoMoLightMotor, CoMoBasePump, CoMoLightPump };
         private static readonly SensorTypeKey[] CoMoAll = { CoMoBaseGeneric, CoMoLightGeneric, CoMoBaseMotor, CoMoLightMotor, CoMoBasePump, CoMoLightPump, CoMoOGWimon };
         private static readonly SensorTypeKey[] SmartSensors = { SensorTypeKey.SmartSensor, Pump };
         private static readonly SensorTypeKey[] Msr = { MachSenseRMotor, MachSenseRPump, MachSenseRFan, MachSenseRBearing, MachSenseRGearbox };
@@ -44,7 +46,18 @@ namespace DRAVEVIO.SmartSensor.Logic
             Job<AuthenticateCoMoJob, Jobs.Authenticate.ISdkJob>(builder, CoMoAll);
             Job<ReadBatteryModeCoMoJob, Jobs.ReadBatteryMode.ISdkJob>(builder, CoMoAll);
             Job<ReadFirmwareVersionCoMoJob, Jobs.ReadFirmwareVersion.ISdkJob>(builder, CoMoAll);
-            Job<ResetSensorDataCoMoJob, Jobs.ResetSensorData.ISdkJob>(builder, CoMoAll);
+            Job<ResetSensorDataCoMoJob, Jobs.ResetSensorData.ISdkJob>(builder, CoMoProfiles);
+            Job<ResetSensorDataCoMoOGJob, Jobs.ResetSensorData.ISdkJob>(builder, CoMoOGWimon);
+            Job<ChangeAssetTypeCoMoJob, Jobs.ChangeAssetType.ISdkJob>(builder, CoMoProfiles);
+            Job<ChangeOperatingModeCoMoJob, Jobs.ChangeOperatingMode.ISdkJob>(builder, CoMoAll);
+            Job<WriteCommissioningSettingsCoMoJob, Jobs.WriteCommissioningSettings.ISdkJob>(builder, CoMoAll);
+            Job<ReadSensorValuesCoMoGenericJob, Jobs.ReadSensorValues.ISdkJob>(builder, CoMoGeneric);
+            Job<RetrieveRawDataCoMoGenericJob, Jobs.RetrieveRawData.ISdkJob>(builder, CoMoGeneric);
+            Job<RetrieveRawDataCoMoMotorJob, Jobs.RetrieveRawData.ISdkJob>(builder, CoMoMotor);
+            Job<RetrieveRawDataCoMoPumpJob, Jobs.RetrieveRawData.ISdkJob>(builder, CoMoPump);
+            Job<AdvancedMeasurementHandHeldJob, Jobs.AdvancedMeasurement.ISdkJob>(builder, HandHeld);
+            Job<SetupDeviceMsrJob, Jobs.SetupDevice.ISdkJob>(builder, Msr);
+            Job<PurgeSaltJob, Jobs.Purge.ISdkJob>(builder, Salt);
             Job<SelfTestCoMoJob, Jobs.SelfTest.ISdkJob>(builder, CoMoAll);
             Job<WritePasswordCoMoJob, Jobs.WritePassword.ISdkJob>(builder, CoMoAll);
             Job<LoadMeasurementsCoMoGenericJob, Jobs.LoadMeasurements.ISdkJob>(builder, CoMoGeneric);
@@ -103,6 +116,11 @@ namespace DRAVEVIO.SmartSensor.Logic
             Keyed<EventTranslatorCoMo, EventTranslatorBase>(builder, CoMoAll);
             foreach (var key in CoMoAll)
                 builder.Register(c => new SensorActivationCoMo(key, c.Resolve<INfcService>())).Keyed<ISensorActivation>(key);
+            foreach (var key in CoMoAll)
+                builder.Register(c => new CoMoUtils(key)).Keyed<ISensorUtils>(key);
+            Keyed<FirmwareUtilsCoMo, ISensorFirmwareUtils>(builder, CoMoAll);
+            foreach (var key in Msr)
+                builder.Register(c => new SensorCommissioningMsr(key)).Keyed<ISensorCommissioning>(key);
             Keyed<FirmwareUtilsSmartSensor, ISensorFirmwareUtils>(builder, SmartSensors);
             Keyed<SmartSensorPumpUtils, ISensorUtils>(builder, Pump);
             Keyed<ConnectionImprovementConfigSmartSensor, IConnectionImprovementConfig>(builder, SmartSensors);

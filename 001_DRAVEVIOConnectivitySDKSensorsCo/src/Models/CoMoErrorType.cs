@@ -56,6 +56,10 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Models
         ConnectivityCoMoDeviceAuthenticationFail = Auth,
         NotSupported = FeatureNotSupported,
         CommandNotSupported = FeatureNotSupported,
-        ParameterError = InvalidRequest
+        ParameterError = InvalidRequest,
+        OutOfConfiguration = InvalidRequest,
+        InvalidRequestParameters = InvalidRequest,
+        EncodingError = ResponseError,
+        CommandError = ResponseError
     }
 }

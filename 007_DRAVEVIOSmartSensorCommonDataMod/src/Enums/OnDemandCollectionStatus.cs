@@ -34,6 +34,12 @@ namespace DRAVEVIO.SmartSensor.Common.DataModels.Enums
         /// The degraded mode
         /// </summary>
         DegradedMode = 6,
+
+        /// <summary>
+        /// Another on-demand raw data collection is running on the sensor
+        /// </summary>
+        AnotherOnDemandRawDataCollectionActiveOnSensor = 7,
+
         /// <summary>
         /// The unspecified error
         /// </summary>

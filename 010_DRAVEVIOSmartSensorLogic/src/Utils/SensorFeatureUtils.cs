@@ -1,7 +1,9 @@
 using System.Linq;
 using System.Threading.Tasks;
+using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Utils.Data;
 
 namespace DRAVEVIO.SmartSensor.Logic.Utils
 {
@@ -21,5 +23,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
 
         public static async Task<bool> IsSelfTestRequiredAsync(AssetExtendedResponse asset) =>
             asset?.SensorTypeKey != null && await HasFeatureAsync(asset.SensorTypeKey.SensorType, asset.FirmwareVersion, SelfTestFeature);
+
+        /// <summary>
+        /// The calibration is still to be written until the asset reports it completed ("1").
+        /// </summary>
+        public static bool IsWriteCalibrationRequired(AssetExtendedResponse asset) =>
+            asset.GetFeature(SensorFeatureConstants.WriteCalibrationSettingsCompleted)?.FeatureValue?.ToString() != "1";
     }
 }

@@ -20,7 +20,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Utils
                         
             // Flash data is cleared only when the firmware details carry this sensor's clear-flash
             // flag.
-            if (firmwareDetails.HasFirmwareUpdateClearFlag(FirmwarePropertyType.EdwinFirmwareUpdateClearFlashData))
+            if (firmwareDetails.HasFirmwareUpdateClearFlag(FirmwarePropertyType.ClearFlashData))
                 flags.Add(FirmwareUpdateClearFlag.FlashData);
 
             return flags.ToArray();

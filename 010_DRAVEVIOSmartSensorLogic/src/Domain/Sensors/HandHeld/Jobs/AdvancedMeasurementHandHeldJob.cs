@@ -119,13 +119,13 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Jobs
 
         private RawDataCollectionRequestsModel BuildRawDataParametersRequestModel()
         {
-            // Only time information is requested for the raw data.
+            // Only the handheld raw data set is requested.
             return new RawDataCollectionRequestsModel()
             {
                 Requests = new Dictionary<RawDataRequestType, RawDataCollectionParametersModel>()
                 {
                     {
-                        RawDataRequestType.TIME_INFORMATION,
+                        RawDataRequestType.Handheld,
                         new RawDataCollectionParametersModel()
                     },
                 }

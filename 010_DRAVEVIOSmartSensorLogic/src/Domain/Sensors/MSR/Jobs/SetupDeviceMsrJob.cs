@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Requests;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
@@ -185,7 +186,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
             
             // Any connection type other than the two handled leaves the request's ConnectionType
             // unset.
-            if (config.ConnectionType == ConnectionType.CabledEthernet)
+            if (config.ConnectionType == ConnectionType.Lan)
             {
                 LanConfiguration lan = config.LanConfig;
                 request.ConnectionType = MSRConnectionType.Lan;
@@ -197,7 +198,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
                 request.Lan.Dns1 = lan.Dns1;
                 request.Lan.Dns2 = lan.Dns2;
             }
-            else if (config.ConnectionType == ConnectionType.MobileNetwork)
+            else if (config.ConnectionType == ConnectionType.Gprs)
             {
                 GprsConfiguration gprs = config.GprsConfig;
                 request.ConnectionType = MSRConnectionType.Gprs;

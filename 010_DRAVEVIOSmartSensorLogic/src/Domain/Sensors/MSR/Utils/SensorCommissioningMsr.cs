@@ -25,7 +25,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Utils
         /// <summary>
         /// Bearings are the asset type left out, so they get no asset serial number field.
         /// </summary>
-        public override bool IsAssetSerialNumberEnabled => Key.AssetType == AssetTypeId.Motor || Key.AssetType == AssetTypeId.Pump || Key.AssetType == AssetTypeId.Fan || Key.AssetType == AssetTypeId.Gearbox || Key.AssetType == AssetTypeId.MotorNEMA;
+        public override bool IsAssetSerialNumberEnabled => Key.AssetType == AssetTypeId.Motor || Key.AssetType == AssetTypeId.Pump || Key.AssetType == AssetTypeId.Fan || Key.AssetType == AssetTypeId.Gearbox;
 
         public override string GetSensorIdFromQrCode(string qrCode)
         {

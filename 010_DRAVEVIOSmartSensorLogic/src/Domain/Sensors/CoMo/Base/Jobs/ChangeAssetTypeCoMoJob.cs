@@ -38,9 +38,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs
         {
             return assetType switch
             {
-                AssetTypeId.GPMP => CoMoSensorProfile.Pump,
-                AssetTypeId.GPME => CoMoSensorProfile.Motor,
-                AssetTypeId.GMAC => CoMoSensorProfile.Generic,
+                AssetTypeId.Pump => CoMoSensorProfile.Pump,
+                AssetTypeId.Motor => CoMoSensorProfile.Motor,
+                AssetTypeId.GenericMachine => CoMoSensorProfile.Generic,
                 _ => throw new NotSupportedException(),
             };
         }

@@ -31,17 +31,17 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs
         }
 
         /// <summary>
-        /// Off maps to Idle and Reduced to ReducedRun. Any value outside these four throws
+        /// Each mode maps to the CoMo mode of the same number. Any value outside these four throws
         /// NotSupportedException before anything is sent to the sensor.
         /// </summary>
         private CoMoOperatingMode ToCoMoOperatingMode(OperatingMode operatingMode)
         {
             return operatingMode switch
             {
-                OperatingMode.Off => CoMoOperatingMode.Idle,
-                OperatingMode.Run => CoMoOperatingMode.Run,
-                OperatingMode.Reduced => CoMoOperatingMode.ReducedRun,
-                OperatingMode.Maintenance => CoMoOperatingMode.Maintenance,
+                OperatingMode.StandardMode => CoMoOperatingMode.Normal,
+                OperatingMode.FlightMode => CoMoOperatingMode.Flight,
+                OperatingMode.ArmedMode => CoMoOperatingMode.Armed,
+                OperatingMode.DeepSleepMode => CoMoOperatingMode.DeepSleep,
                 _ => throw new NotSupportedException(),
             };
         }

@@ -53,12 +53,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils
 
         public IEnumerable<OperatingModeItem> GetOperatingModes()
         {
-            // Only TagIdActive is enabled; the other two modes are listed but disabled.
+            // Only the standard mode is enabled; the other two modes are listed but disabled.
             return new[]
             {
-                new OperatingModeItem(OperatingMode.TagIdActive, true),
-                new OperatingModeItem(OperatingMode.TagIdActiveComLifetime, false),
-                new OperatingModeItem(OperatingMode.TagIdStandByLowBattery, false)
+                new OperatingModeItem(OperatingMode.StandardMode, true),
+                new OperatingModeItem(OperatingMode.FlightMode, false),
+                new OperatingModeItem(OperatingMode.DeepSleepMode, false)
             };
         }
 
@@ -70,7 +70,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils
                 case AssetTypeId.Wimon:
                     return new SensorType[] { SensorType.CoMoOG };
                 case AssetTypeId.Pump:
-                    return new SensorType[] { SensorType.CoMoOG, SensorType.CoMoPump };
+                    return new SensorType[] { SensorType.CoMoOG, SensorType.CoMoBase };
                 default:
                     return new SensorType[] { SensorType.CoMoOG };
             }
@@ -78,9 +78,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils
 
         public bool IsSensorActive(AssetExtendedResponse asset)
         {
-            // Only a motor sensor on the G16 range counts as inactive; every other combination is
+            // Only a motor sensor on the 16 g range counts as inactive; every other combination is
             // active.
-            return _sensorType.AssetType != AssetTypeId.Motor || (SensorRange)asset.SensorRange != SensorRange.G16;
+            return _sensorType.AssetType != AssetTypeId.Motor || (AccelerometerRange)asset.SensorRange != AccelerometerRange.SixTeen;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils
                 clearFlags.Add(FirmwareUpdateClearFlag.TrendData);
             }
 
-            if (DRAVEVIO.SmartSensor.Common.Utils.Data.FirmwareDetailsExtensions.HasFirmwareUpdateClearFlag(firmwareDetails, FirmwarePropertyType.ClearPasskeyRecovery))
+            if (DRAVEVIO.SmartSensor.Common.Utils.Data.FirmwareDetailsExtensions.HasFirmwareUpdateClearFlag(firmwareDetails, FirmwarePropertyType.EnablePasskeyRecovery))
             {
                 clearFlags.Add(FirmwareUpdateClearFlag.PasskeyRecovery);
             }

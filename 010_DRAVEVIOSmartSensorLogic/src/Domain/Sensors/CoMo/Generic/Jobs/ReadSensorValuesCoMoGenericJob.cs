@@ -70,7 +70,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Jobs
                 features.Add(new SensorFeatureValueRequest
                 {
                     FeatureKey = "OperatingMode",
-                    FeatureValue = CoMoGenericVirtualFeaturesCommissioningStatus.Enabled.ToString(),
+                    FeatureValue = ((int)CoMoOperatingMode.Normal).ToString(),
                     TimeStamp = DateTime.UtcNow
                 });
             }

@@ -28,8 +28,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Jobs
         {
             _rawDataFactory = rawDataFactory;
             _rawDataRequestMapper = rawDataRequestMapper;
-            // Invalid stays the status unless the sensor reports that no raw data exists.
-            _status = OnDemandCollectionStatus.Invalid;
+            // InternalError stays the status unless the sensor reports that no raw data exists.
+            _status = OnDemandCollectionStatus.InternalError;
         }
 
         protected override async Task ExecuteJobAsync(RetrieveRawDataJob.Parameter parameter, RetrieveRawDataJob.ICallback callback = null)
@@ -70,7 +70,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Jobs
             }
             else if (error.Type == CoMoErrorType.PortError && error.CommandErrorCode == CoMoErrorCode.ErrorNoRawData)
             {
-                _status = OnDemandCollectionStatus.NoDataAvailable;
+                _status = OnDemandCollectionStatus.NoMeasurement;
                 base.OnError(error);
             }
             else

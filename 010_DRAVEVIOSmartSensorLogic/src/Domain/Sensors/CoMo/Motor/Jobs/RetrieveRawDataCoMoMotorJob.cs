@@ -28,8 +28,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs
             _rawDataFactory = rawDataFactory;
             _rawDataRequestMapper = rawDataRequestMapper;
 
-            // Stays Undefined unless the sensor reports that no data is available.
-            _status = OnDemandCollectionStatus.Undefined;
+            // Stays InternalError unless the sensor reports that no data is available.
+            _status = OnDemandCollectionStatus.InternalError;
         }
 
         protected override async Task ExecuteJobAsync(Parameter parameter, ICallback callback = null)
@@ -73,9 +73,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs
             }
             else if (error.Type == CoMoErrorType.EncodingError && error.CommandErrorCode == CoMoErrorCode.DataNotAvailable)
             {
-                // Records NoRawData before the base handling, so the result built in OnEnd can
+                // Records NoMeasurement before the base handling, so the result built in OnEnd can
                 // tell "no data" apart from other failures.
-                _status = OnDemandCollectionStatus.NoRawData;
+                _status = OnDemandCollectionStatus.NoMeasurement;
                 base.OnError(error);
             }
             else

@@ -28,9 +28,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Pump.Jobs
         {
             _rawDataFactory = rawDataFactory;
             _rawDataRequestMapper = rawDataRequestMapper;
-            // Stays Unknown unless the sensor reports that another on-demand collection is already
+            // Stays InternalError unless the sensor reports that another on-demand collection is already
             // running.
-            _status = OnDemandCollectionStatus.Unknown;
+            _status = OnDemandCollectionStatus.InternalError;
         }
 
         #region ISdkJob implementation

@@ -16,11 +16,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Wimon.Jobs
 
         protected override CoMoFactoryResetFlag GetFactoryResetFlag()
         {
-            // Clears application data, commissioning, ADV settings and device statistics together.
-            return CoMoFactoryResetFlag.ResetApplicationData |
-                   CoMoFactoryResetFlag.ResetCommission |
-                   CoMoFactoryResetFlag.ResetADVSettings |
-                   CoMoFactoryResetFlag.ResetDeviceStatistics;
+            // Clears trend data, nameplate, tag configuration and WirelessHART data together.
+            return CoMoFactoryResetFlag.TrendData |
+                   CoMoFactoryResetFlag.Nameplate |
+                   CoMoFactoryResetFlag.TagConfig |
+                   CoMoFactoryResetFlag.WirelessHartData;
         }
     }
 }

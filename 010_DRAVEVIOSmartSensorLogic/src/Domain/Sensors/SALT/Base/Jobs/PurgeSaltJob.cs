@@ -86,7 +86,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Jobs
 
         protected override void OnConnectionTimeout()
         {
-            EndWithErrorMessage("Purge_ConnectionTimeout");
+            _ = EndAsync(false, Localization.GetString("Purge_ConnectionTimeout"));
         }
     }
 }
