@@ -157,6 +157,7 @@ namespace DRAVEVIO.SmartSensor.Logic
                 .SingleInstance();
             builder.RegisterAssemblyTypes(typeof(Common.SDKUtils.Mappers.FeatureFactory.Base.FeatureFactoryBase).Assembly)
                 .Where(t => t.Name.StartsWith("FeatureFactory")).AsSelf();
+            builder.RegisterGeneric(typeof(Common.Utils.Basic.MemoryStorage<>)).SingleInstance();
         }
 
         private static void Job<TJob, TContract>(ContainerBuilder builder, params SensorTypeKey[] keys)

@@ -59,7 +59,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                         if (sensor != null)
                         {
                             string authenticationId = SensorPropertyUtils.GetAuthenticationId(sensor.SensorType.SensorTypeId, sensor.Properties);
-                            var aux = new SensorInfoResult { Sensor = sensor, AuthenticationId = authenticationId };
+                            var aux = new SensorInfoResult { Sensor = sensor, AuthenticationId = authenticationId, IsRegistered = true };
                             _resultCache[parameters] = aux;
                             result = aux;
                             callback?.OnGetSensorInfoSuccess(result);

@@ -5,11 +5,19 @@ using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.Utils.Basic;
+using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.Base;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
@@ -29,8 +37,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
         public void Dispose()
         {
+            MainLoop.Current.Invoke(() => DependencyManager.Resolve<ISessionStore>().ClearSession());
+            MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>());
-            DependencyManager.Resolve<ISessionStore>().ClearSession();
         }
 
         [Fact]
@@ -57,8 +66,58 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
         }
 
+        [Fact]
+        public void SensorScanListsTheSimulatedSensorsInRange()
+        {
+            SignIn();
+            Open<ISensorScanPage>(new ScanSensorParameters { Scenario = ScanSensorScenario.AddAsset });
+            var scan = Assert.IsType<SensorScanViewModel>(Screen.Top.BindingContext);
+
+            WaitFor(() => scan.NearbyDevices.Any(d => d.Name == "10150002"));
+
+            Assert.True(scan.IsScanning);
+            Assert.Equal(SensorRange.Medium, scan.NearbyDevices.First(d => d.Name == "10150002").Range);
+        }
+
+        [Fact]
+        public void ActivationSelectionWithoutNfcTellsNoMethodAndGoesBack()
+        {
+            SignIn();
+            Open<ISensorActivationSelectionPage>(new ActivationParameters { SensorId = "10150002", SensorTypeKey = SensorTypeKey.CoMoBaseMotor });
+
+            WaitFor(() => Render().Contains("No activation supported"));
+            Do("tap OK");
+
+            WaitFor(() => Screen.Top is IAssetListPage);
+            Assert.IsAssignableFrom<IAssetListPage>(Screen.Top);
+        }
+
+        [Fact]
+        public void CommissioningToolsetSensorListShowsStoredSensorsAndOpensDetail()
+        {
+            SignIn();
+            var storage = DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>();
+            storage.Items.Add(new AssetExtendedResponse { AssetName = "Pump 3", SensorTypeKey = SensorTypeKey.CoMoBasePump, Sensor = new SensorDetailsResponse { SensorIdentifier = "10150002" } });
+            Open<ICommissioningToolsetSensorListPage>();
+            var list = Assert.IsType<CommissioningToolsetSensorListViewModel>(Screen.Top.BindingContext);
+            WaitFor(() => list.Sensors.Any(s => s.Name == "10150002"));
+
+            Execute(list, "GoToDetail", list.Sensors.First(s => s.Name == "10150002"));
+
+            WaitFor(() => Screen.Top is ICommissioningToolsetSensorDetailPage);
+            Assert.IsAssignableFrom<ICommissioningToolsetSensorDetailPage>(Screen.Top);
+            storage.Items.Clear();
+        }
+
+        private static void Open<TPage>(object data = null) where TPage : class, IPage
+        {
+            MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<INavigationManager>().GoPageAsync<TPage>(data));
+            WaitFor(() => Screen.Top is TPage);
+        }
+
         private static AssetListViewModel SignIn()
         {
+            WaitFor(() => Screen.Top?.BindingContext is LoginViewModel);
             var login = Assert.IsType<LoginViewModel>(Screen.Top.BindingContext);
             Execute(login, "Login");
             WaitFor(() => Screen.Top.Title == "Sign in");
@@ -70,6 +129,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
         private static void Execute(ViewModelBase viewModel, string command, object parameter = null) =>
             MainLoop.Current.Invoke(() => viewModel.Commands[command].Execute(parameter));
+
+        private static string Render()
+        {
+            string screen = null;
+            MainLoop.Current.Invoke(() => screen = Screen.Render());
+            return screen;
+        }
 
         private static void Do(string line) => MainLoop.Current.Invoke(() => Assert.True(Screen.Do(line), line));
 
