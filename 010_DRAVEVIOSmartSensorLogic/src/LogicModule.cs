@@ -95,6 +95,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             Job<WritePasswordSmartSensorJob, Jobs.WritePassword.ISdkJob>(builder, SmartSensors);
             Job<WriteTimeSmartSensorJob, Jobs.WriteTime.ISdkJob>(builder, SmartSensors);
             Job<LoadMeasurementsPumpSensorJob, Jobs.LoadMeasurements.ISdkJob>(builder, Pump);
+            Job<SetSynchronizationPumpSensorJob, Jobs.SetSynchronization.ISdkJob>(builder, Pump);
             Job<DisconnectHandHeldJob, Jobs.Disconnect.ISdkJob>(builder, HandHeld);
             Job<ReadNameplateHandHeldJob, Jobs.ReadNameplate.ISdkJob>(builder, HandHeld);
             Job<WriteNameplateHandHeldJob, Jobs.WriteNameplate.ISdkJob>(builder, HandHeld);

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
@@ -49,6 +50,20 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
 
             Assert.True(recorder.Has("OnAuthError"));
             Assert.False(recorder.Has("OnJobEnd"));
+        }
+
+        [Fact]
+        public async Task SetSynchronizationReportsTheMasterMotor()
+        {
+            var (callback, recorder) = Recorder.Of<Contract.SetSynchronization.ICallback>();
+            var job = DependencyManager.ResolveKeyed<Contract.SetSynchronization.ISdkJob>(SensorTypeKey.Pump);
+
+            await job.ExecuteAsync(new Contract.SetSynchronization.Parameter { Asset = Sensor("1234"), Enable = true, MasterSensorMAC = "C0:4B:00:00:00:03", MasterSensorIdentifier = "10150003", ShowPopups = false }, callback);
+
+            var args = recorder.Args("OnJobEnd");
+            Assert.True((bool)args[0], (string)args[1]);
+            var features = ((Contract.SetSynchronization.Result)args[2]).SynchronizationFeature.Features;
+            Assert.Equal("10150003", features.Single(f => f.FeatureKey == "MasterMotorSensorIdentifier").FeatureValue);
         }
     }
 }
