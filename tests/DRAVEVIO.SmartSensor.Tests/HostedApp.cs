@@ -2,6 +2,9 @@ using System;
 using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using Xamarin.Forms;
 
 namespace DRAVEVIO.SmartSensor.Tests
@@ -28,7 +31,26 @@ namespace DRAVEVIO.SmartSensor.Tests
             return first;
         });
 
-        public static void Start() => _ = _started.Value;
+        /// <summary>
+        /// Starts the app once, with the host's simulated radio in place (SDK tests may have
+        /// installed a scripted one).
+        /// </summary>
+        public static void Start()
+        {
+            _ = _started.Value;
+            _ = Sdk.SdkTestHost.Radio;
+        }
+
+        /// <summary>
+        /// Back to the Login page with no session and no popup, as a test that signs in needs it.
+        /// </summary>
+        public static void ShowLogin()
+        {
+            Start();
+            MainLoop.Current.Invoke(() => DependencyManager.Resolve<ISessionStore>().ClearSession());
+            MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
+            MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>());
+        }
 
         /// <summary>
         /// The page the start opened, whatever later tests did.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.Cloud.Stub;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -21,7 +22,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
     {
         public HostedCloudFixture()
         {
-            HostedApp.Start();
+            // A sync that an earlier test's sign-in started ends on the cleared session first.
+            HostedApp.ShowLogin();
+            Thread.Sleep(1000);
             ApiSettings.SetApiUrl(null);
             var login = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AuthApi.Login(new LoginClientCredentialsRequest { ClientId = "tester", ClientSecret = "x" })).Result;
             DependencyManager.Resolve<ISessionStore>().SetSession(login, "tester@example.com", null);

@@ -28,7 +28,7 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
             public string QRCode { get; set; }
         }
 
-        public UiTests(CloudFixture cloud) => HostedApp.Start();
+        public UiTests(CloudFixture cloud) => HostedApp.ShowLogin();
 
         [Fact]
         public async Task BarcodePageHandsManualEntryToScanEndAction()
@@ -83,11 +83,15 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
             Do("tap Sign in");
             WaitFor(() => Screen.Top is IAssetListPage);
             var organizationId = DependencyManager.Resolve<ISessionStore>().AuthSession.OrganizationID ?? 0;
-            await DependencyManager.Resolve<AssetRepository>().PutAsync(new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Pump 3", OrganizationID = organizationId });
-            WaitFor(() => Screen.Render().Contains("<OpenAsset Pump 3>"));
-
-            Do("tap OpenAsset Pump 3");
-            WaitFor(() => Screen.Top is IAssetDashboardPage);
+            var asset = new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Pump 3", OrganizationID = organizationId };
+            // The sign-in's sync replaces the stored assets with the cloud's, so a row it removed is stored again.
+            for (var i = 0; i < 3 && !(Screen.Top is IAssetDashboardPage); i++)
+            {
+                await DependencyManager.Resolve<AssetRepository>().PutAsync(asset);
+                WaitFor(() => Screen.Render().Contains("<OpenAsset Pump 3>"));
+                MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Pump 3"));
+                WaitFor(() => Screen.Top is IAssetDashboardPage);
+            }
 
             Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>());

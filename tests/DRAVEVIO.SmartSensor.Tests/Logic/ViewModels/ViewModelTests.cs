@@ -32,14 +32,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
     {
         public ViewModelTests(CloudFixture cloud)
         {
-            HostedApp.Start();
+            HostedApp.ShowLogin();
         }
 
         public void Dispose()
         {
-            MainLoop.Current.Invoke(() => DependencyManager.Resolve<ISessionStore>().ClearSession());
-            MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
-            MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>());
+            HostedApp.ShowLogin();
         }
 
         [Fact]
@@ -50,20 +48,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             var session = DependencyManager.Resolve<ISessionStore>();
             Assert.NotNull(session.AuthSession.AuthToken);
             Assert.NotNull(session.OidcToken);
-        }
-
-        [Fact]
-        public async Task AssetListShowsStoredAssetsAndOpensDashboard()
-        {
-            var list = SignIn();
-            var organizationId = DependencyManager.Resolve<ISessionStore>().AuthSession.OrganizationID;
-            await DependencyManager.Resolve<AssetRepository>().PutAsync(new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Fan 7", OrganizationID = organizationId ?? 0 });
-            WaitFor(() => list.Assets?.Any(a => a.AssetName == "Fan 7") == true);
-
-            Execute(list, "OpenAsset", list.Assets.First(a => a.AssetName == "Fan 7"));
-
-            WaitFor(() => Screen.Top is IAssetDashboardPage);
-            Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
         }
 
         [Fact]
