@@ -1,3 +1,4 @@
+using System;
 using Autofac;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Sync;
@@ -138,7 +139,7 @@ namespace DRAVEVIO.SmartSensor.Logic
         private void RegisterUseCases(ContainerBuilder builder)
         {
             builder.RegisterAssemblyTypes(ThisAssembly)
-                .Where(t => t.Namespace != null && t.Namespace.StartsWith("DRAVEVIO.SmartSensor.Logic.Domain.UseCases") && t.Name.EndsWith("UseCase") && !t.IsAbstract)
+                .Where(t => t.Namespace != null && t.Namespace.StartsWith("DRAVEVIO.SmartSensor.Logic.Domain.UseCases") && t.Name.EndsWith("UseCase", StringComparison.OrdinalIgnoreCase) && !t.IsAbstract)
                 .AsSelf()
                 .InstancePerDependency();
         }

@@ -42,6 +42,22 @@ namespace DRAVEVIO.SmartSensor.Tests
         }
 
         /// <summary>
+        /// Waits up to 10 s for the condition, checked on the UI thread as the screen changes there.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            var met = false;
+            while (watch.Elapsed < TimeSpan.FromSeconds(10))
+            {
+                MainLoop.Current.Invoke(() => met = condition());
+                if (met)
+                    return;
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
         /// Back to the Login page with no session and no popup, as a test that signs in needs it.
         /// </summary>
         public static void ShowLogin()

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
@@ -69,6 +72,7 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
 
             Assert.Contains("-- Delete --\nDelete the asset?\n<Cancel>\n<Delete>", Do("answer Delete"));
             WaitFor(() => result != null);
+            System.IO.File.WriteAllText("/tmp/ui2-dbg.txt", Screen.Render());
 
             Assert.Equal(DialogResult.Confirm, result);
             Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
@@ -99,6 +103,34 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
         }
 
         [Fact]
+        public async Task CommissioningPopupGivesChosenProfile()
+        {
+            DialogResult? result = null;
+            List<ConfigurationProfile> chosen = null;
+            var motorProfile = new ConfigurationProfile { ConfigurationProfileId = 1, ConfigurationProfileName = "Induction", AssetTypeId = AssetTypeId.Motor, AssetTypeDescription = "Motor" };
+            var profiles = new[]
+            {
+                motorProfile,
+                new ConfigurationProfile { ConfigurationProfileId = 2, ConfigurationProfileName = "Centrifugal", AssetTypeId = AssetTypeId.Pump, AssetTypeDescription = "Pump" },
+                new ConfigurationProfile { ConfigurationProfileId = 3, ConfigurationProfileName = "Gear", AssetTypeId = AssetTypeId.Pump, AssetTypeDescription = "Pump" },
+            };
+            await DependencyManager.Resolve<IPopupManager>().ShowCommissioningPopupAsync(new AssetSensorResponse(), profiles, (r, p, f) => (chosen, result) = (p, r));
+
+            Do("tap Select Pump");
+            Do("tap Continue");
+            WaitFor(() => Screen.Render().Contains("<Select Gear>"));
+            Do("back");
+            WaitFor(() => Screen.Render().Contains("<Select Motor>"));
+            Do("tap Select Motor");
+            Do("tap Done");
+            WaitFor(() => result != null);
+
+            Assert.Equal(DialogResult.Confirm, result);
+            Assert.Same(motorProfile, chosen.Single());
+            Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
+        }
+
+        [Fact]
         public void LocalizationAnswersKeysAndFormats()
         {
             var localization = DependencyManager.Resolve<ILocalization>();
@@ -123,11 +155,6 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
             return screen;
         }
 
-        private static void WaitFor(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(5))
-                Thread.Sleep(20);
-        }
+        private static void WaitFor(Func<bool> condition) => HostedApp.WaitFor(condition);
     }
 }

@@ -123,11 +123,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
         private static void Do(string line) => MainLoop.Current.Invoke(() => Assert.True(Screen.Do(line), line));
 
-        private static void WaitFor(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(10))
-                Thread.Sleep(20);
-        }
+        private static void WaitFor(Func<bool> condition) => HostedApp.WaitFor(condition);
     }
 }
