@@ -8,6 +8,12 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Platform;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Pump.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Motor.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Jobs;
@@ -133,6 +139,17 @@ namespace DRAVEVIO.SmartSensor.Logic
             Keyed<SmartSensorPumpUtils, ISensorUtils>(builder, Pump);
             Keyed<ConnectionImprovementConfigSmartSensor, IConnectionImprovementConfig>(builder, SmartSensors);
             Keyed<EventTranslatorPumpSensor, EventTranslatorBase>(builder, Pump);
+            Nameplate<NameplateModelBuilderCoMoGeneric, NameplateValidatorCoMoGeneric>(builder, CoMoGeneric);
+            Nameplate<NameplateModelBuilderCoMoMotor, NameplateValidatorCoMoMotor>(builder, CoMoMotor);
+            Keyed<NameplateValidatorCoMoPump, INameplateValidator>(builder, CoMoPump);
+            Nameplate<NameplateModelBuilderSmartSensor, NameplateValidatorSmartSensor>(builder, SensorTypeKey.SmartSensor);
+            Nameplate<NameplateModelBuilderBearing, NameplateValidatorEdwin>(builder, Edwin);
+            Nameplate<NameplateModelBuilderGearing, NameplateValidatorEdwin>(builder, Gearing);
+            Nameplate<NameplateModelBuilderMsrMotor, NameplateValidatorMsrMotor>(builder, MachSenseRMotor);
+            Nameplate<NameplateModelBuilderMsrFan, NameplateValidatorMsrFan>(builder, MachSenseRFan);
+            Nameplate<NameplateModelBuilderMsrBearing, NameplateValidatorMsrBearing>(builder, MachSenseRBearing);
+            Nameplate<NameplateModelBuilderMsrGearbox, NameplateValidatorMsrGearbox>(builder, MachSenseRGearbox);
+            Nameplate<NameplateModelBuilderSalt, NameplateValidatorSalt>(builder, Salt);
             builder.Register(c => new SensorCommissioningDefault(New(SensorType.None, AssetTypeId.Unknown))).As<ISensorCommissioning>();
         }
 
@@ -160,11 +177,21 @@ namespace DRAVEVIO.SmartSensor.Logic
             builder.RegisterAssemblyTypes(typeof(Common.SDKUtils.Mappers.FeatureFactory.Base.FeatureFactoryBase).Assembly)
                 .Where(t => t.Name.StartsWith("FeatureFactory")).AsSelf();
             builder.RegisterGeneric(typeof(Common.Utils.Basic.MemoryStorage<>)).SingleInstance();
+            builder.RegisterType<MeasurementUnitUtils>().AsSelf().SingleInstance();
+            builder.RegisterType<Common.SDKUtils.Mappers.Nameplate.NameplateMapperSalt>().AsSelf();
         }
 
         private static void Job<TJob, TContract>(ContainerBuilder builder, params SensorTypeKey[] keys)
         {
             Keyed<TJob, TContract>(builder, keys);
+        }
+        private static void Nameplate<TBuilder, TValidator>(ContainerBuilder builder, params SensorTypeKey[] keys)
+        {
+            foreach (var key in keys)
+            {
+                builder.RegisterType<TBuilder>().WithParameter(TypedParameter.From(key)).Keyed<INameplateModelBuilder>(key);
+                builder.RegisterType<TValidator>().WithParameter(TypedParameter.From(key.SensorType)).Keyed<INameplateValidator>(key);
+            }
         }
         private static void Keyed<TType, TService>(ContainerBuilder builder, params SensorTypeKey[] keys)
         {

@@ -22,7 +22,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Utils
         /// <summary>
         /// This may change the model's PrimaryValue in place before validating it.
         /// </summary>
-        public override async Task<(bool flag, string message)> ValidateValueAsync(NameplateModel nameplateModel)
+        public override async Task<(bool isValid, string message)> ValidateValueAsync(NameplateModel nameplateModel)
         {
             if (nameplateModel.PropertyType == "Bearing_PartNumber" && nameplateModel.PrimaryValue != null)
             {

@@ -6,12 +6,12 @@ using DRAVEVIO.SmartSensor.Logic.Utils;
 namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Utils
 {
     /// <summary>
-    /// Smart-sensor motor validation, bound to the MachSense_RMotor sensor type.
+    /// Smart-sensor motor validation, bound to the MachSenseR sensor type.
     /// </summary>
     public class NameplateValidatorMsrMotor : NameplateValidatorSmartSensor
     {
         public NameplateValidatorMsrMotor(ILocalization localization, MeasurementUnitUtils measurementUnitUtils)
-            : base(localization, measurementUnitUtils, SensorType.MachSense_RMotor)
+            : base(localization, measurementUnitUtils, SensorType.MachSenseR)
         {
 
         }

@@ -227,7 +227,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Utils
         {
             await Popup.ShowMessageAsync(Localization.GetString("Text_Warning"),
                                          string.Format(Localization.GetString("BearingDataNotDownloaded"), notDownloadedValues),
-                                         cancelButtonText: Localization.GetString("Button_OK"));
+                                         cancelText: Localization.GetString("Button_OK"));
         }
 
         private bool IsCalculatorNameplate(NameplateModel nameplate)

@@ -1,0 +1,6 @@
+namespace DRAVEVIO.SmartSensor.Logic.Utils
+{
+    public class MeasurementUnitUtils
+    {
+    }
+}
