@@ -141,7 +141,9 @@ namespace DRAVEVIO.SmartSensor.Logic
             Keyed<EventTranslatorPumpSensor, EventTranslatorBase>(builder, Pump);
             Nameplate<NameplateModelBuilderCoMoGeneric, NameplateValidatorCoMoGeneric>(builder, CoMoGeneric);
             Nameplate<NameplateModelBuilderCoMoMotor, NameplateValidatorCoMoMotor>(builder, CoMoMotor);
-            Keyed<NameplateValidatorCoMoPump, INameplateValidator>(builder, CoMoPump);
+            Nameplate<NameplateModelBuilderCoMoPump, NameplateValidatorCoMoPump>(builder, CoMoPump);
+            Nameplate<NameplateModelBuilderPumpSensor, NameplateValidatorPumpSensor>(builder, Pump);
+            Nameplate<NameplateModelBuilderMsrPump, NameplateValidatorMsrPump>(builder, MachSenseRPump);
             Nameplate<NameplateModelBuilderSmartSensor, NameplateValidatorSmartSensor>(builder, SensorTypeKey.SmartSensor);
             Nameplate<NameplateModelBuilderBearing, NameplateValidatorEdwin>(builder, Edwin);
             Nameplate<NameplateModelBuilderGearing, NameplateValidatorEdwin>(builder, Gearing);

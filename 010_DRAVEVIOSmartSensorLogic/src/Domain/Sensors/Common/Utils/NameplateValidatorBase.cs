@@ -40,7 +40,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.Utils
             {
                 if (nameplate.IsMandatory && !HasItemValue(nameplate))
                 {
-                    return (false, string.Format(Localization.GetString("NameplateError_MandatoryField"), nameplate.PropertyName));
+                    return (false, $"{Localization.GetString("NameplateError_MandatoryField")} {nameplate.PropertyName}".Trim());
                 }
                 var (isValid, message) = await ValidateValueAsync(nameplate);
                 if (!isValid)
