@@ -107,7 +107,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             WaitFor(() => Screen.Top.Title == "Sign in");
             Do("type Email = tester@example.com");
             Do("tap Sign in");
-            WaitFor(() => Screen.Top is IAssetListPage);
+            WaitFor(() => Screen.Top?.BindingContext is AssetListViewModel);
             return Assert.IsType<AssetListViewModel>(Screen.Top.BindingContext);
         }
 
