@@ -132,9 +132,25 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
 
         public Task ShowUserAgreementAsync(byte[] pdfData, DialogClosedEventHandler acceptUserAgreementCallback) => throw new NotSupportedException();
 
-        public Task ShowAddLabelPopupAsync(AddLabelClosedEventHandler closedCallBack = null) => throw new NotSupportedException();
+        public async Task ShowAddLabelPopupAsync(AddLabelClosedEventHandler closedCallBack = null)
+        {
+            var popup = new PopupPage("Add label", null);
+            var label = popup.AddEntry("Label");
+            AddCancelOk(popup, r => closedCallBack?.Invoke(r, label.Text));
+            await ShowAsync(popup);
+        }
 
-        public Task<IRawDataPopup> ShowRetrieveRawDataPopupAsync(DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
+        /// <summary>
+        /// Shows the reading's status until the use case closes it; Cancel or back stops the reading.
+        /// </summary>
+        public async Task<IRawDataPopup> ShowRetrieveRawDataPopupAsync(DialogClosedEventHandler closedCallback = null)
+        {
+            var popup = new RawDataPopupPage("Raw data");
+            popup.Closing = () => _ = HidePopupAsync(popup);
+            AddButtons(popup, r => closedCallback?.Invoke(r), false, (_localization.GetString("Button_Cancel"), DialogResult.Cancel));
+            await ShowAsync(popup);
+            return popup;
+        }
 
         public Task ShowChinaLawPopupAsync(DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
 
@@ -147,15 +163,72 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
 
         public Task ShowLanguageSelectorPopupAsync(List<IMenuItemModel> languages, IMenuItemModel selectedLanguage, PreferedLanguaeClosedEventHandler closedCallback = null) => throw new NotSupportedException();
 
-        public Task ShowSpeedRotationDirectionPopupAsync(RotationDirectionEventHandler closedCallback = null) => throw new NotSupportedException();
+        public async Task ShowSpeedRotationDirectionPopupAsync(RotationDirectionEventHandler closedCallback = null)
+        {
+            var popup = new PopupPage("Rotation direction", null);
+            var direction = popup.AddPicker("Direction", Enum.GetNames(typeof(SpeedRotationDirection)));
+            AddCancelOk(popup, r => closedCallback?.Invoke(r, (SpeedRotationDirection)Math.Max(0, direction.SelectedIndex)));
+            await ShowAsync(popup);
+        }
 
-        public Task ShowAddEventPopupAsync(IEnumerable<EventLogSubTypeResponse> subtypes, AddEventLogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
+        public async Task ShowAddEventPopupAsync(IEnumerable<EventLogSubTypeResponse> subtypes, AddEventLogClosedEventHandler closedCallback = null)
+        {
+            var popup = new PopupPage("Add event", null);
+            var subtypeList = subtypes?.ToList() ?? new List<EventLogSubTypeResponse>();
+            var subtype = popup.AddPicker("Type", subtypeList.Select(t => t.EventlogSubTypeDisplayName ?? t.EventLogSubTypeName));
+            var description = popup.AddEntry("Description");
+            AddCancelOk(popup, r => closedCallback?.Invoke(r, description.Text, subtype.SelectedIndex < 0 ? 0 : subtypeList[subtype.SelectedIndex].EventLogSubTypeID));
+            await ShowAsync(popup);
+        }
 
-        public Task ShowSetMeasurementIntervalPopupAsync(SensorConfigData sensorConfig, DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
+        /// <summary>
+        /// The interval in minutes; OK writes it to the config when it differs.
+        /// </summary>
+        public async Task ShowSetMeasurementIntervalPopupAsync(SensorConfigData sensorConfig, DialogClosedEventHandler closedCallback = null)
+        {
+            var popup = new PopupPage("Measurement interval", null);
+            var minutes = popup.AddEntry("Minutes", sensorConfig.MeasurementInterval.TotalMinutes.ToString(CultureInfo.InvariantCulture));
+            AddValidatedCancelOk(popup, closedCallback, () =>
+            {
+                if (!double.TryParse(minutes.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) || value <= 0)
+                    return "Enter the interval in minutes.";
+                if (TimeSpan.FromMinutes(value) != sensorConfig.MeasurementInterval)
+                    sensorConfig.MeasurementInterval = TimeSpan.FromMinutes(value);
+                return null;
+            });
+            await ShowAsync(popup);
+        }
 
-        public Task ShowSetAccelerometerRangePopupAsync(SensorConfigData sensorConfig, DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
+        public async Task ShowSetAccelerometerRangePopupAsync(SensorConfigData sensorConfig, DialogClosedEventHandler closedCallback = null)
+        {
+            var popup = new PopupPage("Accelerometer range", null);
+            var ranges = Enum.GetValues(typeof(AccelerometerRange)).Cast<AccelerometerRange>().ToList();
+            var range = popup.AddPicker("Range", ranges.Select(r => r.ToString()), Math.Max(0, ranges.IndexOf(sensorConfig.Range ?? AccelerometerRange.Auto)));
+            AddCancelOk(popup, r =>
+            {
+                if (r == DialogResult.Confirm && range.SelectedIndex >= 0)
+                    sensorConfig.Range = ranges[range.SelectedIndex];
+                closedCallback?.Invoke(r);
+            });
+            await ShowAsync(popup);
+        }
 
-        public Task ShowSensorCalibratedDataPopupAsync(SensorCalibratedData calibratedData, float minCurrent, DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
+        /// <summary>
+        /// The measured current (A); OK takes no value below minCurrent.
+        /// </summary>
+        public async Task ShowSensorCalibratedDataPopupAsync(SensorCalibratedData calibratedData, float minCurrent, DialogClosedEventHandler closedCallback = null)
+        {
+            var popup = new PopupPage("Measured current", null);
+            var current = popup.AddEntry("Current (A)");
+            AddValidatedCancelOk(popup, closedCallback, () =>
+            {
+                if (!float.TryParse(current.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value) || value < minCurrent)
+                    return string.Format(CultureInfo.InvariantCulture, "Enter a current of at least {0} A.", minCurrent);
+                calibratedData.MeasuredCurrent = value;
+                return null;
+            });
+            await ShowAsync(popup);
+        }
 
         public async Task ShowChangePasswordPopupAsync(ChangePasswordValidator validator, PasswordInformation passwordInformation, ChangePasswordClosedEventHandler closedCallBack = null)
         {
@@ -173,7 +246,14 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
             await ShowAsync(popup);
         }
 
-        public Task ShowEnterPasswordPopupAsync(PasswordInformation passwordInformation, EnterPasswordClosedEventHandler closedCallBack = null) => throw new NotSupportedException();
+        public async Task ShowEnterPasswordPopupAsync(PasswordInformation passwordInformation, EnterPasswordClosedEventHandler closedCallBack = null)
+        {
+            var popup = new PopupPage("Enter passkey", null);
+            var password = popup.AddEntry("Passkey");
+            password.IsPassword = true;
+            AddCancelOk(popup, r => closedCallBack?.Invoke(r, r == DialogResult.Confirm ? password.Text : null));
+            await ShowAsync(popup);
+        }
 
         public Task ShowPlantMapPopupAsync(PlantWithHealthResponse plant, IEnumerable<AssetWithHealthResponse> plantAssets, PlantMapPopupAssetSelectedEventHandler assetSelectedCallback) => throw new NotSupportedException();
 
@@ -189,7 +269,19 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
             await ShowAsync(popup);
         }
 
-        public Task ShowRunningStatePopupAsync(string title, string description, double? threshold, string unitSymbol, CalibrateRunningStateValidator validator, CalibrateRunningStateEventHandler closedCallback) => throw new NotSupportedException();
+        /// <summary>
+        /// The callback gets the entered threshold as text, once the validator takes it.
+        /// </summary>
+        public async Task ShowRunningStatePopupAsync(string title, string description, double? threshold, string unitSymbol, CalibrateRunningStateValidator validator, CalibrateRunningStateEventHandler closedCallback)
+        {
+            var popup = new PopupPage(title, description);
+            var value = popup.AddEntry($"Threshold ({unitSymbol})", threshold?.ToString(CultureInfo.InvariantCulture));
+            DialogClosedEventHandler closed = r => closedCallback?.Invoke(r, r == DialogResult.Confirm ? value.Text : null);
+            AddValidatedCancelOk(popup, closed, () =>
+                double.TryParse(value.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var entered) && (validator == null || validator(entered))
+                    ? null : $"{description}\nEnter a valid threshold.");
+            await ShowAsync(popup);
+        }
 
         public async Task ShowEventClosingReasonPopupAsync(List<IMenuItemModel> closingReasons, EventDismissReasonEventHandler closedCallback = null)
         {
@@ -214,7 +306,15 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
             return await ShowAsync(popup);
         }
 
-        public Task<IPopup> ShowBroadcastNotificationPopupAsync(byte[] pdfData, DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
+        /// <summary>
+        /// The notice is a PDF document, which a plain page cannot lay out: it names the document only.
+        /// </summary>
+        public async Task<IPopup> ShowBroadcastNotificationPopupAsync(byte[] pdfData, DialogClosedEventHandler closedCallback = null)
+        {
+            var popup = Dialog("Notification", $"A notice from the service (PDF, {pdfData?.Length ?? 0} bytes).", closedCallback, false,
+                (_localization.GetString("Button_OK"), DialogResult.Confirm));
+            return await ShowAsync(popup);
+        }
 
         public async Task<IPopup> ShowSetNetworkConfigPopupAsync(SetNetworkConfigEventHandler closedCallback = null)
         {
@@ -229,7 +329,18 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
             return await ShowAsync(popup);
         }
 
-        public Task ShowConfigureTriAxisRawDataPopupAsync(SensorConfigData sensorConfig, DialogClosedEventHandler closedCallback = null) => throw new NotSupportedException();
+        public async Task ShowConfigureTriAxisRawDataPopupAsync(SensorConfigData sensorConfig, DialogClosedEventHandler closedCallback = null)
+        {
+            var popup = new PopupPage("Tri-axis raw data", null);
+            var enabled = popup.AddPicker("Read tri-axis raw data", new[] { "No", "Yes" }, sensorConfig.IsTriAxisRawDataReadEnabled ? 1 : 0);
+            AddCancelOk(popup, r =>
+            {
+                if (r == DialogResult.Confirm && (enabled.SelectedIndex == 1) != sensorConfig.IsTriAxisRawDataReadEnabled)
+                    sensorConfig.IsTriAxisRawDataReadEnabled = enabled.SelectedIndex == 1;
+                closedCallback?.Invoke(r);
+            });
+            await ShowAsync(popup);
+        }
 
         /// <summary>
         /// The commissioning selection (asset type, profiles, channels) over CommissioningSelectionViewModel;
@@ -328,6 +439,26 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
                 popup.AddButton(text, () => Close(popup, () => closed(result)));
             if (!isRequired)
                 popup.Dismissed = () => Close(popup, () => closed(DialogResult.Close));
+        }
+
+        private void AddCancelOk(PopupPage popup, Action<DialogResult> closed) => AddButtons(popup, closed, false,
+            (_localization.GetString("Button_Cancel"), DialogResult.Cancel), (_localization.GetString("Button_OK"), DialogResult.Confirm));
+
+        /// <summary>
+        /// Cancel and OK, where OK first runs apply: an error text it returns stays on the popup.
+        /// </summary>
+        private void AddValidatedCancelOk(PopupPage popup, DialogClosedEventHandler closed, Func<string> apply)
+        {
+            popup.AddButton(_localization.GetString("Button_Cancel"), () => Close(popup, () => closed?.Invoke(DialogResult.Cancel)));
+            popup.AddButton(_localization.GetString("Button_OK"), () =>
+            {
+                var error = apply();
+                if (error == null)
+                    Close(popup, () => closed?.Invoke(DialogResult.Confirm));
+                else
+                    popup.SetMessageText(error);
+            });
+            popup.Dismissed = () => Close(popup, () => closed?.Invoke(DialogResult.Close));
         }
 
         private async void Close(IPopup popup, Action closed)
