@@ -11,6 +11,8 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Motor.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Pump.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Base.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Motor.Utils;
@@ -28,6 +30,7 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Base.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Pump.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Pump.Utils;
 using DRAVEVIO.SmartSensor.Logic.Utils;
@@ -46,6 +49,7 @@ namespace DRAVEVIO.SmartSensor.Logic
         private static readonly SensorTypeKey[] SmartSensors = { SensorTypeKey.SmartSensor, Pump };
         private static readonly SensorTypeKey[] Msr = { MachSenseRMotor, MachSenseRPump, MachSenseRFan, MachSenseRBearing, MachSenseRGearbox };
         private static readonly SensorTypeKey[] Salt = { SALTStar, SALTUltra };
+        private static readonly SensorTypeKey[] Edwins = { Edwin, Gearing };
 
         protected override void Load(ContainerBuilder builder)
         {
@@ -127,6 +131,10 @@ namespace DRAVEVIO.SmartSensor.Logic
             Job<WriteFirmwareSaltJob, Jobs.WriteFirmware.ISdkJob>(builder, Salt);
             Job<WriteNameplateSaltJob, Jobs.WriteNameplate.ISdkJob>(builder, Salt);
             Job<WritePasswordSaltJob, Jobs.WritePassword.ISdkJob>(builder, Salt);
+            Job<AuthenticateEdwinJob, Jobs.Authenticate.ISdkJob>(builder, Edwins);
+            Job<ChangeOperatingModeEdwinJob, Jobs.ChangeOperatingMode.ISdkJob>(builder, Edwins);
+            Job<ReadSensorValuesEdwinJob, Jobs.ReadSensorValues.ISdkJob>(builder, Edwins);
+            Job<WriteTimeEdwinJob, Jobs.WriteTime.ISdkJob>(builder, Edwins);
             Keyed<EventTranslatorCoMo, EventTranslatorBase>(builder, CoMoAll);
             foreach (var key in CoMoAll)
                 builder.Register(c => new SensorActivationCoMo(key, c.Resolve<INfcService>())).Keyed<ISensorActivation>(key);
@@ -139,6 +147,11 @@ namespace DRAVEVIO.SmartSensor.Logic
             Keyed<SmartSensorPumpUtils, ISensorUtils>(builder, Pump);
             Keyed<ConnectionImprovementConfigSmartSensor, IConnectionImprovementConfig>(builder, SmartSensors);
             Keyed<EventTranslatorPumpSensor, EventTranslatorBase>(builder, Pump);
+            Keyed<EdwinUtils, ISensorUtils>(builder, Edwins);
+            Keyed<FirmwareUtilsEdwin, ISensorFirmwareUtils>(builder, Edwins);
+            Keyed<SensorActivationEdwin, ISensorActivation>(builder, Edwins);
+            Keyed<ConnectionImprovementConfigEdwin, IConnectionImprovementConfig>(builder, Edwins);
+            Keyed<EventTranslatorEdwin, EventTranslatorBase>(builder, Edwins);
             Nameplate<NameplateModelBuilderCoMoGeneric, NameplateValidatorCoMoGeneric>(builder, CoMoGeneric);
             Nameplate<NameplateModelBuilderCoMoMotor, NameplateValidatorCoMoMotor>(builder, CoMoMotor);
             Nameplate<NameplateModelBuilderCoMoPump, NameplateValidatorCoMoPump>(builder, CoMoPump);

@@ -13,6 +13,24 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Commands
         {
         }
 
+        /// <summary>
+        /// Logs in with the four-digit passkey.
+        /// </summary>
+        public EdwinCommand<IAuthenticateListener, string, bool> Authenticate =>
+            (EdwinCommand<IAuthenticateListener, string, bool>)New(typeof(AuthenticateProcessor));
+
+        /// <summary>
+        /// Sets the sensor's clock to the given Unix time in seconds.
+        /// </summary>
+        public EdwinCommand<IWriteTimeListener, long, bool> WriteTime =>
+            (EdwinCommand<IWriteTimeListener, long, bool>)New(typeof(WriteTimeProcessor));
+
+        public EdwinCommand<IReadNameplateListener, object, EdwinNameplate> ReadNameplate =>
+            (EdwinCommand<IReadNameplateListener, object, EdwinNameplate>)New(typeof(ReadNameplateProcessor));
+
+        public EdwinCommand<IWriteNameplateListener, EdwinNameplate, bool> WriteNameplate =>
+            (EdwinCommand<IWriteNameplateListener, EdwinNameplate, bool>)New(typeof(WriteNameplateProcessor));
+
         public EdwinCommand<IReadFirmwareRevisionListener, object, string> ReadFirmware =>
             (EdwinCommand<IReadFirmwareRevisionListener, object, string>)New(typeof(ReadFirmwareRevisionProcessor));
 

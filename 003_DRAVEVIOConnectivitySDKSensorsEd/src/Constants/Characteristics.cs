@@ -5,7 +5,8 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Constants
 {
     /// <summary>
     /// The firmware revision is the standard Device Information characteristic; the others are
-    /// read from the sensor's own service.
+    /// read from, or written to, the sensor's own service. The passkey characteristic answers a
+    /// written passkey with a notification of its own.
     /// </summary>
     internal static class Characteristics
     {
@@ -19,5 +20,11 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Constants
         public static readonly BluetoothAddress SelfTest = new BluetoothAddress(EdwinService, Guid.Parse("E0D10002-7B6E-4A5C-9D1E-2F3A4B5C6D7E"));
 
         public static readonly BluetoothAddress Timeseries = new BluetoothAddress(EdwinService, Guid.Parse("E0D10003-7B6E-4A5C-9D1E-2F3A4B5C6D7E"));
+
+        public static readonly BluetoothFullAddress Passkey = new BluetoothFullAddress(EdwinService, Guid.Parse("E0D10004-7B6E-4A5C-9D1E-2F3A4B5C6D7E"), Guid.Parse("E0D10004-7B6E-4A5C-9D1E-2F3A4B5C6D7E"));
+
+        public static readonly BluetoothAddress Time = new BluetoothAddress(EdwinService, Guid.Parse("E0D10005-7B6E-4A5C-9D1E-2F3A4B5C6D7E"));
+
+        public static readonly BluetoothAddress Nameplate = new BluetoothAddress(EdwinService, Guid.Parse("E0D10006-7B6E-4A5C-9D1E-2F3A4B5C6D7E"));
     }
 }

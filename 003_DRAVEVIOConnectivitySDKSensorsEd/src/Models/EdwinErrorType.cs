@@ -3,6 +3,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Models
     public enum EdwinErrorType
     {
         FirmwareCouldNotBeRead,
-        NoResponse
+        NoResponse,
+        AuthenticationFailed
     }
 }

@@ -19,6 +19,19 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Utils
             }
         }
 
+        public static EdwinNameplate BuildNameplate(byte[] data)
+        {
+            using (var reader = new BinaryReaderExt(data))
+            {
+                return new EdwinNameplate
+                {
+                    PartNumber = reader.ReadString(SensorParameters.NameplatePartNumberLength),
+                    NominalSpeed = reader.ReadUInt16(),
+                    OperatingMode = (EdwinOperatingMode)reader.ReadByte()
+                };
+            }
+        }
+
         public static EdwinSelfTestData BuildSelfTest(byte[] data, string firmware)
         {
             using (var r = new BinaryReaderExt(data))

@@ -24,7 +24,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Jobs
             {
                 if (await AuthenticateAsync())
                 {
-                    if (parameter.OperatingMode == OperatingMode.DeepSleep)
+                    if (parameter.OperatingMode == OperatingMode.DeepSleepMode)
                     {
                         // Deep sleep is set by changing the nameplate read from the device and
                         // writing it back, so the other nameplate fields are preserved.

@@ -103,8 +103,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Utils
         {
             return new[]
             {
-                new OperatingModeItem(OperatingMode.Normal, true),
-                new OperatingModeItem(OperatingMode.DeepSleep, false)
+                new OperatingModeItem(OperatingMode.StandardMode, true),
+                new OperatingModeItem(OperatingMode.DeepSleepMode, false)
             };
         }
 

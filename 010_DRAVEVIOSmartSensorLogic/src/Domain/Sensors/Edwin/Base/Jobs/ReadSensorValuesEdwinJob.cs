@@ -104,7 +104,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Base.Jobs
             // After a reset, the operating mode is reported as Normal.
             if(Parameter.IsSensorReset)
             {
-                features.Add(new SensorFeatureValueRequest { FeatureKey = "OperatingMode", FeatureValue = ((int)OperatingMode.Normal).ToString(), TimeStamp = DateTime.UtcNow });
+                features.Add(new SensorFeatureValueRequest { FeatureKey = "OperatingMode", FeatureValue = ((int)OperatingMode.StandardMode).ToString(), TimeStamp = DateTime.UtcNow });
             }
             features.Add(new SensorFeatureValueRequest { FeatureKey = "RunningStateCalibration", FeatureValue = null, TimeStamp = DateTime.UtcNow });
             // SetCommissioningSettings is always reported as "0".

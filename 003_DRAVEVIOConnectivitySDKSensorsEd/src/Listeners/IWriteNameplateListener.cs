@@ -1,0 +1,7 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Listeners
+{
+    public interface IWriteNameplateListener : IEdwinBaseListener
+    {
+        void OnNameplateWritten();
+    }
+}

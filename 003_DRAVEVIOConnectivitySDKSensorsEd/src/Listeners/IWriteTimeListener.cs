@@ -1,0 +1,7 @@
+namespace DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Listeners
+{
+    public interface IWriteTimeListener : IEdwinBaseListener
+    {
+        void OnTimeWritten();
+    }
+}
