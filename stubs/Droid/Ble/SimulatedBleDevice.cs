@@ -10,13 +10,15 @@ using Newtonsoft.Json.Linq;
 namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
 {
     /// <summary>
-    /// A sensor of the data file: its advertisement and, per written characteristic, the frames it
-    /// notifies in answer to a request (the first answer whose request bytes start the written
-    /// bytes; a "once" answer serves one request a connection). Keeps what the app wrote.
+    /// A sensor of the data file: its advertisement, the values of its readable characteristics
+    /// and, per written characteristic, the frames it notifies in answer to a request (the first
+    /// answer whose request bytes start the written bytes; a "once" answer serves one request a
+    /// connection). Keeps what the app wrote.
     /// </summary>
     public class SimulatedBleDevice : IBleDevice
     {
         private readonly List<Answer> _answers;
+        private readonly Dictionary<Guid, byte[]> _values;
         private readonly HashSet<Answer> _used = new HashSet<Answer>();
         private readonly List<(Guid Characteristic, byte[] Data)> _written = new List<(Guid, byte[])>();
 
@@ -36,6 +38,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
                 Frames = a["frames"].Select(f => ((string)f).HexStringToByteArray()).ToList(),
                 Once = (bool?)a["once"] ?? false
             })).ToList();
+            _values = ((JObject)data["reads"] ?? new JObject()).Properties().ToDictionary(p => Guid.Parse(p.Name), p => ((string)p.Value).HexStringToByteArray());
         }
 
         public string Id { get; }
@@ -63,6 +66,11 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
                 _used.Clear();
             IsConnected = true;
         }
+
+        /// <summary>
+        /// The value of a readable characteristic; null when it is not readable.
+        /// </summary>
+        internal byte[] Read(Guid characteristic) => _values.TryGetValue(characteristic, out var value) ? value : null;
 
         /// <summary>
         /// Records the write and returns the characteristic and frames of the answer, if any.

@@ -13,7 +13,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
 {
     /// <summary>
     /// Advertises every sensor of the data file once a second while scanning, connects to them,
-    /// and answers writes with the sensor's frames as notifications, in order, after the write.
+    /// answers writes with the sensor's frames as notifications, in order, after the write, and
+    /// reads with the sensor's values.
     /// The app's own processors decode the frames.
     /// </summary>
     public class SimulatedBleRadio : IBleRadio
@@ -88,8 +89,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
 
         public Task<byte[]> ReadAsync(IBleDevice device, Guid service, Guid characteristic)
         {
-            Connected(device);
-            throw new UnauthorizedAccessException($"The simulated sensor has no readable characteristic {characteristic}");
+            return Task.FromResult(Connected(device).Read(characteristic) ?? throw new UnauthorizedAccessException($"The simulated sensor has no readable characteristic {characteristic}"));
         }
 
         public Task SubscribeAsync(IBleDevice device, Guid service, Guid characteristic, Action<byte[]> onNotification)

@@ -10,6 +10,7 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.OG.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.Gateway.Cassia.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Pump.Configurations;
 using Xunit;
@@ -41,7 +42,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Same(CoMoPumpDeviceType.Instance, found["10150004"].DeviceType);
             Assert.Same(HandHeldDeviceType.Instance, found["10150010"].DeviceType);
             Assert.Same(PumpSensorDeviceType.Instance, found["20250001"].DeviceType);
-            Assert.Equal(9, found.Count);
+            Assert.Same(EdwinDeviceType.Instance, found["30350001"].DeviceType);
+            Assert.Equal(10, found.Count);
         }
     }
 }
