@@ -7,10 +7,12 @@ using DRAVEVIO.Cloud.Stub;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests.Auth;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Platform;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Sync;
@@ -75,6 +77,80 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
         }
 
         [Fact]
+        public async Task EachRunRefreshesEveryDownloadKind()
+        {
+            // The configuration data downloads only while none is stored.
+            DependencyManager.Resolve<ILocalStorage>().PutData<DateTime?>("ConfigurationDate", null);
+
+            await SyncAsync(force: true);
+
+            var refreshed = new[] { ChangeLogTaskId.GetConfigData, ChangeLogTaskId.GetAssetTypes, ChangeLogTaskId.GetAssetGroups, ChangeLogTaskId.GetPlant, ChangeLogTaskId.GetAssets, ChangeLogTaskId.GetEvents };
+            Assert.All(refreshed, id => Assert.Contains(_events, e => ChangeLogQueue.GetTaskId(e.ChangeLog) == id && e.Status == JobStatus.Success));
+        }
+
+        [Fact]
+        public async Task AssetChangesOfEachKindReachTheCloud()
+        {
+            var asset = await CommissionAsync("SYNC-A");
+            asset.IsFavorite = true;
+            await DependencyManager.Resolve<AssetRepository>().PutAsync(asset);
+            await DependencyManager.Resolve<RawDataRequestRepository>().PutAsync(new TimeBasedKPIRequest
+            {
+                AssetID = asset.AssetID,
+                AssetUniqueID = asset.UniqueID,
+                Values = new List<TimeBasedKPIValueRequest> { new TimeBasedKPIValueRequest { Key = "Velocity", CreatedOn = DateTime.UtcNow, Value = 1.5 } }
+            });
+            _queue.Add(ChangeLogTaskId.UpdateAsset, asset.UniqueID, new EditAssetRequest("Renamed"));
+            _queue.Add(ChangeLogTaskId.UpdateFavorite, asset.UniqueID);
+            _queue.Add(ChangeLogTaskId.UpdateAssetFirmware, asset.UniqueID, "5.7.1");
+            _queue.Add(ChangeLogTaskId.UpdateAID, "SYNC-A");
+            _queue.Add(ChangeLogTaskId.AddRawData, asset.UniqueID);
+            _queue.Add(ChangeLogTaskId.DecommissionAsset, asset.UniqueID, asset);
+
+            await SyncAsync();
+
+            var kinds = new[] { ChangeLogTaskId.UpdateAsset, ChangeLogTaskId.UpdateFavorite, ChangeLogTaskId.UpdateAssetFirmware, ChangeLogTaskId.UpdateAID, ChangeLogTaskId.AddRawData, ChangeLogTaskId.DecommissionAsset };
+            Assert.All(kinds, id => Assert.Contains(_events, e => ChangeLogQueue.GetTaskId(e.ChangeLog) == id && e.Status == JobStatus.Success));
+            var stored = (await CloudAssetsAsync()).Single(a => a.AssetID == asset.AssetID);
+            Assert.Equal(("Renamed", true, "5.7.1", null), (stored.AssetName, stored.IsFavorite, stored.FirmwareVersion, stored.Sensor));
+            Assert.Empty(await DependencyManager.Resolve<RawDataRequestRepository>().FindAllAsync(r => r.AssetUniqueID == asset.UniqueID));
+        }
+
+        [Fact]
+        public async Task PlantProfilePasskeyAndDeletionReachTheCloud()
+        {
+            var asset = await CommissionAsync("SYNC-D");
+            var plant = new PlantResponse { PlantName = "Plant S", UniqueID = Guid.NewGuid().ToString() };
+            await DependencyManager.Resolve<PlantRepository>().PutAsync(plant);
+            await DependencyManager.Resolve<UserProfileRepository>().PutAsync(new UserProfileResponse { UserMeasurementUnits = new List<UserMeasurementUnitResponse>() });
+            _queue.Add(ChangeLogTaskId.AddPlant, plant.UniqueID);
+            _queue.Add(ChangeLogTaskId.UpdateProfile);
+            _queue.Add(ChangeLogTaskId.UpdatePasskey, "SYNC-D", new SensorInformation { DeviceID = "SYNC-D", SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, AuthenticationPassKey = "4321" });
+            _queue.Add(ChangeLogTaskId.DeleteAsset, asset.UniqueID, new DeleteAssetRequest { AssetId = asset.AssetID, AssetName = asset.AssetName });
+
+            await SyncAsync();
+
+            var kinds = new[] { ChangeLogTaskId.AddPlant, ChangeLogTaskId.UpdateProfile, ChangeLogTaskId.UpdatePasskey, ChangeLogTaskId.DeleteAsset };
+            Assert.All(kinds, id => Assert.Contains(_events, e => ChangeLogQueue.GetTaskId(e.ChangeLog) == id && e.Status == JobStatus.Success));
+            Assert.DoesNotContain(await CloudAssetsAsync(), a => a.AssetID == asset.AssetID);
+            Assert.NotEqual(0, (await DependencyManager.Resolve<PlantRepository>().FindAsync(p => p.UniqueID == plant.UniqueID)).PlantID);
+        }
+
+        [Fact]
+        public async Task ChangeTheCloudRejectsFailsAndIsDropped()
+        {
+            var asset = await CommissionAsync("SYNC-F");
+            asset.AssetID = 999999;
+            await DependencyManager.Resolve<AssetRepository>().PutAsync(asset);
+            _queue.Add(ChangeLogTaskId.UpdateAsset, asset.UniqueID, new EditAssetRequest("Lost"));
+
+            await SyncAsync();
+
+            Assert.Empty(_queue.GetAll());
+            Assert.Contains(_events, e => ChangeLogQueue.GetTaskId(e.ChangeLog) == ChangeLogTaskId.UpdateAsset && e.Status == JobStatus.Fail);
+        }
+
+        [Fact]
         public async Task UseCaseWithoutSensorJobReportsNotSupported()
         {
             string failure = null;
@@ -92,13 +168,34 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
         /// A run started elsewhere (the asset list) may still hold the engine: start again until
         /// the queue is sent.
         /// </summary>
-        private async Task SyncAsync()
+        private async Task SyncAsync(bool force = false)
         {
-            for (var i = 0; i < 50 && _queue.GetAll().Any(); i++)
+            for (var i = 0; i < 50 && (force || _queue.GetAll().Any()); i++)
             {
+                force = false;
                 await _engine.StartAsync();
                 await Task.Delay(100);
             }
+        }
+
+        /// <summary>
+        /// An asset with a sensor on the cloud and in the local database, as commissioning leaves it.
+        /// </summary>
+        internal static async Task<AssetExtendedResponse> CommissionAsync(string sensorId)
+        {
+            AssetExtendedResponse added = null;
+            var asset = new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Asset " + sensorId, DeviceID = sensorId, SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, FirmwareVersion = "5.7.0" };
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false).OnSuccess(a => added = a));
+            added.DeviceID = sensorId;
+            await DependencyManager.Resolve<AssetRepository>().PutAsync(added);
+            return added;
+        }
+
+        private static async Task<List<AssetExtendedResponse>> CloudAssetsAsync()
+        {
+            List<AssetExtendedResponse> assets = null;
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.GetAssets(null).OnSuccess(a => assets = a));
+            return assets;
         }
 
         private class FirmwareCallback : ReadFirmwareVersionUseCase.ICallback

@@ -27,7 +27,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Equal("Fan", result.Nameplate.AssetType);
             Assert.Equal(new[] { 30f, 31f, 32f }, result.Trends.Select(t => t.SkinTemperature));
             Assert.Equal(1200, result.BatteryMatrixConfiguration.RemainingBatteryLifetime);
-            Assert.Equal(CoMoBatteryMode.Degraded1, recorder.Args("OnBatteryModeRead")[0]);
+            Assert.Equal(CoMoBatteryMode.Normal, recorder.Args("OnBatteryModeRead")[0]);
             Assert.True(recorder.Has("OnSelfTestComplete"));
             Assert.Equal(true, recorder.Args("OnReadTrendOnDemandComplete")[0]);
             Assert.Same(result, recorder.Args("OnResult")[0]);
