@@ -57,6 +57,39 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             return screen;
         }
 
+        private static Recorder AddAsset(string sensorId)
+        {
+            var (callback, recorder) = Recorder.Of<AddAssetUseCase.ICallback>();
+            var useCase = DependencyManager.Resolve<AddAssetUseCase>();
+            var request = new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Fan " + sensorId, DeviceID = sensorId, SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, FirmwareVersion = "5.7.0", AuthenticationID = "1234" };
+            MainLoop.Current.Invoke(() => _ = useCase.ExecuteAsync(new AddAssetUseCase.Parameter { AddAssetRequest = request }, callback));
+            return SensorUseCaseTests.WaitFor(recorder, "OnAddAssetSuccess", "OnAddAssetError");
+        }
+
+        [Fact]
+        public async Task AddAssetCommissionsOnTheCloudAndStoresTheAsset()
+        {
+            var asset = (AssetExtendedResponse)AddAsset(SdkTestHost.Generic).Args("OnAddAssetSuccess")[0];
+
+            Assert.NotEqual(0, asset.AssetID);
+            Assert.NotNull(await DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.UniqueID == asset.UniqueID));
+        }
+
+        [Fact]
+        public async Task AddAssetOfAnAssignedSensorOffersRetryThenFails()
+        {
+            await SyncEngineTests.CommissionAsync("10150010");
+
+            var adding = Task.Run(() => AddAsset("10150010"));
+            HostedApp.WaitFor(() => Screen.Render().Contains("<Retry>"));
+            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("tap Retry")));
+            HostedApp.WaitFor(() => Screen.Render().Contains("<Cancel>"));
+            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("tap Cancel")));
+
+            Assert.True((await adding).Has("OnAddAssetError"));
+            Assert.Contains("already assigned", Render());
+        }
+
         [Fact]
         public async Task SetupOfGenericSensorReadsItsFirmwareNameplateAndValues()
         {

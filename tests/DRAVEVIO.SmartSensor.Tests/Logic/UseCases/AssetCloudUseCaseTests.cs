@@ -1,0 +1,71 @@
+using System;
+using System.Threading.Tasks;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Tests.Sdk;
+using Xunit;
+
+namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
+{
+    /// <summary>
+    /// The asset dashboard's cloud actions as its view model calls them, against the cloud replacement.
+    /// </summary>
+    [Collection(SdkTestHost.Name)]
+    public class AssetCloudUseCaseTests : IClassFixture<HostedCloudFixture>, IDisposable
+    {
+        public AssetCloudUseCaseTests(HostedCloudFixture cloud)
+        {
+        }
+
+        public void Dispose() => MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
+
+        /// <summary>
+        /// Starts the use case on the UI thread, as a command does, and waits for it there.
+        /// </summary>
+        private static Task OnUiThread(Func<Task> run)
+        {
+            Task running = null;
+            MainLoop.Current.Invoke(() => running = run());
+            return running;
+        }
+
+        [Fact]
+        public async Task FavoriteIsSetOnTheCloudAndStored()
+        {
+            var asset = await SyncEngineTests.CommissionAsync("FAV-1");
+
+            await OnUiThread(() => DependencyManager.Resolve<AssetFavoriteUseCase>().ExecuteAsync(new AssetFavoriteUseCase.Parameter { Asset = asset, IsFavorite = true }));
+
+            Assert.True((await DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.UniqueID == asset.UniqueID)).IsFavorite);
+        }
+
+        [Fact]
+        public async Task SubscriptionOfRegisteredSensorStartsATrial()
+        {
+            await CommissioningUseCaseTests.RegisterAsync("SUB-1", SensorType.CoMoBase);
+            var (callback, recorder) = Recorder.Of<ActivateSubscriptionUseCase.ICallback>();
+
+            await OnUiThread(() => DependencyManager.Resolve<ActivateSubscriptionUseCase>().ExecuteAsync(new ActivateSubscriptionUseCase.Parameters { SensorDetail = new SensorDetailsResponse { SensorIdentifier = "SUB-1" } }, callback));
+
+            Assert.True(((SensorSubscriptionDetailsResponse)recorder.Args("OnActivationSuccess")[0]).IsTrialSubscription);
+        }
+
+        [Fact]
+        public async Task SubscriptionOfUnknownSensorShowsTheError()
+        {
+            var (callback, recorder) = Recorder.Of<ActivateSubscriptionUseCase.ICallback>();
+
+            await OnUiThread(() => DependencyManager.Resolve<ActivateSubscriptionUseCase>().ExecuteAsync(new ActivateSubscriptionUseCase.Parameters { SensorDetail = new SensorDetailsResponse { SensorIdentifier = "SUB-X" } }, callback));
+
+            Assert.False(recorder.Has("OnActivationSuccess"));
+            HostedApp.WaitFor(() => Screen.Render().Contains("not registered"));
+            string screen = null;
+            MainLoop.Current.Invoke(() => screen = Screen.Render());
+            Assert.Contains("not registered", screen);
+        }
+    }
+}
