@@ -33,6 +33,37 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             return running;
         }
 
+        private static string Decommission(AssetExtendedResponse asset)
+        {
+            _ = OnUiThread(() => DependencyManager.Resolve<DecommissionAssetUseCase>().ExecuteAsync(new DecommissionAssetUseCase.Parameter { Asset = asset }));
+            HostedApp.WaitFor(() => Screen.Render().Contains("<Decommission>"));
+            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("tap Decommission")));
+            string screen = null;
+            HostedApp.WaitFor(() => (screen = Screen.Render()).Contains("ecommission") && !screen.Contains("<Decommission>"));
+            return screen;
+        }
+
+        [Fact]
+        public async Task DecommissionDetachesTheSensorAndStoresTheAssetUnmonitored()
+        {
+            var asset = await SyncEngineTests.CommissionAsync("DEC-1");
+
+            Decommission(asset);
+
+            HostedApp.WaitFor(() => asset.DeviceID == null);
+            Assert.False((await DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.UniqueID == asset.UniqueID)).IsMonitored);
+        }
+
+        [Fact]
+        public async Task DecommissionTheCloudRefusesKeepsTheSensor()
+        {
+            var asset = await SyncEngineTests.CommissionAsync("DEC-2");
+            asset.AssetID = 999999;
+
+            Assert.Contains("fail", Decommission(asset), StringComparison.OrdinalIgnoreCase);
+            Assert.Equal("DEC-2", asset.DeviceID);
+        }
+
         [Fact]
         public async Task FavoriteIsSetOnTheCloudAndStored()
         {
