@@ -79,6 +79,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Network
             var stored = (await _invoker.InvokeAsync(AssetApi.GetAssets(null))).Single(a => a.AssetID == added.AssetID);
             Assert.Equal("Pump 8", stored.AssetName);
             Assert.True(stored.IsFavorite);
+            Assert.Equal("SN-ASSET", stored.DeviceID);
 
             Assert.True(await _invoker.InvokeAsync(AssetApi.DeleteAsset(new DeleteAssetRequest { AssetId = added.AssetID })));
             Assert.DoesNotContain(await _invoker.InvokeAsync(AssetApi.GetAssets(null)), a => a.AssetID == added.AssetID);
