@@ -137,6 +137,7 @@ namespace DRAVEVIO.SmartSensor.Logic
                 builder.Register(c => new SensorCommissioningMsr(key)).Keyed<ISensorCommissioning>(key);
             Keyed<FirmwareUtilsSmartSensor, ISensorFirmwareUtils>(builder, SmartSensors);
             Keyed<SmartSensorPumpUtils, ISensorUtils>(builder, Pump);
+            Keyed<SaltUtils, ISensorUtils>(builder, Salt);
             Keyed<ConnectionImprovementConfigSmartSensor, IConnectionImprovementConfig>(builder, SmartSensors);
             Keyed<EventTranslatorPumpSensor, EventTranslatorBase>(builder, Pump);
             Nameplate<NameplateModelBuilderCoMoGeneric, NameplateValidatorCoMoGeneric>(builder, CoMoGeneric);
