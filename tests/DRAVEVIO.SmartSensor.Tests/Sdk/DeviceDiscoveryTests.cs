@@ -11,6 +11,7 @@ using DRAVEVIO.Connectivity.SDK.Sensors.Gateway.Cassia.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Pump.Configurations;
 using Xunit;
 
@@ -41,7 +42,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Same(CoMoPumpDeviceType.Instance, found["10150004"].DeviceType);
             Assert.Same(HandHeldDeviceType.Instance, found["10150010"].DeviceType);
             Assert.Same(PumpSensorDeviceType.Instance, found["20250001"].DeviceType);
-            Assert.Equal(9, found.Count);
+            Assert.Same(SALTDeviceType.Instance, found["SALT302500000001"].DeviceType);
+            Assert.Equal(10, found.Count);
         }
     }
 }
