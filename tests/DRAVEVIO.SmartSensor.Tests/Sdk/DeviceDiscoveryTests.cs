@@ -12,6 +12,7 @@ using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Motor.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Pump.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.Edwin.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Configurations;
+using DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Configurations;
 using DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Pump.Configurations;
 using Xunit;
 
@@ -43,7 +44,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Same(HandHeldDeviceType.Instance, found["10150010"].DeviceType);
             Assert.Same(PumpSensorDeviceType.Instance, found["20250001"].DeviceType);
             Assert.Same(EdwinDeviceType.Instance, found["30350001"].DeviceType);
-            Assert.Equal(10, found.Count);
+            Assert.Same(SALTDeviceType.Instance, found["SALT302500000001"].DeviceType);
+            Assert.Equal(11, found.Count);
         }
     }
 }
