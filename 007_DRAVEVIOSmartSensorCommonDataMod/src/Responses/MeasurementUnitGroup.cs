@@ -2,6 +2,11 @@ namespace DRAVEVIO.SmartSensor.Common.DataModels.Responses
 {
     public class MeasurementUnitGroup
     {
+        /// <summary>
+        /// The cloud's id of the electric current group (amperes).
+        /// </summary>
+        public const int ElectricCurrent = 9;
+
         public int MeasurementUnitGroupID { get; set; }
         public string MeasurementUnitGroupName { get; set; }
 

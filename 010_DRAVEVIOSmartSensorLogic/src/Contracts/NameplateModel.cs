@@ -17,7 +17,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Contracts
         public string ValidationDescription { get; set; }
         public MeasurementUnitGroup UnitGroup { get; set; }
         public List<IMenuItemModel> AvailablePrimaryValues { get; set; }
-        public List<string> SuggestedPrimaryValues { get; set; }
+        public IList<string> SuggestedPrimaryValues { get; set; }
         public string PrimaryValue { get => Get<string>(); set => Set(value); }
         public string SecondaryValue { get => Get<string>(); set => Set(value); }
         public List<IMenuItemModel> AvailableSecondaryValues { get => Get<List<IMenuItemModel>>(); set => Set(value); }

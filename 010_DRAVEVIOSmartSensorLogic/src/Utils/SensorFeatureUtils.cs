@@ -15,7 +15,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
         /// Whether the firmware of that sensor type has the feature enabled, as the stored firmware
         /// details say; unknown firmware has none.
         /// </summary>
-        public static async Task<bool> HasFeatureAsync(SensorType sensorType, string firmwareVersion, string featureKey)
+        public static async Task<bool> HasFeatureAsync(this SensorType sensorType, string firmwareVersion, string featureKey)
         {
             var details = await FirmwareRepositoryUtils.GetFirmwareDetailsAsync(sensorType, firmwareVersion);
             return details?.SensorFeatures?.Any(f => f.IsEnabled && f.FeatureTypeKey == featureKey) == true;

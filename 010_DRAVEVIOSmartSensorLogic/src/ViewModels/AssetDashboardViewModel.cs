@@ -199,7 +199,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 {
                     ButtonsEnabled = false,
                     Asset = Asset,
-                    RequestedPictureType = AssetPictureType.Current,
+                    RequestedPictureType = AssetPictureType.AssetImage,
                     PictureModel = new PictureModel(PictureConstants.AssetPicture, Asset.AssetType)
                     {
                         Title = Asset.AssetName,
@@ -494,7 +494,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
                         // Only health parameters show a status colour. Operational parameters, and
                         // health parameters with no HealthCode, get NOTAVAILABLE.
-                        item.Status = isHealthParameter && p.HealthStatus?.HealthCode != null ? (AssetHealthStatus)p.HealthStatus.HealthCode : AssetHealthStatus.NOTAVAILABLE;
+                        item.Status = isHealthParameter && p.HealthStatus?.HealthCode != null ? (AssetHealthStatus)p.HealthStatus.HealthCode : AssetHealthStatus.Undefined;
                         item.Metric = VM._measurementUnitUtils.GetUnitSymbol(p.MeasurementTypeUnitGroupID);
                         item.Format = p.MeasurementTypePrecision.CreateFormatForPrecision();
                         item.QualityFlag = p.QualityFlag;
@@ -1216,7 +1216,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 // gives the reason back.
                 var closingReason = (EventClosingReason)selectedItem.Id;
                 // NONE means no filter, so every closed event is shown.
-                if (closingReason == EventClosingReason.NONE)
+                if (closingReason == EventClosingReason.None)
                 {
                     _historyDataSource.AddAll(_allClosedEvents);
                 }
@@ -1279,7 +1279,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 {
                     // When closing an event the user may not pick NONE or INVALID. The history
                     // filter keeps NONE and uses it to mean "all".
-                    var excludedReasons = new[] { EventClosingReason.NONE, EventClosingReason.INVALID };
+                    var excludedReasons = new[] { EventClosingReason.None, EventClosingReason.Auto };
                     excludedReasons.Foreach(p => closingReasons.Remove(p));
                 }
 
@@ -1496,7 +1496,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             public void ConfigureRegreasing()
             {
                 // Assets of type G get their own regreasing text.
-                var message = VM.Asset.AssetType == AssetTypeId.G ? Localization.GetString("Regreasing_PopUp") :
+                var message = VM.Asset.AssetType == AssetTypeId.Gearing ? Localization.GetString("Regreasing_PopUp") :
                                                                     Localization.GetString("RegreasingBearing_PopUp");
 
                 ShowRegreasingPopup(Localization.GetString("Title_Regreasing"), message);
@@ -1987,7 +1987,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                     {
                         AssetCurrent = VM.Asset,
                         Title = Localization.GetString("Text_SyncSpeed"),
-                        FilterBySensorTypes = new[] { SensorType.TRIAX },
+                        FilterBySensorTypes = new[] { SensorType.Edwin },
                         Scenario = ScanSensorScenario.SyncMasterSlave,
                     }, OnReturnFromSensorScanPage);
                 }, null, VM.Asset.SensorRange);

@@ -267,7 +267,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             if (showSerialNumberQR)
             {
-                showSerialNumberQR = await _packageDropRepo.IsAppConfigurationEnabledAsync(AppConfigKey.QRReadingAssetSerialNo);
+                showSerialNumberQR = await _packageDropRepo.IsAppConfigurationEnabledAsync(AppConfigKey.EnableQRCodeSerialNumber);
             }
 
             ShowSerialNumberQR = showSerialNumberQR;

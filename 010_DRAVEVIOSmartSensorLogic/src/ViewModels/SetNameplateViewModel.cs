@@ -1,6 +1,8 @@
 using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Contracts;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Utils.Basic;
 using DRAVEVIO.SmartSensor.Logic.Constants;
@@ -483,7 +485,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             {
                 switch (propertyType)
                 {
-                    case AssetPropertyConstants.ShaftRotationType:
+                    case AssetPropertyConstants.MotorType:
                         // The rotation type is not written directly, because a value other than
                         // Induction needs the user to confirm Synchronous first.
                         HandleMotorTypeChange(assetProp, propertyValue);
@@ -601,9 +603,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             else
             {
                 var nameplateData = _nameplateBuilder.BuildUpdatedNameplateDataForSensor(_parameters.Nameplate, NameplateList, false);
-                // readOnlyPrimaryValue is passed as false here, unlike manual entry where the
-                // default is used.
-                await _nameplateValidator.CalculateRelevantValuesAsync(nameplateModel, NameplateList, nameplateData, _parameters.FirmwareVersion, OnRelevantNameplateValueHandler, readOnlyPrimaryValue: false);
+                // No remote data is fetched for values read from a QR code, unlike manual entry.
+                await _nameplateValidator.CalculateRelevantValuesAsync(nameplateModel, NameplateList, nameplateData, _parameters.FirmwareVersion, OnRelevantNameplateValueHandler, isRemoteDataRequired: false);
 
                 await Popup?.ShowMessageAsync(message: message);
             }
@@ -990,12 +991,12 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             string ISetNameplateScenario.GetTitle()
             {
-                return VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.LubricatedGearbox ? VM.Localization.GetString(StringResources.Title_ConfigureOilChange) : VM.Localization.GetString(StringResources.Title_Regreasing);
+                return VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.Gearing ? VM.Localization.GetString(StringResources.Title_ConfigureOilChange) : VM.Localization.GetString(StringResources.Title_Regreasing);
             }
 
             string ISetNameplateScenario.GetSummary()
             {
-                return VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.LubricatedGearbox ? VM.Localization.GetString(StringResources.Title_ConfigureOilChange) : VM.Localization.GetString(StringResources.Title_Regreasing);
+                return VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.Gearing ? VM.Localization.GetString(StringResources.Title_ConfigureOilChange) : VM.Localization.GetString(StringResources.Title_Regreasing);
             }
 
             bool ISetNameplateScenario.GetEditImageAllowed()
@@ -1007,8 +1008,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             {
                 string staticImageFile = VM._parameters.Asset.AssetType switch
                 {
-                    Common.DataModels.Enums.AssetTypeId.SKF_SASB_Cartridge => "regreasing_bearing.png",
-                    Common.DataModels.Enums.AssetTypeId.LubricatedGearbox => "oil_change_gearing.png",
+                    Common.DataModels.Enums.AssetTypeId.Bearing => "regreasing_bearing.png",
+                    Common.DataModels.Enums.AssetTypeId.Gearing => "oil_change_gearing.png",
                     _ => "regreasing_motor.png"
                 };
 
@@ -1046,7 +1047,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             protected override string GetSuccessMessage()
             {
-                return VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.LubricatedGearbox ? VM.Localization.GetString(StringResources.Text_ConfigureOilChangeSuccess) : VM.Localization.GetString(StringResources.Text_EditRegreasingSuccess);
+                return VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.Gearing ? VM.Localization.GetString(StringResources.Text_ConfigureOilChangeSuccess) : VM.Localization.GetString(StringResources.Text_EditRegreasingSuccess);
             }
 
             /// <summary>
@@ -1055,7 +1056,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             /// </summary>
             public DateTime GetDatePickerMinimumDate() 
             {
-                if (VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.SKF_TKSA_StarSensor)
+                if (VM._parameters.Asset.AssetType == Common.DataModels.Enums.AssetTypeId.MovingPart)
                     return new DateTime(1970, 1, 1);
                 else 
                     return DateTime.Now.AddMonths(-3); 

@@ -25,7 +25,7 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Basic
         public static byte ParseByte(this string value) =>
             byte.TryParse(value, NumberStyles.Integer, Invariant, out var result) ? result : (byte)0;
 
-        public static bool TryParseDouble(string value, out double result) =>
+        public static bool TryParseDouble(this string value, out double result) =>
             double.TryParse(value, NumberStyles.Float, Invariant, out result);
 
         public static bool TryParseUShort(string value, out ushort result) =>

@@ -19,6 +19,15 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Basic
         /// </summary>
         public static string CreateFormatForPrecision(this int precision) => "F" + Math.Max(0, precision);
 
+        /// <summary>
+        /// Groups of four characters joined by dashes, e.g. "0A0B0C0D0E" gives "0A0B-0C0D-0E".
+        /// </summary>
+        public static string GetDashedValue(this string value, bool upperCase)
+        {
+            var dashed = string.Join("-", Enumerable.Range(0, (value.Length + 3) / 4).Select(i => value.Substring(i * 4, Math.Min(4, value.Length - i * 4))));
+            return upperCase ? dashed.ToUpperInvariant() : dashed;
+        }
+
         public static bool ContainsIgnoreCase(this string value, string part) =>
             value != null && part != null && value.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
     }

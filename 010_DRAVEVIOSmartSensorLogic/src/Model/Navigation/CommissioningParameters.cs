@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using DRAVEVIO.SmartSensor.Common.DataModels.Contracts;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
 
 namespace DRAVEVIO.SmartSensor.Logic.Model.Navigation
 {
@@ -33,5 +36,33 @@ namespace DRAVEVIO.SmartSensor.Logic.Model.Navigation
         public bool ResetSensor { get; set; }
 
         public SensorResponse SensorResponse { get; set; }
+
+        // What the asset info page entered.
+        public string AssetName { get; set; }
+
+        public string SerialNumber { get; set; }
+
+        public string ExternalReference { get; set; }
+
+        public string Description { get; set; }
+
+        public int? AssetGroupID { get; set; }
+
+        public IAssetImageSet AssetImageSet { get; set; }
+
+        /// <summary>
+        /// Pictures taken during commissioning, uploaded once the asset exists.
+        /// </summary>
+        public ICollection<AddPictureForAssetUseCase.Parameter> AddPictureRequests { get; set; } = new List<AddPictureForAssetUseCase.Parameter>();
+
+        /// <summary>
+        /// Nameplate items changed on an earlier page, sent along with the nameplate page's own.
+        /// </summary>
+        public List<NameplateModel> UpdatedNameplateItems { get; set; }
+
+        /// <summary>
+        /// Set by the edit pages for the page that opened them.
+        /// </summary>
+        public bool IsAssetUpdatedResult { get; set; }
     }
 }

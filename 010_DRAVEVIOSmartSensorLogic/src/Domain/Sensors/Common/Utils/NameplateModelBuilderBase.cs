@@ -70,9 +70,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.Utils
             return nameplateData;
         }
 
-        public virtual void ResetNameplateItemValue(NameplateModel nameplateModel, PackageDropAssetProperty assetProperty)
+        public virtual void ResetNameplateItemValue(NameplateModel nameplateModel, AssetPropertyResponse assetProperty)
         {
-            nameplateModel.PrimaryValue = null;
+            nameplateModel.PrimaryValue = assetProperty?.AssetPropertyValue;
             nameplateModel.SecondaryValue = null;
         }
 

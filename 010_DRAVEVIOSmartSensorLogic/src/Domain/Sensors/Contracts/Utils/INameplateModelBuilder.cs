@@ -16,7 +16,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils
         NameplateData BuildUpdatedNameplateDataForSensor(NameplateData nameplate, IEnumerable<NameplateModel> nameplateModels, bool updateExtras);
         NameplateData BuildUpdatedNameplateDataForServer(IEnumerable<NameplateModel> nameplateModels, NameplateData nameplate, bool includeExtras);
         bool HasOptionalFields();
-        void ResetNameplateItemValue(NameplateModel nameplateModel, PackageDropAssetProperty assetProperty);
+        void ResetNameplateItemValue(NameplateModel nameplateModel, AssetPropertyResponse assetProperty);
         (bool isValueSet, string errorMessage) SetNameplateQRValue(NameplateModel targetNameplateItem, string qrCodeValue, IEnumerable<NameplateModel> nameplateModels);
     }
 }
