@@ -1,6 +1,7 @@
 // Stand-in replacement of the cloud REST API: serves the routes the app calls from memory on 127.0.0.1.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -32,6 +33,14 @@ namespace DRAVEVIO.Cloud.Stub
             Url = $"http://127.0.0.1:{port}";
             _listener.Prefixes.Add(Url + "/");
             AddRoutes();
+            // The organization's own asset group and plant, which assets are added to.
+            Items("assetGroup").Add(new JsonObject { ["assetGroupID"] = 1, ["assetGroupName"] = "Organization" });
+            Add("plant", "plantID", new JsonObject { ["plantName"] = "Plant 1", ["uniqueID"] = "plant-1", ["organizationID"] = 1 });
+            // The sensors the maker registered: those the host's simulated radio serves.
+            var sensors = Path.Combine(AppContext.BaseDirectory, "Data", "sensors.json");
+            if (File.Exists(sensors))
+                foreach (var device in JsonNode.Parse(File.ReadAllText(sensors))["devices"].AsArray())
+                    Sensor(device["name"].ToString(), 0, true);
         }
 
         public string Url { get; }

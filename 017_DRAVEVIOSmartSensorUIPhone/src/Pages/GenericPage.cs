@@ -17,7 +17,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     /// Lays out a view model plainly: its writable texts as entries, its other values as labels, its
     /// commands as buttons; laid out again whenever a value changes. A list shows a row per item, with
     /// a button for each command that takes such an item; a command that takes an enum gets a button
-    /// per member. Without a view model it shows its title.
+    /// per member; a SelectedX value is a picker over the list XList or Xs. Without a view model it shows its title.
     /// </summary>
     public class GenericPage : ContentPage
     {
@@ -102,6 +102,12 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                             Layout.Children.Add(new Button { Text = $"{command.Key} {ItemText(item)}", Command = command.Value, CommandParameter = item });
                     }
                 }
+                else if (Choices(viewModel, property) is List<object> choices)
+                {
+                    var picker = new Picker { Title = property.Name, ItemsSource = choices.Select(ItemText).ToList(), SelectedIndex = choices.IndexOf(value) };
+                    picker.SelectedIndexChanged += (s, e) => property.SetValue(viewModel, picker.SelectedIndex < 0 ? null : choices[picker.SelectedIndex]);
+                    Layout.Children.Add(picker);
+                }
                 else
                     Layout.Children.Add(new Label { Text = $"{property.Name}: {(value == null ? null : ItemText(value))}" });
             }
@@ -136,6 +142,16 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
         private static IEnumerable<PropertyInfo> Values(System.Type type) =>
             type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => p.DeclaringType.Assembly == type.Assembly && p.GetIndexParameters().Length == 0 && p.Name != nameof(IPageViewModel.Commands));
+
+        /// <summary>
+        /// What a writable SelectedX value is picked from: the items of the list XList or Xs; else null.
+        /// </summary>
+        private static List<object> Choices(object viewModel, PropertyInfo property)
+        {
+            var name = property.Name.StartsWith("Selected") && property.SetMethod?.IsPublic == true ? property.Name.Substring("Selected".Length) : null;
+            var list = name == null ? null : viewModel.GetType().GetProperty(name + "List") ?? viewModel.GetType().GetProperty(name + "s");
+            return (list?.GetValue(viewModel) as IEnumerable)?.Cast<object>().Where(property.PropertyType.IsInstanceOfType).ToList();
+        }
 
         /// <summary>
         /// The item type of a list type, or null.

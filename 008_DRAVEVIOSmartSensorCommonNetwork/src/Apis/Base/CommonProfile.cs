@@ -28,7 +28,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis.Base
             CreateMap<DRAVEVIO.DataTransferObjects.SensorType.SensorTypeDTO, SensorType>().ConvertUsing((s, d, c) => c.Mapper.Map<SensorType>(s.sensorTypeID));
             CreateMap<HealthStatusDTO, DataModels.Enums.AssetHealthStatus>().ConvertUsing(s => s == null ? default : (DataModels.Enums.AssetHealthStatus)s.healthCode);
 
-            CreateMap<AssetExtendedResponseDTO, AssetExtendedResponse>();
+            CreateMap<AssetExtendedResponseDTO, AssetExtendedResponse>().ForMember(d => d.DeviceID, o => o.MapFrom(s => s.sensor.sensorIdentifier));
             CreateMap<SensorDetailsResponseDTO, SensorDetailsResponse>();
             CreateMap<SensorFeatureValueResponseDTO, SensorFeatureValueRequest>();
             CreateMap<AssetPropertyValueResponseDTO, AssetPropertyResponse>();

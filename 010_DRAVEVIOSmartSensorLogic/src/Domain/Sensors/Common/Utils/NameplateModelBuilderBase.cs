@@ -139,7 +139,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.Utils
 
         private async Task<IEnumerable<NameplateModel>> BuildParametersAsync(NameplateData nameplate, System.Func<PackageDropAssetProperty, bool> filter, IEnumerable<NameplateModel> nameplateModels = null)
         {
-            AssetTypeProperties = await PackageDropRepository.GetEnabledAssetPropertiesAsync(SensorTypeKey.AssetType);
+            AssetTypeProperties = await PackageDropRepository.GetEnabledAssetPropertiesAsync(SensorTypeKey.AssetType) ?? new List<PackageDropAssetProperty>();
             return AssetTypeProperties.Where(filter).OrderBy(p => p.AssetPropertySequenceNr)
                 .Select(p => BuildNameplateModel(p, nameplate, nameplateModels)).ToList();
         }

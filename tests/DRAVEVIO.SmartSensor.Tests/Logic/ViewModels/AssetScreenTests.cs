@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
+using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Tests.Network;
+using Xunit;
+
+namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
+{
+    /// <summary>
+    /// The asset dashboard and the edit pages it opens, through their view models' commands as the
+    /// pages call them, on an asset commissioned in the cloud replacement.
+    /// </summary>
+    public class AssetScreenTests : IClassFixture<CloudFixture>, IDisposable
+    {
+        public AssetScreenTests(CloudFixture cloud) => HostedApp.ShowLogin();
+
+        public void Dispose() => HostedApp.ShowLogin();
+
+        [Fact]
+        public void DashboardOpensFromAssetListAndShowsAssetData()
+        {
+            var dashboard = OpenDashboard("Motor 5");
+
+            var card = (DashboardAssetDataSource)dashboard.DashboardCards.Single(c => c.Type == DashboardCardType.Asset).DataSource;
+            Assert.Equal("Motor 5", dashboard.Asset.AssetName);
+            HostedApp.WaitFor(() => card.SerialNumber == "SN-Motor 5");
+            Assert.Equal("SN-Motor 5", card.SerialNumber);
+        }
+
+        [Fact]
+        public void SetAssetInfoSavesEditedName()
+        {
+            var dashboard = OpenDashboard("Motor 6");
+            SelectMenuItem(dashboard, DashboardMenuAction.EditAssetInformation);
+            HostedApp.WaitFor(() => Screen.Top.BindingContext is SetAssetInfoViewModel);
+            var assetInfo = Assert.IsType<SetAssetInfoViewModel>(Screen.Top.BindingContext);
+
+            Do("type AssetName = Motor 6b");
+            MainLoop.Current.Invoke(() => assetInfo.Commands["Done"].Execute(null));
+
+            HostedApp.WaitFor(() => Screen.Top is IAssetDashboardPage);
+            Assert.Equal("Motor 6b", CloudAsset(dashboard.Asset.AssetID).AssetName);
+        }
+
+        [Fact]
+        public void SetNameplateShowsSummaryThenValidatesAndSaves()
+        {
+            var dashboard = OpenDashboard("Motor 7");
+            SelectMenuItem(dashboard, DashboardMenuAction.EditAdditionalInformation);
+            HostedApp.WaitFor(() => Screen.Top.BindingContext is SetNameplateViewModel);
+            var nameplate = Assert.IsType<SetNameplateViewModel>(Screen.Top.BindingContext);
+            HostedApp.WaitFor(() => nameplate.NameplateList != null);
+
+            MainLoop.Current.Invoke(() => nameplate.Commands["Done"].Execute(null));
+            Assert.True(nameplate.ShowNameplateSummary);
+            MainLoop.Current.Invoke(() => nameplate.Commands["Done"].Execute(null));
+
+            HostedApp.WaitFor(() => Screen.Top is IAssetDashboardPage);
+            Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
+        }
+
+        /// <summary>
+        /// Signs in, commissions the asset in the cloud, opens the asset list again so its sync
+        /// stores the asset, and opens the asset's dashboard from its row.
+        /// </summary>
+        private static AssetDashboardViewModel OpenDashboard(string name)
+        {
+            HostedApp.WaitFor(() => Screen.Top is ILoginPage);
+            Do("tap Login");
+            HostedApp.WaitFor(() => Screen.Top.Title == "Sign in");
+            Do("type Email = assets@example.com");
+            Do("tap Sign in");
+            HostedApp.WaitFor(() => Screen.Top is IAssetListPage);
+            var asset = new AssetExtendedResponse
+            {
+                AssetName = name, SerialNumber = "SN-" + name, SensorTypeKey = SensorTypeKey.CoMoBaseMotor, DeviceID = Guid.NewGuid().ToString("N")
+            };
+            DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false)).Wait();
+            MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
+
+            HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
+            Do($"tap OpenAsset {name}");
+            HostedApp.WaitFor(() => (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null);
+            return Assert.IsType<AssetDashboardViewModel>(Screen.Top.BindingContext);
+        }
+
+        private static void SelectMenuItem(AssetDashboardViewModel dashboard, DashboardMenuAction action) =>
+            MainLoop.Current.Invoke(() => dashboard.Commands["SelectMenuItem"].Execute(dashboard.MenuItems.Single(i => i.Action == action)));
+
+        private static AssetExtendedResponse CloudAsset(int assetId) =>
+            DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.GetAssets(null)).Result.Single(a => a.AssetID == assetId);
+
+        private static void Do(string line) => MainLoop.Current.Invoke(() => Assert.True(Screen.Do(line), line));
+    }
+}
