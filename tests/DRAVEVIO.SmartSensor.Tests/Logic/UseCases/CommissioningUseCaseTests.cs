@@ -115,7 +115,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         [Fact]
         public void SetupOfUnregisteredSensorFailsWithNotFound()
         {
-            var recorder = Setup("10150003", SensorTypeKey.CoMoBaseMotor);
+            var recorder = Setup("10159999", SensorTypeKey.CoMoBaseMotor);
 
             Assert.True(recorder.Has("OnSetupSensorForCommissioningFail"));
             HostedApp.WaitFor(() => Screen.Render().Contains("not found", StringComparison.OrdinalIgnoreCase));
