@@ -44,6 +44,8 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
             {
                 var current = Current;
                 var page = Create<T>(navigationData, closedCallback);
+                // As a flyout menu does, the menu closes when a page opens from it.
+                HideNavigationMenu();
                 Hide(current);
                 await Navigation.PushAsync(page);
                 if (closeCurrent && current != null)
@@ -58,6 +60,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
             {
                 var old = Navigation.NavigationStack.Reverse().ToList();
                 var page = Create<T>(navigationData, closedCallback);
+                HideNavigationMenu();
                 Hide(Current);
                 await Navigation.PushAsync(page);
                 old.ForEach(Remove);
