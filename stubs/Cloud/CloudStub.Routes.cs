@@ -105,12 +105,15 @@ namespace DRAVEVIO.Cloud.Stub
         }
 
         /// <summary>
-        /// An add request names the sensor by sensorIdentifier; the stored asset carries it as its sensor.
+        /// An add request names the sensor by sensorIdentifier and the types by their IDs; the stored
+        /// asset carries them as its sensor and types.
         /// </summary>
         private JsonObject AssetWithSensor(JsonNode body)
         {
             var asset = body?.DeepClone().AsObject() ?? new JsonObject();
             var sensorId = asset["sensorIdentifier"]?.ToString();
+            asset["sensorType"] ??= (asset["sensorTypeID"] ?? asset["sensorTypeId"])?.DeepClone();
+            asset["assetType"] ??= asset["assetTypeID"]?.DeepClone();
             if (sensorId != null)
             {
                 if (Items("asset").OfType<JsonObject>().Any(a => a["sensor"]?["sensorIdentifier"]?.ToString() == sensorId && a["assetID"]?.ToString() != asset["assetID"]?.ToString()))
