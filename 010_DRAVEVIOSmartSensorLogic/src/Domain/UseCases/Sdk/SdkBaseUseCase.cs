@@ -86,7 +86,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
         }
 
         /// <summary>
-        /// Asks for the sensor's passkey and runs the job again with it; a cancelled popup fails
+        /// Asks for the sensor's passkey and runs the use case again with it; a cancelled popup fails
         /// the use case.
         /// </summary>
         protected virtual void OnAuthError()
@@ -98,7 +98,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
                 if (result == DialogResult.Confirm && !string.IsNullOrEmpty(password))
                 {
                     sensorInfo.AuthenticationPassKey = password;
-                    await ExecuteSdkJobAsync();
+                    await ExecuteUseCaseAsync();
                 }
                 else
                 {
