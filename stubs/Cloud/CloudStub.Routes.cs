@@ -36,7 +36,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/AssetType/PackageDrop", r => new JsonObject { ["assetTypes"] = Items("assetType").DeepClone() });
 
             Route("GET", "/EventLog", r => Items("event").DeepClone());
-            Route("POST", "/EventLog", r => Add("event", "eventLogID", r.Body));
+            Route("POST", "/EventLog", r => AddEvent(r.Body));
             Route("POST", "/EventLog/Comment", r => Find("event", "eventLogID", r.Body?["eventLogID"]?.ToString())["comment"] = r.Body?["comment"]?.DeepClone());
             Route("PUT", "/EventLog/Close", r => CloseEvents(r.Body));
             Route("POST", "/EventLog/SupportRequest", r => Find("event", "eventLogID", r.Body?["eventLogID"]?.ToString()).DeepClone());
@@ -149,6 +149,18 @@ namespace DRAVEVIO.Cloud.Stub
                 ["sensorType"] = new JsonObject { ["sensorTypeID"] = sensorTypeId?.DeepClone() },
                 ["properties"] = new JsonArray()
             });
+        }
+
+        /// <summary>
+        /// An event is listed with its description and as a group of its own.
+        /// </summary>
+        private JsonNode AddEvent(JsonNode body)
+        {
+            var added = Add("event", "eventLogID", body);
+            added["eventDescription"] = added["eventLogDescription"]?.DeepClone();
+            added["eventLogIDList"] = new JsonArray(added["eventLogID"].DeepClone());
+            added["eventLogCreatedOn"] = DateTime.UtcNow;
+            return added;
         }
 
         private JsonNode CloseEvents(JsonNode body)

@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
+using DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Event;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using Xunit;
@@ -97,6 +103,52 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             string screen = null;
             MainLoop.Current.Invoke(() => screen = Screen.Render());
             Assert.Contains("not registered", screen);
+        }
+
+        [Fact]
+        public async Task AddEventPostsTheDescriptionFromItsPopup()
+        {
+            var asset = await SyncEngineTests.CommissionAsync("EVT-1");
+            var (callback, recorder) = Recorder.Of<AddEventUseCase.ICallback>();
+
+            _ = OnUiThread(() => DependencyManager.Resolve<AddEventUseCase>().ExecuteAsync(new AddEventUseCase.Parameter { Asset = asset }, callback));
+            HostedApp.WaitFor(() => Screen.Render().Contains("[Description"));
+            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("type Description = Oil leak") && Screen.Do("answer OK")));
+
+            var added = (EventLogResponse)SensorUseCaseTests.WaitFor(recorder, "OnAddEventSuccess").Args("OnAddEventSuccess")[0];
+            Assert.Equal((asset.AssetID, "Oil leak"), (added.AssetID, added.EventDescription));
+        }
+
+        [Fact]
+        public async Task DismissClosesTheEventOnTheCloud()
+        {
+            var asset = await SyncEngineTests.CommissionAsync("EVT-2");
+            EventLogResponse added = null;
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(EventLogApi.AddEvent(new EventLogAddRequest { AssetID = asset.AssetID, EventTypeID = (int)EventLogType.Comment }).OnSuccess(e => added = e));
+            var dismissed = false;
+
+            await OnUiThread(() => DependencyManager.Resolve<EventLogCommentOrDismissUseCase>().ExecuteAsync(new EventLogCommentOrDismissUseCase.Parameters
+            {
+                EventLog = added, EventLogComment = new EventLogCommentRequest { EventLogID = added.EventLogId, Comment = "Done" }, IsDismissEnabled = true, ClosingReason = EventClosingReason.Corrected
+            }, () => dismissed = true));
+
+            List<EventLogResponse> events = null;
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(EventLogApi.GetEventLogs(EventLogType.Comment, null).OnSuccess(e => events = e));
+            Assert.True(dismissed);
+            Assert.True(events.Single(e => e.EventLogId == added.EventLogId).IsClosed);
+        }
+
+        [Fact]
+        public async Task AddLabelStoresTheLabelFromItsPopup()
+        {
+            var asset = await SyncEngineTests.CommissionAsync("LBL-1");
+
+            _ = OnUiThread(() => DependencyManager.Resolve<AddLabelUseCase>().ExecuteAsync(asset));
+            HostedApp.WaitFor(() => Screen.Render().Contains("[Label"));
+            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("type Label = Critical") && Screen.Do("answer OK")));
+
+            HostedApp.WaitFor(() => asset.Labels?.Count > 0);
+            Assert.Equal(new[] { "Critical" }, (await DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.UniqueID == asset.UniqueID)).Labels);
         }
     }
 }

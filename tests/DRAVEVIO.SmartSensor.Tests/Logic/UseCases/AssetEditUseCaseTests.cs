@@ -7,6 +7,8 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
@@ -119,7 +121,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             var recorder = Replace(asset, SdkTestHost.OG);
 
             Assert.True(recorder.Has("OnReplaceSensorSuccess"));
-            Assert.Equal(SdkTestHost.OG, (await DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.UniqueID == asset.UniqueID)).DeviceID);
+            var stored = await DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.UniqueID == asset.UniqueID);
+            Assert.Equal(SdkTestHost.OG, stored.DeviceID);
+
+            // The sensor is free again for the scan tests.
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(stored));
+            await DependencyManager.Resolve<AssetRepository>().DeleteAsync(stored);
         }
 
         [Fact]
