@@ -36,7 +36,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/AssetType/PackageDrop", r => new JsonObject { ["assetTypes"] = Items("assetType").DeepClone() });
 
             Route("GET", "/EventLog", r => Items("event").DeepClone());
-            Route("POST", "/EventLog", r => Add("event", "eventLogID", r.Body));
+            Route("POST", "/EventLog", r => AddEvent(r.Body));
             Route("POST", "/EventLog/Comment", r => Find("event", "eventLogID", r.Body?["eventLogID"]?.ToString())["comment"] = r.Body?["comment"]?.DeepClone());
             Route("PUT", "/EventLog/Close", r => CloseEvents(r.Body));
             Route("POST", "/EventLog/SupportRequest", r => Find("event", "eventLogID", r.Body?["eventLogID"]?.ToString()).DeepClone());
@@ -108,12 +108,15 @@ namespace DRAVEVIO.Cloud.Stub
         }
 
         /// <summary>
-        /// An add request names the sensor by sensorIdentifier; the stored asset carries it as its sensor.
+        /// An add request names the sensor by sensorIdentifier and the types by their IDs; the stored
+        /// asset carries them as its sensor and types.
         /// </summary>
         private JsonObject AssetWithSensor(JsonNode body)
         {
             var asset = body?.DeepClone().AsObject() ?? new JsonObject();
             var sensorId = asset["sensorIdentifier"]?.ToString();
+            asset["sensorType"] ??= (asset["sensorTypeID"] ?? asset["sensorTypeId"])?.DeepClone();
+            asset["assetType"] ??= asset["assetTypeID"]?.DeepClone();
             if (sensorId != null)
             {
                 if (Items("asset").OfType<JsonObject>().Any(a => a["sensor"]?["sensorIdentifier"]?.ToString() == sensorId && a["assetID"]?.ToString() != asset["assetID"]?.ToString()))
@@ -149,6 +152,18 @@ namespace DRAVEVIO.Cloud.Stub
                 ["sensorType"] = new JsonObject { ["sensorTypeID"] = sensorTypeId?.DeepClone() },
                 ["properties"] = new JsonArray()
             });
+        }
+
+        /// <summary>
+        /// An event is listed with its description and as a group of its own.
+        /// </summary>
+        private JsonNode AddEvent(JsonNode body)
+        {
+            var added = Add("event", "eventLogID", body);
+            added["eventDescription"] = added["eventLogDescription"]?.DeepClone();
+            added["eventLogIDList"] = new JsonArray(added["eventLogID"].DeepClone());
+            added["eventLogCreatedOn"] = DateTime.UtcNow;
+            return added;
         }
 
         private JsonNode CloseEvents(JsonNode body)
