@@ -101,9 +101,6 @@ namespace DRAVEVIO.Cloud.Stub
             asset["organizationID"] = OrganizationId;
             asset["uniqueID"] ??= Guid.NewGuid().ToString();
             asset["createdOn"] = DateTime.UtcNow;
-            // The request names the types by id; the asset answers them by type.
-            asset["assetType"] ??= asset["assetTypeID"]?.DeepClone();
-            asset["sensorType"] ??= asset["sensorTypeID"]?.DeepClone();
             return asset;
         }
 
