@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -38,7 +39,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
     /// </summary>
     public class SyncEngineTests : IClassFixture<HostedCloudFixture>, ISyncEngineCallback
     {
-        private readonly List<(ChangeLog ChangeLog, JobStatus Status)> _events = new List<(ChangeLog, JobStatus)>();
+        private readonly ConcurrentQueue<(ChangeLog ChangeLog, JobStatus Status)> _events = new ConcurrentQueue<(ChangeLog, JobStatus)>();
         private readonly ISyncEngine _engine = DependencyManager.Resolve<ISyncEngine>();
         private readonly ChangeLogQueue _queue = DependencyManager.Resolve<ChangeLogQueue>();
 
@@ -215,8 +216,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
 
         public void OnSyncJobEvent(ChangeLog changeLog, string message, JobStatus status)
         {
-            lock (_events)
-                _events.Add((changeLog, status));
+            _events.Enqueue((changeLog, status));
         }
     }
 }
