@@ -44,7 +44,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Utils
         public async Task SaveLogsAsync()
         {
             Directory.CreateDirectory(LogFolder);
-            await File.WriteAllTextAsync(LogFile, GetLogsInMemory());
+            await File.WriteAllTextAsync(LogFile, GetLogsInMemory()).ConfigureAwait(false);
         }
 
         public async Task<byte[]> GetZippedLogFileContentAsync()

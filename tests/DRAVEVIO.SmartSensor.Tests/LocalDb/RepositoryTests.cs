@@ -141,6 +141,8 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
         public async Task PackageDropAnswersTheLookupsAndEachDatabaseKeepsItsOwn()
         {
             var repository = new PackageDropRepository();
+            // The hosted app reads the same database: it gets its package drop back at the end.
+            var appsOwn = (await repository.GetAllAsync()).FirstOrDefault();
             var profile = new ConfigurationProfile { ConfigurationProfileName = "Motor", AssetTypeId = AssetTypeId.Motor };
             await repository.PutAfterCleanAsync(new PackageDrop
             {
@@ -173,6 +175,7 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
             Assert.False(await repository.IsAppConfigurationEnabledAsync(AppConfigKey.EnableQueryProductInformation));
             Assert.Equal("1.4", await repository.GetMinSupportedReplaceFwVersionAsync(SensorType.CoMoBase, "1.2", SensorType.CoMoBase));
             Assert.Empty((await repository.GetAllAsync(DatabaseLocation.Cache)).Single().AssetTypes);
+            await repository.PutAfterCleanAsync(appsOwn ?? new PackageDrop(), DatabaseLocation.Default);
         }
 
         [Fact]
