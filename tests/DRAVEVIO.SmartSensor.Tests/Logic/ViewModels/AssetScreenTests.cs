@@ -7,6 +7,7 @@ using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
@@ -69,8 +70,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         /// <summary>
-        /// Signs in, commissions the asset in the cloud, opens the asset list again so its sync
-        /// stores the asset, and opens the asset's dashboard from its row.
+        /// Signs in, commissions the asset in the cloud and stores it, opens the asset list again
+        /// and opens the asset's dashboard from its row.
         /// </summary>
         private static AssetDashboardViewModel OpenDashboard(string name)
         {
@@ -84,7 +85,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             {
                 AssetName = name, SerialNumber = "SN-" + name, SensorTypeKey = SensorTypeKey.CoMoBaseMotor, DeviceID = Guid.NewGuid().ToString("N")
             };
-            DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false)).Wait();
+            var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false)).Result;
+            // Stored as the commissioning leaves it: a sync the sign-in started may have read the cloud already.
+            DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
 
             HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
