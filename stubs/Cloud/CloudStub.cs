@@ -41,6 +41,9 @@ namespace DRAVEVIO.Cloud.Stub
             if (File.Exists(sensors))
                 foreach (var device in JsonNode.Parse(File.ReadAllText(sensors))["devices"].AsArray())
                     Sensor(device["name"].ToString(), 0, true);
+            // The released firmware per sensor type and version, with its features and measurement types.
+            foreach (var firmware in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "firmware.json"))).AsArray().ToList())
+                Add("firmware", "firmwareID", firmware.DeepClone());
         }
 
         public string Url { get; }
