@@ -11,6 +11,17 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
     /// </summary>
     public class ReadSensorValuesUseCase : SdkBaseUseCase<IJob, ReadSensorValuesUseCase.Parameter, ReadSensorValuesUseCase.ICallback>, Sensors.Contracts.Jobs.ReadSensorValues.ICallback
     {
+        /// <summary>
+        /// A sensor without a values job has no values to read: the read succeeds with none.
+        /// </summary>
+        public override Task ExecuteAsync(Parameter parameter, ICallback callback = null)
+        {
+            if (IsSupported(parameter?.SensorInfo?.SensorTypeKey))
+                return base.ExecuteAsync(parameter, callback);
+            callback?.OnReadSensorValuesSuccess(new Result());
+            return Task.CompletedTask;
+        }
+
         protected override Task ExecuteUseCaseAsync() => ExecuteSdkJobAsync();
 
         protected override void OnFail(string error)

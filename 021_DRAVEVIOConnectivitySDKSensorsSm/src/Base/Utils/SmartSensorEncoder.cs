@@ -16,10 +16,13 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.SmartSensor.Base.Utils
         private const int MacLength = 6;
 
         /// <summary>
-        /// A passkey is a number from 0 to 65535, sent as uint16.
+        /// A passkey is a number from 0 to 65535, sent as uint16; none is sent as an empty payload,
+        /// which the sensor refuses.
         /// </summary>
         public static byte[] EncodePasskey(string passkey)
         {
+            if (string.IsNullOrEmpty(passkey))
+                return new byte[0];
             if (!ushort.TryParse(passkey, NumberStyles.None, CultureInfo.InvariantCulture, out var value))
                 throw InvalidParameter();
             return BitConverter.GetBytes(value);

@@ -32,7 +32,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
 
         protected abstract void OnFail(string error);
 
-        public async Task ExecuteAsync(TParameter parameter, TCallback callback = default)
+        public virtual async Task ExecuteAsync(TParameter parameter, TCallback callback = default)
         {
             Parameters = parameter;
             Callback = callback;
