@@ -36,11 +36,12 @@ namespace DRAVEVIO.Cloud.Stub
             // The organization's own asset group and plant, which assets are added to.
             Items("assetGroup").Add(new JsonObject { ["assetGroupID"] = 1, ["assetGroupName"] = "Organization" });
             Add("plant", "plantID", new JsonObject { ["plantName"] = "Plant 1", ["uniqueID"] = "plant-1", ["organizationID"] = 1 });
-            // The sensors the maker registered: those the host's simulated radio serves.
+            // The sensors the maker registered: those the host's simulated radio serves, by their
+            // identifier (the advertised name unless the data names another) and firmware, if known.
             var sensors = Path.Combine(AppContext.BaseDirectory, "Data", "sensors.json");
             if (File.Exists(sensors))
                 foreach (var device in JsonNode.Parse(File.ReadAllText(sensors))["devices"].AsArray())
-                    Sensor(device["name"].ToString(), 0, true);
+                    Sensor((device["sensorIdentifier"] ?? device["name"]).ToString(), 0, true)["firmwareVersion"] = device["firmwareVersion"]?.DeepClone();
             // The released firmware per sensor type and version, with its features and measurement types.
             foreach (var firmware in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "firmware.json"))).AsArray().ToList())
                 Add("firmware", "firmwareID", firmware.DeepClone());
