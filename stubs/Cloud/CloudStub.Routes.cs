@@ -41,6 +41,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("PUT", "/EventLog/Close", r => CloseEvents(r.Body));
             Route("POST", "/EventLog/SupportRequest", r => Find("event", "eventLogID", r.Body?["eventLogID"]?.ToString()).DeepClone());
             Route("GET", "/Firmware/Details", r => Items("firmware").DeepClone());
+            Route("GET", "/Firmware/File/{id}", FirmwareFile);
             Route("GET", "/Measurement/Unit", r => Items("measurementUnit").DeepClone());
             Route("POST", "/Measurement", r => Add("measurement", "measurementID", r.Body));
             Route("GET", "/Measurement/Value", r => new JsonArray(Items("measurement").Where(m => m["assetID"]?.ToString() == r["assetID"]).Select(m => m.DeepClone()).ToArray()));
@@ -56,7 +57,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("PUT", "/UserProfile", r => Merge(Profile(), r.Body));
             Route("POST", "/UserProfile", r => Profile()["preferredUnitStandard"] = r["standard"]);
 
-            Route("GET", "/Sensor", r => Sensor(r["sensorIdentifier"], null, false));
+            Route("GET", "/Sensor", r => WithFirmwareUpdate(Sensor(r["sensorIdentifier"], null, false), r["sensorTypeId"]));
             Route("POST", "/Sensor/AID", r => SetSensorProperty(r.Body, "AuthenticationID"));
             Route("POST", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
             Route("PUT", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
@@ -128,6 +129,25 @@ namespace DRAVEVIO.Cloud.Stub
             asset["firmwareVersion"] = firmwareVersion;
             return new JsonObject { ["updateAvailable"] = false, ["firmwareVersion"] = firmwareVersion };
         }
+
+        /// <summary>
+        /// The newest firmware of the sensor type asked for above the version the sensor runs is offered as its update.
+        /// </summary>
+        private JsonNode WithFirmwareUpdate(JsonObject sensor, string sensorTypeId)
+        {
+            Version VersionOf(JsonNode node) => Version.TryParse(node?.ToString(), out var version) ? version : new Version();
+            var newest = Items("firmware").OfType<JsonObject>()
+                .Where(f => f["sensorType"]["sensorTypeID"].ToString() == sensorTypeId && VersionOf(f["firmwareVersion"]) > VersionOf(sensor["firmwareVersion"]))
+                .OrderByDescending(f => VersionOf(f["firmwareVersion"])).FirstOrDefault();
+            sensor["firmwareUpdate"] = new JsonObject { ["updateAvailable"] = newest != null, ["updateFirmwareID"] = newest?["firmwareID"]?.DeepClone(), ["updateFirmwareVersion"] = newest?["firmwareVersion"]?.DeepClone() };
+            return sensor;
+        }
+
+        /// <summary>
+        /// The firmware file as stored, downloaded without a session as the app fetches it.
+        /// </summary>
+        private JsonNode FirmwareFile(Request request) =>
+            JsonValue.Create(Convert.FromBase64String(Find("firmware", "firmwareID", request["id"])["content"].ToString()));
 
         private JsonNode Remove(string collection, JsonObject item)
         {

@@ -36,6 +36,10 @@ namespace DRAVEVIO.Cloud.Stub
             // The organization's own asset group and plant, which assets are added to.
             Items("assetGroup").Add(new JsonObject { ["assetGroupID"] = 1, ["assetGroupName"] = "Organization" });
             Add("plant", "plantID", new JsonObject { ["plantName"] = "Plant 1", ["uniqueID"] = "plant-1", ["organizationID"] = 1 });
+            // The firmware the maker released for the pump sensors, above the version they run: an OTAU file.
+            var image = Encoding.ASCII.GetBytes("OTAU").Concat(new byte[] { 1, 5, 2, 6, 0, 16, 0, 0, 0 }).Concat(new byte[16]).ToArray();
+            var firmware = Add("firmware", "firmwareID", new JsonObject { ["sensorType"] = new JsonObject { ["sensorTypeID"] = 2 }, ["firmwareVersion"] = "2.6.0", ["content"] = Convert.ToBase64String(image) });
+            firmware["firmwarePath"] = $"/Firmware/File/{firmware["firmwareID"]}";
             // The sensors the maker registered: those the host's simulated radio serves.
             var sensors = Path.Combine(AppContext.BaseDirectory, "Data", "sensors.json");
             if (File.Exists(sensors))
@@ -110,7 +114,7 @@ namespace DRAVEVIO.Cloud.Stub
                     answer = new JsonObject { ["errorCode"] = e.Code, ["message"] = e.Message };
                 }
             }
-            var bytes = answer == null ? Array.Empty<byte>() : Encoding.UTF8.GetBytes(answer.ToJsonString());
+            var bytes = answer == null ? Array.Empty<byte>() : answer is JsonValue value && value.TryGetValue(out byte[] raw) ? raw : Encoding.UTF8.GetBytes(answer.ToJsonString());
             context.Response.StatusCode = (int)status;
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -126,7 +130,7 @@ namespace DRAVEVIO.Cloud.Stub
                 if (!match.Success)
                     continue;
                 var request = new Request(httpRequest, match);
-                if (route.Handle != (Func<Request, JsonNode>)SignIn && !_tokens.Contains(request.Token ?? string.Empty))
+                if (route.Handle != (Func<Request, JsonNode>)SignIn && route.Handle != (Func<Request, JsonNode>)FirmwareFile && !_tokens.Contains(request.Token ?? string.Empty))
                     throw new StubException(HttpStatusCode.Unauthorized, "Unauthorized", "Sign in first");
                 return route.Handle(request);
             }

@@ -21,7 +21,8 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
     {
         public FirmwareApiProfile()
         {
-            CreateMap<FirmwareDetailsExtendedResponseDTO, FirmwareDetailsResponse>();
+            CreateMap<FirmwareDetailsExtendedResponseDTO, FirmwareDetailsResponse>()
+                .ForMember(d => d.SensorType, o => o.MapFrom(s => s.sensorType.sensorTypeID));
         }
     }
 }
