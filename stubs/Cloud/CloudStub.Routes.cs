@@ -139,8 +139,10 @@ namespace DRAVEVIO.Cloud.Stub
             var newest = Items("firmware").OfType<JsonObject>()
                 .Where(f => f["sensorType"]["sensorTypeID"].ToString() == sensorTypeId && VersionOf(f["firmwareVersion"]) > VersionOf(sensor["firmwareVersion"]))
                 .OrderByDescending(f => VersionOf(f["firmwareVersion"])).FirstOrDefault();
-            sensor["firmwareUpdate"] = new JsonObject { ["updateAvailable"] = newest != null, ["updateFirmwareID"] = newest?["firmwareID"]?.DeepClone(), ["updateFirmwareVersion"] = newest?["firmwareVersion"]?.DeepClone() };
-            return sensor;
+            var answer = sensor.DeepClone();
+            if (newest != null)
+                answer["firmwareUpdate"] = new JsonObject { ["updateAvailable"] = true, ["updateFirmwareID"] = newest["firmwareID"].DeepClone(), ["updateFirmwareVersion"] = newest["firmwareVersion"].DeepClone() };
+            return answer;
         }
 
         /// <summary>

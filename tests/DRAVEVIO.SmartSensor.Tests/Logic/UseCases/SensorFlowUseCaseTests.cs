@@ -62,6 +62,18 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         }
 
         [Fact]
+        public void PurgeOfTheLubricatorEndsWithItsSuccessMessage()
+        {
+            var asset = new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), DeviceID = "SALT302500000001", SensorTypeKey = SensorTypeKey.SALTStar, AuthenticationPassKey = "1234" };
+
+            MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<PurgeUseCase>().ExecuteAsync(new PurgeUseCase.Parameter { Asset = asset }));
+
+            string screen = null;
+            HostedApp.WaitFor(() => (screen = Screen.Render()).Contains("Purge done."));
+            Assert.Contains("Purge done.", screen);
+        }
+
+        [Fact]
         public async Task WrongPasskeyAsksForThePasswordAndRetries()
         {
             var asset = await GenericAssetAsync("LM-2", "0000");

@@ -73,6 +73,18 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         }
 
         [Fact]
+        public async Task ReadSensorConfigOfFaultySensorFailsWithTheCommunicationError()
+        {
+            var asset = Generic();
+            asset.DeviceID = SdkTestHost.Faulty;
+            var (readCallback, read) = Recorder.Of<ReadSensorConfigUseCase.ICallback>();
+
+            await DependencyManager.Resolve<ReadSensorConfigUseCase>().ExecuteAsync(new ReadSensorConfigUseCase.Parameter { Asset = asset, ShowPopups = false }, readCallback);
+
+            Assert.Equal(DependencyManager.Resolve<ILocalization>().GetString("Text_CommunicatingError"), WaitFor(read, "OnReadConfigSuccess", "OnReadConfigFail").Args("OnReadConfigFail")[0]);
+        }
+
+        [Fact]
         public async Task ScanFindsOnlyTheRequestedSensor()
         {
             var (callback, recorder) = Recorder.Of<ScanSensorsUseCase.ICallback>();

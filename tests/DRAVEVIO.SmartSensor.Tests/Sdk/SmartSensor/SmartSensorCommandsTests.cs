@@ -111,7 +111,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor
 
             Assert.True(await Commands.UpdateFirmware.ExecuteAsync(await SdkTestHost.DeviceAsync(Pump), listener, new SmartSensorFirmware { FileContent = file }));
 
-            var pieces = SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written.Select(w => w.Data).SkipWhile(d => d[0] != 0x0C).Skip(1).TakeWhile(d => d[0] == 0x0D);
+            var pieces = SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written.Select(w => w.Data).Reverse().TakeWhile(d => d[0] != 0x0C).Reverse().TakeWhile(d => d[0] == 0x0D);
             Assert.Equal(file, pieces.SelectMany(p => p.Skip(6)).ToArray());
             Assert.Equal(new object[] { file.Length, file.Length }, recorder.Calls.Last(c => c.Method == "OnFirmwareProgress").Args);
             Assert.Equal(new[] { "OnFirmwareVerifing", "OnFirmwareUpdating", "OnFirmwareUpdateComplete" }, recorder.Calls.Select(c => c.Method).Where(m => m != "OnFirmwareProgress"));
