@@ -42,9 +42,14 @@ namespace DRAVEVIO.Cloud.Stub
             if (File.Exists(sensors))
                 foreach (var device in JsonNode.Parse(File.ReadAllText(sensors))["devices"].AsArray())
                     Sensor((device["sensorIdentifier"] ?? device["name"]).ToString(), 0, true)["firmwareVersion"] = device["firmwareVersion"]?.DeepClone();
-            // The released firmware per sensor type and version, with its features and measurement types.
-            foreach (var firmware in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "firmware.json"))).AsArray().ToList())
-                Add("firmware", "firmwareID", firmware.DeepClone());
+            // The released firmware per sensor type and version, with its features, measurement types
+            // and, for an update, its file (base64 content).
+            foreach (var released in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "firmware.json"))).AsArray().ToList())
+            {
+                var firmware = Add("firmware", "firmwareID", released.DeepClone());
+                if (firmware["content"] != null)
+                    firmware["firmwarePath"] = $"/Firmware/File/{firmware["firmwareID"]}";
+            }
         }
 
         public string Url { get; }
@@ -114,7 +119,7 @@ namespace DRAVEVIO.Cloud.Stub
                     answer = new JsonObject { ["errorCode"] = e.Code, ["message"] = e.Message };
                 }
             }
-            var bytes = answer == null ? Array.Empty<byte>() : Encoding.UTF8.GetBytes(answer.ToJsonString());
+            var bytes = answer == null ? Array.Empty<byte>() : answer is JsonValue value && value.TryGetValue(out byte[] raw) ? raw : Encoding.UTF8.GetBytes(answer.ToJsonString());
             context.Response.StatusCode = (int)status;
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -130,7 +135,7 @@ namespace DRAVEVIO.Cloud.Stub
                 if (!match.Success)
                     continue;
                 var request = new Request(httpRequest, match);
-                if (route.Handle != (Func<Request, JsonNode>)SignIn && !_tokens.Contains(request.Token ?? string.Empty))
+                if (route.Handle != (Func<Request, JsonNode>)SignIn && route.Handle != (Func<Request, JsonNode>)FirmwareFile && !_tokens.Contains(request.Token ?? string.Empty))
                     throw new StubException(HttpStatusCode.Unauthorized, "Unauthorized", "Sign in first");
                 return route.Handle(request);
             }
