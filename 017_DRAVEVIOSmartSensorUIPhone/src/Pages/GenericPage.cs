@@ -175,8 +175,8 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
         {
             if (item.GetType().GetMethod(nameof(ToString), Type.EmptyTypes).DeclaringType != typeof(object))
                 return item.ToString();
-            return new[] { "Name", "Label", "DisplayName", "AssetName", "DeviceName", "Title" }
-                .Select(name => item.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(item) as string).FirstOrDefault(text => !string.IsNullOrEmpty(text)) ?? item.ToString();
+            return new[] { "Name", "Label", "DisplayName", "AssetName", "DeviceName", "Title", "Type" }
+                .Select(name => item.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(item)?.ToString()).FirstOrDefault(text => !string.IsNullOrEmpty(text)) ?? item.ToString();
         }
     }
 }
