@@ -142,7 +142,7 @@ namespace DRAVEVIO.SmartSensor.Logic
                 builder.Register(c => new CoMoUtils(key)).Keyed<ISensorUtils>(key);
             Keyed<FirmwareUtilsCoMo, ISensorFirmwareUtils>(builder, CoMoAll);
             foreach (var key in Msr)
-                builder.Register(c => new SensorCommissioningMsr(key)).Keyed<ISensorCommissioning>(key);
+                builder.Register(c => new SensorCommissioningMsr(key)).Keyed<ISensorCommissioning>(key).As<ISensorCommissioning>();
             Keyed<FirmwareUtilsSmartSensor, ISensorFirmwareUtils>(builder, SmartSensors);
             Keyed<SmartSensorPumpUtils, ISensorUtils>(builder, Pump);
             Keyed<SaltUtils, ISensorUtils>(builder, Salt);

@@ -8,6 +8,7 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate.Base;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using Xunit;
 using Contract = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
@@ -39,6 +40,15 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
             parameter.ShowPopups = false;
             await DependencyManager.ResolveKeyed<TJob>(SensorTypeKey.MachSenseRPump).ExecuteAsync(parameter, callback);
             return recorder;
+        }
+
+        [Fact]
+        public void ScannedUnitSerialPicksTheMsrCommissioningRuleBeforeTheDefault()
+        {
+            // As the sensor scan reads a QR code: the first rule that finds a sensor id in it.
+            var rule = DependencyManager.Resolve<IEnumerable<ISensorCommissioning>>().First(r => r.GetSensorIdFromQrCode("M0002385") != null);
+
+            Assert.Equal(SensorType.MachSenseR, rule.Key.SensorType);
         }
 
         [Fact]
