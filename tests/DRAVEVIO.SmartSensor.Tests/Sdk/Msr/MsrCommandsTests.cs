@@ -123,12 +123,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
         }
 
         [Fact]
-        public async Task FirmwareUpdateNeedsAnUpdateOnTheUnit()
+        public async Task FirmwareUpdateAnswersAlsoWithoutAnUpdateOnTheUnit()
         {
             await MSRCommands.Instance.Authenticate.ExecuteAsync(_device, this);
 
-            await MSRCommands.Instance.UpdateFirmware.ExecuteAsync(_device, this);
-            Assert.Single(_errors);
+            // "update failed" (nothing newer) is an answer, not an error.
+            Assert.True(await MSRCommands.Instance.UpdateFirmware.ExecuteAsync(_device, this));
+            Assert.Empty(_errors);
 
             Unit.AvailableFirmware = "3.2.0";
             Assert.True(await MSRCommands.Instance.UpdateFirmware.ExecuteAsync(_device, this));
