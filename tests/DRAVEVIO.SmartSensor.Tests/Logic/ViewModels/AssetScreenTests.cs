@@ -72,7 +72,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// Signs in, commissions the asset in the cloud, opens the asset list again so its sync
         /// stores the asset, and opens the asset's dashboard from its row.
         /// </summary>
-        private static AssetDashboardViewModel OpenDashboard(string name)
+        internal static AssetDashboardViewModel OpenDashboard(string name, AssetExtendedResponse asset = null)
         {
             HostedApp.WaitFor(() => Screen.Top is ILoginPage);
             Do("tap Login");
@@ -80,10 +80,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("type Email = assets@example.com");
             Do("tap Sign in");
             HostedApp.WaitFor(() => Screen.Top is IAssetListPage);
-            var asset = new AssetExtendedResponse
+            asset ??= new AssetExtendedResponse
             {
                 AssetName = name, SerialNumber = "SN-" + name, SensorTypeKey = SensorTypeKey.CoMoBaseMotor, DeviceID = Guid.NewGuid().ToString("N")
             };
+            asset.AssetName = name;
             DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false)).Wait();
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
 
@@ -93,10 +94,10 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             return Assert.IsType<AssetDashboardViewModel>(Screen.Top.BindingContext);
         }
 
-        private static void SelectMenuItem(AssetDashboardViewModel dashboard, DashboardMenuAction action) =>
+        internal static void SelectMenuItem(AssetDashboardViewModel dashboard, DashboardMenuAction action) =>
             MainLoop.Current.Invoke(() => dashboard.Commands["SelectMenuItem"].Execute(dashboard.MenuItems.Single(i => i.Action == action)));
 
-        private static AssetExtendedResponse CloudAsset(int assetId) =>
+        internal static AssetExtendedResponse CloudAsset(int assetId) =>
             DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.GetAssets(null)).Result.Single(a => a.AssetID == assetId);
 
         private static void Do(string line) => MainLoop.Current.Invoke(() => Assert.True(Screen.Do(line), line));

@@ -93,13 +93,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             storage.Items.Clear();
         }
 
-        private static void Open<TPage>(object data = null) where TPage : class, IPage
+        internal static void Open<TPage>(object data = null) where TPage : class, IPage
         {
             MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<INavigationManager>().GoPageAsync<TPage>(data));
             WaitFor(() => Screen.Top is TPage);
         }
 
-        private static AssetListViewModel SignIn()
+        internal static AssetListViewModel SignIn()
         {
             WaitFor(() => Screen.Top?.BindingContext is LoginViewModel);
             var login = Assert.IsType<LoginViewModel>(Screen.Top.BindingContext);
@@ -111,18 +111,18 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             return Assert.IsType<AssetListViewModel>(Screen.Top.BindingContext);
         }
 
-        private static void Execute(ViewModelBase viewModel, string command, object parameter = null) =>
+        internal static void Execute(ViewModelBase viewModel, string command, object parameter = null) =>
             MainLoop.Current.Invoke(() => viewModel.Commands[command].Execute(parameter));
 
-        private static string Render()
+        internal static string Render()
         {
             string screen = null;
             MainLoop.Current.Invoke(() => screen = Screen.Render());
             return screen;
         }
 
-        private static void Do(string line) => MainLoop.Current.Invoke(() => Assert.True(Screen.Do(line), line));
+        internal static void Do(string line) => MainLoop.Current.Invoke(() => Assert.True(Screen.Do(line), line));
 
-        private static void WaitFor(Func<bool> condition) => HostedApp.WaitFor(condition);
+        internal static void WaitFor(Func<bool> condition) => HostedApp.WaitFor(condition);
     }
 }

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Tests.Network;
+using DRAVEVIO.SmartSensor.Tests.Sdk;
+using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
+using Xunit;
+using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
+
+namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
+{
+    /// <summary>
+    /// The screens that work on a simulated sensor, opened from the asset dashboard or the menu,
+    /// through their view models' commands as the pages call them.
+    /// </summary>
+    public class SensorScreenTests : IClassFixture<CloudFixture>, IDisposable
+    {
+        public SensorScreenTests(CloudFixture cloud) => HostedApp.ShowLogin();
+
+        public void Dispose() => HostedApp.ShowLogin();
+
+        [Fact]
+        public void FirmwareUpdateFromTheDashboardWritesTheFileToTheSensor()
+        {
+            var image = new byte[] { (byte)'O', (byte)'T', (byte)'A', (byte)'U', 1, 0, 2, 5, 1, 64, 0, 0, 0 }.Concat(Enumerable.Range(0, 64).Select(i => (byte)i)).ToArray();
+            var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            var writtenBefore = pump.Written.Count;
+            var dashboard = AssetScreenTests.OpenDashboard("Pump 9", new AssetExtendedResponse
+            {
+                SerialNumber = "SN-Pump 9", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.5.1", AuthenticationPassKey = "1234"
+            });
+            try
+            {
+                // The dashboard's own update check at its opening (a few reads of the database) has
+                // run, and the asset list's sync has dropped the firmware files no asset needed.
+                Thread.Sleep(1500);
+                // The update the cloud offers for the asset's sensor (its add request carries none),
+                // its file downloaded, and the measurement types of the sensor's firmware.
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() }).Wait();
+                DependencyManager.Resolve<FirmwareFileRepository>().PutAsync(new FirmwareFileResponse { FirmwareId = 901, FileName = "pump-2.5.1.otau", FirmwareContent = Convert.ToBase64String(image) }).Wait();
+                MainLoop.Current.Invoke(() => (dashboard.Asset.FirmwareUpdate, dashboard.Asset.AuthenticationPassKey) = (new FirmwareUpdateResponse { UpdateAvailable = true, UpdateFirmwareID = 901, UpdateFirmwareVersion = "2.5.1" }, "1234"));
+                AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.UpdateFirmware);
+                WaitFor(() => Screen.Top.BindingContext is FirmwareUpdateViewModel);
+                var update = Assert.IsType<FirmwareUpdateViewModel>(Screen.Top.BindingContext);
+
+                // The pump sensor has no sensor values to read: the optional step is skipped.
+                WaitLong(() => Render().Contains("<Skip>"));
+                Do("answer Skip");
+                WaitFor(() => Render().Contains("-- Firmware update success"));
+
+                Assert.Contains(DependencyManager.Resolve<ILocalization>().GetString("FirmwareUpdate_Success"), Render());
+                Assert.Equal(100, update.UpdateProgressPercentage);
+                var pieces = pump.Written.Skip(writtenBefore).Select(w => w.Data).SkipWhile(d => d[0] != 0x0C).Skip(1).TakeWhile(d => d[0] == 0x0D);
+                Assert.Equal(image, pieces.SelectMany(p => p.Skip(6)).ToArray());
+                Do("answer OK");
+                WaitFor(() => Screen.Top is IAssetDashboardPage);
+                Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
+            }
+            finally
+            {
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(dashboard.Asset.AssetID))).Wait();
+            }
+        }
+
+        /// <summary>
+        /// Waits up to a minute, for flows that connect to a sensor several times.
+        /// </summary>
+        private static void WaitLong(Func<bool> condition)
+        {
+            for (var i = 0; i < 6 && !condition(); i++)
+                WaitFor(condition);
+        }
+    }
+}
