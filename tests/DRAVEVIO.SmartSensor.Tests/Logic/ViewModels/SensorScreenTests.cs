@@ -13,6 +13,9 @@ using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement;
+using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Constants;
+using DRAVEVIO.SmartSensor.Tests.Logic.Jobs;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
@@ -37,20 +40,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             var image = new byte[] { (byte)'O', (byte)'T', (byte)'A', (byte)'U', 1, 0, 2, 5, 1, 64, 0, 0, 0 }.Concat(Enumerable.Range(0, 64).Select(i => (byte)i)).ToArray();
             var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
             var writtenBefore = pump.Written.Count;
-            var dashboard = AssetScreenTests.OpenDashboard("Pump 9", new AssetExtendedResponse
+            WithPumpDashboard("Pump 9", dashboard =>
             {
-                SerialNumber = "SN-Pump 9", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.5.1", AuthenticationPassKey = "1234"
-            });
-            try
-            {
-                // The dashboard's own update check at its opening (a few reads of the database) has
-                // run, and the asset list's sync has dropped the firmware files no asset needed.
-                Thread.Sleep(1500);
                 // The update the cloud offers for the asset's sensor (its add request carries none),
-                // its file downloaded, and the measurement types of the sensor's firmware.
-                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() }).Wait();
+                // its file downloaded.
                 DependencyManager.Resolve<FirmwareFileRepository>().PutAsync(new FirmwareFileResponse { FirmwareId = 901, FileName = "pump-2.5.1.otau", FirmwareContent = Convert.ToBase64String(image) }).Wait();
-                MainLoop.Current.Invoke(() => (dashboard.Asset.FirmwareUpdate, dashboard.Asset.AuthenticationPassKey) = (new FirmwareUpdateResponse { UpdateAvailable = true, UpdateFirmwareID = 901, UpdateFirmwareVersion = "2.5.1" }, "1234"));
+                MainLoop.Current.Invoke(() => dashboard.Asset.FirmwareUpdate = new FirmwareUpdateResponse { UpdateAvailable = true, UpdateFirmwareID = 901, UpdateFirmwareVersion = "2.5.1" });
                 AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.UpdateFirmware);
                 WaitFor(() => Screen.Top.BindingContext is FirmwareUpdateViewModel);
                 var update = Assert.IsType<FirmwareUpdateViewModel>(Screen.Top.BindingContext);
@@ -67,6 +62,57 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 Do("answer OK");
                 WaitFor(() => Screen.Top is IAssetDashboardPage);
                 Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
+            });
+        }
+
+        [Fact]
+        public void AdvancedMeasurementFromTheDashboardRunsOnTheChosenHandHeldAfterTheLaserWarning()
+        {
+            var handHeld = SdkTestHost.Radio.Devices.Single(d => d.Name == HandHeldJobsTests.HandHeld);
+            var writtenBefore = handHeld.Written.Count;
+            WithPumpDashboard("Pump 10", dashboard =>
+            {
+                AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.AdvancedMeasurement);
+                WaitFor(() => Render().Contains("-- Advanced measurement"));
+                Do("answer OK");
+                WaitLong(() => Screen.Top.BindingContext is LaserWarningViewModel);
+                Execute((LaserWarningViewModel)Screen.Top.BindingContext, "Acknowledge");
+                WaitFor(() => Screen.Top.BindingContext is AdvancedMeasurementViewModel);
+                var measurement = Assert.IsType<AdvancedMeasurementViewModel>(Screen.Top.BindingContext);
+
+                Execute(measurement, "Continue");
+                WaitFor(() => (Screen.Top.BindingContext as SensorScanViewModel)?.NearbyDevices.Any(d => d.Name == HandHeldJobsTests.HandHeld) == true);
+                var scan = (SensorScanViewModel)Screen.Top.BindingContext;
+                Execute(scan, "Pair", scan.NearbyDevices.First(d => d.Name == HandHeldJobsTests.HandHeld));
+                WaitLong(() => Screen.Top.BindingContext == measurement && measurement.State != ShowOffState.TurningOnDevice);
+                Execute(measurement, "Continue");
+                WaitLong(() => Render().Contains("Measurements added"));
+
+                Assert.Contains(handHeld.Written.Skip(writtenBefore), w => w.Data[0] == 0x17);
+                Do("answer OK");
+                WaitFor(() => Screen.Top is IAssetDashboardPage);
+                Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
+            });
+        }
+
+        /// <summary>
+        /// Opens the dashboard of an asset whose sensor is the simulated pump sensor, with the
+        /// measurement types of its firmware known, acts on it and frees the sensor on the cloud.
+        /// </summary>
+        private static void WithPumpDashboard(string name, Action<AssetDashboardViewModel> act)
+        {
+            var dashboard = AssetScreenTests.OpenDashboard(name, new AssetExtendedResponse
+            {
+                SerialNumber = "SN-" + name, SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.5.1"
+            });
+            try
+            {
+                // The dashboard's own update check at its opening (a few reads of the database) has
+                // run, and the asset list's sync has dropped the firmware files no asset needed.
+                Thread.Sleep(1500);
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() }).Wait();
+                MainLoop.Current.Invoke(() => dashboard.Asset.AuthenticationPassKey = "1234");
+                act(dashboard);
             }
             finally
             {

@@ -5,7 +5,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs
 {
     public abstract class SdkJobParameterBase
     {
-        public ISensorInformation SensorInfo => (ISensorInformation)Asset ?? WithoutAsset;
+        public ISensorInformation SensorInfo => WithoutAsset ?? Asset;
 
         public AssetExtendedResponse Asset { get; set; }
 
