@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
         public async Task<IDialogPopup> ShowMessageAsync(string title, string message, string cancelText, string neutralText, string confirmText,
             DialogClosedEventHandler closedCallback = null, bool isRequired = false, bool closePopups = true)
         {
-            if (cancelText == null && neutralText == null && confirmText == null)
+            if (neutralText == null && confirmText == null)
                 confirmText = _localization.GetString("Button_OK");
             var popup = Dialog(title, message, closedCallback, isRequired,
                 (cancelText, DialogResult.Cancel), (neutralText, DialogResult.Neutral), (confirmText, DialogResult.Confirm));

@@ -21,7 +21,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
     public class MsrJobsTests
     {
         private static readonly MsrDeviceStub Unit = new MsrDeviceStub();
-        private static readonly string UnitUrl = Unit.Start();
+        internal static readonly string UnitUrl = Unit.Start();
 
         public MsrJobsTests()
         {
