@@ -137,7 +137,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             Job<WriteTimeEdwinJob, Jobs.WriteTime.ISdkJob>(builder, Edwins);
             Keyed<EventTranslatorCoMo, EventTranslatorBase>(builder, CoMoAll);
             foreach (var key in CoMoAll)
-                builder.Register(c => new SensorActivationCoMo(key, c.Resolve<INfcService>())).Keyed<ISensorActivation>(key);
+                builder.Register(c => new SensorActivationCoMo(key, c.Resolve<INfcService>())).Keyed<ISensorActivation>(key).As<ISensorActivation>();
             foreach (var key in CoMoAll)
                 builder.Register(c => new CoMoUtils(key)).Keyed<ISensorUtils>(key);
             Keyed<FirmwareUtilsCoMo, ISensorFirmwareUtils>(builder, CoMoAll);
@@ -151,6 +151,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             Keyed<EdwinUtils, ISensorUtils>(builder, Edwins);
             Keyed<FirmwareUtilsEdwin, ISensorFirmwareUtils>(builder, Edwins);
             Keyed<SensorActivationEdwin, ISensorActivation>(builder, Edwins);
+            builder.RegisterType<SensorActivationEdwin>().As<ISensorActivation>();
             Keyed<ConnectionImprovementConfigEdwin, IConnectionImprovementConfig>(builder, Edwins);
             Keyed<EventTranslatorEdwin, EventTranslatorBase>(builder, Edwins);
             Nameplate<NameplateModelBuilderCoMoGeneric, NameplateValidatorCoMoGeneric>(builder, CoMoGeneric);
@@ -195,6 +196,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             builder.RegisterGeneric(typeof(Common.Utils.Basic.MemoryStorage<>)).SingleInstance();
             builder.RegisterType<MeasurementUnitUtils>().AsSelf().SingleInstance();
             builder.RegisterType<Common.SDKUtils.Mappers.Nameplate.NameplateMapperSalt>().AsSelf();
+            builder.Register(c => Connectivity.SDK.Core.ConnectivityCoreSdk.ConnectionManager).As<Connectivity.SDK.Core.Connection.IConnectionManager>();
         }
 
         private static void Job<TJob, TContract>(ContainerBuilder builder, params SensorTypeKey[] keys)

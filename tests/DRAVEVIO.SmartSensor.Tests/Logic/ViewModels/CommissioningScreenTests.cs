@@ -116,9 +116,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// </summary>
         private static CommissioningToolsetLandingViewModel OpenToolset()
         {
-            Do("menu");
-            WaitFor(() => Screen.Top.BindingContext is NavigationViewModel);
-            Execute((NavigationViewModel)Screen.Top.BindingContext, "GoCommissioningToolset");
+            Execute(MenuScreenTests.OpenMenu(), "GoCommissioningToolset");
             WaitFor(() => Screen.Top.BindingContext is CommissioningToolsetLandingViewModel);
             return Assert.IsType<CommissioningToolsetLandingViewModel>(Screen.Top.BindingContext);
         }

@@ -1,0 +1,73 @@
+using System;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation;
+using DRAVEVIO.SmartSensor.Tests.Network;
+using Xunit;
+using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
+
+namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
+{
+    /// <summary>
+    /// The jobs started from the navigation menu, through the view models' commands as the menu
+    /// and the pages call them.
+    /// </summary>
+    public class MenuScreenTests : IClassFixture<CloudFixture>, IDisposable
+    {
+        public MenuScreenTests(CloudFixture cloud) => HostedApp.ShowLogin();
+
+        public void Dispose() => HostedApp.ShowLogin();
+
+        [Fact]
+        public void ActivationOfTheSensorWhoseCodeIsEnteredFindsItThenOffersCommissioning()
+        {
+            SignIn();
+            Execute(OpenMenu(), "ActivateSensor");
+            WaitFor(() => Screen.Top.BindingContext is SensorActivationQrCodeViewModel);
+            Execute((SensorActivationQrCodeViewModel)Screen.Top.BindingContext, "ReadQRCode");
+            WaitFor(() => Screen.Top is IBarcodeScanPage);
+            Do("type Code = 10150004");
+            Do("tap Done");
+
+            // The 8-digit id takes the button activation, the one method offered: its page opens
+            // and looks for the sensor.
+            WaitFor(() => Screen.Top.BindingContext is SensorActivationViewModel);
+            var activation = (SensorActivationViewModel)Screen.Top.BindingContext;
+            WaitFor(() => activation.ActivationStatus == ActivationStatus.Completed);
+            WaitFor(() => Render().Contains("-- Commission sensor --"));
+            Do("answer No");
+            WaitFor(() => Screen.Top is IAssetListPage);
+
+            Assert.Equal("10150004", activation.SensorId);
+            Assert.IsAssignableFrom<IAssetListPage>(Screen.Top);
+        }
+
+        [Fact]
+        public void SignOutFromTheMenuClearsTheSessionAndShowsLogin()
+        {
+            SignIn();
+            Execute(OpenMenu(), "Logout");
+            WaitFor(() => Render().Contains("<Yes>"));
+            Do("answer Yes");
+            // The asset list, still open under the menu, tells of the ended session over the Login
+            // page.
+            WaitFor(() => Render().StartsWith("== Login =="));
+
+            Assert.Null(DependencyManager.Resolve<ISessionStore>().AuthSession);
+            Assert.StartsWith("== Login ==", Render());
+        }
+
+        /// <summary>
+        /// Opens the navigation menu as the console's <c>menu</c> line does.
+        /// </summary>
+        internal static NavigationViewModel OpenMenu()
+        {
+            Do("menu");
+            WaitFor(() => Screen.Top.BindingContext is NavigationViewModel);
+            return Assert.IsType<NavigationViewModel>(Screen.Top.BindingContext);
+        }
+    }
+}
