@@ -149,7 +149,7 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
                     new PackageDropAssetType
                     {
                         AssetTypeID = AssetTypeId.Motor, AssetTypeName = "Electric motor",
-                        AssetProperties = new List<PackageDropAssetProperty> { new PackageDropAssetProperty { AssetPropertyType = "Power", IsEnabled = true }, new PackageDropAssetProperty { AssetPropertyType = "Old" } }
+                        AssetProperties = new List<PackageDropAssetProperty> { new PackageDropAssetProperty { AssetPropertyType = "Power", AssetPropertyDataType = "Decimal", IsEnabled = true }, new PackageDropAssetProperty { AssetPropertyType = "Old" } }
                     }
                 },
                 SensorTypes = new List<SensorTypeResponse> { new SensorTypeResponse { SensorTypeId = SensorType.CoMoBase, ConfigurationProfiles = new List<ConfigurationProfile> { profile } } },

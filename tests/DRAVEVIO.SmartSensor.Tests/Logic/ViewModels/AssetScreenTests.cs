@@ -88,9 +88,14 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false)).Wait();
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
 
-            HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
-            Do($"tap OpenAsset {name}");
-            HostedApp.WaitFor(() => (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null);
+            // The list's sync may replace its rows between the screen shown and the tap.
+            var opened = false;
+            for (var i = 0; i < 3 && !opened; i++)
+            {
+                HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
+                MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
+                HostedApp.WaitFor(() => opened = (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null);
+            }
             return Assert.IsType<AssetDashboardViewModel>(Screen.Top.BindingContext);
         }
 

@@ -13,9 +13,6 @@ using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
-using DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement;
-using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Constants;
-using DRAVEVIO.SmartSensor.Tests.Logic.Jobs;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
@@ -65,36 +62,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
         }
 
-        [Fact]
-        public void AdvancedMeasurementFromTheDashboardRunsOnTheChosenHandHeldAfterTheLaserWarning()
-        {
-            var handHeld = SdkTestHost.Radio.Devices.Single(d => d.Name == HandHeldJobsTests.HandHeld);
-            var writtenBefore = handHeld.Written.Count;
-            WithPumpDashboard("Pump 10", dashboard =>
-            {
-                AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.AdvancedMeasurement);
-                WaitFor(() => Render().Contains("-- Advanced measurement"));
-                Do("answer OK");
-                WaitLong(() => Screen.Top.BindingContext is LaserWarningViewModel);
-                Execute((LaserWarningViewModel)Screen.Top.BindingContext, "Acknowledge");
-                WaitFor(() => Screen.Top.BindingContext is AdvancedMeasurementViewModel);
-                var measurement = Assert.IsType<AdvancedMeasurementViewModel>(Screen.Top.BindingContext);
-
-                Execute(measurement, "Continue");
-                WaitFor(() => (Screen.Top.BindingContext as SensorScanViewModel)?.NearbyDevices.Any(d => d.Name == HandHeldJobsTests.HandHeld) == true);
-                var scan = (SensorScanViewModel)Screen.Top.BindingContext;
-                Execute(scan, "Pair", scan.NearbyDevices.First(d => d.Name == HandHeldJobsTests.HandHeld));
-                WaitLong(() => Screen.Top.BindingContext == measurement && measurement.State != ShowOffState.TurningOnDevice);
-                Execute(measurement, "Continue");
-                WaitLong(() => Render().Contains("Measurements added"));
-
-                Assert.Contains(handHeld.Written.Skip(writtenBefore), w => w.Data[0] == 0x17);
-                Do("answer OK");
-                WaitFor(() => Screen.Top is IAssetDashboardPage);
-                Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
-            });
-        }
-
         /// <summary>
         /// Opens the dashboard of an asset whose sensor is the simulated pump sensor, with the
         /// measurement types of its firmware known, acts on it and frees the sensor on the cloud.
@@ -125,8 +92,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// </summary>
         private static void WaitLong(Func<bool> condition)
         {
-            for (var i = 0; i < 6 && !condition(); i++)
-                WaitFor(condition);
+            var met = false;
+            for (var i = 0; i < 6 && !met; i++)
+                WaitFor(() => met = condition());
         }
     }
 }

@@ -108,10 +108,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor
         {
             var file = new byte[] { (byte)'O', (byte)'T', (byte)'A', (byte)'U', 1, 0x05, 2, 6, 0, 600 % 256, 600 / 256, 0, 0 }.Concat(Enumerable.Range(0, 600).Select(i => (byte)i)).ToArray();
             var (listener, recorder) = Recorder.Of<ISmartSensorListener>();
+            var before = SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written.Count;
 
             Assert.True(await Commands.UpdateFirmware.ExecuteAsync(await SdkTestHost.DeviceAsync(Pump), listener, new SmartSensorFirmware { FileContent = file }));
 
-            var pieces = SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written.Select(w => w.Data).SkipWhile(d => d[0] != 0x0C).Skip(1).TakeWhile(d => d[0] == 0x0D);
+            var pieces = SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written.Skip(before).Select(w => w.Data).SkipWhile(d => d[0] != 0x0C).Skip(1).TakeWhile(d => d[0] == 0x0D);
             Assert.Equal(file, pieces.SelectMany(p => p.Skip(6)).ToArray());
             Assert.Equal(new object[] { file.Length, file.Length }, recorder.Calls.Last(c => c.Method == "OnFirmwareProgress").Args);
             Assert.Equal(new[] { "OnFirmwareVerifing", "OnFirmwareUpdating", "OnFirmwareUpdateComplete" }, recorder.Calls.Select(c => c.Method).Where(m => m != "OnFirmwareProgress"));
