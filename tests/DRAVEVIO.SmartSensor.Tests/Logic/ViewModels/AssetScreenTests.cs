@@ -73,7 +73,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// Signs in, commissions the asset in the cloud and stores it, opens the asset list again
         /// and opens the asset's dashboard from its row.
         /// </summary>
-        private static AssetDashboardViewModel OpenDashboard(string name)
+        internal static AssetDashboardViewModel OpenDashboard(string name, AssetExtendedResponse asset = null)
         {
             HostedApp.WaitFor(() => Screen.Top is ILoginPage);
             Do("tap Login");
@@ -81,25 +81,31 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("type Email = assets@example.com");
             Do("tap Sign in");
             HostedApp.WaitFor(() => Screen.Top is IAssetListPage);
-            var asset = new AssetExtendedResponse
+            asset ??= new AssetExtendedResponse
             {
                 AssetName = name, SerialNumber = "SN-" + name, SensorTypeKey = SensorTypeKey.CoMoBaseMotor, DeviceID = Guid.NewGuid().ToString("N")
             };
+            asset.AssetName = name;
             var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false)).Result;
             // Stored as the commissioning leaves it: a sync the sign-in started may have read the cloud already.
             DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
 
-            HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
-            Do($"tap OpenAsset {name}");
-            HostedApp.WaitFor(() => (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null);
+            // The list's sync may replace its rows between the screen shown and the tap.
+            var opened = false;
+            for (var i = 0; i < 3 && !opened; i++)
+            {
+                HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
+                MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
+                HostedApp.WaitFor(() => opened = (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null);
+            }
             return Assert.IsType<AssetDashboardViewModel>(Screen.Top.BindingContext);
         }
 
-        private static void SelectMenuItem(AssetDashboardViewModel dashboard, DashboardMenuAction action) =>
+        internal static void SelectMenuItem(AssetDashboardViewModel dashboard, DashboardMenuAction action) =>
             MainLoop.Current.Invoke(() => dashboard.Commands["SelectMenuItem"].Execute(dashboard.MenuItems.Single(i => i.Action == action)));
 
-        private static AssetExtendedResponse CloudAsset(int assetId) =>
+        internal static AssetExtendedResponse CloudAsset(int assetId) =>
             DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.GetAssets(null)).Result.Single(a => a.AssetID == assetId);
 
         private static void Do(string line) => MainLoop.Current.Invoke(() => Assert.True(Screen.Do(line), line));
