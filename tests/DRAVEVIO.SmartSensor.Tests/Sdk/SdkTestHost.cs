@@ -8,7 +8,10 @@ using DRAVEVIO.Connectivity.SDK.Core.Config;
 using DRAVEVIO.Connectivity.SDK.Core.Model;
 using DRAVEVIO.Connectivity.SDK.Droid;
 using DRAVEVIO.SmartSensor.Apps.Droid.Ble;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
 using Xunit;
+using Contract = DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs;
 
 namespace DRAVEVIO.SmartSensor.Tests.Sdk
 {
@@ -56,6 +59,18 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
         {
             var listener = Create<T, Recorder>();
             return (listener, (Recorder)(object)listener);
+        }
+
+        /// <summary>
+        /// Runs the job registered under the key, without popups, as the use cases resolve it.
+        /// </summary>
+        public static async Task<Recorder> RunJobAsync<TJob, TParameter, TCallback>(SensorTypeKey key, TParameter parameter)
+            where TJob : Contract.ISdkJob<TParameter, TCallback> where TParameter : Contract.SdkJobParameterBase where TCallback : class, Contract.ISdkJobCallback
+        {
+            var (callback, recorder) = Of<TCallback>();
+            parameter.ShowPopups = false;
+            await DependencyManager.ResolveKeyed<TJob>(key).ExecuteAsync(parameter, callback);
+            return recorder;
         }
 
         public object[] Args(string method) => Calls.FirstOrDefault(c => c.Method == method).Args;

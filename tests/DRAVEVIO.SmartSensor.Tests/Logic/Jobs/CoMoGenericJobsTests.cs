@@ -25,14 +25,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
         private static AssetExtendedResponse Sensor() =>
             new AssetExtendedResponse { DeviceID = SdkTestHost.Generic, SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, AuthenticationPassKey = "1234", AssetID = 11 };
 
-        private static async Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
+        private static Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
             where TJob : Contract.ISdkJob<TParameter, TCallback> where TParameter : Contract.SdkJobParameterBase where TCallback : class, Contract.ISdkJobCallback
-        {
-            var (callback, recorder) = Recorder.Of<TCallback>();
-            parameter.ShowPopups = false;
-            await DependencyManager.ResolveKeyed<TJob>(SensorTypeKey.CoMoBaseGeneric).ExecuteAsync(parameter, callback);
-            return recorder;
-        }
+            => Recorder.RunJobAsync<TJob, TParameter, TCallback>(SensorTypeKey.CoMoBaseGeneric, parameter);
 
         private static byte[] LastWritten(byte requestType) =>
             SdkTestHost.Radio.Devices.Single(d => d.Name == SdkTestHost.Generic).Written.Last(w => w.Data[0] == requestType).Data;

@@ -33,14 +33,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
         private static AssetExtendedResponse Sensor(int assetId = 0) =>
             new AssetExtendedResponse { DeviceID = "MSR0001__2", SensorTypeKey = SensorTypeKey.MachSenseRPump, FirmwareVersion = "3.1.0", AssetID = assetId };
 
-        private static async Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
+        private static Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
             where TJob : Contract.ISdkJob<TParameter, TCallback> where TParameter : Contract.SdkJobParameterBase where TCallback : class, Contract.ISdkJobCallback
-        {
-            var (callback, recorder) = Recorder.Of<TCallback>();
-            parameter.ShowPopups = false;
-            await DependencyManager.ResolveKeyed<TJob>(SensorTypeKey.MachSenseRPump).ExecuteAsync(parameter, callback);
-            return recorder;
-        }
+            => Recorder.RunJobAsync<TJob, TParameter, TCallback>(SensorTypeKey.MachSenseRPump, parameter);
 
         [Fact]
         public void ScannedUnitSerialPicksTheMsrCommissioningRuleBeforeTheDefault()

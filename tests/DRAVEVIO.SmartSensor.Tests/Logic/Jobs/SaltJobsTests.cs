@@ -26,14 +26,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
         private static AssetExtendedResponse Sensor() =>
             new AssetExtendedResponse { DeviceID = Salt, SensorTypeKey = SensorTypeKey.SALTStar, AuthenticationPassKey = "1234" };
 
-        private static async Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
+        private static Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
             where TJob : Contract.ISdkJob<TParameter, TCallback> where TParameter : Contract.SdkJobParameterBase where TCallback : class, Contract.ISdkJobCallback
-        {
-            var (callback, recorder) = Recorder.Of<TCallback>();
-            parameter.ShowPopups = false;
-            await DependencyManager.ResolveKeyed<TJob>(SensorTypeKey.SALTStar).ExecuteAsync(parameter, callback);
-            return recorder;
-        }
+            => Recorder.RunJobAsync<TJob, TParameter, TCallback>(SensorTypeKey.SALTStar, parameter);
 
         private static string[] Written() => SdkTestHost.Radio.Devices.Single(d => d.Name == "perma").Written.Select(w => Encoding.Latin1.GetString(w.Data)).ToArray();
 
