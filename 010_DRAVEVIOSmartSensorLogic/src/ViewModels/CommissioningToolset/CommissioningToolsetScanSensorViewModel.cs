@@ -165,7 +165,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset
                 return;
             }
 
-            MainThread.BeginInvokeOnMainThread(() =>
+            TaskUtils.InvokeOnMainThread(() =>
             {
                 var commissionStatus = _commissionedSensorIds.Contains(sensorDevice.Name)
                                         ? CommissionStatus.Commissioned

@@ -111,6 +111,17 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.NotEmpty(details.AccessControlers);
         }
 
+        [Fact]
+        public void ToolsetScanListsNearbySensorsButNoGateway()
+        {
+            SignIn();
+            Execute(OpenToolset(), "GoScanSensorsPage");
+            WaitFor(() => (Screen.Top.BindingContext as CommissioningToolsetScanSensorViewModel)?.NearbyDevices.Any(d => d.Name == "10150001") == true);
+
+            var scan = (CommissioningToolsetScanSensorViewModel)Screen.Top.BindingContext;
+            Assert.DoesNotContain(scan.NearbyDevices.ToList(), d => d.Name == Gateway);
+        }
+
         /// <summary>
         /// Opens the commissioning toolset from the navigation menu.
         /// </summary>
