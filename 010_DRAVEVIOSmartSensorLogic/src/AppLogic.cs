@@ -2,10 +2,12 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Configurations;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Platform;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
@@ -20,6 +22,8 @@ namespace DRAVEVIO.SmartSensor.Logic
     public class AppLogic
     {
         private const string AssemblyPrefix = "DRAVEVIO.SmartSensor";
+        private const string SessionKey = "Session";
+        private const string IdTokenKey = "SessionIdToken";
 
         private static readonly Lazy<AppLogic> _current = new Lazy<AppLogic>(() => new AppLogic());
 
@@ -38,17 +42,27 @@ namespace DRAVEVIO.SmartSensor.Logic
             ApiSettings.SetApiUrl(Configuration.ApiUrl);
             // The asset list starts the sync engine; without a session there is nothing to sync.
             var navigation = DependencyManager.Resolve<INavigationManager>();
-            if (DependencyManager.Resolve<ISessionStore>().AuthSession != null)
+            var sessionStore = DependencyManager.Resolve<ISessionStore>();
+            var localStorage = DependencyManager.Resolve<ILocalStorage>();
+            var storedSession = localStorage.GetData<LoginResponse>(SessionKey);
+            if (sessionStore.AuthSession == null && storedSession != null)
+                sessionStore.SetSession(storedSession, storedSession.UserName, localStorage.GetData<string>(IdTokenKey));
+            if (sessionStore.AuthSession != null)
                 navigation.SetMainPage<IAssetListPage>(new AssetListViewModel.Parameters { IsSyncEnabled = true });
             else
                 navigation.SetMainPage<ILoginPage>();
         }
 
         /// <summary>
-        /// The process may be killed after a pause, so the logs kept in memory are written out.
+        /// The process may be killed after a pause, so the logs kept in memory and the session are
+        /// written out.
         /// </summary>
         public void OnSaveData()
         {
+            var sessionStore = DependencyManager.Resolve<ISessionStore>();
+            var localStorage = DependencyManager.Resolve<ILocalStorage>();
+            localStorage.PutData(SessionKey, sessionStore.AuthSession);
+            localStorage.PutData(IdTokenKey, sessionStore.OidcToken);
             _ = DependencyManager.Resolve<IAppLogger>().SaveLogsAsync();
         }
 
