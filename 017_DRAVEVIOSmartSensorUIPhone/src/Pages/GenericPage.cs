@@ -163,7 +163,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
         /// <summary>
         /// The argument type of a RelayCommand&lt;T&gt;; null for a command without an argument of its own.
         /// </summary>
-        private static Type ParameterType(ICommand command)
+        protected static Type ParameterType(ICommand command)
         {
             for (var type = command.GetType(); type != null; type = type.BaseType)
                 if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(RelayCommand<>))

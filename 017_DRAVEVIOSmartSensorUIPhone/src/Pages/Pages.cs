@@ -6,7 +6,6 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     public class AboutPage : GenericPage, IAboutPage { }
     public class AddPlantPage : GenericPage, IAddPlantPage { }
     public class AdvancedMeasurementPage : GenericPage, IAdvancedMeasurementPage { }
-    public class AssetDashboardPage : GenericPage, IAssetDashboardPage { }
     public class AssetListPage : GenericPage, IAssetListPage { }
     public class BearingDesignationPage : GenericPage, IBearingDesignationPage { }
     public class CommissioningToolsetGatewayDetailsPage : GenericPage, ICommissioningToolsetGatewayDetailsPage { }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
@@ -34,6 +35,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.Menu
         public async Task<ObservableCollection<DashboardMenuItem>> BuildMenuAsync(AssetExtendedResponse asset)
         {
             _asset = asset;
+            _asset.PropertyChanged += OnAssetChanged;
             _items = new ObservableCollection<DashboardMenuItem>();
             await UpdateMenuAsync(false);
             return _items;
@@ -59,8 +61,19 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.Menu
                 _items.Remove(item);
         }
 
+        /// <summary>
+        /// The favorites toggle follows the asset's flag.
+        /// </summary>
+        private void OnAssetChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(AssetExtendedResponse.IsFavorite))
+                _ = UpdateMenuAsync(false);
+        }
+
         public void Dispose()
         {
+            if (_asset != null)
+                _asset.PropertyChanged -= OnAssetChanged;
             _items = null;
             _asset = null;
         }

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
+using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Tests.Network;
+using Xunit;
+using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
+
+namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
+{
+    /// <summary>
+    /// The asset dashboard's event rows and menu actions as the console taps them on its page.
+    /// </summary>
+    public class AssetActionScreenTests : IClassFixture<CloudFixture>, IDisposable
+    {
+        public AssetActionScreenTests(CloudFixture cloud) => HostedApp.ShowLogin();
+
+        public void Dispose() => HostedApp.ShowLogin();
+
+        private static IList<EventLogResponse> Card(AssetDashboardViewModel dashboard, DashboardCardType type) =>
+            (IList<EventLogResponse>)dashboard.DashboardCards.Single(c => c.Type == type).DataSource;
+
+        [Fact]
+        public void EventRowDismissWithItsCommentMovesItToTheFilteredHistory()
+        {
+            var dashboard = AssetScreenTests.OpenDashboard("Motor 21");
+            Execute(dashboard, "AddNewEvent");
+            WaitFor(() => Render().Contains("[Description"));
+            Do("type Description = Bearing noise");
+            Do("answer OK");
+            WaitFor(() => Card(dashboard, DashboardCardType.Event).Count == 1);
+            var id = Card(dashboard, DashboardCardType.Event)[0].EventLogId;
+            WaitFor(() => Render().Contains($"<DismissEventLog {id}>"));
+
+            Do($"type Comment {id} = Replaced");
+            Do($"tap DismissEventLog {id}");
+            WaitFor(() => Render().Contains("-- Dismiss event --"));
+            Do("type Reason = False alarm");
+            Do("answer OK");
+
+            WaitFor(() => Card(dashboard, DashboardCardType.History).Count == 1);
+            Assert.Empty(Card(dashboard, DashboardCardType.Event));
+            Assert.Contains($"#{id} Bearing noise (Comment, FalseAlarm)", Render());
+            Execute(dashboard, "FilterEventHistory", dashboard.HistoryFilters.Single(f => f.Id == (int)EventClosingReason.Corrected));
+            Assert.Empty(Card(dashboard, DashboardCardType.History));
+        }
+
+        [Fact]
+        public void AddToFavoritesOffersRemoveFromFavorites()
+        {
+            var dashboard = AssetScreenTests.OpenDashboard("Motor 22");
+
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.AddToFavorites);
+
+            WaitFor(() => dashboard.MenuItems.Any(i => i.Action == DashboardMenuAction.RemoveFromFavorites));
+            Assert.DoesNotContain(dashboard.MenuItems, i => i.Action == DashboardMenuAction.AddToFavorites);
+            Assert.True(AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).IsFavorite);
+        }
+
+        [Fact]
+        public void TransferAssetOpensItsPageAndBackReturnsToTheDashboard()
+        {
+            var dashboard = AssetScreenTests.OpenDashboard("Motor 23");
+
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.TransferAsset);
+            WaitFor(() => Screen.Top is ITransferAssetPage);
+            Do("back");
+
+            WaitFor(() => Screen.Top is IAssetDashboardPage);
+            Assert.Same(dashboard, Screen.Top.BindingContext);
+        }
+
+        [Fact]
+        public void RegreasingConfiguresOnTheNameplatePage()
+        {
+            var dashboard = AssetScreenTests.OpenDashboard("Motor 24");
+
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.Regreasing);
+            WaitFor(() => Render().Contains("<Configure>"));
+            Do("answer Configure");
+
+            WaitFor(() => Screen.Top.BindingContext is SetNameplateViewModel);
+            Assert.Contains("[NameplateTitle: Regreasing]", Render());
+        }
+    }
+}
