@@ -31,6 +31,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
             Layout.Children.Clear();
             var eventCommands = viewModel.Commands.Where(c => ParameterType(c.Value) == typeof(EventLogCommentRequest)).ToList();
             Lay(viewModel, viewModel.Commands.Except(eventCommands).ToDictionary(c => c.Key, c => c.Value));
+            Watch(viewModel.MenuItems);
             Watch(viewModel.DashboardCards);
             foreach (var card in viewModel.DashboardCards.ToList())
             {

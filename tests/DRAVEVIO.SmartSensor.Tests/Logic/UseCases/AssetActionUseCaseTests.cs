@@ -101,6 +101,25 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         }
 
         [Fact]
+        public async Task CommentOnAnEventPostsItAndKeepsTheEventOpen()
+        {
+            var asset = await SyncEngineTests.CommissionAsync("CMT-1");
+            EventLogResponse added = null;
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(EventLogApi.AddEvent(new EventLogAddRequest { AssetID = asset.AssetID, EventTypeID = (int)EventLogType.Comment }).OnSuccess(e => added = e));
+            var posted = false;
+
+            await OnUiThread(() => DependencyManager.Resolve<EventLogCommentOrDismissUseCase>().ExecuteAsync(new EventLogCommentOrDismissUseCase.Parameters
+            {
+                EventLog = added, EventLogComment = new EventLogCommentRequest { EventLogID = added.EventLogId, Comment = "Checked" }
+            }, () => posted = true));
+
+            List<EventLogResponse> events = null;
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(EventLogApi.GetEventLogs(EventLogType.Comment, null).OnSuccess(e => events = e));
+            Assert.True(posted);
+            Assert.NotEqual(true, events.Single(e => e.EventLogId == added.EventLogId).IsClosed);
+        }
+
+        [Fact]
         public async Task BroadcastNoticeIsShownOnceThenCancelled()
         {
             var profiles = DependencyManager.Resolve<UserProfileRepository>();

@@ -9,6 +9,7 @@ using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Tests.Network;
+using Xamarin.Forms;
 using Xunit;
 using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
 
@@ -58,22 +59,38 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
             AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.AddToFavorites);
 
-            WaitFor(() => dashboard.MenuItems.Any(i => i.Action == DashboardMenuAction.RemoveFromFavorites));
-            Assert.DoesNotContain(dashboard.MenuItems, i => i.Action == DashboardMenuAction.AddToFavorites);
+            WaitFor(() => Render().Contains("<SelectMenuItem Remove from favorites>"));
+            Assert.DoesNotContain("<SelectMenuItem Add to favorites>", Render());
             Assert.True(AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).IsFavorite);
         }
 
-        [Fact]
-        public void TransferAssetOpensItsPageAndBackReturnsToTheDashboard()
+        [Theory]
+        [InlineData(DashboardMenuAction.TransferAsset, "Transfer Asset")]
+        [InlineData(DashboardMenuAction.SparePartsInfo, "Spare Parts Information")]
+        [InlineData(DashboardMenuAction.AddEditPhoto, "Picture List")]
+        public void MenuPageWithoutViewModelOpensAndBackReturnsToTheDashboard(DashboardMenuAction action, string title)
         {
             var dashboard = AssetScreenTests.OpenDashboard("Motor 23");
 
-            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.TransferAsset);
-            WaitFor(() => Screen.Top is ITransferAssetPage);
+            AssetScreenTests.SelectMenuItem(dashboard, action);
+            WaitFor(() => Screen.Top.Title == title);
             Do("back");
 
             WaitFor(() => Screen.Top is IAssetDashboardPage);
             Assert.Same(dashboard, Screen.Top.BindingContext);
+        }
+
+        [Fact]
+        public void AssetPictureOpensFullScreenWithoutButtons()
+        {
+            var dashboard = AssetScreenTests.OpenDashboard("Motor 25");
+            MainLoop.Current.Invoke(() => dashboard.Asset.AssetImageSource = ImageSource.FromFile("asset.png"));
+
+            Execute(dashboard, "GoPictureFullScreen");
+
+            WaitFor(() => Screen.Top.BindingContext is PictureDetailViewModel);
+            var detail = (PictureDetailViewModel)Screen.Top.BindingContext;
+            Assert.Equal((AssetPictureType.AssetImage, false), (detail.RequestedPictureType, detail.AreButtonsEnabled));
         }
 
         [Fact]
