@@ -50,6 +50,9 @@ namespace DRAVEVIO.Cloud.Stub
                 if (firmware["content"] != null)
                     firmware["firmwarePath"] = $"/Firmware/File/{firmware["firmwareID"]}";
             }
+            // The asset types with their nameplate properties, which the nameplate pages are built from.
+            foreach (var assetType in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "assettypes.json"))).AsArray().ToList())
+                Items("assetType").Add(assetType.DeepClone());
         }
 
         public string Url { get; }

@@ -175,7 +175,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
         {
             if (item.GetType().GetMethod(nameof(ToString), Type.EmptyTypes).DeclaringType != typeof(object))
                 return item.ToString();
-            return new[] { "Name", "Label", "DisplayName", "AssetName", "DeviceName", "Title", "Type" }
+            return new[] { "Name", "Label", "DisplayName", "PropertyName", "AssetName", "DeviceName", "Title", "Type" }
                 .Select(name => item.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(item)?.ToString()).FirstOrDefault(text => !string.IsNullOrEmpty(text)) ?? item.ToString();
         }
     }

@@ -28,7 +28,6 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     public class SensorScanPage : GenericPage, ISensorScanPage { }
     public class SetAssetInfoPage : GenericPage, ISetAssetInfoPage { }
     public class SetAssetMountingPage : GenericPage, ISetAssetMountingPage { }
-    public class SetNameplatePage : GenericPage, ISetNameplatePage { }
     public class SettingsPage : GenericPage, ISettingsPage { }
     public class SparePartsInformationPage : GenericPage, ISparePartsInformationPage { }
     public class TransferAssetPage : GenericPage, ITransferAssetPage { }

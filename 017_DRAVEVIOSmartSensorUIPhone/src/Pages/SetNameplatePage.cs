@@ -1,0 +1,51 @@
+using System.Linq;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using Xamarin.Forms;
+
+namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
+{
+    /// <summary>
+    /// The nameplate page as GenericPage lays it out, plus one field per nameplate item: an entry
+    /// named after the item, or a picker when the item offers values; a changed value is validated
+    /// as the view does when a field is left. The summary lists the items with their values.
+    /// </summary>
+    public class SetNameplatePage : GenericPage, ISetNameplatePage
+    {
+        protected override void Refresh()
+        {
+            base.Refresh();
+            if (BindingContext is not SetNameplateViewModel viewModel || viewModel.NameplateList == null)
+                return;
+            foreach (var item in viewModel.NameplateList)
+            {
+                item.PropertyChanged -= OnItemChanged;
+                item.PropertyChanged += OnItemChanged;
+                if (viewModel.ShowNameplateSummary)
+                    Layout.Children.Add(new Label { Text = $"{item.PropertyName}: {item.PrimaryValue}" });
+                else if (item.AvailablePrimaryValues?.Any() == true)
+                {
+                    var values = item.AvailablePrimaryValues.Select(v => v.Label).ToList();
+                    var picker = new Picker { Title = item.PropertyName, ItemsSource = values, SelectedIndex = values.IndexOf(item.PrimaryValue) };
+                    picker.SelectedIndexChanged += (s, e) => Change(viewModel, item, picker.SelectedIndex < 0 ? null : values[picker.SelectedIndex]);
+                    Layout.Children.Add(picker);
+                }
+                else
+                {
+                    var entry = new Entry { Placeholder = item.PropertyName, Text = item.PrimaryValue };
+                    entry.TextChanged += (s, e) => Change(viewModel, item, e.NewTextValue);
+                    Layout.Children.Add(entry);
+                }
+            }
+        }
+
+        private void OnItemChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) => PostRefresh();
+
+        private static void Change(SetNameplateViewModel viewModel, NameplateModel item, string value)
+        {
+            item.PrimaryValue = value;
+            viewModel.Commands["ValidateNameplateValue"].Execute(new NameplateValueChangedArgs { PropertyType = item.PropertyType });
+        }
+    }
+}
