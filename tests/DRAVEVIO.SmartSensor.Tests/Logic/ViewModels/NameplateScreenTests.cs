@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Threading;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Tests.Network;
+using Xunit;
+using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
+
+namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
+{
+    /// <summary>
+    /// The nameplate page of the add asset flow, built from the cloud's asset-type catalog, as typed on the screen.
+    /// </summary>
+    public class NameplateScreenTests : IClassFixture<CloudFixture>, IDisposable
+    {
+        public NameplateScreenTests(CloudFixture cloud) => HostedApp.ShowLogin();
+
+        public void Dispose() => HostedApp.ShowLogin();
+
+        [Fact]
+        public void AddingAnAssetShowsTheMotorNameplateFieldsAndStoresTheValuesTyped()
+        {
+            SignIn();
+            // The asset info page needs the organization's asset groups, which the sync after sign-in stores.
+            for (var i = 0; i < 200 && !DependencyManager.Resolve<AssetGroupRepository>().GetAllAsync().Result.Any(); i++)
+                Thread.Sleep(50);
+            Do("tap ShowMenu");
+            Do("tap AddAsset");
+            WaitFor(() => Render().Contains("<Pair 10150003>"));
+            Do("tap Pair 10150003");
+            // The asset info page is laid out again as its lists load: typed once it takes the name.
+            WaitFor(() => Screen.Do("type AssetName = Nameplate motor"));
+            Do("type SelectedPlant = Plant 1");
+            Do("type SelectedAssetGroup = Organization");
+            Do("tap Done");
+            WaitFor(() => Render().Contains("[Rated power: 5.5]"));
+
+            Do("type Rated power = x");
+            WaitFor(() => Render().Contains("Enter a number"));
+            Do("answer OK");
+            Assert.Contains("[Rated power: 5.5]", Render());
+            Do("type Rated power = 7.5");
+            Do("type Motor type = Induction");
+            Do("tap Done");
+            Do("tap Done");
+            WaitFor(() => Render().Contains("-- Optional parameters --"));
+            Do("answer Not now");
+            WaitFor(() => Render().Contains("Add asset success"));
+
+            var api = DependencyManager.Resolve<IApiInvoker>();
+            var asset = api.InvokeAsync(AssetApi.GetAssets(null)).Result.Single(a => a.AssetName == "Nameplate motor");
+            api.InvokeAsync(AssetApi.DecommissionAsset(asset)).Wait();
+            Assert.Equal("7.5", asset.AssetProperties.Single(p => p.AssetPropertyType == "Nameplate_Power").AssetPropertyValue);
+            Assert.Equal("Induction", asset.AssetProperties.Single(p => p.AssetPropertyType == "ShaftRotationType").AssetPropertyValue);
+        }
+    }
+}
