@@ -19,7 +19,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/Asset", r => Items("asset").DeepClone());
             Route("POST", "/Asset", r => AddAsset(r.Body));
             Route("GET", "/Asset/{id}", r => Find("asset", "assetID", r["id"]));
-            Route("PUT", "/Asset/{id}", r => Merge(Find("asset", "assetID", r["id"]), r.Body));
+            Route("PUT", "/Asset/{id}", r => EditAsset(Find("asset", "assetID", r["id"]), r.Body));
             Route("DELETE", "/Asset/{id}", r => Remove("asset", Find("asset", "assetID", r["id"])));
             Route("PUT", "/Asset/Sensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
             Route("DELETE", "/Asset/Sensor/{id}", r => Find("asset", "assetID", r["id"])["sensor"] = null);
@@ -122,6 +122,22 @@ namespace DRAVEVIO.Cloud.Stub
                 asset["sensor"] = new JsonObject { ["sensorIdentifier"] = sensorId, ["firmwareVersion"] = asset["firmwareVersion"]?.DeepClone() };
             }
             return asset;
+        }
+
+        /// <summary>
+        /// An edit sends the asset properties it changed: each replaces the stored one of its type, the others stay.
+        /// </summary>
+        private static JsonNode EditAsset(JsonObject asset, JsonNode body)
+        {
+            var changes = body?.DeepClone().AsObject() ?? new JsonObject();
+            var properties = (asset["assetProperties"] as JsonArray ?? new JsonArray()).DeepClone().AsArray();
+            foreach (var changed in (changes["assetProperties"] as JsonArray ?? new JsonArray()).ToList())
+            {
+                properties.Remove(properties.FirstOrDefault(p => p?["assetPropertyType"]?.ToString() == changed?["assetPropertyType"]?.ToString()));
+                properties.Add(changed.DeepClone());
+            }
+            changes["assetProperties"] = properties;
+            return Merge(asset, changes);
         }
 
         private static JsonNode UpdateFirmware(JsonObject asset, string firmwareVersion)

@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
 using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
@@ -13,7 +18,8 @@ using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
 namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 {
     /// <summary>
-    /// The nameplate page of the add asset flow, built from the cloud's asset-type catalog, as typed on the screen.
+    /// The nameplate page of the add asset flow, built from the cloud's asset-type catalog, and the
+    /// dashboard's mounting page, as typed on the screen.
     /// </summary>
     public class NameplateScreenTests : IClassFixture<CloudFixture>, IDisposable
     {
@@ -56,6 +62,29 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             api.InvokeAsync(AssetApi.DecommissionAsset(asset)).Wait();
             Assert.Equal("7.5", asset.AssetProperties.Single(p => p.AssetPropertyType == "Nameplate_Power").AssetPropertyValue);
             Assert.Equal("Induction", asset.AssetProperties.Single(p => p.AssetPropertyType == "ShaftRotationType").AssetPropertyValue);
+        }
+
+        [Fact]
+        public void EditMountingInformationSavesTheChosenMountingAndKeepsTheOtherProperties()
+        {
+            var asset = new AssetExtendedResponse
+            {
+                SensorTypeKey = SensorTypeKey.CoMoBaseMotor, DeviceID = Guid.NewGuid().ToString("N"),
+                AssetProperties = new List<AssetPropertyResponse> { new AssetPropertyResponse { AssetPropertyType = "Nameplate_Power", AssetPropertyValue = "4" } }
+            };
+            var dashboard = AssetScreenTests.OpenDashboard("Mounted motor", asset);
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.EditMountingInformation);
+            WaitFor(() => Render().Contains("[SelectedTerminalBoxPosition: Top]"));
+
+            Do("type SelectedAssetMountingType = FlangeMount");
+            Do("type SelectedTerminalBoxPosition = Left");
+            Do("tap Done");
+            WaitFor(() => Screen.Top is IAssetDashboardPage);
+
+            var stored = AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).AssetProperties;
+            Assert.Equal("FlangeMount", stored.Single(p => p.AssetPropertyType == "AssetMountingType").AssetPropertyValue);
+            Assert.Equal("Left", stored.Single(p => p.AssetPropertyType == "TerminalBoxPosition").AssetPropertyValue);
+            Assert.Equal("4", stored.Single(p => p.AssetPropertyType == "Nameplate_Power").AssetPropertyValue);
         }
     }
 }
