@@ -8,8 +8,9 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
 {
     /// <summary>
     /// The nameplate page as GenericPage lays it out, plus one field per nameplate item: an entry
-    /// named after the item, or a picker when the item offers values; a changed value is validated
-    /// as the view does when a field is left. The summary lists the items with their values.
+    /// named after the item (with a picker of its unit when it offers units), or a picker when the
+    /// item offers values; a changed value, cut to the item's input length, is validated as the view
+    /// does when a field is left. The summary lists the items with their values.
     /// </summary>
     public class SetNameplatePage : GenericPage, ISetNameplatePage
     {
@@ -23,7 +24,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                 item.PropertyChanged -= OnItemChanged;
                 item.PropertyChanged += OnItemChanged;
                 if (viewModel.ShowNameplateSummary)
-                    Layout.Children.Add(new Label { Text = $"{item.PropertyName}: {item.PrimaryValue}" });
+                    Layout.Children.Add(new Label { Text = $"{item.PropertyName}: {item.PrimaryValue} {item.SecondaryValue}".Trim() });
                 else if (item.AvailablePrimaryValues?.Any() == true)
                 {
                     var values = item.AvailablePrimaryValues.Select(v => v.Label).ToList();
@@ -33,6 +34,13 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                 }
                 else
                 {
+                    if (item.AvailableSecondaryValues?.Any() == true)
+                    {
+                        var units = item.AvailableSecondaryValues.Select(v => v.Label).ToList();
+                        var unit = new Picker { Title = item.PropertyName + " unit", ItemsSource = units, SelectedIndex = units.IndexOf(item.SecondaryValue) };
+                        unit.SelectedIndexChanged += (s, e) => item.SecondaryValue = unit.SelectedIndex < 0 ? null : units[unit.SelectedIndex];
+                        Layout.Children.Add(unit);
+                    }
                     var entry = new Entry { Placeholder = item.PropertyName, Text = item.PrimaryValue };
                     entry.TextChanged += (s, e) => Change(viewModel, item, e.NewTextValue);
                     Layout.Children.Add(entry);
@@ -44,7 +52,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
 
         private static void Change(SetNameplateViewModel viewModel, NameplateModel item, string value)
         {
-            item.PrimaryValue = value;
+            item.PrimaryValue = item.MaxInputLength > 0 && value?.Length > item.MaxInputLength ? value.Substring(0, item.MaxInputLength) : value;
             viewModel.Commands["ValidateNameplateValue"].Execute(new NameplateValueChangedArgs { PropertyType = item.PropertyType });
         }
     }
