@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate.Base;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Tests.Network;
@@ -38,10 +41,10 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("tap AddAsset");
             WaitFor(() => Render().Contains("<Pair 10150003>"));
             Do("tap Pair 10150003");
-            // The asset info page is laid out again as its lists load: typed once it takes the name.
-            WaitFor(() => Screen.Do("type AssetName = Nameplate motor"));
-            Do("type SelectedPlant = Plant 1");
-            Do("type SelectedAssetGroup = Organization");
+            // The asset info page is laid out again as its lists load: each line is typed once the page takes it.
+            DoOnceShown("type AssetName = Nameplate motor");
+            DoOnceShown("type SelectedPlant = Plant 1");
+            DoOnceShown("type SelectedAssetGroup = Organization");
             Do("tap Done");
             WaitFor(() => Render().Contains("[Rated power: 5.5]"));
 
@@ -62,6 +65,32 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             api.InvokeAsync(AssetApi.DecommissionAsset(asset)).Wait();
             Assert.Equal("7.5", asset.AssetProperties.Single(p => p.AssetPropertyType == "Nameplate_Power").AssetPropertyValue);
             Assert.Equal("Induction", asset.AssetProperties.Single(p => p.AssetPropertyType == "ShaftRotationType").AssetPropertyValue);
+        }
+
+        private static void DoOnceShown(string line)
+        {
+            var done = false;
+            WaitFor(() => done = Screen.Do(line));
+            Assert.True(done, line);
+        }
+
+        [Fact]
+        public void MsrMotorNameplateWriteKeepsTheBearingManufacturersReadFromTheUnit()
+        {
+            SignIn();
+            var catalog = DependencyManager.Resolve<PackageDropRepository>();
+            for (var i = 0; i < 200 && catalog.GetAssetTypeNameAsync(AssetTypeId.Motor).Result == null; i++)
+                Thread.Sleep(50);
+            var builder = DependencyManager.ResolveKeyed<INameplateModelBuilder>(SensorTypeKey.MachSenseRMotor);
+            var read = new NameplateData
+            {
+                NameplateMapperHelpers.CreateProperty("Nameplate_DSBearing", "6205"), NameplateMapperHelpers.CreateProperty("Nameplate_DS_Manufacturer", "Maker")
+            };
+
+            var models = builder.BuildAdditionalParametersAsync(read, "3.1.0").Result;
+            var written = builder.BuildUpdatedNameplateDataForSensor(read, models, false);
+
+            Assert.Equal("Maker", written.Single(p => p.AssetPropertyType == "Nameplate_DS_Manufacturer").AssetPropertyValue);
         }
 
         [Fact]
