@@ -51,6 +51,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("type Rated power = x");
             WaitFor(() => Render().Contains("Enter a number"));
             Do("answer OK");
+            WaitFor(() => Render().Contains("[Rated power: 5.5]"));
             Assert.Contains("[Rated power: 5.5]", Render());
             Do("type Rated power = 7.5");
             Do("type Motor type = Induction");
