@@ -1,5 +1,6 @@
 // Stand-in replacement of the cloud REST API: the routes of the app's Refit interfaces.
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -33,7 +34,11 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
             Route("GET", "/AssetGroup", r => Items("assetGroup").DeepClone());
             Route("GET", "/AssetType", r => Items("assetType").DeepClone());
-            Route("GET", "/AssetType/PackageDrop", r => new JsonObject { ["assetTypes"] = Items("assetType").DeepClone() });
+            Route("GET", "/AssetType/PackageDrop", r => new JsonObject
+            {
+                ["assetTypes"] = Items("assetType").DeepClone(),
+                ["sensorTypes"] = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "sensortypes.json")))
+            });
 
             Route("GET", "/EventLog", r => Items("event").DeepClone());
             Route("POST", "/EventLog", r => AddEvent(r.Body));

@@ -10,7 +10,8 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.MSR.Processors
 {
     /// <summary>
     /// Reads the asset's generic nameplate from firmware 3.0.0 on, the unit's motor nameplate
-    /// before, as WriteNameplateProcessor writes them.
+    /// before, as WriteNameplateProcessor writes them. Without an asset (one being added) there is
+    /// no generic nameplate on the unit yet: it is empty.
     /// </summary>
     internal class ReadNameplateProcessor : MSRProcessor<MSRReadNameplateRequest, IMSRNameplateRequest, IReadNameplateListener>
     {
@@ -27,7 +28,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.MSR.Processors
         {
             var firmwareVersion = !string.IsNullOrWhiteSpace(request.FirmwareVersion) ? request.FirmwareVersion : await _readFirmwareProcessor.ExecuteCommandAsync(null);
             if (firmwareVersion.ToVersion() >= "3.0.0".ToVersion())
-                return await _assetService.ReadNameplateGenericAsync(request.AssetID.Value);
+                return request.AssetID == null ? new MSRNameplateGenericRequest() : await _assetService.ReadNameplateGenericAsync(request.AssetID.Value);
             return await _assetService.ReadNameplateAsync();
         }
     }

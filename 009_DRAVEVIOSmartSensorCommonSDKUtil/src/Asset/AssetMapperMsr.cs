@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Responses;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
@@ -7,7 +8,8 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Asset
 {
     /// <summary>
-    /// Copies the asset the MSR unit created into the app's asset model.
+    /// Copies the asset the MSR unit created into the app's asset model; an asset without
+    /// properties gets an empty list, as one from the cloud does.
     /// </summary>
     public class AssetMapperMsr
     {
@@ -52,7 +54,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Asset
                     AssetPropertyPrecision = p.AssetPropertyPrecision,
                     AssetPropertyValue = p.AssetPropertyValue?.ToString(),
                     IsEnabled = p.IsEnabled
-                }).ToList(),
+                }).ToList() ?? new List<AssetPropertyResponse>(),
                 ConfigurationProfiles = asset.ConfigurationProfiles?.Select(p => new ConfigurationProfile
                 {
                     ConfigurationProfileId = p.ConfigurationProfileID,

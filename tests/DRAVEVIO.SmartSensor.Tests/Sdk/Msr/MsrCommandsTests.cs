@@ -49,6 +49,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
         [Fact]
         public async Task AssetNameplateIsWrittenReadBackAndDeleted()
         {
+            // A unit of its own: one given a platform commissions its assets there.
+            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, new MsrDeviceStub().Start());
             await MSRCommands.Instance.Authenticate.ExecuteAsync(_device, this);
             var asset = await MSRCommands.Instance.AddNewAsset.ExecuteAsync(_device, this, new MSRAssetRequest
             {
@@ -78,6 +80,18 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
             var read = (MSRNameplateMotorRequest)await MSRCommands.Instance.ReadNameplate.ExecuteAsync(_device, this, new MSRReadNameplateRequest { FirmwareVersion = "2.9.1" });
 
             Assert.Equal((400f, 11, string.Empty), (read.Machine.Voltage, read.ConfigurationProfileId, read.Machine.MotorType));
+        }
+
+        [Fact]
+        public async Task NameplateOfAnAssetNotYetOnTheUnitIsEmpty()
+        {
+            await MSRCommands.Instance.Authenticate.ExecuteAsync(_device, this);
+
+            // The setup for a new asset reads the nameplate before the asset exists on the unit.
+            var read = await MSRCommands.Instance.ReadNameplate.ExecuteAsync(_device, this, new MSRReadNameplateRequest { FirmwareVersion = "3.1.0" });
+
+            Assert.Empty(Assert.IsType<MSRNameplateGenericRequest>(read).AssetProperties);
+            Assert.Null(_failure);
         }
 
         [Fact]

@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using DRAVEVIO.MsrDevice.Stub;
+using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Tests.Network;
+using Xunit;
+using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
+
+namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
+{
+    /// <summary>
+    /// Adding an asset on an MSR unit (a fresh stand-in of its own) from the menu, as typed on the console.
+    /// </summary>
+    public class MsrAddAssetTests : IClassFixture<CloudFixture>, IDisposable
+    {
+        private static readonly MsrDeviceStub Unit = new MsrDeviceStub();
+        private static readonly string UnitUrl = Unit.Start();
+
+        public MsrAddAssetTests(CloudFixture cloud)
+        {
+            HostedApp.ShowLogin();
+            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, UnitUrl);
+        }
+
+        public void Dispose() => HostedApp.ShowLogin();
+
+        /// <summary>
+        /// Setup (network skipped, platform set), the single pump profile, the nameplate of a unit that
+        /// has no asset yet, then the unit creates the asset on the cloud and its dashboard opens.
+        /// </summary>
+        [Fact]
+        public void AddAssetOnTheUnitCommissionsItOnTheCloudAndOpensTheDashboard()
+        {
+            SignIn();
+            Type("tap ShowMenu", "tap AddAsset", "tap PairByQRCode", "type Serial number = M0002385", "tap Done", "answer Skip", "tap Select Pump", "tap DONE");
+            WaitFor(() => Screen.Top is ISetAssetInfoPage);
+            Type("type AssetName = Pump M7", "type SerialNumber = 4712", "type SelectedPlant = Plant 1", "type SelectedAssetGroup = Organization", "tap Done");
+            WaitFor(() => Screen.Top is ISetNameplatePage);
+            Type("tap Done");
+            WaitFor(() => Render().Contains("ShowNameplateSummary: True"));
+            Type("tap Done");
+            Type("answer Done");
+            WaitFor(() => Screen.Top is IAssetDashboardPage);
+
+            var asset = DependencyManager.Resolve<AssetRepository>().GetAllAsync().Result.Single(a => a.AssetName == "Pump M7");
+            Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
+            Assert.StartsWith("MSR0001__", asset.DeviceID);
+            Assert.NotNull(asset.UniqueID);
+            Assert.Equal(DependencyManager.Resolve<ISessionStore>().AuthSession.AuthToken, (string)Unit.Platform["ApiKey"]);
+        }
+
+        /// <summary>
+        /// Each line waits for what it acts on, as the console does.
+        /// </summary>
+        private static void Type(params string[] lines)
+        {
+            foreach (var line in lines)
+            {
+                var done = false;
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (!done && watch.Elapsed < TimeSpan.FromSeconds(20))
+                {
+                    MainLoop.Current.Invoke(() => done = Screen.Do(line));
+                    System.Threading.Thread.Sleep(done ? 300 : 50);
+                }
+                Assert.True(done, line);
+            }
+        }
+    }
+}
