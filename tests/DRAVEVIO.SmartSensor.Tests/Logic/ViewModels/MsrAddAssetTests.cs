@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using DRAVEVIO.MsrDevice.Stub;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
@@ -33,7 +34,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// has no asset yet, then the unit creates the asset on the cloud and its dashboard opens.
         /// </summary>
         [Fact]
-        public void AddAssetOnTheUnitCommissionsItOnTheCloudAndOpensTheDashboard()
+        public async Task AddAssetOnTheUnitCommissionsItOnTheCloudAndOpensTheDashboard()
         {
             SignIn();
             Type("tap ShowMenu", "tap AddAsset", "tap PairByQRCode", "type Serial number = M0002385", "tap Done", "answer Skip", "tap Select Pump", "tap DONE");
@@ -46,7 +47,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Type("answer Done");
             WaitFor(() => Screen.Top is IAssetDashboardPage);
 
-            var asset = DependencyManager.Resolve<AssetRepository>().GetAllAsync().Result.Single(a => a.AssetName == "Pump M7");
+            var asset = (await DependencyManager.Resolve<AssetRepository>().GetAllAsync()).Single(a => a.AssetName == "Pump M7");
             Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
             Assert.StartsWith("MSR0001__", asset.DeviceID);
             Assert.NotNull(asset.UniqueID);
