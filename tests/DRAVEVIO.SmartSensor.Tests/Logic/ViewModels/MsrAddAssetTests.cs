@@ -37,14 +37,17 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public async Task AddAssetOnTheUnitCommissionsItOnTheCloudAndOpensTheDashboard()
         {
             SignIn();
+            // The sign-in's sync stores the organization's plants that the asset info page lists.
+            var plants = DependencyManager.Resolve<PlantRepository>();
+            for (var i = 0; i < 100 && !(await plants.GetAllAsync()).Any(); i++)
+                await Task.Delay(100);
             Type("tap ShowMenu", "tap AddAsset", "tap PairByQRCode", "type Serial number = M0002385", "tap Done", "answer Skip", "tap Select Pump", "tap DONE");
             WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Type("type AssetName = Pump M7", "type SerialNumber = 4712", "type SelectedPlant = Plant 1", "type SelectedAssetGroup = Organization", "tap Done");
             WaitFor(() => Screen.Top is ISetNameplatePage);
-            Type("tap Done");
+            Type("type Rated power = 7.5", "type Rotation speed = 1000", "type Rated voltage = 400", "type Rated current = 14", "type Line frequency = 50", "type Number of blades = 5", "type Impeller type = Channel impeller", "tap Done");
             WaitFor(() => Render().Contains("ShowNameplateSummary: True"));
-            Type("tap Done");
-            Type("answer Done");
+            Type("tap Done", "answer Not now", "answer Done");
             WaitFor(() => Screen.Top is IAssetDashboardPage);
 
             var asset = (await DependencyManager.Resolve<AssetRepository>().GetAllAsync()).Single(a => a.AssetName == "Pump M7");
