@@ -13,7 +13,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
     /// A sensor of the data file: its advertisement, the values of its readable characteristics
     /// and, per written characteristic, the frames it notifies in answer to a request (the first
     /// answer whose request bytes start the written bytes; a "once" answer serves one request a
-    /// connection). Keeps what the app wrote.
+    /// connection; "zeros" appends that many zero bytes to each frame, e.g. raw data samples).
+    /// Keeps what the app wrote.
     /// </summary>
     public class SimulatedBleDevice : IBleDevice
     {
@@ -35,7 +36,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
                 Write = Guid.Parse((string)c["write"]),
                 Notify = Guid.Parse((string)c["notify"]),
                 Request = ((string)a["request"]).HexStringToByteArray(),
-                Frames = a["frames"].Select(f => ((string)f).HexStringToByteArray()).ToList(),
+                Frames = a["frames"].Select(f => ((string)f).HexStringToByteArray().Concat(new byte[(int?)a["zeros"] ?? 0]).ToArray()).ToList(),
                 Once = (bool?)a["once"] ?? false
             })).ToList();
             _values = ((JObject)data["reads"] ?? new JObject()).Properties().ToDictionary(p => Guid.Parse(p.Name), p => ((string)p.Value).HexStringToByteArray());

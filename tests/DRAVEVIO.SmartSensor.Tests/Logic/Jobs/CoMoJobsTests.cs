@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using DRAVEVIO.Connectivity.SDK.Core.Utils;
+using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.DataModels.SensorFeatureModels;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using Xunit;
@@ -74,6 +78,59 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
             var args = recorder.Args("OnJobEnd");
             Assert.True((bool)args[0], (string)args[1]);
             Assert.Contains(((Contract.ReadSensorValues.Result)args[2]).SensorFeatures.Features, f => f.FeatureKey == "SetCommissioningSettings");
+        }
+
+        [Fact]
+        public async Task GenericWritePasswordResetsTheSensorToTheNewPasskey()
+        {
+            var recorder = await Recorder.RunJobAsync<Contract.WritePassword.ISdkJob, Contract.WritePassword.Parameter, Contract.WritePassword.ICallback>(SensorTypeKey.CoMoBaseGeneric,
+                new Contract.WritePassword.Parameter { WithoutAsset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric), OldPassword = "12345678", NewPassword = "87654321" });
+
+            Assert.Equal(new object[] { true, null }, recorder.Args("OnJobEnd"));
+            Assert.Equal("23015E8667A439C68F5145DD2FCBECF02209", SdkTestHost.Radio.Devices.Single(d => d.Name == SdkTestHost.Generic).Written.Last().Data.ByteArrayToString());
+        }
+
+        [Fact]
+        public async Task GenericReadBatteryModeGivesItsFeature()
+        {
+            var recorder = await Recorder.RunJobAsync<Contract.ReadBatteryMode.ISdkJob, Contract.ReadBatteryMode.Parameter, Contract.ReadBatteryMode.ICallback>(SensorTypeKey.CoMoBaseGeneric,
+                new Contract.ReadBatteryMode.Parameter { Asset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric) });
+
+            var args = recorder.Args("OnEnd");
+            Assert.True((bool)args[0], (string)args[1]);
+            Assert.NotNull(((Contract.ReadBatteryMode.Result)args[2]).BatteryModeFeature);
+        }
+
+        [Fact]
+        public async Task GenericWriteCommissioningSettingsUpdatesTheCalibrationAndGivesItsFeature()
+        {
+            var properties = new[] { SensorPropertyConstants.BatteryVoltageOffset, SensorPropertyConstants.CPUTemperatureOffset, SensorPropertyConstants.MEMSAccelerometerZOffset, SensorPropertyConstants.PiezoAccelerometerOffset }
+                .Select(key => new SensorPropertyValueResponse { PropertyKey = key, PropertyValue = "1.5" }).ToList();
+            var asset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric);
+            asset.Sensor = new SensorDetailsResponse { BaseFirmwareVersion = "5.7.0" };
+            var recorder = await Recorder.RunJobAsync<Contract.WriteCommissioningSettings.ISdkJob, Contract.WriteCommissioningSettings.Parameter, Contract.WriteCommissioningSettings.ICallback>(SensorTypeKey.CoMoBaseGeneric,
+                new Contract.WriteCommissioningSettings.Parameter { Asset = asset, SettingsDataSource = new Contract.WriteCommissioningSettings.Parameter.DataSource { SensorProperties = properties } });
+
+            var args = recorder.Args("OnJobEnd");
+            Assert.True((bool)args[0], (string)args[1]);
+            Assert.NotNull(((Contract.WriteCommissioningSettings.Result)args[2]).FeatureRequest);
+            Assert.Equal(0xF3, SdkTestHost.Radio.Devices.Single(d => d.Name == SdkTestHost.Generic).Written.Last().Data[0]);
+        }
+
+        [Fact]
+        public async Task GenericRetrieveRawDataReadsTheRequestedSamples()
+        {
+            RawDataCollectionParametersModel Acc(float rate, float range) => new RawDataCollectionParametersModel
+            {
+                Parameters = new Dictionary<RawDataParameterType, float?> { [RawDataParameterType.SamplingRate] = rate, [RawDataParameterType.SampleCount] = 4, [RawDataParameterType.Range] = range }
+            };
+            var request = new RawDataCollectionRequestsModel { Requests = new Dictionary<RawDataRequestType, RawDataCollectionParametersModel> { [RawDataRequestType.Accelerometer2] = Acc(6660, 16), [RawDataRequestType.Accelerometer] = Acc(1660, 4) } };
+            var recorder = await Recorder.RunJobAsync<Contract.RetrieveRawData.ISdkJob, Contract.RetrieveRawData.Parameter, Contract.RetrieveRawData.ICallback>(SensorTypeKey.CoMoBaseGeneric,
+                new Contract.RetrieveRawData.Parameter { Asset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric), RequestParameters = request });
+
+            var args = recorder.Args("OnJobEnd");
+            Assert.True((bool)args[0], (string)args[1]);
+            Assert.Equal(2 * (32 + 4 * 6), ((byte[])((Contract.RetrieveRawData.Result)args[2]).RawDataValue.Values[0].Value).Length);
         }
     }
 }

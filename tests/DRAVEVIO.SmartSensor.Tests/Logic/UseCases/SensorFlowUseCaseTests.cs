@@ -41,7 +41,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         /// An asset on the cloud whose sensor is the simulated generic one, with its firmware's
         /// measurement types known to the app.
         /// </summary>
-        private static async Task<AssetExtendedResponse> GenericAssetAsync(string name, string passkey = "1234")
+        internal static async Task<AssetExtendedResponse> GenericAssetAsync(string name, string passkey = "1234")
         {
             await DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 1, SensorType = SensorType.CoMoBase, FirmwareVersion = "5.7.0", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() });
             var asset = await SyncEngineTests.CommissionAsync(name);

@@ -53,7 +53,16 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
         async void LoadMeasurementsUseCase.ICallback.OnMeasurementsSuccess(LoadMeasurementsResult result)
         {
             var sensorUtils = DependencyManager.ResolveKeyed<ISensorUtils>(_parameter.Asset.SensorTypeKey);
-            var feature = sensorUtils?.BuildSpeedRotationCalibrationFeature(_parameter.Asset, result?.MeasurementData, _direction);
+            SensorFeatureRequest feature;
+            try
+            {
+                feature = sensorUtils?.BuildSpeedRotationCalibrationFeature(_parameter.Asset, result?.MeasurementData, _direction);
+            }
+            catch (System.Exception e) when (e is System.NotSupportedException || e is System.NotImplementedException)
+            {
+                // The sensor families' utilities that offer no speed rotation calibration throw.
+                feature = null;
+            }
             if (feature == null)
             {
                 await _popup.ShowMessageAsync(_localization.GetString("Text_FeatureNotSupported"));
