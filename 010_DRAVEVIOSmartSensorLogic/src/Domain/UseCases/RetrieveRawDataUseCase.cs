@@ -45,7 +45,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         protected override async void OnFail(string error)
         {
             End(Result.Fail);
-            if (Parameters?.ShowPopups == true)
+            // Without a job for the sensor the base has told the user already.
+            if (Parameters?.ShowPopups == true && SdkJob != null)
                 await Popup.ShowMessageAsync(Localization.GetString("Text_Error"), error ?? Localization.GetString("Error_Common"));
         }
 
