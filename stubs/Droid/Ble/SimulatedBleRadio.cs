@@ -21,6 +21,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
     {
         private static readonly TimeSpan AdvertisingInterval = TimeSpan.FromSeconds(1);
         private readonly ConcurrentDictionary<(string, Guid), Action<byte[]>> _subscriptions = new ConcurrentDictionary<(string, Guid), Action<byte[]>>();
+        private Task _notifying = Task.CompletedTask;
 
         public SimulatedBleRadio(string dataFile)
         {
@@ -75,14 +76,16 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
             var answer = simulated.OnWrite(characteristic, data);
             if (answer is { } reply)
             {
-                _ = Task.Run(() =>
-                {
-                    foreach (var frame in reply.Frames)
+                // Answers arrive in the order of the writes that asked for them, as from one device.
+                lock (_subscriptions)
+                    _notifying = _notifying.ContinueWith(_ =>
                     {
-                        if (_subscriptions.TryGetValue((simulated.Id, reply.Notify), out var notify))
-                            notify(frame);
-                    }
-                });
+                        foreach (var frame in reply.Frames)
+                        {
+                            if (_subscriptions.TryGetValue((simulated.Id, reply.Notify), out var notify))
+                                notify(frame);
+                        }
+                    }, TaskScheduler.Default);
             }
             return Task.CompletedTask;
         }

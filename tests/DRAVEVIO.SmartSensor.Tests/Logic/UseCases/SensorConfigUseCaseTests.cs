@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using DRAVEVIO.Connectivity.SDK.Core.Utils;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
@@ -149,6 +150,19 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<RetrieveRawDataUseCase>().ExecuteAsync(new RetrieveRawDataUseCase.Parameter { Asset = asset }, callback));
 
             Assert.Equal(RetrieveRawDataUseCase.Result.Success, SensorUseCaseTests.WaitFor(recorder, "OnRetrieveRawDataEnd").Args("OnRetrieveRawDataEnd")[0]);
+        }
+
+        [Fact]
+        public async Task MotorSensorSwitchedToFlightModeCountsAsOutOfRange()
+        {
+            var asset = await AssetAsync("CFG-9", "10150003", SensorTypeKey.CoMoBaseMotor);
+            asset.SensorRange = SensorRange.Close;
+
+            MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<SetOperatingModeUseCase>().ExecuteAsync(new SetOperatingModeUseCase.Parameter { Asset = asset }));
+            Answer("[Mode: StandardMode]", "type Mode = FlightMode", "answer OK");
+
+            HostedApp.WaitFor(() => asset.SensorRange == SensorRange.OutOfRange);
+            Assert.Equal(SensorRange.OutOfRange, asset.SensorRange);
         }
     }
 }
