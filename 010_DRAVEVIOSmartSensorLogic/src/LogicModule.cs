@@ -25,6 +25,7 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Jobs;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.HandHeld.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Jobs;
@@ -146,6 +147,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             Keyed<FirmwareUtilsSmartSensor, ISensorFirmwareUtils>(builder, SmartSensors);
             Keyed<SmartSensorPumpUtils, ISensorUtils>(builder, Pump);
             Keyed<SaltUtils, ISensorUtils>(builder, Salt);
+            Keyed<HandHeldUtils, ISensorUtils>(builder, HandHeld);
             Keyed<ConnectionImprovementConfigSmartSensor, IConnectionImprovementConfig>(builder, SmartSensors);
             Keyed<EventTranslatorPumpSensor, EventTranslatorBase>(builder, Pump);
             Keyed<EdwinUtils, ISensorUtils>(builder, Edwins);

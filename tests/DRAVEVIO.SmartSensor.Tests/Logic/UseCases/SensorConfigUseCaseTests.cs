@@ -164,5 +164,16 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             HostedApp.WaitFor(() => asset.SensorRange == SensorRange.OutOfRange);
             Assert.Equal(SensorRange.OutOfRange, asset.SensorRange);
         }
+
+        [Fact]
+        public async Task HandHeldOffersOnlyItsStandardModeAndHasNoJobToChangeIt()
+        {
+            var asset = await AssetAsync("CFG-10", "10150010", SensorTypeKey.HandHeld);
+
+            MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<SetOperatingModeUseCase>().ExecuteAsync(new SetOperatingModeUseCase.Parameter { Asset = asset }));
+            Answer("[Mode: StandardMode] (StandardMode)", "answer OK");
+
+            Assert.Contains("Feature not supported", WaitForScreen("Feature not supported"));
+        }
     }
 }
