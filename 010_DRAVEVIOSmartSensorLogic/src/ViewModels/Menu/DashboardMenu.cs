@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using DRAVEVIO.SmartSensor.Logic.Utils;
@@ -46,7 +47,9 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.Menu
             var hasSensor = !string.IsNullOrEmpty(_asset.DeviceID);
             var actions = Enum.GetValues(typeof(DashboardMenuAction)).Cast<DashboardMenuAction>()
                 .Where(a => hasSensor || AssetActions.Contains(a))
-                .Where(a => a != (_asset.IsFavorite ? DashboardMenuAction.AddToFavorites : DashboardMenuAction.RemoveFromFavorites));
+                .Where(a => a != (_asset.IsFavorite ? DashboardMenuAction.AddToFavorites : DashboardMenuAction.RemoveFromFavorites))
+                // A sensor family without operating modes (SALT) is not offered their change.
+                .Where(a => a != DashboardMenuAction.ChangeOperatingMode || DependencyManager.ResolveKeyed<ISensorUtils>(_asset.SensorTypeKey)?.GetOperatingModes() != null);
             _items.Clear();
             _items.AddAll(actions.Select(a => new DashboardMenuItem { Action = a, Label = _localization.GetString($"MenuItem_{a}") ?? a.ToString() }));
             return Task.CompletedTask;

@@ -10,6 +10,8 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor;
+using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.Menu;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using Xunit;
 
@@ -174,6 +176,16 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             Answer("[Mode: StandardMode] (StandardMode)", "answer OK");
 
             Assert.Contains("Feature not supported", WaitForScreen("Feature not supported"));
+        }
+
+        [Fact]
+        public async Task MenuOffersNoOperatingModeChangeForTheLubricator()
+        {
+            var menu = new DashboardMenu(DependencyManager.Resolve<ILocalization>());
+            Task<bool> Offers(string id, SensorTypeKey key) => menu.BuildMenuAsync(new AssetExtendedResponse { DeviceID = id, SensorTypeKey = key })
+                .ContinueWith(t => t.Result.Any(i => i.Action == DashboardMenuAction.ChangeOperatingMode));
+
+            Assert.Equal((false, true), (await Offers("SALT302500000001", SensorTypeKey.SALTStar), await Offers(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric)));
         }
     }
 }
