@@ -1,4 +1,9 @@
 using System;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
+using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
@@ -58,6 +63,56 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
             Assert.Null(DependencyManager.Resolve<ISessionStore>().AuthSession);
             Assert.StartsWith("== Login ==", Render());
+        }
+
+        [Fact]
+        public void MenuItemsOpenTheirPagesAndRefreshTheConfiguration()
+        {
+            SignIn();
+            var pages = new (string Command, Type Page)[]
+            {
+                ("GoAbout", typeof(IAboutPage)), ("GoTutorial", typeof(ITutorialPage)), ("GoSettings", typeof(ISettingsPage)),
+                ("GoHelp", typeof(IHelpPage)), ("GoJoinOrganization", typeof(IJoinOrganizationPage)), ("GoPlantLocation", typeof(IPlantLocationPage))
+            };
+            foreach (var (command, page) in pages)
+            {
+                Execute(OpenMenu(), command);
+                WaitFor(() => page.IsInstanceOfType(Screen.Top));
+                Assert.IsAssignableFrom(page, Screen.Top);
+                Do("back");
+                WaitFor(() => Screen.Top is IAssetListPage);
+            }
+
+            Execute(OpenMenu(), "QueryProductInfo");
+            WaitFor(() => Screen.Top is IBarcodeScanPage);
+            Do("type Code = 12345678");
+            Do("tap Done");
+            WaitFor(() => Screen.Top is IProductInfoPage);
+            Assert.IsAssignableFrom<IProductInfoPage>(Screen.Top);
+
+            Execute(OpenMenu(), "RefreshConfiguration");
+            WaitFor(() => Render().Contains(DependencyManager.Resolve<ILocalization>().GetString("Text_RefreshConfigurationSuccess")));
+        }
+
+        [Fact]
+        public void FirmwareUpdateFromTheMenuScansThenOpensTheUpdateOfThePairedSensor()
+        {
+            SignIn();
+            Execute(OpenMenu(), "UpdateFirmware");
+            WaitFor(() => Render().Contains("<OK>"));
+            Do("answer OK");
+            WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
+            var scan = (SensorScanViewModel)Screen.Top.BindingContext;
+            Assert.Equal(ScanSensorScenario.UpdateSensorFirmware, scan.ScenarioType);
+
+            // The pump sensor, for which the cloud releases a newer firmware.
+            Execute(scan, "Pair", new DeviceModel(SmartSensorCommandsTests.Pump, SensorTypeKey.Pump));
+            WaitFor(() => Screen.Top.BindingContext is FirmwareUpdateViewModel);
+            var update = (FirmwareUpdateViewModel)Screen.Top.BindingContext;
+            WaitFor(() => Render().Contains("-- Enter passkey --"));
+
+            Assert.Equal(SensorType.Pump, update.SensorType);
+            Do("answer Cancel");
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Constants;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -12,7 +13,9 @@ using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
@@ -57,6 +60,33 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 WaitFor(() => Screen.Top is IAssetDashboardPage);
                 Assert.IsAssignableFrom<IAssetDashboardPage>(Screen.Top);
             });
+        }
+
+        [Fact]
+        public void AdvancedMeasurementPassesTheLaserWarningThenRunsOnTheHandheldPickedInTheScan()
+        {
+            // The asset's own sensor is out of reach: its measurements fail and Continue goes on.
+            var dashboard = AssetScreenTests.OpenDashboard("Motor AM");
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.AdvancedMeasurement);
+            WaitFor(() => Render().Contains("<OK>"));
+            Do("answer OK");
+            WaitLong(() => Render().Contains("<Continue>"));
+            Do("answer Continue");
+            WaitFor(() => Screen.Top is ILaserWarningPage);
+            Do("tap Acknowledge");
+            WaitFor(() => Screen.Top.BindingContext is AdvancedMeasurementViewModel);
+            var measurement = (AdvancedMeasurementViewModel)Screen.Top.BindingContext;
+            Do("tap Continue");
+            WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
+            var scan = (SensorScanViewModel)Screen.Top.BindingContext;
+            Assert.Equal(ScanSensorScenario.AdvancedMeasurement, scan.ScenarioType);
+
+            // Picked by its id: the handheld may be listed as commissioned by another test's asset.
+            Execute(scan, "Pair", new DeviceModel("10150010", SensorTypeKey.HandHeld));
+            WaitLong(() => measurement.State != ShowOffState.TurningOnDevice);
+
+            Assert.Same(measurement, Screen.Top.BindingContext);
+            Assert.Equal(ShowOffState.AcRemoveM1, measurement.State);
         }
 
         /// <summary>
