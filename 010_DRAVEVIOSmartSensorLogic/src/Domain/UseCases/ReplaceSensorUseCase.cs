@@ -376,7 +376,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 dialogResult =>
                 {
                     // Second is the Continue button; Cancel fails the whole flow.
-                    if (dialogResult == DialogResult.Neutral)
+                    if (dialogResult == DialogResult.Second)
                         _flow.Next();
                     else
                         _flow.Fail(_localization.GetString("Title_OldSensorNotInRange"));

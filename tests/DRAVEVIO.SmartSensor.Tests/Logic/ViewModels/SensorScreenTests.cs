@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Constants;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
@@ -63,6 +64,22 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         [Fact]
+        public void RemovingMasterSlaveSyncTurnsItOffOnThePumpSensor()
+        {
+            var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            var writtenBefore = pump.Written.Count;
+            WithPumpDashboard("Pump 8", dashboard =>
+            {
+                AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.RemoveMasterSlaveSync);
+                WaitFor(() => Render().Contains("<Proceed>"));
+                Do("answer Proceed");
+
+                WaitLong(() => Render().Contains(DependencyManager.Resolve<ILocalization>().GetString("Sync_Disabled")));
+                Assert.True(pump.Written.Count > writtenBefore);
+            });
+        }
+
+        [Fact]
         public void AdvancedMeasurementPassesTheLaserWarningThenRunsOnTheHandheldPickedInTheScan()
         {
             // The asset's own sensor is out of reach: its measurements fail and Continue goes on.
@@ -104,7 +121,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The dashboard's own update check at its opening (a few reads of the database) has
                 // run, and the asset list's sync has dropped the firmware files no asset needed.
                 Thread.Sleep(1500);
-                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() }).Wait();
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>(),
+                    SensorFeatures = new List<FirmwareSensorFeatureResponse> { new FirmwareSensorFeatureResponse { FeatureTypeKey = SensorFeatureConstants.EnableSpeedSync, IsEnabled = true } } }).Wait();
                 MainLoop.Current.Invoke(() => dashboard.Asset.AuthenticationPassKey = "1234");
                 act(dashboard);
             }

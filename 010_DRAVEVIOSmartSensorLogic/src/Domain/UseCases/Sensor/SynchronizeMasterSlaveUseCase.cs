@@ -97,7 +97,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor
             {
                 // Proceeding is the secondary button; any other result ends the flow with a null
                 // reason, which counts as a cancel.
-                if (result == DialogResult.Neutral)
+                if (result == DialogResult.SecondaryButton)
                     _synchronizationFlow.Next();
                 else
                     _synchronizationFlow.Fail(null);
