@@ -37,7 +37,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         /// The released firmware details stored as the configuration sync stores them, and the pump's
         /// update on offer.
         /// </summary>
-        private static async Task<FirmwareUpdateResponse> ReleasedUpdateAsync()
+        internal static async Task<FirmwareUpdateResponse> ReleasedUpdateAsync()
         {
             List<FirmwareDetailsResponse> released = null;
             await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(FirmwareApi.GetAllFirmwareDetails(default).OnSuccess(d => released = d));

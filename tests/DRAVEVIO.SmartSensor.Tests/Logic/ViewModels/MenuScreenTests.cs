@@ -105,14 +105,23 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             var scan = (SensorScanViewModel)Screen.Top.BindingContext;
             Assert.Equal(ScanSensorScenario.UpdateSensorFirmware, scan.ScenarioType);
 
-            // The pump sensor, for which the cloud releases a newer firmware.
+            // The pump sensor, for which the cloud releases a newer firmware (its details stored as
+            // the configuration sync stores them).
+            var offered = UseCases.FirmwareUseCaseTests.ReleasedUpdateAsync().Result;
+            Assert.True(offered?.UpdateAvailable == true, "no update offered");
             Execute(scan, "Pair", new DeviceModel(SmartSensorCommandsTests.Pump, SensorTypeKey.Pump));
-            WaitFor(() => Screen.Top.BindingContext is FirmwareUpdateViewModel);
-            var update = (FirmwareUpdateViewModel)Screen.Top.BindingContext;
+            // The update page asks at once for the sensor's passkey, in a popup over it.
             WaitFor(() => Render().Contains("-- Enter passkey --"));
 
-            Assert.Equal(SensorType.Pump, update.SensorType);
+            Assert.Contains("== Firmware Update ==", Render());
+            Assert.Contains("SensorType: Pump", Render());
+            // Without the passkey the update ends with its failure, back on the asset list.
             Do("answer Cancel");
+            WaitFor(() => Render().Contains("<Retry>"));
+            Do("answer Cancel");
+            WaitFor(() => Render().Contains("<OK>"));
+            Do("answer OK");
+            WaitFor(() => Screen.Top is IAssetListPage);
         }
 
         /// <summary>
