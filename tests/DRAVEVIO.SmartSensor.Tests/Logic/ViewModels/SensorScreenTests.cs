@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Constants;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
@@ -12,7 +14,9 @@ using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
+using DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
@@ -59,6 +63,49 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
         }
 
+        [Fact]
+        public void RemovingMasterSlaveSyncTurnsItOffOnThePumpSensor()
+        {
+            var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            var writtenBefore = pump.Written.Count;
+            WithPumpDashboard("Pump 8", dashboard =>
+            {
+                AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.RemoveMasterSlaveSync);
+                WaitFor(() => Render().Contains("<Proceed>"));
+                Do("answer Proceed");
+
+                WaitLong(() => Render().Contains(DependencyManager.Resolve<ILocalization>().GetString("Sync_Disabled")));
+                Assert.True(pump.Written.Count > writtenBefore);
+            });
+        }
+
+        [Fact]
+        public void AdvancedMeasurementPassesTheLaserWarningThenRunsOnTheHandheldPickedInTheScan()
+        {
+            // The asset's own sensor is out of reach: its measurements fail and Continue goes on.
+            var dashboard = AssetScreenTests.OpenDashboard("Motor AM");
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.AdvancedMeasurement);
+            WaitFor(() => Render().Contains("<OK>"));
+            Do("answer OK");
+            WaitLong(() => Render().Contains("<Continue>"));
+            Do("answer Continue");
+            WaitFor(() => Screen.Top is ILaserWarningPage);
+            Do("tap Acknowledge");
+            WaitFor(() => Screen.Top.BindingContext is AdvancedMeasurementViewModel);
+            var measurement = (AdvancedMeasurementViewModel)Screen.Top.BindingContext;
+            Do("tap Continue");
+            WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
+            var scan = (SensorScanViewModel)Screen.Top.BindingContext;
+            Assert.Equal(ScanSensorScenario.AdvancedMeasurement, scan.ScenarioType);
+
+            // Picked by its id: the handheld may be listed as commissioned by another test's asset.
+            Execute(scan, "Pair", new DeviceModel("10150010", SensorTypeKey.HandHeld));
+            WaitLong(() => measurement.State != ShowOffState.TurningOnDevice);
+
+            Assert.Same(measurement, Screen.Top.BindingContext);
+            Assert.Equal(ShowOffState.AcRemoveM1, measurement.State);
+        }
+
         /// <summary>
         /// Opens the dashboard of an asset whose sensor is the simulated pump sensor, with the
         /// measurement types of its firmware known, acts on it and frees the sensor on the cloud.
@@ -74,7 +121,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The dashboard's own update check at its opening (a few reads of the database) has
                 // run, and the asset list's sync has dropped the firmware files no asset needed.
                 Thread.Sleep(1500);
-                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() }).Wait();
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>(),
+                    SensorFeatures = new List<FirmwareSensorFeatureResponse> { new FirmwareSensorFeatureResponse { FeatureTypeKey = SensorFeatureConstants.EnableSpeedSync, IsEnabled = true } } }).Wait();
                 MainLoop.Current.Invoke(() => dashboard.Asset.AuthenticationPassKey = "1234");
                 act(dashboard);
             }
