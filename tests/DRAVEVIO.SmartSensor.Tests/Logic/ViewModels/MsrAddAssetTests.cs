@@ -71,7 +71,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                     MainLoop.Current.Invoke(() => done = Screen.Do(line));
                     System.Threading.Thread.Sleep(done ? 300 : 50);
                 }
-                Assert.True(done, line);
+                Assert.True(done, line + "\n" + Render());
             }
         }
     }

@@ -72,7 +72,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         {
             var done = false;
             WaitFor(() => done = Screen.Do(line));
-            Assert.True(done, line);
+            Assert.True(done, line + "\n" + Render());
         }
 
         [Fact]
