@@ -43,7 +43,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/Firmware/Details", r => Items("firmware").DeepClone());
             Route("GET", "/Firmware/File/{id}", FirmwareFile);
             Route("GET", "/Measurement/Unit", r => Items("measurementUnit").DeepClone());
-            Route("POST", "/Measurement", r => Add("measurement", "measurementID", r.Body));
+            Route("POST", "/Measurement", r => AddMeasurement(r.Body));
             Route("GET", "/Measurement/Value", r => new JsonArray(Items("measurement").Where(m => m["assetID"]?.ToString() == r["assetID"]).Select(m => m.DeepClone()).ToArray()));
             Route("DELETE", "/Notification/User/Broadcast/{id}", r => Remove("broadcast", Find("broadcast", "broadcastMessageID", r["id"])));
 
@@ -138,6 +138,28 @@ namespace DRAVEVIO.Cloud.Stub
             }
             changes["assetProperties"] = properties;
             return Merge(asset, changes);
+        }
+
+        /// <summary>
+        /// A measurement gives its asset the measurement types of the asset's firmware and asset type,
+        /// valued from the newest trend point.
+        /// </summary>
+        private JsonNode AddMeasurement(JsonNode body)
+        {
+            var measurement = Add("measurement", "measurementID", body);
+            var asset = Items("asset").OfType<JsonObject>().FirstOrDefault(a => a["uniqueID"]?.ToString() == measurement["assetUniqueID"]?.ToString());
+            var trend = (measurement["trendData"] as JsonArray)?.OrderBy(t => t["measurementCreatedOn"]?.ToString()).LastOrDefault();
+            var firmware = Items("firmware").OfType<JsonObject>().FirstOrDefault(f => f["sensorType"]["sensorTypeID"].ToString() == asset?["sensorType"]?.ToString()
+                && f["firmwareVersion"].ToString() == (asset["firmwareVersion"] ?? asset["sensor"]?["firmwareVersion"])?.ToString());
+            if (trend != null && firmware?["measurementTypes"] is JsonArray types)
+                asset["measurements"] = new JsonArray(types.Where(t => t["assetTypeID"].ToString() == asset["assetType"]?.ToString()).Select(t =>
+                {
+                    var value = t.DeepClone().AsObject();
+                    value["measurementValue"] = (trend["trendValues"] as JsonArray)?.FirstOrDefault(v => v["measurementTypeCode"]?.ToString() == t["measurementTypeCode"].ToString())?["value"]?.DeepClone();
+                    value["timeStamp"] = trend["measurementCreatedOn"]?.DeepClone();
+                    return value;
+                }).ToArray());
+            return measurement;
         }
 
         private static JsonNode UpdateFirmware(JsonObject asset, string firmwareVersion)

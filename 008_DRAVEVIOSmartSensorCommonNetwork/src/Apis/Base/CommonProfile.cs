@@ -50,7 +50,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis.Base
             CreateMap<UserOrganizationResponseDTO, UserOrganizationResponse>()
                 .ForMember(d => d.IsPrivateOrgarnization, o => o.MapFrom(s => s.isPrivateOrganization));
             CreateMap<EventLogCommentResponseDTO, EventLogCommentResponse>();
-            CreateMap<FirmwareMeasurementTypeResponseDTO, FirmwareMeasurementTypeResponse>();
+            // A type without profiles keeps its null list: the measurements template takes it for any asset.
+            CreateMap<FirmwareMeasurementTypeResponseDTO, FirmwareMeasurementTypeResponse>()
+                .ForMember(d => d.ConfigurationProfiles, o => o.AllowNull());
             CreateMap<FirmwareSensorFeatureResponseDTO, FirmwareSensorFeatureResponse>();
             CreateMap<FirmwarePropertyValueResponseDTO, FirmwarePropertyResponse>();
             CreateMap<UserMeasurementUnitResponseDTO, UserMeasurementUnitResponse>();
