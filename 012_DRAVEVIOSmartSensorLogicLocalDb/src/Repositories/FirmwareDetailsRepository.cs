@@ -109,7 +109,9 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories
         public FirmwareDetailsMapProfile()
         {
             this.CreateMapExt<FirmwareDetailsDb, FirmwareDetailsResponse>();
-            this.CreateMapExt<FirmwareMeasurementTypeDb, FirmwareMeasurementTypeResponse>();
+            // A type's null profile list (none stored) reads back as null, not as an empty list.
+            this.CreateMapExt<FirmwareMeasurementTypeDb, FirmwareMeasurementTypeResponse>()
+                .ForMember(d => d.ConfigurationProfiles, o => o.AllowNull());
             this.CreateMapExt<FirmwareSensorFeatureDb, FirmwareSensorFeatureResponse>();
             // The property map runs response to Db, the reverse of the three maps above.
             this.CreateMapExt<FirmwarePropertyResponse, FirmwarePropertyDb>();            

@@ -226,6 +226,7 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
 
             var found = await repository.FindAsync(p => (int)p.SensorType == (int)SensorType.CoMoBase && p.FirmwareVersion == "2.0");
             Assert.Equal("Temp", found.MeasurementTypes.Single().MeasurementTypeCode);
+            Assert.Null(found.MeasurementTypes.Single().ConfigurationProfiles);
             Assert.Equal("x", found.FirmwareProperties.Single().PropertyValue);
             Assert.Empty(found.SensorFeatures);
         }

@@ -124,7 +124,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Network
         public async Task EventsAndFirmware_ListsAndFirmwareVersionOfAsset()
         {
             Assert.NotNull(await _invoker.InvokeAsync(EventLogApi.GetEventLogs(EventLogType.All, 1)));
-            Assert.NotNull(await _invoker.InvokeAsync(FirmwareApi.GetAllFirmwareDetails(CancellationToken.None)));
+            var firmware = await _invoker.InvokeAsync(FirmwareApi.GetAllFirmwareDetails(CancellationToken.None));
+            Assert.Contains(firmware.SelectMany(f => f.MeasurementTypes), t => t.ConfigurationProfiles == null);
             var asset = await _invoker.InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse { AssetName = "Fan", DeviceID = "SN-FW" }, null, false, false));
             var update = await _invoker.InvokeAsync(AssetApi.UpdateAssetFirmwareVersion(asset, "5.7.0"));
             Assert.False(update.UpdateAvailable);

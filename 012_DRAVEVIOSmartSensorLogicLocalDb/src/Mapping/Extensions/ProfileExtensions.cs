@@ -29,11 +29,7 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb.Mapping.Extensions
             {
                 var type = column.GetCustomAttribute<SerializeAttribute>()?.Type;
                 if (type != null && typeof(TDestination).GetProperty(column.Name) != null)
-                    map.ForMember(column.Name, o =>
-                    {
-                        o.AllowNull();
-                        o.MapFrom((src, dst) => ByteArraySerializer.Deserialize((byte[])column.GetValue(src), type));
-                    });
+                    map.ForMember(column.Name, o => o.MapFrom((src, dst) => ByteArraySerializer.Deserialize((byte[])column.GetValue(src), type)));
             }
             return map;
         }

@@ -12,6 +12,7 @@ using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
+using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
@@ -59,6 +60,25 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
         }
 
+        [Fact]
+        public void LoadMeasurementFillsTheHealthAndOperationalCardsWithTheValuesRead()
+        {
+            WithPumpDashboard("Pump 10", dashboard =>
+            {
+                IEnumerable<string> Card(DashboardCardType type) => ((IEnumerable<DashboardDataField>)dashboard.DashboardCards.Single(c => c.Type == type).DataSource).Select(f => $"{f.Name}: {f.Value}");
+
+                Execute(dashboard, "LoadMeasurement");
+
+                WaitLong(() => Card(DashboardCardType.OperationalParameter).Any());
+                Assert.Contains("Cavitation: 2", Card(DashboardCardType.HealthParameter));
+                Assert.Contains("PumpTemperature: 32", Card(DashboardCardType.OperationalParameter));
+                // The asset list's sync takes the assets from the cloud: the values stay.
+                DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+                var synced = DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.AssetID == dashboard.Asset.AssetID).Result;
+                Assert.Contains(synced.Measurements, m => m.MeasurementTypeCode == "Cavitation" && m.MeasurementValue == "2");
+            });
+        }
+
         /// <summary>
         /// Opens the dashboard of an asset whose sensor is the simulated pump sensor, with the
         /// measurement types of its firmware known, acts on it and frees the sensor on the cloud.
@@ -74,7 +94,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The dashboard's own update check at its opening (a few reads of the database) has
                 // run, and the asset list's sync has dropped the firmware files no asset needed.
                 Thread.Sleep(1500);
-                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() }).Wait();
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>
+                {
+                    new FirmwareMeasurementTypeResponse { MeasurementTypeCode = "Cavitation", MeasurementTypeName = "Cavitation", IsHealthParameter = true, IsEnabled = true, IsVisible = true, AssetTypeID = AssetTypeId.Pump },
+                    new FirmwareMeasurementTypeResponse { MeasurementTypeCode = "PumpTemperature", MeasurementTypeName = "PumpTemperature", IsEnabled = true, IsVisible = true, AssetTypeID = AssetTypeId.Pump }
+                } }).Wait();
                 MainLoop.Current.Invoke(() => dashboard.Asset.AuthenticationPassKey = "1234");
                 act(dashboard);
             }
