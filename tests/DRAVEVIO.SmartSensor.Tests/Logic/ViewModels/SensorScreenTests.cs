@@ -15,6 +15,7 @@ using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
+using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement;
 using DRAVEVIO.SmartSensor.Tests.Network;
@@ -106,6 +107,24 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.Equal(ShowOffState.AcRemoveM1, measurement.State);
         }
 
+        public void LoadMeasurementFillsTheHealthAndOperationalCardsWithTheValuesRead()
+        {
+            WithPumpDashboard("Pump 10", dashboard =>
+            {
+                IEnumerable<string> Card(DashboardCardType type) => ((IEnumerable<DashboardDataField>)dashboard.DashboardCards.Single(c => c.Type == type).DataSource).Select(f => $"{f.Name}: {f.Value}");
+
+                Execute(dashboard, "LoadMeasurement");
+
+                WaitLong(() => Card(DashboardCardType.OperationalParameter).Any());
+                Assert.Contains("Cavitation: 2", Card(DashboardCardType.HealthParameter));
+                Assert.Contains("PumpTemperature: 32", Card(DashboardCardType.OperationalParameter));
+                // The asset list's sync takes the assets from the cloud: the values stay.
+                DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+                var synced = DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.AssetID == dashboard.Asset.AssetID).Result;
+                Assert.Contains(synced.Measurements, m => m.MeasurementTypeCode == "Cavitation" && m.MeasurementValue == "2");
+            });
+        }
+
         /// <summary>
         /// Opens the dashboard of an asset whose sensor is the simulated pump sensor, with the
         /// measurement types of its firmware known, acts on it and frees the sensor on the cloud.
@@ -121,7 +140,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The dashboard's own update check at its opening (a few reads of the database) has
                 // run, and the asset list's sync has dropped the firmware files no asset needed.
                 Thread.Sleep(1500);
-                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>(),
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>
+                {
+                    new FirmwareMeasurementTypeResponse { MeasurementTypeCode = "Cavitation", MeasurementTypeName = "Cavitation", IsHealthParameter = true, IsEnabled = true, IsVisible = true, AssetTypeID = AssetTypeId.Pump },
+                    new FirmwareMeasurementTypeResponse { MeasurementTypeCode = "PumpTemperature", MeasurementTypeName = "PumpTemperature", IsEnabled = true, IsVisible = true, AssetTypeID = AssetTypeId.Pump }
+                },
                     SensorFeatures = new List<FirmwareSensorFeatureResponse> { new FirmwareSensorFeatureResponse { FeatureTypeKey = SensorFeatureConstants.EnableSpeedSync, IsEnabled = true } } }).Wait();
                 MainLoop.Current.Invoke(() => dashboard.Asset.AuthenticationPassKey = "1234");
                 act(dashboard);
