@@ -214,6 +214,8 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
         public async Task FirmwareDetailsAreReplacedWithTheirChildren()
         {
             var repository = new FirmwareDetailsRepository();
+            // The app's catalog in the shared database is put back afterwards.
+            var catalog = (await repository.GetAllAsync()).ToList();
             await repository.PutAfterCleanAsync(new[]
             {
                 new FirmwareDetailsResponse
@@ -229,6 +231,7 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
             Assert.Null(found.MeasurementTypes.Single().ConfigurationProfiles);
             Assert.Equal("x", found.FirmwareProperties.Single().PropertyValue);
             Assert.Empty(found.SensorFeatures);
+            await repository.PutAfterCleanAsync(catalog);
         }
 
         [Fact]

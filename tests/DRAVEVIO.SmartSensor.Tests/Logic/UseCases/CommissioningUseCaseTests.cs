@@ -37,7 +37,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         internal static async Task RegisterAsync(string sensorId, SensorType sensorType)
         {
             await DependencyManager.Resolve<AssetGroupRepository>().PutAsync(new AssetGroupResponse { AssetGroupID = 1, AssetGroupName = "Group" });
-            await DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 1, SensorType = sensorType, FirmwareVersion = "5.7.0" });
+            await DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 100 + (int)sensorType, SensorType = sensorType, FirmwareVersion = "5.7.0" });
             await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(sensorId, (int)sensorType, "1234"));
         }
 

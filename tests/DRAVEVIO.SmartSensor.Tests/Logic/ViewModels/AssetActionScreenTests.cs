@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("type Reason = False alarm");
             Do("answer OK");
 
-            WaitFor(() => Card(dashboard, DashboardCardType.History).Count == 1);
+            WaitFor(() => Render().Contains($"#{id} Bearing noise (Comment, FalseAlarm)"));
             Assert.Empty(Card(dashboard, DashboardCardType.Event));
             Assert.Contains($"#{id} Bearing noise (Comment, FalseAlarm)", Render());
             Execute(dashboard, "FilterEventHistory", dashboard.HistoryFilters.Single(f => f.Id == (int)EventClosingReason.Corrected));

@@ -99,6 +99,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
                 HostedApp.WaitFor(() => opened = (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null);
             }
+            Assert.True(opened, ViewModelTests.Render());
             return Assert.IsType<AssetDashboardViewModel>(Screen.Top.BindingContext);
         }
 

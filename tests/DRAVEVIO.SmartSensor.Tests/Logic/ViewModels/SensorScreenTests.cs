@@ -75,7 +75,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 WaitFor(() => Render().Contains("<Proceed>"));
                 Do("answer Proceed");
 
-                WaitLong(() => Render().Contains(DependencyManager.Resolve<ILocalization>().GetString("Sync_Disabled")));
+                // The success message pops up once the change is written and uploaded.
+                WaitLong(() => Render().Contains("--  --\n" + DependencyManager.Resolve<ILocalization>().GetString("Sync_Disabled")));
                 Assert.True(pump.Written.Count > writtenBefore);
             });
         }
