@@ -33,13 +33,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
 
         public void Dispose() => MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
 
-        private static Task OnUiThread(Func<Task> run)
-        {
-            Task running = null;
-            MainLoop.Current.Invoke(() => running = run());
-            return running;
-        }
-
         private static string WaitForScreen(string text)
         {
             HostedApp.WaitFor(() => Screen.Render().Contains(text));
@@ -52,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             var asset = await SyncEngineTests.CommissionAsync("TRF-1");
             var (callback, recorder) = Recorder.Of<TransferAssetUseCase.ICallback>();
 
-            await OnUiThread(() => DependencyManager.Resolve<TransferAssetUseCase>().ExecuteAsync(new TransferAssetUseCase.Parameter { Asset = asset, AssetGroupID = 7 }, callback));
+            await AssetCloudUseCaseTests.OnUiThread(() => DependencyManager.Resolve<TransferAssetUseCase>().ExecuteAsync(new TransferAssetUseCase.Parameter { Asset = asset, AssetGroupID = 7 }, callback));
 
             Assert.True(SensorUseCaseTests.WaitFor(recorder, "OnTransferSucces", "OnTransferFail").Has("OnTransferSucces"));
             Assert.Equal((int?)7, AssetScreenTests.CloudAsset(asset.AssetID).AssetGroupID);
@@ -67,7 +60,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             asset.AssetID = 999999;
             var (callback, recorder) = Recorder.Of<TransferAssetUseCase.ICallback>();
 
-            await OnUiThread(() => DependencyManager.Resolve<TransferAssetUseCase>().ExecuteAsync(new TransferAssetUseCase.Parameter { Asset = asset, AssetGroupID = 7 }, callback));
+            await AssetCloudUseCaseTests.OnUiThread(() => DependencyManager.Resolve<TransferAssetUseCase>().ExecuteAsync(new TransferAssetUseCase.Parameter { Asset = asset, AssetGroupID = 7 }, callback));
 
             Assert.True(SensorUseCaseTests.WaitFor(recorder, "OnTransferSucces", "OnTransferFail").Has("OnTransferFail"));
             Assert.Equal(group, asset.AssetGroupID);
@@ -78,7 +71,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         {
             var asset = await SyncEngineTests.CommissionAsync("RSP-1");
 
-            _ = OnUiThread(() => DependencyManager.Resolve<TakeResponsibilityUseCase>().ExecuteAsync(new TakeResponsibilityUseCase.Parameter { Asset = asset, AssetResponsibleId = 1, AssetResponsibleName = "tester@example.com" }));
+            _ = AssetCloudUseCaseTests.OnUiThread(() => DependencyManager.Resolve<TakeResponsibilityUseCase>().ExecuteAsync(new TakeResponsibilityUseCase.Parameter { Asset = asset, AssetResponsibleId = 1, AssetResponsibleName = "tester@example.com" }));
 
             Assert.Contains("Take responsibility successful", WaitForScreen("Take responsibility successful"));
             Assert.Equal((int?)1, AssetScreenTests.CloudAsset(asset.AssetID).AssetResponsibleID);
@@ -92,7 +85,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             EventLogResponse added = null;
             await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(EventLogApi.AddEvent(new EventLogAddRequest { AssetID = asset.AssetID, EventTypeID = (int)EventLogType.Comment }).OnSuccess(e => added = e));
 
-            await OnUiThread(() => DependencyManager.Resolve<EventLogRequestSupportUseCase>().ExecuteAsync(new EventLogRequestSupportUseCase.Parameters
+            await AssetCloudUseCaseTests.OnUiThread(() => DependencyManager.Resolve<EventLogRequestSupportUseCase>().ExecuteAsync(new EventLogRequestSupportUseCase.Parameters
             {
                 EventLog = added, EventLogComment = new EventLogCommentRequest { EventLogID = added.EventLogId, Comment = "Please call" }
             }));
@@ -108,7 +101,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(EventLogApi.AddEvent(new EventLogAddRequest { AssetID = asset.AssetID, EventTypeID = (int)EventLogType.Comment }).OnSuccess(e => added = e));
             var posted = false;
 
-            await OnUiThread(() => DependencyManager.Resolve<EventLogCommentOrDismissUseCase>().ExecuteAsync(new EventLogCommentOrDismissUseCase.Parameters
+            await AssetCloudUseCaseTests.OnUiThread(() => DependencyManager.Resolve<EventLogCommentOrDismissUseCase>().ExecuteAsync(new EventLogCommentOrDismissUseCase.Parameters
             {
                 EventLog = added, EventLogComment = new EventLogCommentRequest { EventLogID = added.EventLogId, Comment = "Checked" }
             }, () => posted = true));
@@ -130,12 +123,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             try
             {
                 var (first, shown) = Recorder.Of<DownloadBroadcastNotificationUseCase.ICallback>();
-                _ = OnUiThread(() => useCase.ExecuteAsync(null, first));
+                _ = AssetCloudUseCaseTests.OnUiThread(() => useCase.ExecuteAsync(null, first));
                 Assert.Contains("8 bytes", WaitForScreen("8 bytes"));
                 Assert.True(shown.Has("OnDownloadFileSuccess"));
 
                 var (second, again) = Recorder.Of<DownloadBroadcastNotificationUseCase.ICallback>();
-                await OnUiThread(() => useCase.ExecuteAsync(null, second));
+                await AssetCloudUseCaseTests.OnUiThread(() => useCase.ExecuteAsync(null, second));
                 Assert.Equal(new[] { "OnDownloadFileCancel" }, again.Calls.Select(c => c.Method));
             }
             finally

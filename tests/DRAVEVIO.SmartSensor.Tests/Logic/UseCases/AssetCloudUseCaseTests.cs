@@ -32,7 +32,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         /// <summary>
         /// Starts the use case on the UI thread, as a command does, and waits for it there.
         /// </summary>
-        private static Task OnUiThread(Func<Task> run)
+        internal static Task OnUiThread(Func<Task> run)
         {
             Task running = null;
             MainLoop.Current.Invoke(() => running = run());
