@@ -1,6 +1,5 @@
 // Stand-in replacement of the cloud REST API: the routes of the app's Refit interfaces.
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -37,7 +36,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/AssetType/PackageDrop", r => new JsonObject
             {
                 ["assetTypes"] = Items("assetType").DeepClone(),
-                ["sensorTypes"] = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "sensortypes.json")))
+                ["sensorTypes"] = Items("sensorType").DeepClone()
             });
 
             Route("GET", "/EventLog", r => Items("event").DeepClone());

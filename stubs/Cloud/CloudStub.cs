@@ -44,16 +44,21 @@ namespace DRAVEVIO.Cloud.Stub
                     Sensor((device["sensorIdentifier"] ?? device["name"]).ToString(), 0, true)["firmwareVersion"] = device["firmwareVersion"]?.DeepClone();
             // The released firmware per sensor type and version, with its features, measurement types
             // and, for an update, its file (base64 content).
-            foreach (var released in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "firmware.json"))).AsArray().ToList())
+            foreach (var released in DataFile("firmware.json").AsArray().ToList())
             {
                 var firmware = Add("firmware", "firmwareID", released.DeepClone());
                 if (firmware["content"] != null)
                     firmware["firmwarePath"] = $"/Firmware/File/{firmware["firmwareID"]}";
             }
-            // The asset types with their nameplate properties, which the nameplate pages are built from.
-            foreach (var assetType in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "assettypes.json"))).AsArray().ToList())
+            // The asset types with their nameplate properties, which the nameplate pages are built from,
+            // and the sensor types with their configuration profiles.
+            foreach (var assetType in DataFile("assettypes.json").AsArray().ToList())
                 Items("assetType").Add(assetType.DeepClone());
+            foreach (var sensorType in DataFile("sensortypes.json").AsArray().ToList())
+                Items("sensorType").Add(sensorType.DeepClone());
         }
+
+        private static JsonNode DataFile(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name)));
 
         public string Url { get; }
 
