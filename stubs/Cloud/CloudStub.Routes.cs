@@ -70,7 +70,7 @@ namespace DRAVEVIO.Cloud.Stub
             {
                 ["isTrialSubscription"] = true, ["startDate"] = DateTime.UtcNow, ["endDate"] = DateTime.UtcNow.AddDays(30)
             });
-            Route("POST", "/Sensor/Feature", r => Add("sensorFeature", "sensorFeatureRequestID", r.Body));
+            Route("POST", "/Sensor/Feature", r => AddSensorFeatures(r.Body));
             Route("POST", "/TimeBasedAnalytics/RawData", r => Add("rawData", "rawDataID", r.Body));
             Route("POST", "/AppLog", r => Add("appLog", "appLogID", r.Body));
 
@@ -238,6 +238,24 @@ namespace DRAVEVIO.Cloud.Stub
         {
             (asset["labels"] ??= new JsonArray()).AsArray().Add(label);
             return new JsonObject { ["labelID"] = asset["labels"].AsArray().Count, ["labelAssignedOn"] = DateTime.UtcNow, ["labelValue"] = label };
+        }
+
+        /// <summary>
+        /// Posted features are kept on the sensor of the asset that carries it, each replacing the one of its key.
+        /// </summary>
+        private JsonNode AddSensorFeatures(JsonNode body)
+        {
+            var sensorId = body?["sensorIdentifier"]?.ToString();
+            foreach (var sensor in Items("asset").Select(a => a["sensor"]).OfType<JsonObject>().Where(s => s["sensorIdentifier"]?.ToString() == sensorId))
+            {
+                var features = (sensor["features"] ??= new JsonArray()).AsArray();
+                foreach (var feature in body["features"]?.AsArray() ?? new JsonArray())
+                {
+                    features.Remove(features.FirstOrDefault(f => f?["featureKey"]?.ToString() == feature?["featureKey"]?.ToString()));
+                    features.Add(feature?.DeepClone());
+                }
+            }
+            return Add("sensorFeature", "sensorFeatureRequestID", body);
         }
 
         private JsonNode SetSensorProperty(JsonNode body, string key)

@@ -3,6 +3,7 @@ using System.Linq;
 using DRAVEVIO.Connectivity.SDK.Sensors.MSR.Models.Responses;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 
 namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Asset
@@ -76,6 +77,15 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Asset
                     SensorIdentifier = asset.Sensor.SensorIdentifier,
                     FirmwareVersion = asset.Sensor.FirmwareVersion,
                     CommissioningDate = asset.Sensor.CommissioningDate,
+                    Features = asset.Sensor.Features?.Select(f => new SensorFeatureValueRequest
+                    {
+                        FeatureKey = f.FeatureKey,
+                        FeatureValue = f.FeatureValue,
+                        TimeStamp = f.TimeStamp,
+                        IsVisible = f.IsVisible,
+                        FeatureName = f.FeatureName,
+                        FeatureKeySequenceNo = f.FeatureKeySequenceNo
+                    }).ToList(),
                     Properties = asset.Sensor.Properties?.Select(p => new SensorPropertyValueResponse
                     {
                         PropertyKey = p.PropertyKey,

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
@@ -6,6 +8,7 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.DataModels.SensorFeatureModels;
 using DRAVEVIO.SmartSensor.Common.Utils.Basic;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace DRAVEVIO.SmartSensor.Common.Utils.Data
 {
@@ -14,8 +17,24 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Data
     /// </summary>
     public static class AssetFeatureUtils
     {
-        public static SensorFeatureValueRequest GetFeature(this AssetSensorResponse asset, string featureKey) =>
-            asset?.Sensor?.Features?.FirstOrDefault(f => f.FeatureKey == featureKey);
+        /// <summary>
+        /// The features whose value the app reads as a model; stored or synced, such a value comes back as JSON.
+        /// </summary>
+        private static readonly Dictionary<string, Type> FeatureModels = new Dictionary<string, Type>
+        {
+            [SensorFeatureConstants.ChannelConfiguration] = typeof(ProfileConnectionInfo)
+        };
+
+        /// <summary>
+        /// The asset's feature of that key; the JSON value of a feature read as a model is turned into that model.
+        /// </summary>
+        public static SensorFeatureValueRequest GetFeature(this AssetSensorResponse asset, string featureKey)
+        {
+            var feature = asset?.Sensor?.Features?.FirstOrDefault(f => f.FeatureKey == featureKey);
+            if (feature?.FeatureValue is JToken json && FeatureModels.TryGetValue(featureKey, out var model))
+                feature.FeatureValue = json.ToObject(model);
+            return feature;
+        }
 
         /// <summary>
         /// The stored schedule (an object or its JSON), else the default daily period; enabled as the PowerSavingMode feature says.

@@ -3,6 +3,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using DRAVEVIO.MsrDevice.Stub;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.SensorFeatureModels;
+using DRAVEVIO.SmartSensor.Common.Utils.Data;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
@@ -31,7 +33,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
         /// <summary>
         /// Setup (network skipped, platform set), the single pump profile, the nameplate of a unit that
-        /// has no asset yet, then the unit creates the asset on the cloud and its dashboard opens.
+        /// has no asset yet, then the unit creates the asset on the cloud and its dashboard opens; its channel
+        /// configuration lists the profile's channels, also from the stored asset (the feature kept as JSON).
         /// </summary>
         [Fact]
         public async Task AddAssetOnTheUnitCommissionsItOnTheCloudAndOpensTheDashboard()
@@ -55,6 +58,14 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.StartsWith("MSR0001__", asset.DeviceID);
             Assert.NotNull(asset.UniqueID);
             Assert.Equal(DependencyManager.Resolve<ISessionStore>().AuthSession.AuthToken, (string)Unit.Platform["ApiKey"]);
+
+            Type("tap SelectMenuItem Channel configuration");
+            WaitFor(() => Render().Contains("-- Channels --"));
+            Assert.Contains("CH3: Sensor 21-CH3 NDE", Render());
+            Type("answer OK");
+            await DependencyManager.Resolve<AssetRepository>().LoadAssetDetailAsync(asset);
+            var channels = (ProfileConnectionInfo)asset.GetFeature(SensorFeatures.ChannelConfiguration).FeatureValue;
+            Assert.Equal(new[] { "CH1", "CH2", "CH3" }, channels.ChannelMappings.Select(c => c.ChannelId));
         }
 
         /// <summary>
