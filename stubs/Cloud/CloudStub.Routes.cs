@@ -29,6 +29,9 @@ namespace DRAVEVIO.Cloud.Stub
             Route("PUT", "/Asset/Responsible/{id}", r => Find("asset", "assetID", r["id"])["assetResponsibleID"] = 1);
             Route("POST", "/Asset/ReplaceSensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
             Route("PUT", "/Asset/Label/{id}", r => AddLabel(Find("asset", "assetID", r["id"]), r.Body?["labelValue"]?.ToString()));
+            Route("PUT", "/Asset/Picture/{id}", r => AddPicture(Find("asset", "assetID", r["id"]), r.Body));
+            Route("DELETE", "/Asset/Picture/{id}", r => Remove(Find("asset", "assetID", r["id"])["assetPictures"]?.AsArray(), r["uniqueID"]));
+            Route("GET", "/Asset/Picture/File/{uniqueId}", PictureFile);
             Route("PUT", "/Asset/Firmware/{id}", r => UpdateFirmware(Find("asset", "assetID", r["id"]), r["firmwareVersion"]));
             Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
             Route("GET", "/AssetGroup", r => Items("assetGroup").DeepClone());
@@ -231,6 +234,34 @@ namespace DRAVEVIO.Cloud.Stub
         {
             foreach (var id in body?["eventLogIDList"]?.AsArray() ?? new JsonArray())
                 Merge(Find("event", "eventLogID", id?.ToString()), new JsonObject { ["isClosed"] = true, ["closingReason"] = body["closingReason"]?.DeepClone(), ["comment"] = body["comment"]?.DeepClone() });
+            return null;
+        }
+
+        /// <summary>
+        /// The picture's content is kept and served from its path; the asset lists the picture without it.
+        /// </summary>
+        private JsonNode AddPicture(JsonObject asset, JsonNode body)
+        {
+            var uniqueId = body?["uniqueId"]?.ToString() ?? Guid.NewGuid().ToString();
+            var picture = new JsonObject
+            {
+                ["uniqueId"] = uniqueId, ["pictureType"] = body?["pictureType"]?.DeepClone(), ["timestamp"] = DateTime.UtcNow,
+                ["picturePath"] = new JsonArray(new JsonObject { ["path"] = $"{Url}/Asset/Picture/File/{uniqueId}", ["size"] = "FullSize" })
+            };
+            Items("picture").Add(new JsonObject { ["uniqueId"] = uniqueId, ["content"] = body?["fileContent"]?.DeepClone() });
+            (asset["assetPictures"] ??= new JsonArray()).AsArray().Add(picture);
+            return picture.DeepClone();
+        }
+
+        /// <summary>
+        /// A picture's file, fetched without a session as an image loader does.
+        /// </summary>
+        private JsonNode PictureFile(Request request) =>
+            JsonValue.Create(Convert.FromBase64String(Find("picture", "uniqueId", request["uniqueId"])["content"].ToString()));
+
+        private static JsonNode Remove(JsonArray pictures, string uniqueId)
+        {
+            pictures?.Remove(pictures.FirstOrDefault(p => p?["uniqueId"]?.ToString() == uniqueId));
             return null;
         }
 

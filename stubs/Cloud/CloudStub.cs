@@ -143,7 +143,7 @@ namespace DRAVEVIO.Cloud.Stub
                 if (!match.Success)
                     continue;
                 var request = new Request(httpRequest, match);
-                if (route.Handle != (Func<Request, JsonNode>)SignIn && route.Handle != (Func<Request, JsonNode>)FirmwareFile && !_tokens.Contains(request.Token ?? string.Empty))
+                if (route.Handle != (Func<Request, JsonNode>)SignIn && route.Handle != (Func<Request, JsonNode>)FirmwareFile && route.Handle != (Func<Request, JsonNode>)PictureFile && !_tokens.Contains(request.Token ?? string.Empty))
                     throw new StubException(HttpStatusCode.Unauthorized, "Unauthorized", "Sign in first");
                 return route.Handle(request);
             }

@@ -3,6 +3,7 @@ using System.Linq;
 using AutoMapper;
 using DRAVEVIO.DataTransferObjects.Asset;
 using DRAVEVIO.DataTransferObjects.Sensor;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis.Base;
@@ -84,6 +85,16 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
         public static IApiCall<AssetLabelResponse> AddLabel(int assetId, AssetLabelAddRequest request) =>
             CreateApiCall(async () => Map<AssetLabelResponse>(await Api.AddLabelAsync(assetId, Map<AssetLabelAddRequestDTO>(request))));
 
+        public static IApiCall<AssetPictureResponse> AddPicture(int assetId, AssetPictureRequest request) =>
+            CreateApiCall(async () => Map<AssetPictureResponse>(await Api.AddPictureAsync(assetId, Map<AssetPictureRequestDTO>(request))));
+
+        public static IApiCall<bool> DeletePicture(int assetId, string uniqueId, AssetPictureType type) =>
+            CreateApiCall(async () =>
+            {
+                await Api.DeletePictureAsync(assetId, uniqueId, (DataTransferObjects.Enumerations.AssetPictureType)type);
+                return true;
+            });
+
         protected override Profile ProvideMapProfile() => new AssetApiProfile();
     }
 
@@ -105,6 +116,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
             CreateMap<BearingDataResponseDTO, BearingDataResponse>();
             CreateMap<AssetLabelAddRequest, AssetLabelAddRequestDTO>();
             CreateMap<AssetLabelResponseDTO, AssetLabelResponse>();
+            CreateMap<AssetPictureRequest, AssetPictureRequestDTO>();
         }
     }
 }

@@ -50,7 +50,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
             new HttpClient().GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() => new IsolatedStore();
 
         public void OpenUriAction(Uri uri) => Console.WriteLine($"(browser opens {uri})");
 
@@ -64,6 +64,27 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
                 if (!callback())
                     timer.Dispose();
             }), null, interval, interval);
+        }
+
+        /// <summary>
+        /// The app's own files (the image cache of pictures loaded from an address), under its data folder.
+        /// </summary>
+        private class IsolatedStore : IIsolatedStorageFile
+        {
+            private static string Full(string path) => Path.Combine(Platform.SqlitePlatformProvider.GetDataFolder(), "Store", path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
         }
 
         private class LoopTicker : Ticker

@@ -2,47 +2,49 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
+using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Core;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 
 namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
 {
     /// <summary>
-    /// Adds the taken pictures to their asset and stores the asset. The cloud API has no picture
-    /// upload, so the pictures stay on the phone.
+    /// Uploads the taken pictures to their asset (PUT /Asset/Picture) and stores the asset with the
+    /// pictures the cloud lists; the first failed upload stops the rest.
     /// </summary>
     public class AddPictureForAssetUseCase : IUseCase<ICollection<AddPictureForAssetUseCase.Parameter>, AddPictureForAssetUseCase.ICallback>
     {
+        private readonly IApiInvoker _apiInvoker;
         private readonly AssetRepository _assetRepository;
 
-        public AddPictureForAssetUseCase(AssetRepository assetRepository)
+        public AddPictureForAssetUseCase(IApiInvoker apiInvoker, AssetRepository assetRepository)
         {
+            _apiInvoker = apiInvoker;
             _assetRepository = assetRepository;
         }
 
         public async Task ExecuteAsync(ICollection<Parameter> parameter, ICallback callback = null)
         {
-            try
+            foreach (var picture in parameter)
             {
-                foreach (var picture in parameter)
+                var asset = picture.Asset;
+                var added = await _apiInvoker.InvokeAsync(AssetApi.AddPicture(asset.AssetID, new AssetPictureRequest
                 {
-                    var asset = picture.Asset;
-                    asset.AssetPictures ??= new List<AssetPictureResponse>();
-                    asset.AssetPictures.Add(new AssetPictureResponse
-                    {
-                        UniqueId = Guid.NewGuid().ToString(),
-                        PictureType = picture.PictureType,
-                        Timestamp = DateTime.UtcNow,
-                        PicturePath = { new AssetPicturePath { Path = picture.Path } }
-                    });
-                    await _assetRepository.PutAsync(asset);
+                    UniqueId = Guid.NewGuid().ToString(),
+                    FileContent = Convert.ToBase64String(picture.Content),
+                    PictureType = picture.PictureType
+                }));
+                if (added == null)
+                {
+                    callback?.OnPictureAddFail();
+                    return;
                 }
-            }
-            catch (Exception)
-            {
-                callback?.OnPictureAddFail();
-                return;
+                asset.AssetPictures ??= new List<AssetPictureResponse>();
+                asset.AssetPictures.Add(added);
+                await _assetRepository.PutAsync(asset);
             }
             callback?.OnPictureAddSuccess();
         }
@@ -57,7 +59,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
 
             public AssetPictureType PictureType { get; set; }
 
-            public string Path { get; set; }
+            public byte[] Content { get; set; }
         }
 
         public interface ICallback

@@ -8,8 +8,8 @@ using DRAVEVIO.SmartSensor.Logic.ViewModels;
 namespace DRAVEVIO.SmartSensor.Logic.Model.Navigation
 {
     /// <summary>
-    /// Opens the picture list; pictures taken but not saved (SavePictures false) come back in
-    /// UnsavedPicturesResult.
+    /// Opens the picture list; pictures taken are saved at once unless the caller collects them
+    /// (SavePictures false): then they come back in UnsavedPicturesResult.
     /// </summary>
     public class AssetPictureParameters
     {
@@ -21,7 +21,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Model.Navigation
 
         public RequestedPictureTypes RequestedPictureTypes { get; set; }
 
-        public bool SavePictures { get; set; }
+        public bool SavePictures { get; set; } = true;
 
         public ICollection<AddPictureForAssetUseCase.Parameter> UnsavedPicturesResult { get; set; }
     }

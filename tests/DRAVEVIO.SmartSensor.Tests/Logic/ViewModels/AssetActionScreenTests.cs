@@ -52,6 +52,36 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.Empty(Card(dashboard, DashboardCardType.History));
         }
 
+        /// <summary>
+        /// A picture taken on the menu's picture list is uploaded to the asset; its detail makes it the
+        /// asset's picture, which the dashboard shows full screen, and deletes it on the cloud.
+        /// </summary>
+        [Fact]
+        public void PictureTakenOnThePictureListIsUploadedAndItsDetailSetsItAsDefaultAndDeletesIt()
+        {
+            var dashboard = AssetScreenTests.OpenDashboard("Motor 26");
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.AddEditPhoto);
+            WaitFor(() => Screen.Top is IPictureListPage);
+            Do("tap TakePicture");
+            WaitFor(() => Render().Contains("<OpenPicture Picture 1>"));
+            var uploaded = AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).AssetPictures.Single();
+            Assert.Equal(dashboard.Asset.AssetPictures.Single().UniqueId, uploaded.UniqueId);
+
+            Do("tap OpenPicture Picture 1");
+            WaitFor(() => Screen.Top is IPictureDetailPage);
+            Do("tap SetDefaultImage");
+            WaitFor(() => Screen.Top is IPictureListPage);
+            Assert.IsType<UriImageSource>(dashboard.Asset.NameplateImageSource ?? dashboard.Asset.AssetImageSource);
+            Do("tap OpenPicture Picture 1");
+            WaitFor(() => Screen.Top is IPictureDetailPage);
+            Do("tap DeleteImage");
+            WaitFor(() => Render().Contains("Asset image deletion warning"));
+            Do("answer OK");
+            WaitFor(() => Screen.Top is IPictureListPage && !Render().Contains("Picture 1"));
+            Assert.Empty(dashboard.Asset.AssetPictures);
+            Assert.Empty(AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).AssetPictures);
+        }
+
         [Fact]
         public void AddToFavoritesOffersRemoveFromFavorites()
         {
@@ -67,7 +97,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         [Theory]
         [InlineData(DashboardMenuAction.TransferAsset, "Transfer Asset")]
         [InlineData(DashboardMenuAction.SparePartsInfo, "Spare Parts Information")]
-        [InlineData(DashboardMenuAction.AddEditPhoto, "Picture List")]
         public void MenuPageWithoutViewModelOpensAndBackReturnsToTheDashboard(DashboardMenuAction action, string title)
         {
             var dashboard = AssetScreenTests.OpenDashboard("Motor 23");
