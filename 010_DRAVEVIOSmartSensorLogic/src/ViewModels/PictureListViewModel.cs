@@ -32,6 +32,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         private readonly Dictionary<PictureModel, (AssetPictureType Type, AddPictureForAssetUseCase.Parameter Unsaved)> _sources =
             new Dictionary<PictureModel, (AssetPictureType, AddPictureForAssetUseCase.Parameter)>();
         private AssetPictureParameters _parameters;
+        private bool _isUploaded;
 
         public PictureListViewModel(ICameraService camera, AddPictureForAssetUseCase addPictureUseCase, AssetRepository assetRepository)
         {
@@ -65,9 +66,12 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             var picture = new AddPictureForAssetUseCase.Parameter { Asset = _parameters.Asset, PictureType = PictureType, Content = content };
             if (_parameters.SavePictures)
             {
+                _isUploaded = false;
                 await Popup.ShowProgressAsync(Localization.GetString("Text_UploadPicture"));
                 await _addPictureUseCase.ExecuteAsync(new[] { picture }, this);
                 await Popup.HideProgressAsync();
+                if (!_isUploaded)
+                    return;
             }
             else
                 (_parameters.UnsavedPicturesResult ??= new List<AddPictureForAssetUseCase.Parameter>()).Add(picture);
@@ -123,13 +127,15 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 .Select(p => (Model: new PictureModel(p.UniqueId, _parameters.AssetTypeId), p.PictureType, Unsaved: (AddPictureForAssetUseCase.Parameter)null));
             var unsaved = (_parameters.UnsavedPicturesResult ?? new List<AddPictureForAssetUseCase.Parameter>()).Where(p => IsRequested(p.PictureType))
                 .Select(p => (Model: new PictureModel(Guid.NewGuid().ToString(), _parameters.AssetTypeId) { UnsavedFullSizePictureContent = p.Content, ImageSource = FromContent(p.Content) }, p.PictureType, Unsaved: p));
+            var pictures = new List<PictureModel>();
             foreach (var (model, type, picture) in saved.Concat(unsaved))
             {
-                model.Title = $"Picture {_sources.Count + 1}";
+                pictures.Add(model);
+                model.Title = $"Picture {pictures.Count}";
                 model.ImageSource ??= await PictureUtils.GetImageByIdAsync(_parameters.Asset, model.UniqueId, PictureSize.Thumbnail);
                 _sources[model] = (type, picture);
             }
-            Pictures = _sources.Keys.ToList();
+            Pictures = pictures;
         }
 
         private bool IsRequested(AssetPictureType type) =>
@@ -137,6 +143,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
         void AddPictureForAssetUseCase.ICallback.OnPictureAddSuccess()
         {
+            _isUploaded = true;
         }
 
         void AddPictureForAssetUseCase.ICallback.OnPictureAddFail()
