@@ -29,6 +29,9 @@ namespace DRAVEVIO.Cloud.Stub
             Route("PUT", "/Asset/Responsible/{id}", r => Find("asset", "assetID", r["id"])["assetResponsibleID"] = 1);
             Route("POST", "/Asset/ReplaceSensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
             Route("PUT", "/Asset/Label/{id}", r => AddLabel(Find("asset", "assetID", r["id"]), r.Body?["labelValue"]?.ToString()));
+            Route("PUT", "/Asset/Picture/{id}", r => AddPicture(Find("asset", "assetID", r["id"]), r.Body));
+            Route("DELETE", "/Asset/Picture/{id}", r => Remove(Find("asset", "assetID", r["id"])["assetPictures"]?.AsArray(), r["uniqueID"]));
+            Route("GET", "/Asset/Picture/File/{uniqueId}", PictureFile);
             Route("PUT", "/Asset/Firmware/{id}", r => UpdateFirmware(Find("asset", "assetID", r["id"]), r["firmwareVersion"]));
             Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
             Route("GET", "/AssetGroup", r => Items("assetGroup").DeepClone());
@@ -70,7 +73,7 @@ namespace DRAVEVIO.Cloud.Stub
             {
                 ["isTrialSubscription"] = true, ["startDate"] = DateTime.UtcNow, ["endDate"] = DateTime.UtcNow.AddDays(30)
             });
-            Route("POST", "/Sensor/Feature", r => Add("sensorFeature", "sensorFeatureRequestID", r.Body));
+            Route("POST", "/Sensor/Feature", r => AddSensorFeatures(r.Body));
             Route("POST", "/TimeBasedAnalytics/RawData", r => Add("rawData", "rawDataID", r.Body));
             Route("POST", "/AppLog", r => Add("appLog", "appLogID", r.Body));
 
@@ -234,10 +237,56 @@ namespace DRAVEVIO.Cloud.Stub
             return null;
         }
 
+        /// <summary>
+        /// The picture's content is kept and served from its path; the asset lists the picture without it.
+        /// </summary>
+        private JsonNode AddPicture(JsonObject asset, JsonNode body)
+        {
+            var uniqueId = body?["uniqueId"]?.ToString() ?? Guid.NewGuid().ToString();
+            var picture = new JsonObject
+            {
+                ["uniqueId"] = uniqueId, ["pictureType"] = body?["pictureType"]?.DeepClone(), ["timestamp"] = DateTime.UtcNow,
+                ["picturePath"] = new JsonArray(new JsonObject { ["path"] = $"{Url}/Asset/Picture/File/{uniqueId}", ["size"] = "FullSize" })
+            };
+            Items("picture").Add(new JsonObject { ["uniqueId"] = uniqueId, ["content"] = body?["fileContent"]?.DeepClone() });
+            (asset["assetPictures"] ??= new JsonArray()).AsArray().Add(picture);
+            return picture.DeepClone();
+        }
+
+        /// <summary>
+        /// A picture's file, fetched without a session as an image loader does.
+        /// </summary>
+        private JsonNode PictureFile(Request request) =>
+            JsonValue.Create(Convert.FromBase64String(Find("picture", "uniqueId", request["uniqueId"])["content"].ToString()));
+
+        private static JsonNode Remove(JsonArray pictures, string uniqueId)
+        {
+            pictures?.Remove(pictures.FirstOrDefault(p => p?["uniqueId"]?.ToString() == uniqueId));
+            return null;
+        }
+
         private JsonNode AddLabel(JsonObject asset, string label)
         {
             (asset["labels"] ??= new JsonArray()).AsArray().Add(label);
             return new JsonObject { ["labelID"] = asset["labels"].AsArray().Count, ["labelAssignedOn"] = DateTime.UtcNow, ["labelValue"] = label };
+        }
+
+        /// <summary>
+        /// Posted features are kept on the sensor of the asset that carries it, each replacing the one of its key.
+        /// </summary>
+        private JsonNode AddSensorFeatures(JsonNode body)
+        {
+            var sensorId = body?["sensorIdentifier"]?.ToString();
+            foreach (var sensor in Items("asset").Select(a => a["sensor"]).OfType<JsonObject>().Where(s => s["sensorIdentifier"]?.ToString() == sensorId))
+            {
+                var features = (sensor["features"] ??= new JsonArray()).AsArray();
+                foreach (var feature in body["features"]?.AsArray() ?? new JsonArray())
+                {
+                    features.Remove(features.FirstOrDefault(f => f?["featureKey"]?.ToString() == feature?["featureKey"]?.ToString()));
+                    features.Add(feature?.DeepClone());
+                }
+            }
+            return Add("sensorFeature", "sensorFeatureRequestID", body);
         }
 
         private JsonNode SetSensorProperty(JsonNode body, string key)
