@@ -123,8 +123,13 @@ namespace DRAVEVIO.Cloud.Stub
             {
                 if (Items("asset").OfType<JsonObject>().Any(a => a["sensor"]?["sensorIdentifier"]?.ToString() == sensorId && a["assetID"]?.ToString() != asset["assetID"]?.ToString()))
                     throw new StubException(HttpStatusCode.Conflict, "AlreadyAssigned", $"Sensor {sensorId} is assigned to another asset");
-                asset["sensor"] = new JsonObject { ["sensorIdentifier"] = sensorId, ["firmwareVersion"] = asset["firmwareVersion"]?.DeepClone() };
+                asset["sensor"] = new JsonObject { ["sensorIdentifier"] = sensorId, ["firmwareVersion"] = asset["firmwareVersion"]?.DeepClone(),
+                    ["subscription"] = Items("sensor").FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == sensorId)?["subscription"]?.DeepClone() };
             }
+            // The profiles named by their ids are the sensor types' profiles of the package drop.
+            if (asset["configurationProfileIDs"] is JsonArray ids)
+                asset["configurationProfiles"] = new JsonArray(Items("sensorType").SelectMany(t => t["configurationProfiles"].AsArray())
+                    .Where(p => ids.Any(i => i?.ToString() == p["configurationProfileId"].ToString())).Select(p => p.DeepClone()).ToArray());
             return asset;
         }
 
