@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
@@ -91,6 +97,50 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             WaitFor(() => Screen.Top.BindingContext is PictureDetailViewModel);
             var detail = (PictureDetailViewModel)Screen.Top.BindingContext;
             Assert.Equal((AssetPictureType.AssetImage, false), (detail.RequestedPictureType, detail.AreButtonsEnabled));
+        }
+
+        private static AssetDashboardViewModel ReplaceSensorOf(string name, params ConfigurationProfile[] profiles)
+        {
+            var dashboard = AssetScreenTests.OpenDashboard(name, new AssetExtendedResponse
+            {
+                SensorTypeKey = SensorTypeKey.CoMoBasePump, DeviceID = "10150005", FirmwareVersion = "5.7.0", ConfigurationProfiles = profiles.ToList()
+            });
+            // The replacement checks the profiles against the package drop, which the sync after sign-in stores.
+            for (var i = 0; i < 200 && DependencyManager.Resolve<PackageDropRepository>().GetSensorTypeAsync(SensorType.CoMoBase).Result == null; i++)
+                Thread.Sleep(50);
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.ReplaceSensor);
+            WaitFor(() => Render().Contains("<PROCEED>"));
+            Do("answer PROCEED");
+            WaitFor(() => Render().Contains("<Pair 10150006>"));
+            Do("tap Pair 10150006");
+            return dashboard;
+        }
+
+        [Fact]
+        public void ReplaceSensorPairsTheNewSensorAndTheAssetCarriesIt()
+        {
+            var dashboard = ReplaceSensorOf("Pump 26", new ConfigurationProfile { ConfigurationProfileId = 52, ConfigurationProfileName = "Pump", AssetTypeId = AssetTypeId.Pump });
+            // The old sensor is not known to be in range: its measurements are not loaded first.
+            WaitFor(() => Render().Contains("-- Old sensor not in range --"));
+            Do("answer Continue");
+
+            WaitFor(() => Render().Contains("Replace sensor success"));
+            WaitFor(() => Screen.Top is IAssetDashboardPage && dashboard.Asset.DeviceID == "10150006");
+            var asset = AssetScreenTests.CloudAsset(dashboard.Asset.AssetID);
+            DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(asset)).Wait();
+            Assert.Equal(("10150006", "Pump"), (asset.Sensor.SensorIdentifier, asset.ConfigurationProfiles.Single().ConfigurationProfileName));
+        }
+
+        [Fact]
+        public void ReplaceSensorOfAnAssetWithoutProfileFailsAndScansAgain()
+        {
+            var dashboard = ReplaceSensorOf("Pump 27");
+
+            WaitFor(() => Render().Contains("Config profile not supported"));
+            Do("answer OK");
+            WaitFor(() => Render().Contains("<Pair 10150006>"));
+            Assert.Equal("10150005", AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).Sensor.SensorIdentifier);
+            DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(dashboard.Asset)).Wait();
         }
 
         [Fact]

@@ -41,6 +41,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("tap AddAsset");
             WaitFor(() => Render().Contains("<Pair 10150003>"));
             Do("tap Pair 10150003");
+            DoOnceShown("tap Select Motor");
+            DoOnceShown("tap DONE");
             // The asset info page is laid out again as its lists load: each line is typed once the page takes it.
             DoOnceShown("type AssetName = Nameplate motor");
             DoOnceShown("type SelectedPlant = Plant 1");
@@ -66,6 +68,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             api.InvokeAsync(AssetApi.DecommissionAsset(asset)).Wait();
             Assert.Equal("7.5", asset.AssetProperties.Single(p => p.AssetPropertyType == "Nameplate_Power").AssetPropertyValue);
             Assert.Equal("Induction", asset.AssetProperties.Single(p => p.AssetPropertyType == "ShaftRotationType").AssetPropertyValue);
+            Assert.Equal("Motor", asset.ConfigurationProfiles.Single().ConfigurationProfileName);
         }
 
         private static void DoOnceShown(string line)
