@@ -95,9 +95,17 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         {
             await RegisterAsync(SdkTestHost.Generic, SensorType.CoMoBase);
 
-            var result = (CommissioningParameters)Setup(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric).Args("OnSetupSensorForCommissioningSuccess")[0];
+            // The package drop as the sync stores it: the CoMo sensor type has a configuration profile per
+            // asset type, and the asset type is chosen.
+            var drop = await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetTypeApi.GetPackageDrop(default));
+            await DependencyManager.Resolve<PackageDropRepository>().PutAfterCleanAsync(drop);
+            var setup = Task.Run(() => Setup(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric));
+            foreach (var line in new[] { "tap Select Generic machine", "tap DONE" })
+                HostedApp.WaitFor(() => Screen.Do(line));
+            var result = (CommissioningParameters)(await setup).Args("OnSetupSensorForCommissioningSuccess")[0];
 
             Assert.Equal((SdkTestHost.Generic, "5.7.0", "1234"), (result.SensorIdentifier, result.FirmwareVersion, result.AuthenticationID));
+            Assert.Equal(AssetTypeId.GenericMachine, result.ConfigurationProfiles.Single().AssetTypeId);
             Assert.NotNull(result.Nameplate);
             Assert.NotEmpty(result.SensorFeatureRequests);
         }
