@@ -65,6 +65,8 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
 
         public async Task<IPopup> ShowSuccessMessageAndAutoHideAsync(string message, SuccessClosedEventHandler closedCallback = null, TimeSpan? autoHideTime = null)
         {
+            // The success ends the work the progress stood for.
+            await HideProgressAsync();
             var popup = Dialog(null, message, r => closedCallback?.Invoke(), false);
             return await ShowAsync(popup, false, autoHideTime ?? AutoHideTime);
         }

@@ -126,6 +126,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
             WaitFor(() => Render().Contains("Replace sensor success"));
             WaitFor(() => Screen.Top is IAssetDashboardPage && dashboard.Asset.DeviceID == "10150006");
+            Assert.DoesNotContain("-- Please wait --", Render());
             var asset = AssetScreenTests.CloudAsset(dashboard.Asset.AssetID);
             DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(asset)).Wait();
             Assert.Equal(("10150006", "Pump"), (asset.Sensor.SensorIdentifier, asset.ConfigurationProfiles.Single().ConfigurationProfileName));
