@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Utils.Basic;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
@@ -23,10 +24,12 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         }
 
         private readonly AssetRepository _assetRepository;
+        private readonly MemoryStorage<AssetExtendedResponse> _assetStorage;
 
-        public AssetListViewModel(AssetRepository assetRepository)
+        public AssetListViewModel(AssetRepository assetRepository, MemoryStorage<AssetExtendedResponse> assetStorage)
         {
             _assetRepository = assetRepository;
+            _assetStorage = assetStorage;
             CreateCommand<AssetExtendedResponse>(CmdOpenAssetAsync);
             CreateCommand(CmdShowMenu);
         }
@@ -56,7 +59,12 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
         private async Task LoadAssetsAsync()
         {
-            Assets = new ObservableCollection<AssetExtendedResponse>(await _assetRepository.GetShrunkAssetsAsync(SessionStore.AuthSession?.OrganizationID));
+            var organizationId = SessionStore.AuthSession?.OrganizationID;
+            Assets = new ObservableCollection<AssetExtendedResponse>(await _assetRepository.GetShrunkAssetsAsync(organizationId));
+            // The assets with their sensors, for the screens that find an asset by its sensor.
+            var assets = await _assetRepository.FindAllAsync(p => p.OrganizationID == organizationId);
+            _assetStorage.Items.Clear();
+            _assetStorage.Items.AddRange(assets);
         }
 
         private async Task CmdOpenAssetAsync(AssetExtendedResponse asset)

@@ -15,6 +15,7 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Flow
         private Action _onSuccess;
         private Action<object> _onFail;
         private object _failReason;
+        private FlowTask _failedTask;
 
         private Flow(IEnumerable<FlowTask> tasks)
         {
@@ -23,7 +24,10 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Flow
 
         public bool IsFailed { get; private set; }
 
-        public FlowTask CurrentTask => _index >= 0 && _index < _tasks.Count ? _tasks[_index] : null;
+        /// <summary>
+        /// Once the flow has ended after a failure, the step that failed, as its fail handler reads it.
+        /// </summary>
+        public FlowTask CurrentTask => _index >= 0 && _index < _tasks.Count ? _tasks[_index] : _failedTask;
 
         public static Flow CreateFlow(params FlowTask[] tasks) => new Flow(tasks);
 
@@ -34,6 +38,7 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Flow
             _index = -1;
             IsFailed = false;
             _failReason = null;
+            _failedTask = null;
             MoveNext();
         }
 
@@ -54,6 +59,7 @@ namespace DRAVEVIO.SmartSensor.Common.Utils.Flow
             {
                 IsFailed = true;
                 _failReason = reason;
+                _failedTask = CurrentTask;
             }
             MoveNext();
         }

@@ -82,6 +82,41 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         [Fact]
+        public void SettingMasterSlaveSyncStopsAtTheEdwinMasterWithoutSpeedSyncAndLeavesThePumpAlone()
+        {
+            var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            WithPumpDashboard("Pump 11", dashboard =>
+            {
+                // The master: a commissioned Edwin, found among the stored assets by its sensor.
+                var master = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
+                {
+                    AssetName = "Master E11", SerialNumber = "SN-E11", SensorTypeKey = SensorTypeKey.Edwin, DeviceID = "30350001"
+                }, null, false, false)).Result;
+                try
+                {
+                    DependencyManager.Resolve<AssetRepository>().PutAsync(master).Wait();
+                    var writtenBefore = pump.Written.Count;
+                    AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.SetMasterSlaveSync);
+                    WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
+                    Execute((SensorScanViewModel)Screen.Top.BindingContext, "Pair", new DeviceModel("30350001", SensorTypeKey.Edwin));
+
+                    // The master's set step fails; cancelling its retry ends the flow.
+                    var retry = "-- " + DependencyManager.Resolve<ILocalization>().GetString("Sync_Title_SettingFail") + " --";
+                    WaitLong(() => Render().Contains(retry) && Render().Contains("<Cancel>"));
+                    Do("answer Cancel");
+
+                    WaitFor(() => Render().Contains("Error: 'Feature not supported'"));
+                    Assert.Contains(DependencyManager.Resolve<ILocalization>().GetString("Sync_DefaultFail"), Render());
+                    Assert.Equal(writtenBefore, pump.Written.Count);
+                }
+                finally
+                {
+                    DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(master.AssetID))).Wait();
+                }
+            });
+        }
+
+        [Fact]
         public void AdvancedMeasurementPassesTheLaserWarningThenRunsOnTheHandheldPickedInTheScan()
         {
             // The asset's own sensor is out of reach: its measurements fail and Continue goes on.

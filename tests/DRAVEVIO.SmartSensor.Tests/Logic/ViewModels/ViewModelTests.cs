@@ -80,6 +80,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public void CommissioningToolsetSensorListShowsStoredSensorsAndOpensDetail()
         {
             SignIn();
+            // The asset list's first sync has refilled the memory storage from the stored assets.
+            Thread.Sleep(1500);
             var storage = DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>();
             storage.Items.Add(new AssetExtendedResponse { AssetName = "Pump 3", SensorTypeKey = SensorTypeKey.CoMoBasePump, Sensor = new SensorDetailsResponse { SensorIdentifier = "10150002" } });
             Open<ICommissioningToolsetSensorListPage>();
