@@ -61,10 +61,14 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         {
             var organizationId = SessionStore.AuthSession?.OrganizationID;
             Assets = new ObservableCollection<AssetExtendedResponse>(await _assetRepository.GetShrunkAssetsAsync(organizationId));
-            // The assets with their sensors, for the screens that find an asset by its sensor.
+            // The assets with their sensors, for the screens that find an asset by its sensor; they
+            // read them on the UI thread, where a change of the store may come from any thread.
             var assets = await _assetRepository.FindAllAsync(p => p.OrganizationID == organizationId);
-            _assetStorage.Items.Clear();
-            _assetStorage.Items.AddRange(assets);
+            TaskUtils.InvokeOnMainThread(() =>
+            {
+                _assetStorage.Items.Clear();
+                _assetStorage.Items.AddRange(assets);
+            });
         }
 
         private async Task CmdOpenAssetAsync(AssetExtendedResponse asset)

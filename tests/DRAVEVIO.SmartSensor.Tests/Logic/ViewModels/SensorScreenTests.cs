@@ -10,6 +10,7 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Common.Utils.Basic;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
@@ -95,6 +96,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 try
                 {
                     DependencyManager.Resolve<AssetRepository>().PutAsync(master).Wait();
+                    WaitFor(() => DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>().Items.Any(a => a.Sensor?.SensorIdentifier == "30350001"));
                     var writtenBefore = pump.Written.Count;
                     AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.SetMasterSlaveSync);
                     WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
@@ -108,6 +110,10 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                     WaitFor(() => Render().Contains("Error: 'Feature not supported'"));
                     Assert.Contains(DependencyManager.Resolve<ILocalization>().GetString("Sync_DefaultFail"), Render());
                     Assert.Equal(writtenBefore, pump.Written.Count);
+                    // The scan resumes after the error; leaving its page stops it.
+                    Do("answer OK");
+                    Do("back");
+                    WaitFor(() => Screen.Top is IAssetDashboardPage);
                 }
                 finally
                 {
