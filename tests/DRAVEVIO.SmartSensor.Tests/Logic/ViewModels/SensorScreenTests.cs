@@ -10,6 +10,7 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Common.Utils.Basic;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
@@ -78,6 +79,46 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The success message pops up once the change is written and uploaded.
                 WaitLong(() => Render().Contains("--  --\n" + DependencyManager.Resolve<ILocalization>().GetString("Sync_Disabled")));
                 Assert.True(pump.Written.Count > writtenBefore);
+            });
+        }
+
+        [Fact]
+        public void SettingMasterSlaveSyncStopsAtTheEdwinMasterWithoutSpeedSyncAndLeavesThePumpAlone()
+        {
+            var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            WithPumpDashboard("Pump 11", dashboard =>
+            {
+                // The master: a commissioned Edwin, found among the stored assets by its sensor.
+                var master = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
+                {
+                    AssetName = "Master E11", SerialNumber = "SN-E11", SensorTypeKey = SensorTypeKey.Edwin, DeviceID = "30350001"
+                }, null, false, false)).Result;
+                try
+                {
+                    DependencyManager.Resolve<AssetRepository>().PutAsync(master).Wait();
+                    WaitFor(() => DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>().Items.Any(a => a.Sensor?.SensorIdentifier == "30350001"));
+                    var writtenBefore = pump.Written.Count;
+                    AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.SetMasterSlaveSync);
+                    WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
+                    Execute((SensorScanViewModel)Screen.Top.BindingContext, "Pair", new DeviceModel("30350001", SensorTypeKey.Edwin));
+
+                    // The master's set step fails; cancelling its retry ends the flow.
+                    var retry = "-- " + DependencyManager.Resolve<ILocalization>().GetString("Sync_Title_SettingFail") + " --";
+                    WaitLong(() => Render().Contains(retry) && Render().Contains("<Cancel>"));
+                    Do("answer Cancel");
+
+                    WaitFor(() => Render().Contains("Error: 'Feature not supported'"));
+                    Assert.Contains(DependencyManager.Resolve<ILocalization>().GetString("Sync_DefaultFail"), Render());
+                    Assert.Equal(writtenBefore, pump.Written.Count);
+                    // The scan resumes after the error; leaving its page stops it.
+                    Do("answer OK");
+                    Do("back");
+                    WaitFor(() => Screen.Top is IAssetDashboardPage);
+                }
+                finally
+                {
+                    DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(master.AssetID))).Wait();
+                }
             });
         }
 
