@@ -149,6 +149,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.Equal(ShowOffState.AcRemoveM1, measurement.State);
         }
 
+        [Fact]
         public void LoadMeasurementFillsTheHealthAndOperationalCardsWithTheValuesRead()
         {
             WithPumpDashboard("Pump 10", dashboard =>
