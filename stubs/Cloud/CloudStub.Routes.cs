@@ -16,18 +16,18 @@ namespace DRAVEVIO.Cloud.Stub
             Route("POST", "/Auth/BearerOAuth2", SignIn);
             Route("GET", "/Auth/UTCTime", r => new JsonObject { ["utcTime"] = DateTime.UtcNow });
 
-            Route("GET", "/Asset", r => Items("asset").DeepClone());
-            Route("POST", "/Asset", r => AddAsset(r.Body));
-            Route("GET", "/Asset/{id}", r => Find("asset", "assetID", r["id"]));
-            Route("PUT", "/Asset/{id}", r => EditAsset(Find("asset", "assetID", r["id"]), r.Body));
+            Route("GET", "/Asset", r => new JsonArray(Items("asset").Select(AssetAnswer).ToArray()));
+            Route("POST", "/Asset", r => AssetAnswer(AddAsset(r.Body)));
+            Route("GET", "/Asset/{id}", r => AssetAnswer(Find("asset", "assetID", r["id"])));
+            Route("PUT", "/Asset/{id}", r => AssetAnswer(EditAsset(Find("asset", "assetID", r["id"]), r.Body)));
             Route("DELETE", "/Asset/{id}", r => Remove("asset", Find("asset", "assetID", r["id"])));
-            Route("PUT", "/Asset/Sensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
+            Route("PUT", "/Asset/Sensor/{id}", r => AssetAnswer(Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body))));
             Route("DELETE", "/Asset/Sensor/{id}", r => Find("asset", "assetID", r["id"])["sensor"] = null);
             Route("PUT", "/Asset/Favorite/{id}", r => Find("asset", "assetID", r["id"])["isFavorite"] = true);
             Route("DELETE", "/Asset/Favorite/{id}", r => Find("asset", "assetID", r["id"])["isFavorite"] = false);
             Route("PUT", "/Asset/Group/{id}", r => Find("asset", "assetID", r["id"])["assetGroupID"] = r.Body?["assetGroupID"]?.DeepClone());
             Route("PUT", "/Asset/Responsible/{id}", r => Find("asset", "assetID", r["id"])["assetResponsibleID"] = 1);
-            Route("POST", "/Asset/ReplaceSensor/{id}", r => Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body)));
+            Route("POST", "/Asset/ReplaceSensor/{id}", r => AssetAnswer(Merge(Find("asset", "assetID", r["id"]), AssetWithSensor(r.Body))));
             Route("PUT", "/Asset/Label/{id}", r => AddLabel(Find("asset", "assetID", r["id"]), r.Body?["labelValue"]?.ToString()));
             Route("PUT", "/Asset/Firmware/{id}", r => UpdateFirmware(Find("asset", "assetID", r["id"]), r["firmwareVersion"]));
             Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
@@ -184,6 +184,20 @@ namespace DRAVEVIO.Cloud.Stub
             var answer = sensor.DeepClone();
             if (newest != null)
                 answer["firmwareUpdate"] = new JsonObject { ["updateAvailable"] = true, ["updateFirmwareID"] = newest["firmwareID"].DeepClone(), ["updateFirmwareVersion"] = newest["firmwareVersion"].DeepClone() };
+            return answer;
+        }
+
+        /// <summary>
+        /// An asset is answered with the update of its sensor type (by name) above the asset's firmware
+        /// and with its sensor's properties as registered (e.g. the authentication id).
+        /// </summary>
+        private JsonNode AssetAnswer(JsonNode asset)
+        {
+            var answer = WithFirmwareUpdate(asset.AsObject(),
+                Enum.TryParse<DataTransferObjects.Enumerations.SensorType>(asset["sensorType"]?.ToString(), out var type) ? ((int)type).ToString() : null);
+            var sensor = Items("sensor").OfType<JsonObject>().FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == asset["sensor"]?["sensorIdentifier"]?.ToString());
+            if (answer["sensor"] is JsonObject details && sensor != null)
+                details["properties"] = sensor["properties"]?.DeepClone();
             return answer;
         }
 

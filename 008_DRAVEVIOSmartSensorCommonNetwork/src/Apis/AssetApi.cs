@@ -28,7 +28,11 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
                 var response = isUnmonitored
                     ? await Api.CommissionUnmonitoredAssetAsync(asset.AssetID, request)
                     : await Api.AddAssetAsync(request);
-                return Map<AssetExtendedResponse>(response);
+                // The request carries no authentication id: the sensor's is posted on its own once the
+                // asset is stored, so the new asset keeps its own until the cloud answers with it.
+                var added = Map<AssetExtendedResponse>(response);
+                added.AuthenticationID ??= asset.AuthenticationID;
+                return added;
             });
 
         public static IApiCall<AssetExtendedResponse> EditAsset(AssetExtendedResponse asset, EditAssetRequest request) =>

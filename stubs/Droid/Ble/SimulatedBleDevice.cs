@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth.Contracts;
 using DRAVEVIO.Connectivity.SDK.Core.CommunicationTypes.Bluetooth.Contracts.Args;
 using DRAVEVIO.Connectivity.SDK.Core.Utils;
@@ -14,7 +15,10 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
     /// and, per written characteristic, the frames it notifies in answer to a request (the first
     /// answer whose request bytes start the written bytes; a "once" answer serves one request a
     /// connection; "zeros" appends that many zero bytes to each frame, e.g. raw data samples).
-    /// Keeps what the app wrote.
+    /// A channel's "firmware" writes an image and boots it: each "piece" request carries a part of
+    /// the image after its offset (uint32), the "boot" request runs the image, whose version is its
+    /// three bytes at "versionAt", and the "read" request is answered with "answer" and the running
+    /// version as text. Keeps what the app wrote.
     /// </summary>
     public class SimulatedBleDevice : IBleDevice
     {
@@ -22,6 +26,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
         private readonly Dictionary<Guid, byte[]> _values;
         private readonly HashSet<Answer> _used = new HashSet<Answer>();
         private readonly List<(Guid Characteristic, byte[] Data)> _written = new List<(Guid, byte[])>();
+        private readonly List<byte> _image = new List<byte>();
+        private readonly (Guid Write, Guid Notify, JToken Data) _firmware;
 
         internal SimulatedBleDevice(JObject data)
         {
@@ -39,6 +45,9 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
                 Frames = a["frames"].Select(f => ((string)f).HexStringToByteArray().Concat(new byte[(int?)a["zeros"] ?? 0]).ToArray()).ToList(),
                 Once = (bool?)a["once"] ?? false
             })).ToList();
+            _firmware = data["channels"].Where(c => c["firmware"] != null)
+                .Select(c => (Guid.Parse((string)c["write"]), Guid.Parse((string)c["notify"]), c["firmware"])).FirstOrDefault();
+            FirmwareVersion = (string)data["firmwareVersion"];
             _values = ((JObject)data["reads"] ?? new JObject()).Properties().ToDictionary(p => Guid.Parse(p.Name), p => ((string)p.Value).HexStringToByteArray());
         }
 
@@ -51,6 +60,11 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
         public IReadOnlyList<AdvertisementRecord> AdvertisementRecords { get; }
 
         public bool IsConnected { get; internal set; }
+
+        /// <summary>
+        /// The version of the firmware it runs: the data's, then that of each image it boots.
+        /// </summary>
+        public string FirmwareVersion { get; set; }
 
         public IReadOnlyList<(Guid Characteristic, byte[] Data)> Written
         {
@@ -82,6 +96,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
                 _written.Add((characteristic, data));
             lock (_used)
             {
+                if (_firmware.Write == characteristic && OnFirmwareWrite(data) is { } version)
+                    return (_firmware.Notify, new[] { version });
                 var answer = _answers.FirstOrDefault(a => a.Write == characteristic && !_used.Contains(a)
                     && data.Length >= a.Request.Length && data.Take(a.Request.Length).SequenceEqual(a.Request));
                 if (answer == null)
@@ -90,6 +106,26 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
                     _used.Add(answer);
                 return (answer.Notify, answer.Frames);
             }
+        }
+
+        /// <summary>
+        /// Stores a piece of the image or boots it; returns the answer to the version read.
+        /// </summary>
+        private byte[] OnFirmwareWrite(byte[] data)
+        {
+            bool Is(string request) => data.Take(request.Length / 2).SequenceEqual(request.HexStringToByteArray());
+            var piece = ((string)_firmware.Data["piece"]).Length / 2;
+            var versionAt = (int)_firmware.Data["versionAt"];
+            if (Is((string)_firmware.Data["piece"]) && data.Length >= piece + 4 && BitConverter.ToUInt32(data, piece) is var offset && offset <= _image.Count)
+            {
+                _image.RemoveRange((int)offset, _image.Count - (int)offset);
+                _image.AddRange(data.Skip(piece + 4));
+            }
+            else if (Is((string)_firmware.Data["boot"]) && _image.Count >= versionAt + 3)
+                FirmwareVersion = string.Join(".", _image.Skip(versionAt).Take(3));
+            else if (Is((string)_firmware.Data["read"]))
+                return ((string)_firmware.Data["answer"]).HexStringToByteArray().Concat(Encoding.ASCII.GetBytes(FirmwareVersion)).ToArray();
+            return null;
         }
 
         private class Answer

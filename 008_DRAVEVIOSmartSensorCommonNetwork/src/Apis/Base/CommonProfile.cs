@@ -29,7 +29,8 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis.Base
             CreateMap<HealthStatusDTO, DataModels.Enums.AssetHealthStatus>().ConvertUsing(s => s == null ? default : (DataModels.Enums.AssetHealthStatus)s.healthCode);
 
             CreateMap<AssetExtendedResponseDTO, AssetExtendedResponse>()
-                .ForMember(d => d.DeviceID, o => o.MapFrom(s => s.sensor.sensorIdentifier));
+                .ForMember(d => d.DeviceID, o => o.MapFrom(s => s.sensor.sensorIdentifier))
+                .AfterMap((s, d) => d.AuthenticationID = Utils.SensorPropertyUtils.GetAuthenticationId(d.SensorType, d.Sensor?.Properties));
             CreateMap<SensorDetailsResponseDTO, SensorDetailsResponse>();
             CreateMap<SensorFeatureValueResponseDTO, SensorFeatureValueRequest>();
             CreateMap<AssetPropertyValueResponseDTO, AssetPropertyResponse>();

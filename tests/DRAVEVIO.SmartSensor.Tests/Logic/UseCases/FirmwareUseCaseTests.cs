@@ -99,6 +99,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             MainLoop.Current.Invoke(() => _ = useCase.ExecuteAsync(new WriteFirmwareUseCase.Parameter { WithoutAsset = sensor, IsBootLoader = false, ShowPopups = false, AutoConnectionClose = true }, callback));
 
             Assert.True(SensorUseCaseTests.WaitFor(recorder, "OnFirmwareUpdateSuccess", "OnFirmwareUpdateFail").Has("OnFirmwareUpdateSuccess"));
+            SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).FirmwareVersion = "2.5.1";
             Assert.Equal(100, recorder.Calls.Last(c => c.Method == "OnFirmwareUpdateProgress").Args[0]);
             Assert.Contains(SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written, w => w.Data[0] == 0x0D);
         }

@@ -97,10 +97,21 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             {
                 HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
                 MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
-                HostedApp.WaitFor(() => opened = (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null);
+                HostedApp.WaitFor(() => opened = Opened() != null);
             }
             Assert.True(opened, ViewModelTests.Render());
             return Assert.IsType<AssetDashboardViewModel>(Screen.Top.BindingContext);
+        }
+
+        /// <summary>
+        /// The dashboard on the screen once its menu is built (on the UI thread); the firmware update
+        /// that its opening offers for a sensor with a newer release is declined.
+        /// </summary>
+        internal static AssetDashboardViewModel Opened()
+        {
+            if (Screen.Render().Contains("-- Firmware update --"))
+                Screen.Do("answer Cancel");
+            return (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null ? (AssetDashboardViewModel)Screen.Top.BindingContext : null;
         }
 
         internal static void SelectMenuItem(AssetDashboardViewModel dashboard, DashboardMenuAction action) =>

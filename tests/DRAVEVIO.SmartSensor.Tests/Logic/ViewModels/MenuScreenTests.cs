@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
 using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
@@ -122,6 +124,36 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             WaitFor(() => Render().Contains("<OK>"));
             Do("answer OK");
             WaitFor(() => Screen.Top is IAssetListPage);
+        }
+
+        [Fact]
+        public void FirmwareUpdateFromTheMenuWritesTheReleasedFirmwareThatTheRebootedSensorReports()
+        {
+            var pump = Sdk.SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            SignIn();
+            Execute(OpenMenu(), "UpdateFirmware");
+            WaitFor(() => Render().Contains("<OK>"));
+            Do("answer OK");
+            WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
+            var offered = UseCases.FirmwareUseCaseTests.ReleasedUpdateAsync().Result;
+            try
+            {
+                Execute((SensorScanViewModel)Screen.Top.BindingContext, "Pair", new DeviceModel(SmartSensorCommandsTests.Pump, SensorTypeKey.Pump));
+                WaitFor(() => Render().Contains("-- Enter passkey --"));
+                Do("type Passkey = 1234");
+                Do("answer OK");
+
+                SensorScreenTests.WaitLong(() => Render().Contains("-- Firmware update success"));
+                Assert.Equal(offered.UpdateFirmwareVersion, pump.FirmwareVersion);
+                Do("answer OK");
+                WaitFor(() => Screen.Top is IAssetListPage);
+            }
+            finally
+            {
+                // The sensor and the cloud back on the version the other tests expect.
+                pump.FirmwareVersion = "2.5.1";
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PutSensorFirmware(SmartSensorCommandsTests.Pump, (int)SensorType.Pump, "2.5.1")).Wait();
+            }
         }
 
         /// <summary>

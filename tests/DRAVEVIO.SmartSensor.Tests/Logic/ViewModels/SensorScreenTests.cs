@@ -16,6 +16,7 @@ using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
 using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
+using DRAVEVIO.SmartSensor.Logic.Sync;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement;
 using DRAVEVIO.SmartSensor.Tests.Network;
@@ -126,6 +127,53 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
         }
 
+        [Fact]
+        public void PumpAssetKeepsThePasskeyTypedAtPairingThroughTheSync()
+        {
+            // Added as the commissioning builds it: the passkey typed at pairing is the sensor's
+            // authentication id, which the pairing queued for the cloud.
+            var dashboard = AssetScreenTests.OpenDashboard("Pump 11", new AssetExtendedResponse
+            {
+                SerialNumber = "SN-Pump 11", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.5.1", AuthenticationID = "1234"
+            });
+            var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            void LoadsWithoutPasskey(AssetDashboardViewModel opened)
+            {
+                // The trend is read once the sensor took the stored passkey.
+                int TrendReads() => pump.Written.Count(w => w.Data[0] == 0x14);
+                var before = TrendReads();
+                Execute(opened, "LoadMeasurement");
+                WaitLong(() => Render().Contains("-- Enter passkey --") || TrendReads() > before);
+                Assert.True(TrendReads() > before, Render());
+            }
+            try
+            {
+                LoadsWithoutPasskey(dashboard);
+
+                // Once the sign-in's sync is over, the asset as the add flow stored it; the asset
+                // list's sync sends the id and takes the assets from the cloud: the reopened asset
+                // still has it.
+                Thread.Sleep(1500);
+                DependencyManager.Resolve<AssetRepository>().PutAsync(dashboard.Asset).Wait();
+                DependencyManager.Resolve<ChangeLogQueue>().Add(ChangeLogTaskId.UpdateAID, SmartSensorCommandsTests.Pump);
+                DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+                Assert.Equal("1234", AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).AuthenticationID);
+                MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
+                AssetDashboardViewModel reopened = null;
+                for (var i = 0; i < 3 && reopened == null; i++)
+                {
+                    WaitFor(() => Render().Contains("<OpenAsset Pump 11>"));
+                    MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Pump 11"));
+                    WaitFor(() => (reopened = AssetScreenTests.Opened()) != null);
+                }
+                LoadsWithoutPasskey(reopened);
+            }
+            finally
+            {
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(dashboard.Asset.AssetID))).Wait();
+            }
+        }
+
         /// <summary>
         /// Opens the dashboard of an asset whose sensor is the simulated pump sensor, with the
         /// measurement types of its firmware known, acts on it and frees the sensor on the cloud.
@@ -141,6 +189,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The dashboard's own update check at its opening (a few reads of the database) has
                 // run, and the asset list's sync has dropped the firmware files no asset needed.
                 Thread.Sleep(1500);
+                MainLoop.Current.Invoke(() => AssetScreenTests.Opened());
                 DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>
                 {
                     new FirmwareMeasurementTypeResponse { MeasurementTypeCode = "Cavitation", MeasurementTypeName = "Cavitation", IsHealthParameter = true, IsEnabled = true, IsVisible = true, AssetTypeID = AssetTypeId.Pump },
@@ -159,7 +208,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// <summary>
         /// Waits up to a minute, for flows that connect to a sensor several times.
         /// </summary>
-        private static void WaitLong(Func<bool> condition)
+        internal static void WaitLong(Func<bool> condition)
         {
             var met = false;
             for (var i = 0; i < 6 && !met; i++)

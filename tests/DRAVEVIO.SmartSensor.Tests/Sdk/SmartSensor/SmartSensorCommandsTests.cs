@@ -111,6 +111,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor
             var before = SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written.Count;
 
             Assert.True(await Commands.UpdateFirmware.ExecuteAsync(await SdkTestHost.DeviceAsync(Pump), listener, new SmartSensorFirmware { FileContent = file }));
+            SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).FirmwareVersion = "2.5.1";
 
             var pieces = SdkTestHost.Radio.Devices.Single(d => d.Name == Pump).Written.Skip(before).Select(w => w.Data).SkipWhile(d => d[0] != 0x0C).Skip(1).TakeWhile(d => d[0] == 0x0D);
             Assert.Equal(file, pieces.SelectMany(p => p.Skip(6)).ToArray());
