@@ -144,6 +144,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 Do("answer OK");
 
                 SensorScreenTests.WaitLong(() => Render().Contains("-- Firmware update success"));
+                Assert.Contains("-- Firmware update success", Render());
                 Assert.Equal(offered.UpdateFirmwareVersion, pump.FirmwareVersion);
                 Do("answer OK");
                 WaitFor(() => Screen.Top is IAssetListPage);
