@@ -170,6 +170,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             }
             finally
             {
+                // The cloud forgets the sensor's passkey again, as the other tests expect.
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(SmartSensorCommandsTests.Pump, (int)SensorType.Pump, null)).Wait();
                 DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(dashboard.Asset.AssetID))).Wait();
             }
         }
