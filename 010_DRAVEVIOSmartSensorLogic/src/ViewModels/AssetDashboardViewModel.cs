@@ -953,7 +953,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                           .Where(IsFeatureVisible)
                           .Foreach(p =>
                           {
-                              var featureValue = _sensor.Features.FirstOrDefault(f => f.FeatureKey == p.FeatureTypeKey)?.FeatureValue;
+                              var featureValue = _sensor?.Features?.FirstOrDefault(f => f.FeatureKey == p.FeatureTypeKey)?.FeatureValue;
                               Add(
                                  key: "SensorFeature_" + p.FeatureTypeKey,
                                  value: FormatFeatureValue(p.FeatureTypeKey, featureValue),

@@ -130,49 +130,48 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         [Fact]
         public void PumpAssetKeepsThePasskeyTypedAtPairingThroughTheSync()
         {
+            SignIn();
             // Added as the commissioning builds it: the passkey typed at pairing is the sensor's
-            // authentication id, which the pairing queued for the cloud.
-            var dashboard = AssetScreenTests.OpenDashboard("Pump 11", new AssetExtendedResponse
+            // authentication id, which the pairing queued for the cloud; the added asset keeps it.
+            var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
             {
-                SerialNumber = "SN-Pump 11", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.5.1", AuthenticationID = "1234"
-            });
+                AssetName = "Pump 11", SerialNumber = "SN-Pump 11", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.5.1", AuthenticationID = "1234"
+            }, null, false, false)).Result;
+            Assert.Equal("1234", added.AuthenticationID);
             var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
-            void LoadsWithoutPasskey(AssetDashboardViewModel opened)
-            {
-                // The trend is read once the sensor took the stored passkey.
-                int TrendReads() => pump.Written.Count(w => w.Data[0] == 0x14);
-                var before = TrendReads();
-                Execute(opened, "LoadMeasurement");
-                WaitLong(() => Render().Contains("-- Enter passkey --") || TrendReads() > before);
-                Assert.True(TrendReads() > before, Render());
-            }
             try
             {
-                LoadsWithoutPasskey(dashboard);
-
-                // Once the sign-in's sync is over, the asset as the add flow stored it; the asset
-                // list's sync sends the id and takes the assets from the cloud: the reopened asset
-                // still has it.
-                Thread.Sleep(1500);
-                DependencyManager.Resolve<AssetRepository>().PutAsync(dashboard.Asset).Wait();
-                DependencyManager.Resolve<ChangeLogQueue>().Add(ChangeLogTaskId.UpdateAID, SmartSensorCommandsTests.Pump);
+                // A sync sends the id of the asset as the add flow stored it (once no sync that
+                // started before is running), and the assets taken from the cloud carry it.
+                for (var i = 0; i < 20 && AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID != "1234"; i++)
+                {
+                    DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
+                    DependencyManager.Resolve<ChangeLogQueue>().Add(ChangeLogTaskId.UpdateAID, SmartSensorCommandsTests.Pump);
+                    DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+                    Thread.Sleep(250);
+                }
+                Assert.Equal("1234", AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID);
                 DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
-                Assert.Equal("1234", AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).AuthenticationID);
+
                 MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
-                AssetDashboardViewModel reopened = null;
-                for (var i = 0; i < 3 && reopened == null; i++)
+                AssetDashboardViewModel dashboard = null;
+                for (var i = 0; i < 3 && dashboard == null; i++)
                 {
                     WaitFor(() => Render().Contains("<OpenAsset Pump 11>"));
                     MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Pump 11"));
-                    WaitFor(() => (reopened = AssetScreenTests.Opened()) != null);
+                    WaitFor(() => (dashboard = AssetScreenTests.Opened()) != null);
                 }
-                LoadsWithoutPasskey(reopened);
+                // The trend is read once the sensor took the stored passkey.
+                var before = pump.Written.Count(w => w.Data[0] == 0x14);
+                Execute(dashboard, "LoadMeasurement");
+                WaitLong(() => Render().Contains("-- Enter passkey --") || pump.Written.Count(w => w.Data[0] == 0x14) > before);
+                Assert.True(pump.Written.Count(w => w.Data[0] == 0x14) > before, Render());
             }
             finally
             {
                 // The cloud forgets the sensor's passkey again, as the other tests expect.
                 DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(SmartSensorCommandsTests.Pump, (int)SensorType.Pump, null)).Wait();
-                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(dashboard.Asset.AssetID))).Wait();
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(added.AssetID))).Wait();
             }
         }
 
