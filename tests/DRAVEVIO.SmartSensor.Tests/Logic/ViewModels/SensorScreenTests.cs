@@ -190,6 +190,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The dashboard's own update check at its opening (a few reads of the database) has
                 // run, and the asset list's sync has dropped the firmware files no asset needed.
                 Thread.Sleep(1500);
+                // The released 2.6.0 is offered at the opening: declined.
+                WaitFor(() => Render().Contains("-- Firmware update --"));
                 MainLoop.Current.Invoke(() => AssetScreenTests.Opened());
                 DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>
                 {
