@@ -132,10 +132,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         {
             SignIn();
             // Added as the commissioning builds it: the passkey typed at pairing is the sensor's
-            // authentication id, which the pairing queued for the cloud; the added asset keeps it.
+            // authentication id, which the pairing queued for the cloud; the added asset keeps it
+            // (its firmware the newest, so that no update is offered at the opening).
             var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
             {
-                AssetName = "Pump 11", SerialNumber = "SN-Pump 11", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.5.1", AuthenticationID = "1234"
+                AssetName = "Pump 11", SerialNumber = "SN-Pump 11", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.6.0", AuthenticationID = "1234"
             }, null, false, false)).Result;
             Assert.Equal("1234", added.AuthenticationID);
             var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
