@@ -167,8 +167,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 Execute(dashboard, "LoadMeasurement");
                 WaitLong(() => Render().Contains("-- Enter passkey --") || pump.Written.Count(w => w.Data[0] == 0x14) > before);
                 Assert.True(pump.Written.Count(w => w.Data[0] == 0x14) > before, Render());
-                // The measurements are posted before the next test starts (its progress popup closes).
-                WaitLong(() => !Render().Contains("\n--"));
+                // The measurements read are posted and the features uploaded while this session lasts.
+                Thread.Sleep(3000);
             }
             finally
             {
