@@ -17,6 +17,7 @@ using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
 using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
+using DRAVEVIO.SmartSensor.Logic.Sync;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement;
 using DRAVEVIO.SmartSensor.Tests.Network;
@@ -168,6 +169,57 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
         }
 
+        [Fact]
+        public void PumpAssetKeepsThePasskeyTypedAtPairingThroughTheSync()
+        {
+            SignIn();
+            // Added as the commissioning builds it: the passkey typed at pairing is the sensor's
+            // authentication id, which the pairing queued for the cloud; the added asset keeps it
+            // (its firmware the newest, so that no update is offered at the opening).
+            var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
+            {
+                AssetName = "Pump 11", SerialNumber = "SN-Pump 11", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.6.0", AuthenticationID = "1234"
+            }, null, false, false)).Result;
+            Assert.Equal("1234", added.AuthenticationID);
+            var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            try
+            {
+                // A sync sends the id of the asset as the add flow stored it (once no sync that
+                // started before is running), and the assets taken from the cloud carry it.
+                for (var i = 0; i < 20 && AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID != "1234"; i++)
+                {
+                    DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
+                    DependencyManager.Resolve<ChangeLogQueue>().Add(ChangeLogTaskId.UpdateAID, SmartSensorCommandsTests.Pump);
+                    DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+                    Thread.Sleep(250);
+                }
+                Assert.Equal("1234", AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID);
+                DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+
+                MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
+                AssetDashboardViewModel dashboard = null;
+                for (var i = 0; i < 3 && dashboard == null; i++)
+                {
+                    WaitFor(() => Render().Contains("<OpenAsset Pump 11>"));
+                    MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Pump 11"));
+                    WaitFor(() => (dashboard = AssetScreenTests.Opened()) != null);
+                }
+                // The trend is read once the sensor took the stored passkey.
+                var before = pump.Written.Count(w => w.Data[0] == 0x14);
+                Execute(dashboard, "LoadMeasurement");
+                WaitLong(() => Render().Contains("-- Enter passkey --") || pump.Written.Count(w => w.Data[0] == 0x14) > before);
+                Assert.True(pump.Written.Count(w => w.Data[0] == 0x14) > before, Render());
+                // The measurements read are posted and the features uploaded while this session lasts.
+                Thread.Sleep(3000);
+            }
+            finally
+            {
+                // The cloud forgets the sensor's passkey again, as the other tests expect.
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(SmartSensorCommandsTests.Pump, (int)SensorType.Pump, null)).Wait();
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(added.AssetID))).Wait();
+            }
+        }
+
         /// <summary>
         /// Opens the dashboard of an asset whose sensor is the simulated pump sensor, with the
         /// measurement types of its firmware known, acts on it and frees the sensor on the cloud.
@@ -183,6 +235,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The dashboard's own update check at its opening (a few reads of the database) has
                 // run, and the asset list's sync has dropped the firmware files no asset needed.
                 Thread.Sleep(1500);
+                // The released 2.6.0 is offered at the opening: declined.
+                WaitFor(() => Render().Contains("-- Firmware update --"));
+                MainLoop.Current.Invoke(() => AssetScreenTests.Opened());
                 DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>
                 {
                     new FirmwareMeasurementTypeResponse { MeasurementTypeCode = "Cavitation", MeasurementTypeName = "Cavitation", IsHealthParameter = true, IsEnabled = true, IsVisible = true, AssetTypeID = AssetTypeId.Pump },
@@ -201,7 +256,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// <summary>
         /// Waits up to a minute, for flows that connect to a sensor several times.
         /// </summary>
-        private static void WaitLong(Func<bool> condition)
+        internal static void WaitLong(Func<bool> condition)
         {
             var met = false;
             for (var i = 0; i < 6 && !met; i++)
