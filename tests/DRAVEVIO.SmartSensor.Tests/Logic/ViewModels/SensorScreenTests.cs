@@ -178,7 +178,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             // (its firmware the newest, so that no update is offered at the opening).
             var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
             {
-                AssetName = "Pump 11", SerialNumber = "SN-Pump 11", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.6.0", AuthenticationID = "1234"
+                AssetName = "Pump 12", SerialNumber = "SN-Pump 12", SensorTypeKey = SensorTypeKey.Pump, DeviceID = SmartSensorCommandsTests.Pump, FirmwareVersion = "2.6.0", AuthenticationID = "1234"
             }, null, false, false)).Result;
             Assert.Equal("1234", added.AuthenticationID);
             var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
@@ -200,8 +200,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 AssetDashboardViewModel dashboard = null;
                 for (var i = 0; i < 3 && dashboard == null; i++)
                 {
-                    WaitFor(() => Render().Contains("<OpenAsset Pump 11>"));
-                    MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Pump 11"));
+                    WaitFor(() => Render().Contains("<OpenAsset Pump 12>"));
+                    MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Pump 12"));
                     WaitFor(() => (dashboard = AssetScreenTests.Opened()) != null);
                 }
                 // The trend is read once the sensor took the stored passkey.
