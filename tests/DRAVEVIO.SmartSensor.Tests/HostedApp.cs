@@ -69,6 +69,17 @@ namespace DRAVEVIO.SmartSensor.Tests
         }
 
         /// <summary>
+        /// Waits for a sync that is running to end (it replaces the stored assets and firmware files).
+        /// </summary>
+        public static void WaitForSync()
+        {
+            var running = (SemaphoreSlim)typeof(SmartSensor.Logic.Sync.SyncEngine).GetField("_running", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(DependencyManager.Resolve<ISyncEngine>());
+            running.Wait();
+            running.Release();
+        }
+
+        /// <summary>
         /// The page the start opened, whatever later tests did.
         /// </summary>
         public static Page FirstPage => _started.Value;

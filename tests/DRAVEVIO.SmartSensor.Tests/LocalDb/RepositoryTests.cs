@@ -18,7 +18,12 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
 {
     public class RepositoryTests
     {
-        public RepositoryTests() => HostedApp.Start();
+        public RepositoryTests()
+        {
+            // Signed out, no sync replaces the stored assets while a test reads them back.
+            HostedApp.ShowLogin();
+            HostedApp.WaitForSync();
+        }
 
         private static int CountRows(string table) =>
             new SQLiteConnection(Path.Combine(TestSetup.DataFolder, "SmartSensor.db3")).ExecuteScalar<int>($"select count(*) from {table}");

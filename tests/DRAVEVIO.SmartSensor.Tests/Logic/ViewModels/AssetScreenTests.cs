@@ -92,15 +92,16 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
 
             // The list's sync may replace its rows between the screen shown and the tap.
-            var opened = false;
-            for (var i = 0; i < 3 && !opened; i++)
+            // The dashboard as it opened: an update offered at its opening may be on top of it by now.
+            AssetDashboardViewModel opened = null;
+            for (var i = 0; i < 3 && opened == null; i++)
             {
                 HostedApp.WaitFor(() => Screen.Render().Contains($"<OpenAsset {name}>"));
                 MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
-                HostedApp.WaitFor(() => opened = Opened() != null);
+                HostedApp.WaitFor(() => (opened = Opened()) != null);
             }
-            Assert.True(opened, ViewModelTests.Render());
-            return Assert.IsType<AssetDashboardViewModel>(Screen.Top.BindingContext);
+            Assert.True(opened != null, ViewModelTests.Render());
+            return opened;
         }
 
         /// <summary>

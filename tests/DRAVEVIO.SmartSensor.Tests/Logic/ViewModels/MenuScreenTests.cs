@@ -136,6 +136,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("answer OK");
             WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
             var offered = UseCases.FirmwareUseCaseTests.ReleasedUpdateAsync().Result;
+            // The sign-in's sync keeps only the firmware files of its assets: the update's file is fetched after it.
+            HostedApp.WaitForSync();
             try
             {
                 Execute((SensorScanViewModel)Screen.Top.BindingContext, "Pair", new DeviceModel(SmartSensorCommandsTests.Pump, SensorTypeKey.Pump));
