@@ -63,6 +63,8 @@ namespace DRAVEVIO.SmartSensor.Tests
         public static void ShowLogin()
         {
             Start();
+            // A sync of the session before ends first: its expired token would end the next one.
+            WaitForSync();
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<ISessionStore>().ClearSession());
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>());

@@ -18,12 +18,8 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
 {
     public class RepositoryTests
     {
-        public RepositoryTests()
-        {
-            // Signed out, no sync replaces the stored assets while a test reads them back.
-            HostedApp.ShowLogin();
-            HostedApp.WaitForSync();
-        }
+        // Signed out, no sync replaces the stored assets while a test reads them back.
+        public RepositoryTests() => HostedApp.ShowLogin();
 
         private static int CountRows(string table) =>
             new SQLiteConnection(Path.Combine(TestSetup.DataFolder, "SmartSensor.db3")).ExecuteScalar<int>($"select count(*) from {table}");

@@ -111,6 +111,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             // the configuration sync stores them).
             var offered = UseCases.FirmwareUseCaseTests.ReleasedUpdateAsync().Result;
             Assert.True(offered?.UpdateAvailable == true, "no update offered");
+            HostedApp.WaitForSync();
             Execute(scan, "Pair", new DeviceModel(SmartSensorCommandsTests.Pump, SensorTypeKey.Pump));
             // The update page asks at once for the sensor's passkey, in a popup over it.
             WaitFor(() => Render().Contains("-- Enter passkey --"));

@@ -80,19 +80,32 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public void CommissioningToolsetSensorListShowsStoredSensorsAndOpensDetail()
         {
             SignIn();
-            // The asset list's first sync has refilled the memory storage from the stored assets.
-            Thread.Sleep(1500);
-            var storage = DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>();
-            storage.Items.Add(new AssetExtendedResponse { AssetName = "Pump 3", SensorTypeKey = SensorTypeKey.CoMoBasePump, Sensor = new SensorDetailsResponse { SensorIdentifier = "10150002" } });
-            Open<ICommissioningToolsetSensorListPage>();
-            var list = Assert.IsType<CommissioningToolsetSensorListViewModel>(Screen.Top.BindingContext);
-            WaitFor(() => list.Sensors.Any(s => s.Name == "10150002"));
+            // An asset of the organization, on the cloud so that a sync keeps it: the asset list puts it in
+            // the memory storage the toolset reads.
+            var assets = DependencyManager.Resolve<AssetRepository>();
+            var asset = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
+            {
+                AssetName = "Pump 3", SerialNumber = "SN-Pump 3", SensorTypeKey = SensorTypeKey.CoMoBasePump, DeviceID = "10150002"
+            }, null, false, false)).Result;
+            assets.PutAsync(asset).Wait();
+            try
+            {
+                WaitFor(() => DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>().Items.Any(a => a.Sensor?.SensorIdentifier == "10150002"));
+                Open<ICommissioningToolsetSensorListPage>();
+                var list = Assert.IsType<CommissioningToolsetSensorListViewModel>(Screen.Top.BindingContext);
+                WaitFor(() => list.Sensors.Any(s => s.Name == "10150002"));
 
-            Execute(list, "GoToDetail", list.Sensors.First(s => s.Name == "10150002"));
+                Execute(list, "GoToDetail", list.Sensors.First(s => s.Name == "10150002"));
 
-            WaitFor(() => Screen.Top is ICommissioningToolsetSensorDetailPage);
-            Assert.IsAssignableFrom<ICommissioningToolsetSensorDetailPage>(Screen.Top);
-            storage.Items.Clear();
+                WaitFor(() => Screen.Top is ICommissioningToolsetSensorDetailPage);
+                Assert.IsAssignableFrom<ICommissioningToolsetSensorDetailPage>(Screen.Top);
+            }
+            finally
+            {
+                // The scans of other tests find 10150002 not commissioned.
+                DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(AssetScreenTests.CloudAsset(asset.AssetID))).Wait();
+                assets.DeleteAsync(asset).Wait();
+            }
         }
 
         internal static void Open<TPage>(object data = null) where TPage : class, IPage
