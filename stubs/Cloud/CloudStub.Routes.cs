@@ -127,7 +127,7 @@ namespace DRAVEVIO.Cloud.Stub
                 if (Items("asset").OfType<JsonObject>().Any(a => a["sensor"]?["sensorIdentifier"]?.ToString() == sensorId && a["assetID"]?.ToString() != asset["assetID"]?.ToString()))
                     throw new StubException(HttpStatusCode.Conflict, "AlreadyAssigned", $"Sensor {sensorId} is assigned to another asset");
                 asset["sensor"] = new JsonObject { ["sensorIdentifier"] = sensorId, ["firmwareVersion"] = asset["firmwareVersion"]?.DeepClone(),
-                    ["subscription"] = Items("sensor").FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == sensorId)?["subscription"]?.DeepClone() };
+                    ["subscription"] = RegisteredSensor(sensorId)?["subscription"]?.DeepClone() };
             }
             // The profiles named by their ids are the sensor types' profiles of the package drop.
             if (asset["configurationProfileIDs"] is JsonArray ids)
@@ -203,7 +203,7 @@ namespace DRAVEVIO.Cloud.Stub
         {
             var answer = WithFirmwareUpdate(asset.AsObject(),
                 Enum.TryParse<DataTransferObjects.Enumerations.SensorType>(asset["sensorType"]?.ToString(), out var type) ? ((int)type).ToString() : null);
-            var sensor = Items("sensor").OfType<JsonObject>().FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == asset["sensor"]?["sensorIdentifier"]?.ToString());
+            var sensor = RegisteredSensor(asset["sensor"]?["sensorIdentifier"]?.ToString());
             if (answer["sensor"] is JsonObject details && sensor != null)
                 details["properties"] = sensor["properties"]?.DeepClone();
             return answer;
@@ -224,9 +224,12 @@ namespace DRAVEVIO.Cloud.Stub
         private JsonObject Profile() =>
             Items("userProfile").OfType<JsonObject>().FirstOrDefault() ?? Add("userProfile", "userProfileID", new JsonObject());
 
+        private JsonObject RegisteredSensor(string sensorIdentifier) =>
+            Items("sensor").OfType<JsonObject>().FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == sensorIdentifier);
+
         private JsonObject Sensor(string sensorIdentifier, JsonNode sensorTypeId, bool create)
         {
-            var sensor = Items("sensor").OfType<JsonObject>().FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == sensorIdentifier);
+            var sensor = RegisteredSensor(sensorIdentifier);
             if (sensor == null && !create)
                 throw new StubException(HttpStatusCode.NotFound, "SENSOR_ID_DOES_NOT_EXIST", $"Sensor {sensorIdentifier} is not registered");
             return sensor ?? Add("sensor", "sensorID", new JsonObject
