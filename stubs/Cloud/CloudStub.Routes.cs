@@ -18,6 +18,8 @@ namespace DRAVEVIO.Cloud.Stub
 
             Route("GET", "/Asset", r => new JsonArray(Items("asset").Select(AssetAnswer).ToArray()));
             Route("POST", "/Asset", r => AssetAnswer(AddAsset(r.Body)));
+            // Ahead of /Asset/{id}, which would take its name for an id.
+            Route("GET", "/Asset/SparePart", r => SpareParts(r["serialNumber"]));
             Route("GET", "/Asset/{id}", r => AssetAnswer(Find("asset", "assetID", r["id"])));
             Route("PUT", "/Asset/{id}", r => AssetAnswer(EditAsset(Find("asset", "assetID", r["id"]), r.Body)));
             Route("DELETE", "/Asset/{id}", r => Remove("asset", Find("asset", "assetID", r["id"])));
@@ -51,7 +53,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/Firmware/File/{id}", FirmwareFile);
             Route("GET", "/Measurement/Unit", r => Items("measurementUnit").DeepClone());
             Route("POST", "/Measurement", r => AddMeasurement(r.Body));
-            Route("GET", "/Measurement/Value", r => new JsonArray(Items("measurement").Where(m => m["assetID"]?.ToString() == r["assetID"]).Select(m => m.DeepClone()).ToArray()));
+            Route("GET", "/Measurement/Value", MeasurementValues);
             Route("DELETE", "/Notification/User/Broadcast/{id}", r => Remove("broadcast", Find("broadcast", "broadcastMessageID", r["id"])));
 
             Route("GET", "/Plant", r => Items("plant").DeepClone());
@@ -309,6 +311,48 @@ namespace DRAVEVIO.Cloud.Stub
                 }
             }
             return Add("sensorFeature", "sensorFeatureRequestID", body);
+        }
+
+        /// <summary>
+        /// The values of each measurement type asked for (ids, as the firmware catalog names them)
+        /// in the trend points of the asset's uploads taken between from and to.
+        /// </summary>
+        private JsonNode MeasurementValues(Request request)
+        {
+            var ids = (request["measurementTypes"] ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries);
+            DateTimeOffset Time(object value) => DateTimeOffset.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+            var from = Time(request["from"]);
+            var to = Time(request["to"]);
+            var points = Items("measurement").Where(m => m["assetID"]?.ToString() == request["assetID"])
+                .SelectMany(m => m["trendData"]?.AsArray() ?? new JsonArray()).Where(t => Time(t["measurementCreatedOn"]) >= from && Time(t["measurementCreatedOn"]) <= to).ToList();
+            var types = Items("firmware").SelectMany(f => f["measurementTypes"]?.AsArray() ?? new JsonArray())
+                .Where(t => ids.Contains(t["measurementTypeID"].ToString())).GroupBy(t => t["measurementTypeID"].ToString()).Select(g => g.First());
+            return new JsonArray(types.Select(t => (JsonNode)new JsonObject
+            {
+                ["measurementTypeID"] = t["measurementTypeID"].DeepClone(), ["measurementTypePrecision"] = t["measurementTypePrecision"]?.DeepClone(),
+                ["measurementTypeName"] = t["measurementTypeName"]?.DeepClone(),
+                ["measurements"] = new JsonArray(points.Select(p => (p["measurementCreatedOn"], (p["trendValues"] as JsonArray)?.FirstOrDefault(v => v["measurementTypeCode"]?.ToString() == t["measurementTypeCode"].ToString())))
+                    .Where(v => v.Item2 != null).Select(v => (JsonNode)new JsonObject { ["measurementValue"] = v.Item2["value"]?.DeepClone(), ["measurementCreated"] = v.Item1.DeepClone() }).ToArray())
+            }).ToArray());
+        }
+
+        /// <summary>
+        /// The parts named in the nameplate of the newest asset with the serial number: its bearings and
+        /// part numbers, each named as its asset type names the property; none for an unknown serial.
+        /// </summary>
+        private JsonNode SpareParts(string serialNumber)
+        {
+            var asset = string.IsNullOrEmpty(serialNumber) ? null : Items("asset").LastOrDefault(a => a["serialNumber"]?.ToString() == serialNumber);
+            var typeName = Enum.TryParse<DataTransferObjects.Enumerations.AssetType>(asset?["assetType"]?.ToString(), out var type) ? type.ToString() : null;
+            var catalog = Items("assetType").FirstOrDefault(t => t["assetTypeID"]?.ToString() == typeName)?["assetProperties"]?.AsArray() ?? new JsonArray();
+            var parts = (asset?["assetProperties"] as JsonArray ?? new JsonArray())
+                .Where(p => System.Text.RegularExpressions.Regex.IsMatch(p["assetPropertyType"]?.ToString() ?? string.Empty, "(Bearing|BearingNumber|PartNumber)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase)
+                    && !string.IsNullOrEmpty(p["assetPropertyValue"]?.ToString())).ToList();
+            return new JsonArray(parts.Select((p, i) => (JsonNode)new JsonObject
+            {
+                ["item"] = (i + 1).ToString(), ["partCode"] = p["assetPropertyValue"].ToString(), ["quantity"] = 1,
+                ["productName"] = catalog.FirstOrDefault(c => c["assetPropertyType"]?.ToString() == p["assetPropertyType"].ToString())?["assetPropertyName"]?.DeepClone() ?? p["assetPropertyType"].ToString()
+            }).ToArray());
         }
 
         private JsonNode SetSensorProperty(JsonNode body, string key)

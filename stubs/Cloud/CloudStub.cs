@@ -35,6 +35,8 @@ namespace DRAVEVIO.Cloud.Stub
             AddRoutes();
             // The organization's own asset group and plant, which assets are added to.
             Items("assetGroup").Add(new JsonObject { ["assetGroupID"] = 1, ["assetGroupName"] = "Organization" });
+            // A second group of the organization, which an asset can be transferred to.
+            Items("assetGroup").Add(new JsonObject { ["assetGroupID"] = 2, ["assetGroupName"] = "Maintenance" });
             Add("plant", "plantID", new JsonObject { ["plantName"] = "Plant 1", ["uniqueID"] = "plant-1", ["organizationID"] = 1 });
             // The sensors the maker registered: those the host's simulated radio serves, by their
             // identifier (the advertised name unless the data names another), firmware, if known, and

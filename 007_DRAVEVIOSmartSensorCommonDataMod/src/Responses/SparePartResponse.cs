@@ -12,5 +12,7 @@ namespace DRAVEVIO.SmartSensor.Common.DataModels.Responses
         public string ProductName { get; set; }
 
         public int Quantity { get; set; }
+
+        public override string ToString() => $"{Item}: {ProductName} {PartCode} x{Quantity}";
     }
 }

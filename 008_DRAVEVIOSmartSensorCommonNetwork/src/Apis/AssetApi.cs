@@ -86,6 +86,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
         public static IApiCall<BearingDataResponse> GetBearingData(string bearingPartNumber) =>
             CreateApiCall(async () => Map<BearingDataResponse>(await Api.GetBearingDataAsync(bearingPartNumber)));
 
+        public static IApiCall<List<SparePartResponse>> GetAssetSparePartsInfo(string serialNumber) =>
+            CreateApiCall(async () => Map<List<SparePartResponse>>(await Api.GetAssetSparePartsInfoAsync(serialNumber)));
+
         public static IApiCall<AssetLabelResponse> AddLabel(int assetId, AssetLabelAddRequest request) =>
             CreateApiCall(async () => Map<AssetLabelResponse>(await Api.AddLabelAsync(assetId, Map<AssetLabelAddRequestDTO>(request))));
 
@@ -118,6 +121,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
             CreateMap<AssetTransferToGroupRequest, AssetToGroupRequestDTO>();
             CreateMap<SensorReplaceRequest, SensorReplaceRequestDTO>();
             CreateMap<BearingDataResponseDTO, BearingDataResponse>();
+            CreateMap<SparePartItemDTO, SparePartResponse>();
             CreateMap<AssetLabelAddRequest, AssetLabelAddRequestDTO>();
             CreateMap<AssetLabelResponseDTO, AssetLabelResponse>();
             CreateMap<AssetPictureRequest, AssetPictureRequestDTO>();

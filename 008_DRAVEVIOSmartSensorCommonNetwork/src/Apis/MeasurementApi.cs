@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using AutoMapper;
@@ -25,6 +26,12 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
                 return true;
             });
 
+        /// <summary>
+        /// The asset's values of the given measurement types (by id) taken between from and to (UTC).
+        /// </summary>
+        public static IApiCall<List<MeasurementsResponse>> GetMeasurementsValue(int assetId, IEnumerable<int> measurementTypeIds, DateTime from, DateTime to) =>
+            CreateApiCall(async () => Map<List<MeasurementsResponse>>(await Api.GetMeasurementsValueAsync(assetId, string.Join(",", measurementTypeIds), from.ToString("o"), to.ToString("o"))));
+
         protected override Profile ProvideMapProfile() => new MeasurementApiProfile();
     }
 
@@ -34,6 +41,8 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
         {
             CreateMap<MeasurementUnitGroupResponseDTO, MeasurementUnitGroupResponse>();
             CreateMap<MeasurementData, MeasurementAddRequestDTO>();
+            CreateMap<MeasurementsResponseDTO, MeasurementsResponse>();
+            CreateMap<MeasurementValueResponseDTO, MeasurementValueResponse>();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
@@ -87,15 +88,18 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         async void PostMeasurementsUseCase.ICallback.OnPostMeasurementsSuccess()
         {
             var asset = Parameters.Asset;
+            // IsExecuting ends once the data is posted: a next load may refill the features meanwhile.
+            var features = _features.ToList();
+            var result = _result;
             if (Parameters.ApplyConnectionImprovementConfig && DependencyManager.ResolveKeyed<IConnectionImprovementConfig>(asset.SensorTypeKey) is IConnectionImprovementConfig config)
             {
                 var sensorType = await _packageDropRepository.GetSensorTypeAsync(asset.SensorType);
                 if (config.HasSuggestedValues(asset.Sensor, sensorType))
-                    _features.Add(config.GetSuggestedValuesAsSensorFeature(asset, sensorType));
+                    features.Add(config.GetSuggestedValuesAsSensorFeature(asset, sensorType));
             }
-            foreach (var feature in _features)
+            foreach (var feature in features)
                 await _addFeatureUseCase.ExecuteAsync(new AddFeatureUseCase.Parameters { Asset = asset, FeatureRequest = feature }, this);
-            Callback?.OnMeasurementsSuccess(_result);
+            Callback?.OnMeasurementsSuccess(result);
         }
 
         void PostMeasurementsUseCase.ICallback.OnPostMeasurementsFail(string message)
