@@ -15,6 +15,7 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Utils;
+using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Motor.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Motor.Utils;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Jobs;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Generic.Jobs;
@@ -114,6 +115,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             Job<WriteTimeSmartSensorJob, Jobs.WriteTime.ISdkJob>(builder, SmartSensors);
             Job<LoadMeasurementsPumpSensorJob, Jobs.LoadMeasurements.ISdkJob>(builder, Pump);
             Job<SetSynchronizationPumpSensorJob, Jobs.SetSynchronization.ISdkJob>(builder, Pump);
+            Job<SetSynchronizationSmartSensorJob, Jobs.SetSynchronization.ISdkJob>(builder, SensorTypeKey.SmartSensor);
             Job<DisconnectHandHeldJob, Jobs.Disconnect.ISdkJob>(builder, HandHeld);
             Job<ReadNameplateHandHeldJob, Jobs.ReadNameplate.ISdkJob>(builder, HandHeld);
             Job<WriteNameplateHandHeldJob, Jobs.WriteNameplate.ISdkJob>(builder, HandHeld);

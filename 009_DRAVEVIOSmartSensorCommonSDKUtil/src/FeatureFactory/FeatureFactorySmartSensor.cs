@@ -18,5 +18,13 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.FeatureFactory
                 Feature.Build(SensorFeatureConstants.PowerSavingMode, powerSavingConfig.IsEnabled ? "1" : "0"),
                 Feature.Build(SensorFeatureConstants.PowerSavingConfiguration, powerSavingConfig));
         }
+
+        /// <summary>
+        /// The master motor sensor's speed synchronization state, as EnableSpeedSync ("1"/"0").
+        /// </summary>
+        public SensorFeatureRequest BuildSyncSpeedFeature(AssetSensorResponse asset, bool isEnabled)
+        {
+            return BuildFeatureRequest(asset, Feature.Build(SensorFeatureConstants.EnableSpeedSync, isEnabled ? "1" : "0"));
+        }
     }
 }

@@ -1987,7 +1987,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                     {
                         AssetCurrent = VM.Asset,
                         Title = Localization.GetString("Text_SyncSpeed"),
-                        FilterBySensorTypes = new[] { SensorType.Edwin },
+                        FilterBySensorTypes = new[] { SensorType.SmartSensor },
                         Scenario = ScanSensorScenario.SyncMasterSlave,
                     }, OnReturnFromSensorScanPage);
                 }, null, VM.Asset.SensorRange);

@@ -45,18 +45,18 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             if (!_connectivity.IsNetworkAvailable())
             {
                 await QueueAsync(request);
-                callback?.OnAddSensorFeatureSuccess(features);
+                OnAdded(parameter.Asset, features, callback);
                 return;
             }
 
             await _apiInvoker.InvokeAsync(SensorApi.PostSensorFeatures(request)
-                .OnSuccess(_ => callback?.OnAddSensorFeatureSuccess(features))
+                .OnSuccess(_ => OnAdded(parameter.Asset, features, callback))
                 .OnFailure(async error =>
                 {
                     if (error.ErrorCode == ApiErrorCode.NetworkError || error.ErrorCode == ApiErrorCode.RequestTimeout)
                     {
                         await QueueAsync(request);
-                        callback?.OnAddSensorFeatureSuccess(features);
+                        OnAdded(parameter.Asset, features, callback);
                     }
                     else
                     {
@@ -67,6 +67,17 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
 
         public void Stop()
         {
+        }
+
+        /// <summary>
+        /// The asset keeps the features sent, each in place of the one of its key, so its cards show
+        /// them before the next sync.
+        /// </summary>
+        private static void OnAdded(AssetExtendedResponse asset, List<SensorFeatureValueRequest> features, ICallback callback)
+        {
+            if (asset?.Sensor != null)
+                asset.Sensor.Features = (asset.Sensor.Features ?? new List<SensorFeatureValueRequest>()).Where(f => features.All(n => n.FeatureKey != f.FeatureKey)).Concat(features).ToList();
+            callback?.OnAddSensorFeatureSuccess(features);
         }
 
         private async Task QueueAsync(SensorFeatureRequest request)

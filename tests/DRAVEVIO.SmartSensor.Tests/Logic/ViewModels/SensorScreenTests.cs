@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Constants;
+using DRAVEVIO.SmartSensor.Apps.Droid.Ble;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
@@ -11,6 +12,7 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Common.Utils.Basic;
+using DRAVEVIO.SmartSensor.Common.Utils.Data;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
@@ -84,37 +86,49 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         [Fact]
-        public void SettingMasterSlaveSyncStopsAtTheEdwinMasterWithoutSpeedSyncAndLeavesThePumpAlone()
+        public void MasterSlaveSyncWithTheMotorSensorAsMasterIsWrittenToBothSensorsThenRemovedFromBoth()
         {
+            const string Motor = "20150001";
             var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
+            var motor = SdkTestHost.Radio.Devices.Single(d => d.Name == Motor);
+            var localization = DependencyManager.Resolve<ILocalization>();
             WithPumpDashboard("Pump 11", dashboard =>
             {
-                // The master: a commissioned Edwin, found among the stored assets by its sensor.
+                // The master: a commissioned motor sensor, found among the stored assets by its sensor.
                 var master = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse
                 {
-                    AssetName = "Master E11", SerialNumber = "SN-E11", SensorTypeKey = SensorTypeKey.Edwin, DeviceID = "30350001"
+                    AssetName = "Master M11", SerialNumber = "SN-M11", SensorTypeKey = SensorTypeKey.SmartSensor, DeviceID = Motor, FirmwareVersion = "4.2.0"
                 }, null, false, false)).Result;
                 try
                 {
                     DependencyManager.Resolve<AssetRepository>().PutAsync(master).Wait();
-                    WaitFor(() => DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>().Items.Any(a => a.Sensor?.SensorIdentifier == "30350001"));
-                    var writtenBefore = pump.Written.Count;
+                    WaitFor(() => DependencyManager.Resolve<MemoryStorage<AssetExtendedResponse>>().Items.Any(a => a.Sensor?.SensorIdentifier == Motor));
+                    // The speed-sync requests written since: enable, sensor type (1 motor, 2 pump), time, the master's MAC.
+                    var (pumpBefore, motorBefore) = (pump.Written.Count, motor.Written.Count);
+                    byte[][] SpeedSyncs(SimulatedBleDevice device, int from) => device.Written.Skip(from).Select(w => w.Data).Where(d => d.Length >= 14 && d[0] == 0x0A).ToArray();
                     AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.SetMasterSlaveSync);
-                    WaitFor(() => Screen.Top.BindingContext is SensorScanViewModel);
-                    Execute((SensorScanViewModel)Screen.Top.BindingContext, "Pair", new DeviceModel("30350001", SensorTypeKey.Edwin));
-
-                    // The master's set step fails; cancelling its retry ends the flow.
-                    var retry = "-- " + DependencyManager.Resolve<ILocalization>().GetString("Sync_Title_SettingFail") + " --";
-                    WaitLong(() => Render().Contains(retry) && Render().Contains("<Cancel>"));
-                    Do("answer Cancel");
-
-                    WaitFor(() => Render().Contains("Error: 'Feature not supported'"));
-                    Assert.Contains(DependencyManager.Resolve<ILocalization>().GetString("Sync_DefaultFail"), Render());
-                    Assert.Equal(writtenBefore, pump.Written.Count);
-                    // The scan resumes after the error; leaving its page stops it.
+                    // The scan offers the motor sensors.
+                    WaitFor(() => (Screen.Top.BindingContext as SensorScanViewModel)?.NearbyDevices.Any(d => d.Name == Motor) == true);
+                    var scan = (SensorScanViewModel)Screen.Top.BindingContext;
+                    Execute(scan, "Pair", scan.NearbyDevices.First(d => d.Name == Motor));
+                    WaitLong(() => Render().Contains("[Passkey: ]"));
+                    Do("type Passkey = 1234");
                     Do("answer OK");
-                    Do("back");
-                    WaitFor(() => Screen.Top is IAssetDashboardPage);
+
+                    WaitLong(() => Render().Contains("--  --\n" + localization.GetString("Sync_Enabled")));
+                    Assert.Contains(SpeedSyncs(motor, motorBefore), d => d[2] == 1 && d[3] == 1);
+                    Assert.Contains(SpeedSyncs(pump, pumpBefore), d => d[2] == 1 && d[3] == 2 && d.Skip(8).Take(6).SequenceEqual(new byte[] { 0xC0, 0x4B, 0, 0, 1, 0x11 }));
+                    Assert.Equal(Motor, dashboard.Asset.GetFeature(SensorFeatureConstants.MasterMotorSensorIdentifier)?.FeatureValue);
+                    WaitFor(() => !Render().Contains("--  --\n"));
+
+                    (pumpBefore, motorBefore) = (pump.Written.Count, motor.Written.Count);
+                    AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.RemoveMasterSlaveSync);
+                    WaitFor(() => Render().Contains("<Proceed>"));
+                    Assert.Contains("Master M11", Render());
+                    Do("answer Proceed");
+                    WaitLong(() => Render().Contains("--  --\n" + localization.GetString("Sync_Disabled")));
+                    Assert.Contains(SpeedSyncs(motor, motorBefore), d => d[2] == 0 && d[3] == 1);
+                    Assert.Contains(SpeedSyncs(pump, pumpBefore), d => d[2] == 0 && d[3] == 2);
                 }
                 finally
                 {
