@@ -47,7 +47,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network
                 return default;
             }
             if (error.ErrorCode == ApiErrorCode.Unauthorized && _sessionStore.AuthSession != null)
-                _sessionStore.ClearSession();
+                _sessionStore.SetSession(null, null, null);
 
             if (!_errorHandlers.ToList().Any(h => h.OnApiCallFailure(call, error)))
                 call.Failure?.Invoke(error);

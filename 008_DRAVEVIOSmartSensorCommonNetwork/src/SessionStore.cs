@@ -25,6 +25,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network
             OnSessionChanged?.Invoke(session);
         }
 
-        public void ClearSession() => SetSession(null, null, null);
+        /// <summary>
+        /// A sign-out: the session ends without the change, which tells the pages that it expired.
+        /// </summary>
+        public void ClearSession() => (AuthSession, EmailAddress, OidcToken) = (null, null, null);
     }
 }

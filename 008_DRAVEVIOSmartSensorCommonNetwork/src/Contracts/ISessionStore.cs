@@ -15,7 +15,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Contracts
         string OidcToken { get; }
 
         /// <summary>
-        /// Fires with the new session, or null when the session ends or expires.
+        /// Fires with the new session, or null when the session expires.
         /// </summary>
         event Action<LoginResponse> OnSessionChanged;
 
