@@ -88,13 +88,16 @@ namespace DRAVEVIO.Cloud.Stub
 
         /// <summary>
         /// Any credentials get a token; its payload carries the user's claims as the app reads them.
+        /// An id token names the user by its email (it carries no name, so the app shows the email).
         /// </summary>
         private JsonNode SignIn(Request request)
         {
-            var user = request.Body?["clientId"]?.ToString() ?? "user";
+            var idToken = request.Body?["idToken"]?.ToString().Split('.');
+            var email = idToken?.Length > 1 ? JsonNode.Parse(Convert.FromBase64String(idToken[1].Replace('-', '+').Replace('_', '/').PadRight((idToken[1].Length + 3) / 4 * 4, '=')))["email"]?.ToString() : null;
+            var user = request.Body?["clientId"]?.ToString() ?? email ?? "user";
             var claims = new JsonObject
             {
-                ["UserID"] = "1", ["UserName"] = user, ["FirstName"] = user, ["LastName"] = "",
+                ["UserID"] = "1", ["UserName"] = user, ["FirstName"] = email == null ? user : "", ["LastName"] = "",
                 ["OrganizationID"] = OrganizationId.ToString(), ["OrganizationName"] = "Organization", ["IsOrganizationAdmin"] = "true"
             };
             string Encode(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
