@@ -7,7 +7,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
 {
     /// <summary>
     /// The scanner without a camera: the code is entered by hand. Done stores it as the parameters'
-    /// QRCode and hands it to ScanEndAction, or, without one, goes back to the caller, which reads
+    /// QRCode (an empty entry is an empty code) and hands it to ScanEndAction, or, without one, goes back to the caller, which reads
     /// QRCode.
     /// </summary>
     public class BarcodeScanPage : GenericPage, IBarcodeScanPage
@@ -24,7 +24,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                 entry.MaxLength = maxLength;
             Layout.Children.Add(new Label { Text = Data("HintText") as string });
             Layout.Children.Add(entry);
-            Layout.Children.Add(new Button { Text = "Done", Command = new Command(() => Done(entry.Text)) });
+            Layout.Children.Add(new Button { Text = "Done", Command = new Command(() => Done(entry.Text ?? string.Empty)) });
         }
 
         private void Done(string code)
