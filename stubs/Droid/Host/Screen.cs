@@ -76,6 +76,9 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Host
                 button?.Command?.Execute(button.CommandParameter);
                 return button != null;
             }
+            // A typed line ends trimmed, so "type X =" types an empty text.
+            if (line.StartsWith("type ") && line.EndsWith(" ="))
+                line += " ";
             if (line.StartsWith("type ") && line.Contains(" = "))
             {
                 var name = line.Substring(5, line.IndexOf(" = ") - 5);
