@@ -18,7 +18,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
     /// A channel's "firmware" writes an image and boots it: each "piece" request carries a part of
     /// the image after its offset (uint32), the "boot" request runs the image, whose version is its
     /// three bytes at "versionAt", and the "read" request is answered with "answer" and the running
-    /// version as text. Keeps what the app wrote.
+    /// version as text. Keeps what the app wrote. An "asleep" sensor does not advertise until it
+    /// is woken (a CoMo in its shipping state, by the phone's NFC field).
     /// </summary>
     public class SimulatedBleDevice : IBleDevice
     {
@@ -48,6 +49,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
             _firmware = data["channels"].Where(c => c["firmware"] != null)
                 .Select(c => (Guid.Parse((string)c["write"]), Guid.Parse((string)c["notify"]), c["firmware"])).FirstOrDefault();
             FirmwareVersion = (string)data["firmwareVersion"];
+            Asleep = (bool?)data["asleep"] ?? false;
             _values = ((JObject)data["reads"] ?? new JObject()).Properties().ToDictionary(p => Guid.Parse(p.Name), p => ((string)p.Value).HexStringToByteArray());
         }
 
@@ -60,6 +62,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
         public IReadOnlyList<AdvertisementRecord> AdvertisementRecords { get; }
 
         public bool IsConnected { get; internal set; }
+
+        public bool Asleep { get; set; }
 
         /// <summary>
         /// The version of the firmware it runs: the data's, then that of each image it boots.

@@ -12,7 +12,7 @@ using Newtonsoft.Json.Linq;
 namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
 {
     /// <summary>
-    /// Advertises every sensor of the data file once a second while scanning, connects to them,
+    /// Advertises every sensor of the data file that is awake once a second while scanning, connects to them,
     /// answers writes with the sensor's frames as notifications, in order, after the write, and
     /// reads with the sensor's values.
     /// The app's own processors decode the frames.
@@ -38,7 +38,7 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
         {
             while (!cancellationToken.IsCancellationRequested)
             {
-                foreach (var device in Devices)
+                foreach (var device in Devices.Where(d => !d.Asleep))
                     onAdvertisement(device);
                 await Task.Delay(AdvertisingInterval, cancellationToken).ContinueWith(_ => { });
             }
