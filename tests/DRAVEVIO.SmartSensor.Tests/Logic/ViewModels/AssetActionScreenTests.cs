@@ -81,7 +81,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("tap OpenPicture Picture 1");
             WaitFor(() => Screen.Top is IPictureDetailPage);
             Do("tap DeleteImage");
-            WaitFor(() => Render().Contains("Asset image deletion warning"));
+            WaitFor(() => Render().Contains("Delete this picture?"));
             Do("answer OK");
             WaitFor(() => Screen.Top is IPictureListPage && !Render().Contains("Picture 1"));
             Assert.Empty(dashboard.Asset.AssetPictures);
