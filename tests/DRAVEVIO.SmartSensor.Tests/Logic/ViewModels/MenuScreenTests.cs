@@ -9,6 +9,7 @@ using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Logic.Contracts.Platform;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation;
@@ -59,12 +60,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Execute(OpenMenu(), "Logout");
             WaitFor(() => Render().Contains("<Yes>"));
             Do("answer Yes");
-            // The asset list, still open under the menu, tells of the ended session over the Login
-            // page.
             WaitFor(() => Render().StartsWith("== Login =="));
 
+            // A sign-out is no expired session: the pages open under the menu show no popup (the
+            // expiry would have set its flag as the session ended).
             Assert.Null(DependencyManager.Resolve<ISessionStore>().AuthSession);
-            Assert.StartsWith("== Login ==", Render());
+            Assert.False(DependencyManager.Resolve<ILocalStorage>().GetData<bool>("SessionExpired"));
+            Assert.DoesNotContain("Session expired", Render());
         }
 
         [Fact]

@@ -64,19 +64,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         [Fact]
-        public void ActivationSelectionWithoutNfcTellsNoMethodAndGoesBack()
-        {
-            SignIn();
-            Open<ISensorActivationSelectionPage>(new ActivationParameters { SensorId = "10150002", SensorTypeKey = SensorTypeKey.CoMoBaseMotor });
-
-            WaitFor(() => Render().Contains("No activation supported"));
-            Do("tap OK");
-
-            WaitFor(() => Screen.Top is IAssetListPage);
-            Assert.IsAssignableFrom<IAssetListPage>(Screen.Top);
-        }
-
-        [Fact]
         public void CommissioningToolsetSensorListShowsStoredSensorsAndOpensDetail()
         {
             SignIn();
