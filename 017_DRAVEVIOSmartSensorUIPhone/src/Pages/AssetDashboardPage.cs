@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Collections.Specialized;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
@@ -18,7 +16,6 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     /// </summary>
     public class AssetDashboardPage : GenericPage, IAssetDashboardPage
     {
-        private readonly HashSet<object> _watched = new HashSet<object>();
         private readonly Dictionary<long, string> _comments = new Dictionary<long, string>();
 
         protected override void Refresh()
@@ -55,7 +52,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
             Watch(fields);
             foreach (var field in fields?.ToList() ?? new List<DashboardDataField>())
             {
-                Layout.Children.Add(new Label { Text = $"- {field.Name}: {field.Value} {field.Metric}".TrimEnd() });
+                Layout.Children.Add(new Label { Text = $"- {ItemText(field)}" });
                 if (field.HasDetail)
                     Layout.Children.Add(new Button { Text = $"ShowSensorItemDetail {field.Name}", Command = ((AssetDashboardViewModel)BindingContext).Commands["ShowSensorItemDetail"], CommandParameter = field.DataContext });
             }
@@ -81,19 +78,6 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                         Command = new Command(() => command.Value.Execute(new EventLogCommentRequest { EventLogID = id, Comment = _comments.GetValueOrDefault(id) }))
                     });
             }
-        }
-
-        /// <summary>
-        /// A card's content changes without the view model telling; the page lays out again when it does.
-        /// </summary>
-        private void Watch(object source)
-        {
-            if (source == null || !_watched.Add(source))
-                return;
-            if (source is INotifyCollectionChanged collection)
-                collection.CollectionChanged += (s, e) => PostRefresh();
-            if (source is INotifyPropertyChanged values)
-                values.PropertyChanged += (s, e) => PostRefresh();
         }
     }
 }

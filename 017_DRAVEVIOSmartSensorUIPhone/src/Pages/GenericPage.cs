@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,7 @@ using System.Windows.Input;
 using AISS.XForms.Controls.Mvvm;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.ViewModels;
+using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using Xamarin.Forms;
 
 namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
@@ -16,11 +18,13 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     /// <summary>
     /// Lays out a view model plainly: its writable texts as entries, its other values as labels, its
     /// commands as buttons; laid out again whenever a value changes. A list shows a row per item, with
-    /// a button for each command that takes such an item; a command that takes an enum gets a button
-    /// per member; a SelectedX value is a picker over the list XList or Xs. Without a view model it shows its title.
+    /// a button for each command that takes such an item, and is laid out again when its items change; a
+    /// command that takes an enum gets a button per member; a SelectedX value is a picker over the list
+    /// XList or Xs. Without a view model it shows its title.
     /// </summary>
     public class GenericPage : ContentPage
     {
+        private readonly HashSet<object> _watched = new HashSet<object>();
         private bool _refreshPosted;
         private object _navigationData;
 
@@ -94,6 +98,7 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                 else if (property.PropertyType != typeof(string) && ItemType(property.PropertyType) is Type itemType)
                 {
                     listed.Add(itemType);
+                    Watch(value);
                     Layout.Children.Add(new Label { Text = $"{property.Name}:" });
                     foreach (var item in (value as IEnumerable)?.Cast<object>().Where(i => i != null) ?? Enumerable.Empty<object>())
                     {
@@ -135,6 +140,19 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
         }
 
         /// <summary>
+        /// A list or values that change without the view model telling; the page lays out again when they do.
+        /// </summary>
+        protected void Watch(object source)
+        {
+            if (source == null || !_watched.Add(source))
+                return;
+            if (source is INotifyCollectionChanged collection)
+                collection.CollectionChanged += (s, e) => PostRefresh();
+            if (source is INotifyPropertyChanged values)
+                values.PropertyChanged += (s, e) => PostRefresh();
+        }
+
+        /// <summary>
         /// A property of the navigation data, which is read by name since its class is the caller's.
         /// </summary>
         protected object Data(string name) => NavigationData?.GetType().GetProperty(name)?.GetValue(NavigationData);
@@ -171,11 +189,16 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
             return null;
         }
 
+        /// <summary>
+        /// An item's own text, else its first name of these that has a value; a field as its name, value and unit.
+        /// </summary>
         protected static string ItemText(object item)
         {
             if (item.GetType().GetMethod(nameof(ToString), Type.EmptyTypes).DeclaringType != typeof(object))
                 return item.ToString();
-            return new[] { "Name", "Label", "DisplayName", "PropertyName", "AssetName", "DeviceName", "Title", "Type" }
+            if (item is DashboardDataField field)
+                return $"{field.Name}: {field.Value} {field.Metric}".TrimEnd();
+            return new[] { "Name", "Label", "DisplayName", "PropertyName", "AssetName", "DeviceName", "DeviceUID", "Title", "Type" }
                 .Select(name => item.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(item)?.ToString()).FirstOrDefault(text => !string.IsNullOrEmpty(text)) ?? item.ToString();
         }
     }
