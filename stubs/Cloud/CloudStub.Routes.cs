@@ -81,9 +81,10 @@ namespace DRAVEVIO.Cloud.Stub
             Route("POST", "/Device/Register", r => Add("device", "deviceID", r.Body));
             Route("GET", "/Device/Configuration/{uid}", r => Find("deviceConfiguration", "deviceUID", r["uid"]));
             Route("PUT", "/Device/Configuration/{uid}", r => Add("deviceConfiguration", "deviceConfigurationID", new JsonObject { ["deviceUID"] = r["uid"], ["properties"] = r.Body?.DeepClone() }));
-            Route("POST", "/Device/Gateway", r => Add("gateway", "deviceID", Merge(new JsonObject { ["organizationID"] = OrganizationId, ["sensors"] = new JsonArray() }, r.Body)));
+            Route("POST", "/Device/Gateway", r => Add("gateway", "deviceID", Merge(Merge(new JsonObject { ["organizationID"] = OrganizationId },
+                RegisteredSensor(r.Body?["deviceUID"]?.ToString())?["gateway"]), r.Body)));
             Route("GET", "/Device/Gateway", r => Items("gateway").DeepClone());
-            Route("GET", "/Device/Gateway/Sensor", r => Items("gateway").DeepClone());
+            Route("GET", "/Device/Gateway/Sensor", r => new JsonArray(Items("gateway").Select(GatewayWithSensors).ToArray()));
         }
 
         /// <summary>
@@ -238,6 +239,22 @@ namespace DRAVEVIO.Cloud.Stub
                 ["sensorType"] = new JsonObject { ["sensorTypeID"] = sensorTypeId?.DeepClone() },
                 ["properties"] = new JsonArray()
             });
+        }
+
+        /// <summary>
+        /// A gateway collects the sensors of its plant's assets that are in range (registered with a signal
+        /// strength), heard as strongly as the phone hears them.
+        /// </summary>
+        private JsonNode GatewayWithSensors(JsonNode gateway)
+        {
+            var answer = gateway.DeepClone();
+            answer["sensors"] = new JsonArray(Items("asset").Where(a => a["plantID"]?.ToString() == gateway["plantID"]?.ToString())
+                .Select(a => RegisteredSensor(a["sensor"]?["sensorIdentifier"]?.ToString())).Where(s => s?["rssi"] != null).Select(s => (JsonNode)new JsonObject
+                {
+                    ["sensorIdentifier"] = s["sensorIdentifier"].DeepClone(), ["rssi"] = s["rssi"].DeepClone(), ["firmwareVersion"] = s["firmwareVersion"]?.DeepClone(),
+                    ["collectedByDeviceUniqueID"] = gateway["deviceUID"]?.DeepClone(), ["collectedByDeviceTypeID"] = (int)DataTransferObjects.Enumerations.DeviceType.Gateway
+                }).ToArray());
+            return answer;
         }
 
         /// <summary>

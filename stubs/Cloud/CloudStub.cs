@@ -37,8 +37,9 @@ namespace DRAVEVIO.Cloud.Stub
             Items("assetGroup").Add(new JsonObject { ["assetGroupID"] = 1, ["assetGroupName"] = "Organization" });
             Add("plant", "plantID", new JsonObject { ["plantName"] = "Plant 1", ["uniqueID"] = "plant-1", ["organizationID"] = 1 });
             // The sensors the maker registered: those the host's simulated radio serves, by their
-            // identifier (the advertised name unless the data names another), firmware, if known, and
-            // basic subscription.
+            // identifier (the advertised name unless the data names another), firmware, if known,
+            // basic subscription and signal strength; a gateway (the data names its agent's version)
+            // with its name and versions.
             var sensors = Path.Combine(AppContext.BaseDirectory, "Data", "sensors.json");
             if (File.Exists(sensors))
                 foreach (var device in JsonNode.Parse(File.ReadAllText(sensors))["devices"].AsArray())
@@ -46,6 +47,13 @@ namespace DRAVEVIO.Cloud.Stub
                     var sensor = Sensor((device["sensorIdentifier"] ?? device["name"]).ToString(), 0, true);
                     sensor["firmwareVersion"] = device["firmwareVersion"]?.DeepClone();
                     sensor["subscription"] = new JsonObject { ["isBasicSubscription"] = true };
+                    sensor["rssi"] = device["rssi"]?.DeepClone();
+                    if (device["appVersion"] != null)
+                        sensor["gateway"] = new JsonObject
+                        {
+                            ["deviceName"] = device["name"].DeepClone(), ["appVersion"] = device["appVersion"].DeepClone(),
+                            ["acFirmwareVersion"] = device["firmwareVersion"]?.DeepClone(), ["acContainerVersion"] = device["containerVersion"]?.DeepClone()
+                        };
                 }
             // The released firmware per sensor type and version, with its features, measurement types
             // and, for an update, its file (base64 content).
