@@ -80,5 +80,6 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb.Models
         [Serialize(typeof(List<ConditionIndex>))]
         public byte[] Condition { get; set; }
         public bool IsMonitored { get; set; }
+        public string ExternalReference { get; set; }
     }
 }
