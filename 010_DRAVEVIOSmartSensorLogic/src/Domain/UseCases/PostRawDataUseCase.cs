@@ -9,6 +9,7 @@ using DRAVEVIO.SmartSensor.Common.Network.Error;
 using DRAVEVIO.SmartSensor.Logic.Utils;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Models;
+using DRAVEVIO.SmartSensor.Logic.Sync;
 
 namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
 {
@@ -19,23 +20,28 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
     {
         private readonly IApiInvoker _apiInvoker;
         private readonly RawDataRequestRepository _rawDataRequestRepository;
+        private readonly ChangeLogQueue _changeLogQueue;
 
-        public PostRawDataUseCase(IApiInvoker apiInvoker, RawDataRequestRepository rawDataRequestRepository)
+        public PostRawDataUseCase(IApiInvoker apiInvoker, RawDataRequestRepository rawDataRequestRepository, ChangeLogQueue changeLogQueue)
         {
             _apiInvoker = apiInvoker;
             _rawDataRequestRepository = rawDataRequestRepository;
+            _changeLogQueue = changeLogQueue;
         }
 
         public async Task ExecuteAsync(Parameter parameter, ICallback callback = null)
         {
             // The success handler receives a flag. False means the request did not reach the
-            // backend, so it is stored for a later upload. The caller is told it succeeded either
-            // way.
+            // backend, so it is stored and queued for the sync engine's upload. The caller is told it
+            // succeeded either way.
             await _apiInvoker.InvokeAsync(TimeBasedAnalyticsApi.PostRawData(parameter.RawDataRequest).OnSuccess(async response =>
             {
                 callback?.OnPostRawDataSuccess();
                 if (!response)
+                {
                     await _rawDataRequestRepository.PutAsync(parameter.RawDataRequest);
+                    _changeLogQueue.Add(ChangeLogTaskId.AddRawData, parameter.RawDataRequest.AssetUniqueID);
+                }
             }).OnFailure(error =>
             {
                 // The raw API error message is passed through without localization.
