@@ -13,6 +13,7 @@ namespace DRAVEVIO.Cloud.Stub
 
         private void AddRoutes()
         {
+            AddUserRoutes();
             Route("POST", "/Auth/BearerOAuth2", SignIn);
             Route("GET", "/Auth/UTCTime", r => new JsonObject { ["utcTime"] = DateTime.UtcNow });
 
@@ -55,14 +56,10 @@ namespace DRAVEVIO.Cloud.Stub
             Route("DELETE", "/Notification/User/Broadcast/{id}", r => Remove("broadcast", Find("broadcast", "broadcastMessageID", r["id"])));
 
             Route("GET", "/Plant", r => Items("plant").DeepClone());
-            Route("POST", "/Plant", r => Add("plant", "plantID", r.Body));
+            Route("POST", "/Plant", AddPlant);
             Route("GET", "/Site/Nearby", r => Items("plant").DeepClone());
 
             Route("GET", "/User/OrganizationHistory", r => new JsonArray(new JsonObject { ["organizationID"] = OrganizationId, ["organizationName"] = "Organization" }));
-            Route("POST", "/User/Delete", r => _tokens.Remove(r.Token));
-            Route("GET", "/UserProfile", r => Profile().DeepClone());
-            Route("PUT", "/UserProfile", r => Merge(Profile(), r.Body));
-            Route("POST", "/UserProfile", r => Profile()["preferredUnitStandard"] = r["standard"]);
 
             Route("GET", "/Sensor", r => WithFirmwareUpdate(Sensor(r["sensorIdentifier"], null, false), r["sensorTypeId"]));
             Route("POST", "/Sensor/AID", r => SetSensorProperty(r.Body, "AuthenticationID"));
@@ -91,11 +88,12 @@ namespace DRAVEVIO.Cloud.Stub
         /// </summary>
         private JsonNode SignIn(Request request)
         {
-            var user = request.Body?["clientId"]?.ToString() ?? "user";
+            var user = Claims(request.Body?["idToken"]?.ToString())?["email"]?.ToString() ?? request.Body?["clientId"]?.ToString() ?? "user";
+            var organization = Organization(User(user));
             var claims = new JsonObject
             {
                 ["UserID"] = "1", ["UserName"] = user, ["FirstName"] = user, ["LastName"] = "",
-                ["OrganizationID"] = OrganizationId.ToString(), ["OrganizationName"] = "Organization", ["IsOrganizationAdmin"] = "true"
+                ["OrganizationID"] = organization["organizationID"].ToString(), ["OrganizationName"] = organization["organizationName"].DeepClone(), ["IsOrganizationAdmin"] = "true"
             };
             string Encode(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
             var token = $"{Encode("{\"alg\":\"none\"}")}.{Encode(claims.ToJsonString())}.{Guid.NewGuid():N}";
@@ -220,9 +218,6 @@ namespace DRAVEVIO.Cloud.Stub
             Items(collection).Remove(item);
             return null;
         }
-
-        private JsonObject Profile() =>
-            Items("userProfile").OfType<JsonObject>().FirstOrDefault() ?? Add("userProfile", "userProfileID", new JsonObject());
 
         private JsonObject RegisteredSensor(string sensorIdentifier) =>
             Items("sensor").OfType<JsonObject>().FirstOrDefault(s => s["sensorIdentifier"]?.ToString() == sensorIdentifier);

@@ -99,6 +99,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
                 return true;
             });
 
+        public static IApiCall<List<KeyValueResponse>> GetAssetProductInfo(string serialNumber) =>
+            CreateApiCall(async () => Map<List<KeyValueResponse>>(await Api.GetAssetProductInfoAsync(serialNumber)));
+
         protected override Profile ProvideMapProfile() => new AssetApiProfile();
     }
 
@@ -121,6 +124,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
             CreateMap<AssetLabelAddRequest, AssetLabelAddRequestDTO>();
             CreateMap<AssetLabelResponseDTO, AssetLabelResponse>();
             CreateMap<AssetPictureRequest, AssetPictureRequestDTO>();
+            CreateMap<KeyValueResponseDTO, KeyValueResponse>();
         }
     }
 }

@@ -13,6 +13,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
         public static IApiCall<List<PlantResponse>> GetPlantList(int? organizationId) =>
             CreateApiCall(async () => Map<List<PlantResponse>>(await Api.GetPlantListAsync(organizationId)));
 
+        public static IApiCall<List<PlantWithHealthResponse>> GetPlantListWithHealth(int? organizationId) =>
+            CreateApiCall(async () => Map<List<PlantWithHealthResponse>>(await Api.GetPlantListWithHealthAsync(organizationId)));
+
         public static IApiCall<PlantResponse> AddPlant(PlantResponse plant) =>
             CreateApiCall(async () => Map<PlantResponse>(await Api.AddPlantAsync(Map<PlantAddRequestDTO>(plant))));
 
@@ -24,6 +27,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
         public PlantApiProfile()
         {
             CreateMap<PlantResponse, PlantAddRequestDTO>();
+            CreateMap<PlantWithHealthResponseDTO, PlantWithHealthResponse>();
         }
     }
 }

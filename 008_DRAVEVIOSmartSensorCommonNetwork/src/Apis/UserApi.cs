@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using AutoMapper;
 using DRAVEVIO.DataTransferObjects.User;
+using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis.Base;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
@@ -21,6 +22,12 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
                 return true;
             });
 
+        public static IApiCall<UserOrganizationResponse> JoinOrganizationViaName(JoinOrganizationViaNameRequest request) =>
+            CreateApiCall(async () => Map<UserOrganizationResponse>(await Api.JoinOrganizationViaNameAsync(Map<UserOrganizationRequestDTO>(request))));
+
+        public static IApiCall<UserOrganizationResponse> JoinOrganizationViaEmail(JoinOrganizationViaEmailRequest request) =>
+            CreateApiCall(async () => Map<UserOrganizationResponse>(await Api.JoinOrganizationViaEmailAsync(Map<UserOrganizationReferenceRequestDTO>(request))));
+
         protected override Profile ProvideMapProfile() => new UserApiProfile();
     }
 
@@ -28,6 +35,8 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
     {
         public UserApiProfile()
         {
+            CreateMap<JoinOrganizationViaNameRequest, UserOrganizationRequestDTO>();
+            CreateMap<JoinOrganizationViaEmailRequest, UserOrganizationReferenceRequestDTO>();
         }
     }
 }
