@@ -89,6 +89,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             WaitFor(() => Screen.Top is IBarcodeScanPage);
             Do("type Code = 12345678");
             Do("tap Done");
+            // No asset has the serial: the product info page tells so.
+            WaitFor(() => Render().Contains("<OK>"));
+            Do("answer OK");
             WaitFor(() => Screen.Top is IProductInfoPage);
             Assert.IsAssignableFrom<IProductInfoPage>(Screen.Top);
 

@@ -114,13 +114,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             WaitFor(() => Screen.Top is TPage);
         }
 
-        internal static AssetListViewModel SignIn()
+        internal static AssetListViewModel SignIn(string email = "tester@example.com")
         {
             WaitFor(() => Screen.Top?.BindingContext is LoginViewModel);
             var login = Assert.IsType<LoginViewModel>(Screen.Top.BindingContext);
             Execute(login, "Login");
             WaitFor(() => Screen.Top.Title == "Sign in");
-            Do("type Email = tester@example.com");
+            Do($"type Email = {email}");
             Do("tap Sign in");
             WaitFor(() => Screen.Top?.BindingContext is AssetListViewModel);
             return Assert.IsType<AssetListViewModel>(Screen.Top.BindingContext);
