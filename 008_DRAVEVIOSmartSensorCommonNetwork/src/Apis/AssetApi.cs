@@ -102,6 +102,9 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
                 return true;
             });
 
+        public static IApiCall<List<KeyValueResponse>> GetAssetProductInfo(string serialNumber) =>
+            CreateApiCall(async () => Map<List<KeyValueResponse>>(await Api.GetAssetProductInfoAsync(serialNumber)));
+
         protected override Profile ProvideMapProfile() => new AssetApiProfile();
     }
 
@@ -125,6 +128,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Apis
             CreateMap<AssetLabelAddRequest, AssetLabelAddRequestDTO>();
             CreateMap<AssetLabelResponseDTO, AssetLabelResponse>();
             CreateMap<AssetPictureRequest, AssetPictureRequestDTO>();
+            CreateMap<KeyValueResponseDTO, KeyValueResponse>();
         }
     }
 }
