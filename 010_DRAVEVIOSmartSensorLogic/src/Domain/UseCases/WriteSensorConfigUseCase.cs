@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
+using DRAVEVIO.SmartSensor.Common.Network.Error;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk;
 
@@ -11,10 +13,19 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
 {
     /// <summary>
     /// Writes a configuration to the sensor and reports what was written as a sensor feature
-    /// request for the cloud.
+    /// request; with an asset set, the written configuration becomes the asset's features and is
+    /// posted to the cloud first.
     /// </summary>
-    public class WriteSensorConfigUseCase : SdkBaseUseCase<IJob, WriteSensorConfigUseCase.Parameter, WriteSensorConfigUseCase.ICallback>, Sensors.Contracts.Jobs.WriteConfig.ICallback
+    public class WriteSensorConfigUseCase : SdkBaseUseCase<IJob, WriteSensorConfigUseCase.Parameter, WriteSensorConfigUseCase.ICallback>, Sensors.Contracts.Jobs.WriteConfig.ICallback, AddFeatureUseCase.ICallback
     {
+        private readonly AddFeatureUseCase _addFeatureUseCase;
+        private SensorFeatureRequest _configFeature;
+
+        public WriteSensorConfigUseCase(AddFeatureUseCase addFeatureUseCase)
+        {
+            _addFeatureUseCase = addFeatureUseCase;
+        }
+
         public async Task<bool> IsSupportedAsync(SensorTypeKey sensorTypeKey, string firmwareVersion)
         {
             return IsSupported(sensorTypeKey)
@@ -33,7 +44,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             Callback?.OnCommandProgress(status);
         }
 
-        void Sensors.Contracts.Jobs.WriteConfig.ICallback.OnEnd(bool isSuccessful, string message, SensorConfigData sensorConfig)
+        async void Sensors.Contracts.Jobs.WriteConfig.ICallback.OnEnd(bool isSuccessful, string message, SensorConfigData sensorConfig)
         {
             if (!isSuccessful)
             {
@@ -42,13 +53,35 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             }
 
             var sensorInfo = Parameters.SensorInfo;
-            Callback?.OnWriteConfigSuccess(new SensorFeatureRequest
+            _configFeature = new SensorFeatureRequest
             {
                 UniqueId = Parameters.Asset?.UniqueID,
                 SensorIdentifier = sensorInfo.DeviceID,
                 SensorTypeId = (int)sensorInfo.SensorTypeKey.SensorType,
                 Features = (sensorConfig ?? Parameters.SensorConfig)?.ToList()
-            });
+            };
+
+            var sensor = Parameters.Asset?.Sensor;
+            if (sensor == null || _configFeature.Features == null)
+            {
+                Callback?.OnWriteConfigSuccess(_configFeature);
+                return;
+            }
+
+            // Each written feature replaces the asset's feature of its key.
+            sensor.Features = (sensor.Features ?? new List<SensorFeatureValueRequest>())
+                .Where(f => _configFeature.Features.All(w => w.FeatureKey != f.FeatureKey)).Concat(_configFeature.Features).ToList();
+            await _addFeatureUseCase.ExecuteAsync(new AddFeatureUseCase.Parameters { Asset = Parameters.Asset, FeatureRequest = _configFeature }, this);
+        }
+
+        void AddFeatureUseCase.ICallback.OnAddSensorFeatureSuccess(List<SensorFeatureValueRequest> features)
+        {
+            Callback?.OnWriteConfigSuccess(_configFeature);
+        }
+
+        void AddFeatureUseCase.ICallback.OnAddSensorFeatureError(ApiError error)
+        {
+            OnFail(error?.Message);
         }
 
         public class Parameter : Sensors.Contracts.Jobs.WriteConfig.Parameter
