@@ -135,6 +135,7 @@ namespace DRAVEVIO.SmartSensor.Logic
             Job<AuthenticateEdwinJob, Jobs.Authenticate.ISdkJob>(builder, Edwins);
             Job<ChangeOperatingModeEdwinJob, Jobs.ChangeOperatingMode.ISdkJob>(builder, Edwins);
             Job<ReadSensorValuesEdwinJob, Jobs.ReadSensorValues.ISdkJob>(builder, Edwins);
+            Job<RetrieveRawDataEdwinJob, Jobs.RetrieveRawData.ISdkJob>(builder, Edwins);
             Job<WriteTimeEdwinJob, Jobs.WriteTime.ISdkJob>(builder, Edwins);
             Keyed<EventTranslatorCoMo, EventTranslatorBase>(builder, CoMoAll);
             foreach (var key in CoMoAll)
