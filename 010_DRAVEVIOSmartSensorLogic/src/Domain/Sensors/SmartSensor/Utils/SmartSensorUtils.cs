@@ -10,7 +10,7 @@ using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
 namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Utils
 {
     /// <summary>
-    /// SmartSensor rules: numeric 6-digit passkeys with an AID, the standard and flight operating
+    /// SmartSensor rules: numeric 4-digit passkeys (sent as one uint16, as at pairing) with an AID, the standard and flight operating
     /// modes, replacement by the same sensor type only.
     /// </summary>
     public class SmartSensorUtils : ISensorUtils
@@ -26,9 +26,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SmartSensor.Utils
         {
             return new PasswordInformation
             {
-                DefaultPasskey = "000000",
-                MinPasswordLength = 6,
-                MaxPasswordLength = 6,
+                DefaultPasskey = "0000",
+                MinPasswordLength = 4,
+                MaxPasswordLength = 4,
                 IsNumericPassword = true,
                 IsAidSupported = true
             };
