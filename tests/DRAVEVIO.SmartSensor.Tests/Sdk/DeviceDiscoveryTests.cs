@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Same(PumpSensorDeviceType.Instance, found["20250001"].DeviceType);
             Assert.Same(EdwinDeviceType.Instance, found["30350001"].DeviceType);
             Assert.Same(SALTDeviceType.Instance, found["SALT302500000001"].DeviceType);
-            Assert.Equal(13, found.Count);
+            Assert.Equal(14, found.Count);
         }
     }
 }
