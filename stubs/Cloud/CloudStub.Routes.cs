@@ -241,7 +241,7 @@ namespace DRAVEVIO.Cloud.Stub
         }
 
         /// <summary>
-        /// An event is listed with its description and as a group of its own.
+        /// An event is listed with its description and as a group of its own, open until it is closed.
         /// </summary>
         private JsonNode AddEvent(JsonNode body)
         {
@@ -249,6 +249,7 @@ namespace DRAVEVIO.Cloud.Stub
             added["eventDescription"] = added["eventLogDescription"]?.DeepClone();
             added["eventLogIDList"] = new JsonArray(added["eventLogID"].DeepClone());
             added["eventLogCreatedOn"] = DateTime.UtcNow;
+            added["isClosed"] = false;
             return added;
         }
 
