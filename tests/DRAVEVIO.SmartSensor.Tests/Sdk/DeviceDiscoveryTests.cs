@@ -26,13 +26,14 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
         {
             _ = SdkTestHost.Radio;
             var found = new ConcurrentDictionary<string, Device>();
-            using (var scan = new CancellationTokenSource(TimeSpan.FromMilliseconds(1500)))
+            // Scans until every simulated device that advertises is found (a busy machine is slow to).
+            using (var scan = new CancellationTokenSource(TimeSpan.FromSeconds(60)))
             {
                 await ConnectivityCoreSdk.Scanner.ScanAsync((device, change) =>
                 {
-                    if (change == SensorStautusChangeType.Discovered)
-                        found[device.Name] = device;
-                }, TimeSpan.FromSeconds(30), scan.Token);
+                    if (change == SensorStautusChangeType.Discovered && (found[device.Name] = device) != null && found.Count >= 15)
+                        scan.Cancel();
+                }, TimeSpan.FromSeconds(60), scan.Token);
             }
 
             Assert.Same(CoMoGenericDeviceType.Instance, found[SdkTestHost.Generic].DeviceType);
@@ -45,7 +46,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Same(PumpSensorDeviceType.Instance, found["20250001"].DeviceType);
             Assert.Same(EdwinDeviceType.Instance, found["30350001"].DeviceType);
             Assert.Same(SALTDeviceType.Instance, found["SALT302500000001"].DeviceType);
-            Assert.Equal(13, found.Count);
+            Assert.Equal(15, found.Count);
         }
     }
 }
