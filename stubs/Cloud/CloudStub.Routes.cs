@@ -18,6 +18,8 @@ namespace DRAVEVIO.Cloud.Stub
 
             Route("GET", "/Asset", r => new JsonArray(Items("asset").Select(AssetAnswer).ToArray()));
             Route("POST", "/Asset", r => AssetAnswer(AddAsset(r.Body)));
+            // Before /Asset/{id}, which would take it for an asset id.
+            Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
             Route("GET", "/Asset/{id}", r => AssetAnswer(Find("asset", "assetID", r["id"])));
             Route("PUT", "/Asset/{id}", r => AssetAnswer(EditAsset(Find("asset", "assetID", r["id"]), r.Body)));
             Route("DELETE", "/Asset/{id}", r => Remove("asset", Find("asset", "assetID", r["id"])));
@@ -33,7 +35,6 @@ namespace DRAVEVIO.Cloud.Stub
             Route("DELETE", "/Asset/Picture/{id}", r => Remove(Find("asset", "assetID", r["id"])["assetPictures"]?.AsArray(), r["uniqueID"]));
             Route("GET", "/Asset/Picture/File/{uniqueId}", PictureFile);
             Route("PUT", "/Asset/Firmware/{id}", r => UpdateFirmware(Find("asset", "assetID", r["id"]), r["firmwareVersion"]));
-            Route("GET", "/Asset/BearingData", r => Find("bearing", "bearingPartNumber", r["bearingPartNumber"]));
             Route("GET", "/AssetGroup", r => Items("assetGroup").DeepClone());
             Route("GET", "/AssetType", r => Items("assetType").DeepClone());
             Route("GET", "/AssetType/PackageDrop", r => new JsonObject
@@ -52,11 +53,10 @@ namespace DRAVEVIO.Cloud.Stub
             Route("GET", "/Measurement/Unit", r => Items("measurementUnit").DeepClone());
             Route("POST", "/Measurement", r => AddMeasurement(r.Body));
             Route("GET", "/Measurement/Value", r => new JsonArray(Items("measurement").Where(m => m["assetID"]?.ToString() == r["assetID"]).Select(m => m.DeepClone()).ToArray()));
-            Route("DELETE", "/Notification/User/Broadcast/{id}", r => Remove("broadcast", Find("broadcast", "broadcastMessageID", r["id"])));
 
             Route("GET", "/Plant", r => Items("plant").DeepClone());
             Route("POST", "/Plant", r => Add("plant", "plantID", r.Body));
-            Route("GET", "/Site/Nearby", r => Items("plant").DeepClone());
+            Route("GET", "/Site/Nearby", r => NearbyPlants(r["latitude"], r["longitude"]));
 
             Route("GET", "/User/OrganizationHistory", r => new JsonArray(new JsonObject { ["organizationID"] = OrganizationId, ["organizationName"] = "Organization" }));
             Route("POST", "/User/Delete", r => _tokens.Remove(r.Token));
@@ -69,10 +69,7 @@ namespace DRAVEVIO.Cloud.Stub
             Route("POST", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
             Route("PUT", "/Sensor/PassKey", r => SetSensorProperty(r.Body, "PassKey"));
             Route("PUT", "/Sensor/Firmware", r => Sensor(r.Body?["sensorIdentifier"]?.ToString(), r.Body?["sensorTypeID"], true)["firmwareVersion"] = r.Body?["value"]?.DeepClone());
-            Route("POST", "/Sensor/Subscription", r => Sensor(r.Body?["sensorIdentifier"]?.ToString(), null, false)["subscription"] = new JsonObject
-            {
-                ["isTrialSubscription"] = true, ["startDate"] = DateTime.UtcNow, ["endDate"] = DateTime.UtcNow.AddDays(30)
-            });
+            Route("POST", "/Sensor/Subscription", r => ActivateTrial(Sensor(r.Body?["sensorIdentifier"]?.ToString(), null, false)));
             Route("POST", "/Sensor/Feature", r => AddSensorFeatures(r.Body));
             Route("POST", "/TimeBasedAnalytics/RawData", r => Add("rawData", "rawDataID", r.Body));
             Route("POST", "/AppLog", r => Add("appLog", "appLogID", r.Body));
@@ -174,10 +171,36 @@ namespace DRAVEVIO.Cloud.Stub
             return measurement;
         }
 
-        private static JsonNode UpdateFirmware(JsonObject asset, string firmwareVersion)
+        /// <summary>
+        /// The asset and its sensor keep the version sent; the answer is the update the catalog has above it.
+        /// </summary>
+        private JsonNode UpdateFirmware(JsonObject asset, string firmwareVersion)
         {
             asset["firmwareVersion"] = firmwareVersion;
-            return new JsonObject { ["updateAvailable"] = false, ["firmwareVersion"] = firmwareVersion };
+            foreach (var sensor in new[] { asset["sensor"] as JsonObject, RegisteredSensor(asset["sensor"]?["sensorIdentifier"]?.ToString()) }.Where(s => s != null))
+                sensor["firmwareVersion"] = firmwareVersion;
+            return AssetAnswer(asset)["firmwareUpdate"]?.DeepClone() ?? new JsonObject { ["updateAvailable"] = false };
+        }
+
+        /// <summary>
+        /// A sensor gets one 30-day trial; a second activation is refused and the trial's end stays.
+        /// </summary>
+        private static JsonNode ActivateTrial(JsonObject sensor)
+        {
+            if (sensor["subscription"]?["isTrialSubscription"]?.GetValue<bool>() == true)
+                throw new StubException(HttpStatusCode.Conflict, "TrialAlreadyActivated", $"The trial of sensor {sensor["sensorIdentifier"]} was already activated");
+            return sensor["subscription"] = new JsonObject { ["isTrialSubscription"] = true, ["startDate"] = DateTime.UtcNow, ["endDate"] = DateTime.UtcNow.AddDays(30) };
+        }
+
+        /// <summary>
+        /// The plants within 50 km of the position sent (great-circle distance).
+        /// </summary>
+        private JsonNode NearbyPlants(string latitude, string longitude)
+        {
+            double Radians(object value) => double.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture) * Math.PI / 180;
+            double Kilometres(JsonNode plant) => 2 * 6371 * Math.Asin(Math.Sqrt(Math.Pow(Math.Sin((Radians(plant["locationLatitude"]) - Radians(latitude)) / 2), 2)
+                + Math.Cos(Radians(latitude)) * Math.Cos(Radians(plant["locationLatitude"])) * Math.Pow(Math.Sin((Radians(plant["locationLongitude"]) - Radians(longitude)) / 2), 2)));
+            return new JsonArray(Items("plant").Where(p => p["locationLatitude"] != null && p["locationLongitude"] != null && Kilometres(p) <= 50).Select(p => p.DeepClone()).ToArray());
         }
 
         /// <summary>

@@ -33,9 +33,10 @@ namespace DRAVEVIO.Cloud.Stub
             Url = $"http://127.0.0.1:{port}";
             _listener.Prefixes.Add(Url + "/");
             AddRoutes();
-            // The organization's own asset group and plant, which assets are added to.
+            // The organization's own asset group and plant (with its position), which assets are added to.
             Items("assetGroup").Add(new JsonObject { ["assetGroupID"] = 1, ["assetGroupName"] = "Organization" });
-            Add("plant", "plantID", new JsonObject { ["plantName"] = "Plant 1", ["uniqueID"] = "plant-1", ["organizationID"] = 1 });
+            Add("plant", "plantID", new JsonObject { ["plantName"] = "Plant 1", ["uniqueID"] = "plant-1", ["organizationID"] = 1,
+                ["locationLatitude"] = "48.1374", ["locationLongitude"] = "11.5755" });
             // The sensors the maker registered: those the host's simulated radio serves, by their
             // identifier (the advertised name unless the data names another), firmware, if known, and
             // basic subscription.
@@ -61,6 +62,9 @@ namespace DRAVEVIO.Cloud.Stub
                 Items("assetType").Add(assetType.DeepClone());
             foreach (var sensorType in DataFile("sensortypes.json").AsArray().ToList())
                 Items("sensorType").Add(sensorType.DeepClone());
+            // The bearings by part number with their dimensions, which a SALT nameplate reads.
+            foreach (var bearing in DataFile("bearings.json").AsArray().ToList())
+                Items("bearing").Add(bearing.DeepClone());
         }
 
         private static JsonNode DataFile(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name)));

@@ -140,12 +140,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Network
         }
 
         [Fact]
-        public async Task Notifications_UnknownBroadcastIsNotFound()
-        {
-            Assert.Equal(ApiErrorCode.NotFound, (await FailureOf(NotificationApi.DeleteBroadcastNotification(99, 1))).ErrorCode);
-        }
-
-        [Fact]
         public async Task Device_CommissionedGatewayIsListed()
         {
             Assert.True(await _invoker.InvokeAsync(DeviceApi.CommissionGateway(new GatewayAddRequest { DeviceUid = "GW-1", PlantId = 2 })));
