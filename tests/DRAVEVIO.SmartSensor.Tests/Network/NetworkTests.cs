@@ -88,10 +88,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Network
         [Fact]
         public async Task Plants_AddedPlantIsListedAndNearby()
         {
-            var plant = await _invoker.InvokeAsync(PlantApi.AddPlant(new PlantResponse { PlantName = "North", UniqueID = "p-1" }));
+            var plant = await _invoker.InvokeAsync(PlantApi.AddPlant(new PlantResponse { PlantName = "North", UniqueID = "p-1", LocationLatitude = "59.91", LocationLongitude = "10.75" }));
             Assert.True(plant.PlantID > 0);
             Assert.Contains(await _invoker.InvokeAsync(PlantApi.GetPlantList(null)), p => p.PlantID == plant.PlantID && p.PlantName == "North");
-            Assert.Contains(await _invoker.InvokeAsync(SiteApi.GetNearbySiteList("48.1", "11.5")), p => p.PlantID == plant.PlantID);
+            Assert.Contains(await _invoker.InvokeAsync(SiteApi.GetNearbySiteList("59.9", "10.7")), p => p.PlantID == plant.PlantID);
+            Assert.DoesNotContain(await _invoker.InvokeAsync(SiteApi.GetNearbySiteList("48.1", "11.5")), p => p.PlantID == plant.PlantID);
         }
 
         [Fact]
@@ -126,9 +127,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Network
             Assert.NotNull(await _invoker.InvokeAsync(EventLogApi.GetEventLogs(EventLogType.All, 1)));
             var firmware = await _invoker.InvokeAsync(FirmwareApi.GetAllFirmwareDetails(CancellationToken.None));
             Assert.Contains(firmware.SelectMany(f => f.MeasurementTypes), t => t.ConfigurationProfiles == null);
-            var asset = await _invoker.InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse { AssetName = "Fan", DeviceID = "SN-FW" }, null, false, false));
-            var update = await _invoker.InvokeAsync(AssetApi.UpdateAssetFirmwareVersion(asset, "5.7.0"));
-            Assert.False(update.UpdateAvailable);
+            var asset = await _invoker.InvokeAsync(AssetApi.CommissionAsset(new AssetExtendedResponse { AssetName = "Pump", SensorType = SensorType.Pump, DeviceID = "SN-FW" }, null, false, false));
+            var update = await _invoker.InvokeAsync(AssetApi.UpdateAssetFirmwareVersion(asset, "2.5.1"));
+            Assert.Equal((true, "2.6.0"), (update.UpdateAvailable, update.UpdateFirmwareVersion));
+            Assert.False((await _invoker.InvokeAsync(AssetApi.UpdateAssetFirmwareVersion(asset, "2.6.0"))).UpdateAvailable);
+            Assert.Equal("2.6.0", (await _invoker.InvokeAsync(AssetApi.GetAssets(null))).Single(a => a.AssetID == asset.AssetID).Sensor.FirmwareVersion);
         }
 
         [Fact]

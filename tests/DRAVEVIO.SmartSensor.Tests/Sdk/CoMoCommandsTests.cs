@@ -22,7 +22,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             var device = await SdkTestHost.DeviceAsync(SdkTestHost.Generic);
             var (listener, recorder) = Recorder.Of<ICoMoListener>();
 
-            Assert.True(await Commands.Authenticate.ExecuteAsync(device, listener, "1234"));
+            Assert.True(await Commands.Authenticate.ExecuteAsync(device, listener, SdkTestHost.CoMoPasskey));
             Assert.True(recorder.Has("OnAuthenticateSuccess"));
 
             Assert.False(await Commands.Authenticate.ExecuteAsync(device, listener, "0000"));

@@ -26,6 +26,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
         public const string OG = "10150002";
         public const string Faulty = "10150009";
 
+        /// <summary>
+        /// The passkey the simulated CoMo sensors keep (10150005 keeps one of its own): the code's default.
+        /// </summary>
+        public static readonly string CoMoPasskey = new DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Base.Utils.CoMoUtils(SensorTypeKey.CoMoBaseGeneric).GetPasswordInformation().DefaultPasskey;
+
         public static SimulatedBleRadio Radio
         {
             get

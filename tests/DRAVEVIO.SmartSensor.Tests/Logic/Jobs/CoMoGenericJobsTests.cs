@@ -23,7 +23,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
         }
 
         private static AssetExtendedResponse Sensor() =>
-            new AssetExtendedResponse { DeviceID = SdkTestHost.Generic, SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, AuthenticationPassKey = "1234", AssetID = 11 };
+            new AssetExtendedResponse { DeviceID = SdkTestHost.Generic, SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, AuthenticationPassKey = SdkTestHost.CoMoPasskey, AssetID = 11 };
 
         private static Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
             where TJob : Contract.ISdkJob<TParameter, TCallback> where TParameter : Contract.SdkJobParameterBase where TCallback : class, Contract.ISdkJobCallback

@@ -27,7 +27,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
         }
 
         private static AssetExtendedResponse Sensor(string id, SensorTypeKey key) =>
-            new AssetExtendedResponse { DeviceID = id, SensorTypeKey = key, AuthenticationPassKey = "1234" };
+            new AssetExtendedResponse { DeviceID = id, SensorTypeKey = key, AuthenticationPassKey = SdkTestHost.CoMoPasskey };
 
         [Fact]
         public async Task GenericReadSensorValuesAfterResetReportsTheStandardMode()
@@ -84,7 +84,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
         public async Task GenericWritePasswordResetsTheSensorToTheNewPasskey()
         {
             var recorder = await Recorder.RunJobAsync<Contract.WritePassword.ISdkJob, Contract.WritePassword.Parameter, Contract.WritePassword.ICallback>(SensorTypeKey.CoMoBaseGeneric,
-                new Contract.WritePassword.Parameter { WithoutAsset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric), OldPassword = "12345678", NewPassword = "87654321" });
+                new Contract.WritePassword.Parameter { WithoutAsset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric), OldPassword = SdkTestHost.CoMoPasskey, NewPassword = "87654321" });
 
             Assert.Equal(new object[] { true, null }, recorder.Args("OnJobEnd"));
             Assert.Equal("23015E8667A439C68F5145DD2FCBECF02209", SdkTestHost.Radio.Devices.Single(d => d.Name == SdkTestHost.Generic).Written.Last().Data.ByteArrayToString());

@@ -21,7 +21,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
         }
 
         private static AssetExtendedResponse Sensor() =>
-            new AssetExtendedResponse { DeviceID = SdkTestHost.OG, SensorTypeKey = SensorTypeKey.CoMoOGWimon, AuthenticationPassKey = "1234" };
+            new AssetExtendedResponse { DeviceID = SdkTestHost.OG, SensorTypeKey = SensorTypeKey.CoMoOGWimon, AuthenticationPassKey = SdkTestHost.CoMoPasskey };
 
         private static Task<Recorder> RunAsync<TJob, TParameter, TCallback>(TParameter parameter)
             where TJob : Contract.ISdkJob<TParameter, TCallback> where TParameter : Contract.SdkJobParameterBase where TCallback : class, Contract.ISdkJobCallback

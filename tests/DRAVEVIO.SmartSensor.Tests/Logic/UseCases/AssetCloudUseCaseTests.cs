@@ -80,15 +80,26 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             Assert.True((await DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.UniqueID == asset.UniqueID)).IsFavorite);
         }
 
+        /// <summary>
+        /// A sensor's trial is granted once: a second activation shows the cloud's refusal and the trial's end stays.
+        /// </summary>
         [Fact]
-        public async Task SubscriptionOfRegisteredSensorStartsATrial()
+        public async Task SubscriptionOfRegisteredSensorStartsATrialOnce()
         {
             await CommissioningUseCaseTests.RegisterAsync("SUB-1", SensorType.CoMoBase);
             var (callback, recorder) = Recorder.Of<ActivateSubscriptionUseCase.ICallback>();
 
             await OnUiThread(() => DependencyManager.Resolve<ActivateSubscriptionUseCase>().ExecuteAsync(new ActivateSubscriptionUseCase.Parameters { SensorDetail = new SensorDetailsResponse { SensorIdentifier = "SUB-1" } }, callback));
+            var trial = (SensorSubscriptionDetailsResponse)recorder.Args("OnActivationSuccess")[0];
+            Assert.True(trial.IsTrialSubscription);
 
-            Assert.True(((SensorSubscriptionDetailsResponse)recorder.Args("OnActivationSuccess")[0]).IsTrialSubscription);
+            var (again, refused) = Recorder.Of<ActivateSubscriptionUseCase.ICallback>();
+            await OnUiThread(() => DependencyManager.Resolve<ActivateSubscriptionUseCase>().ExecuteAsync(new ActivateSubscriptionUseCase.Parameters { SensorDetail = new SensorDetailsResponse { SensorIdentifier = "SUB-1" } }, again));
+
+            Assert.False(refused.Has("OnActivationSuccess"));
+            HostedApp.WaitFor(() => Screen.Render().Contains("already activated"));
+            var sensor = await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.GetSensor("SUB-1", SensorType.CoMoBase, null));
+            Assert.Equal(trial.EndDate, sensor.Subscription.EndDate);
         }
 
         [Fact]

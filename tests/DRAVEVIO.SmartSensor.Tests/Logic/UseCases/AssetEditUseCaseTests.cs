@@ -66,7 +66,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             var data = ((DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Jobs.ReadNameplate.Result)SensorUseCaseTests.WaitFor(nameplate, "OnReadNameplateFinish").Args("OnReadNameplateFinish")[0]).Nameplate;
             var asset = await SyncEngineTests.CommissionAsync("EDIT-3");
             asset.DeviceID = SdkTestHost.Generic;
-            asset.AuthenticationPassKey = "1234";
+            asset.AuthenticationPassKey = SdkTestHost.CoMoPasskey;
 
             var recorder = Edit(new EditAssetUseCase.Parameters { Asset = asset, EditRequest = new EditAssetRequest(asset), NameplateForSensor = data, WriteCommissioningSettings = true });
 

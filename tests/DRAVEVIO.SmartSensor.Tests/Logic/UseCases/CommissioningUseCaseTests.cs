@@ -38,7 +38,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         {
             await DependencyManager.Resolve<AssetGroupRepository>().PutAsync(new AssetGroupResponse { AssetGroupID = 1, AssetGroupName = "Group" });
             await DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 100 + (int)sensorType, SensorType = sensorType, FirmwareVersion = "5.7.0" });
-            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(sensorId, (int)sensorType, "1234"));
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(sensorId, (int)sensorType, sensorId.StartsWith("1015") ? SdkTestHost.CoMoPasskey : "1234"));
         }
 
         internal static Recorder Setup(string sensorId, SensorTypeKey key)
@@ -61,7 +61,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         {
             var (callback, recorder) = Recorder.Of<AddAssetUseCase.ICallback>();
             var useCase = DependencyManager.Resolve<AddAssetUseCase>();
-            var request = new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Fan " + sensorId, DeviceID = sensorId, SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, FirmwareVersion = "5.7.0", AuthenticationID = "1234" };
+            var request = new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Fan " + sensorId, DeviceID = sensorId, SensorTypeKey = SensorTypeKey.CoMoBaseGeneric, FirmwareVersion = "5.7.0", AuthenticationID = SdkTestHost.CoMoPasskey };
             MainLoop.Current.Invoke(() => _ = useCase.ExecuteAsync(new AddAssetUseCase.Parameter { AddAssetRequest = request }, callback));
             return SensorUseCaseTests.WaitFor(recorder, "OnAddAssetSuccess", "OnAddAssetError");
         }
@@ -104,7 +104,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
                 HostedApp.WaitFor(() => Screen.Do(line));
             var result = (CommissioningParameters)(await setup).Args("OnSetupSensorForCommissioningSuccess")[0];
 
-            Assert.Equal((SdkTestHost.Generic, "5.7.0", "1234"), (result.SensorIdentifier, result.FirmwareVersion, result.AuthenticationID));
+            Assert.Equal((SdkTestHost.Generic, "5.7.0", SdkTestHost.CoMoPasskey), (result.SensorIdentifier, result.FirmwareVersion, result.AuthenticationID));
             Assert.Equal(AssetTypeId.GenericMachine, result.ConfigurationProfiles.Single().AssetTypeId);
             Assert.NotNull(result.Nameplate);
             Assert.NotEmpty(result.SensorFeatureRequests);

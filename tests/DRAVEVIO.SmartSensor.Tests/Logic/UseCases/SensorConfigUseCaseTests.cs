@@ -34,7 +34,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         private static async Task<AssetExtendedResponse> AssetAsync(string name, string sensorId, SensorTypeKey key)
         {
             var asset = await SyncEngineTests.CommissionAsync(name);
-            (asset.DeviceID, asset.SensorTypeKey, asset.AuthenticationPassKey) = (sensorId, key, "1234");
+            (asset.DeviceID, asset.SensorTypeKey, asset.AuthenticationPassKey) = (sensorId, key, sensorId.StartsWith("1015") ? SdkTestHost.CoMoPasskey : "1234");
             return asset;
         }
 

@@ -41,12 +41,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         /// An asset on the cloud whose sensor is the simulated generic one, with its firmware's
         /// measurement types known to the app.
         /// </summary>
-        internal static async Task<AssetExtendedResponse> GenericAssetAsync(string name, string passkey = "1234")
+        internal static async Task<AssetExtendedResponse> GenericAssetAsync(string name, string passkey = null)
         {
             await DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 1, SensorType = SensorType.CoMoBase, FirmwareVersion = "5.7.0", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>() });
             var asset = await SyncEngineTests.CommissionAsync(name);
             asset.DeviceID = SdkTestHost.Generic;
-            asset.AuthenticationPassKey = passkey;
+            asset.AuthenticationPassKey = passkey ?? SdkTestHost.CoMoPasskey;
             return asset;
         }
 
@@ -80,10 +80,10 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
 
             var loading = Task.Run(() => LoadMeasurements(asset));
             HostedApp.WaitFor(() => Screen.Render().Contains("[Passkey"));
-            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("type Passkey = 1234") && Screen.Do("answer OK")));
+            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("type Passkey = " + SdkTestHost.CoMoPasskey) && Screen.Do("answer OK")));
 
             Assert.True((await loading).Has("OnMeasurementsSuccess"));
-            Assert.Equal("1234", asset.AuthenticationPassKey);
+            Assert.Equal(SdkTestHost.CoMoPasskey, asset.AuthenticationPassKey);
         }
     }
 }

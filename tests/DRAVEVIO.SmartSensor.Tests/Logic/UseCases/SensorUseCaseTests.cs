@@ -29,12 +29,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             _ = SdkTestHost.Radio;
         }
 
-        internal static AssetExtendedResponse Generic(string passkey = "1234") => new AssetExtendedResponse
+        internal static AssetExtendedResponse Generic(string passkey = null) => new AssetExtendedResponse
         {
             UniqueID = Guid.NewGuid().ToString(),
             DeviceID = SdkTestHost.Generic,
             SensorTypeKey = SensorTypeKey.CoMoBaseGeneric,
-            AuthenticationPassKey = passkey
+            AuthenticationPassKey = passkey ?? SdkTestHost.CoMoPasskey
         };
 
         internal static Recorder WaitFor(Recorder recorder, params string[] methods)

@@ -71,7 +71,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         /// <summary>
         /// Each line waits for what it acts on, as the console does.
         /// </summary>
-        private static void Type(params string[] lines)
+        internal static void Type(params string[] lines)
         {
             foreach (var line in lines)
             {
