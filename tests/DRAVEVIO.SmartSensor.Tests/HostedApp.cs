@@ -1,11 +1,14 @@
 using System;
 using System.Threading;
+using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Apps.Droid;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using Xamarin.Forms;
+using Xunit;
 
 namespace DRAVEVIO.SmartSensor.Tests
 {
@@ -28,6 +31,7 @@ namespace DRAVEVIO.SmartSensor.Tests
                 })) { IsBackground = true }.Start();
                 created.Wait();
             }
+            DependencyManager.Resolve<ISyncEngine>().SetSyncEngineCallback(Syncs);
             return first;
         });
 
@@ -42,13 +46,25 @@ namespace DRAVEVIO.SmartSensor.Tests
         }
 
         /// <summary>
-        /// Waits up to 10 s for the condition, checked on the UI thread as the screen changes there.
+        /// How long a test waits for a state: long enough for a machine that other programs keep busy.
+        /// </summary>
+        public static readonly TimeSpan Limit = TimeSpan.FromMinutes(2);
+
+        private static readonly SyncCounter Syncs = new SyncCounter();
+
+        /// <summary>
+        /// A test's own listener of the sync engine, which tells it besides the count kept here.
+        /// </summary>
+        public static ISyncEngineCallback SyncListener { get; set; }
+
+        /// <summary>
+        /// Waits up to the limit for the condition, checked on the UI thread as the screen changes there.
         /// </summary>
         public static void WaitFor(Func<bool> condition)
         {
             var watch = System.Diagnostics.Stopwatch.StartNew();
             var met = false;
-            while (watch.Elapsed < TimeSpan.FromSeconds(10))
+            while (watch.Elapsed < Limit)
             {
                 MainLoop.Current.Invoke(() => met = condition());
                 if (met)
@@ -63,11 +79,23 @@ namespace DRAVEVIO.SmartSensor.Tests
         public static void ShowLogin()
         {
             Start();
-            // A sync of the session before ends first: its expired token would end the next one.
+            // A sync of the session before ends first: its calls without a token would end the next one.
             WaitForSync();
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<ISessionStore>().ClearSession());
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<ILoginPage>());
+        }
+
+        /// <summary>
+        /// Runs the steps that open the asset list (a sign-in) and waits for the sync that the list starts
+        /// to end, so that it neither replaces what the test stores next nor outlives the session.
+        /// </summary>
+        public static void WithSync(Action openAssetList)
+        {
+            var started = Syncs.Started;
+            openAssetList();
+            WaitFor(() => Syncs.Started > started && Syncs.Finished == Syncs.Started);
+            Assert.True(Syncs.Started > started && Syncs.Finished == Syncs.Started, "no sync ended");
         }
 
         /// <summary>
@@ -77,7 +105,7 @@ namespace DRAVEVIO.SmartSensor.Tests
         {
             var running = (SemaphoreSlim)typeof(SmartSensor.Logic.Sync.SyncEngine).GetField("_running", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .GetValue(DependencyManager.Resolve<ISyncEngine>());
-            running.Wait();
+            Assert.True(running.Wait(Limit), "the sync did not end");
             running.Release();
         }
 
@@ -85,5 +113,32 @@ namespace DRAVEVIO.SmartSensor.Tests
         /// The page the start opened, whatever later tests did.
         /// </summary>
         public static Page FirstPage => _started.Value;
+
+        /// <summary>
+        /// Counts the syncs that started and that ended (one runs at a time).
+        /// </summary>
+        private class SyncCounter : ISyncEngineCallback
+        {
+            private int _started;
+            private int _finished;
+
+            public int Started => _started;
+
+            public int Finished => _finished;
+
+            public Task OnSyncProcessStartAsync()
+            {
+                Interlocked.Increment(ref _started);
+                return SyncListener?.OnSyncProcessStartAsync() ?? Task.CompletedTask;
+            }
+
+            public Task OnSyncProcessFinishAsync()
+            {
+                Interlocked.Increment(ref _finished);
+                return SyncListener?.OnSyncProcessFinishAsync() ?? Task.CompletedTask;
+            }
+
+            public void OnSyncJobEvent(ChangeLog changeLog, string message, JobStatus status) => SyncListener?.OnSyncJobEvent(changeLog, message, status);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using DRAVEVIO.Cloud.Stub;
+using DRAVEVIO.MsrDevice.Stub;
 using DRAVEVIO.SmartSensor.Common.Network;
 using Xunit;
 
@@ -23,12 +24,23 @@ namespace DRAVEVIO.SmartSensor.Tests
         /// </summary>
         public static CloudStub Cloud { get; private set; }
 
+        /// <summary>
+        /// One MSR unit stand-in for the whole run, in place of the unit's fixed address, whatever
+        /// test reaches an MSR unit first.
+        /// </summary>
+        public static MsrDeviceStub Msr { get; private set; }
+
+        public static string MsrUrl { get; private set; }
+
         [ModuleInitializer]
         internal static void Initialize()
         {
             Environment.SetEnvironmentVariable("DRAVEVIO_DATA_DIR", DataFolder);
             Cloud = CloudStub.Start();
             Environment.SetEnvironmentVariable(ApiSettings.ApiUrlVariable, Cloud.Url);
+            Msr = new MsrDeviceStub();
+            MsrUrl = Msr.Start();
+            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, MsrUrl);
             AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(DataFolder, true);
         }
     }

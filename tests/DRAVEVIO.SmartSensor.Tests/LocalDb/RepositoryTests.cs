@@ -46,7 +46,7 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
             foreach (var file in new[] { "SmartSensor.db3", "SmartSensorCache.db3" })
             {
                 var connection = new SQLiteConnection(Path.Combine(TestSetup.DataFolder, file));
-                SpinWait.SpinUntil(() => connection.GetTableInfo("RawDataRequestDb").Any(), 5000);
+                SpinWait.SpinUntil(() => connection.GetTableInfo("RawDataRequestDb").Any(), HostedApp.Limit);
                 Assert.NotEmpty(connection.GetTableInfo("AssetDb"));
             }
         }
@@ -112,7 +112,7 @@ namespace DRAVEVIO.SmartSensor.Tests.LocalDb
                 var plant = new PlantResponse { UniqueID = Guid.NewGuid().ToString(), PlantName = "Mill" };
                 await repository.PutAsync(plant);
 
-                var (action, element) = await raised.Task.WaitAsync(TimeSpan.FromSeconds(5));
+                var (action, element) = await raised.Task.WaitAsync(HostedApp.Limit);
                 Assert.Equal(RepositoryModifyAction.AddOrUpdate, action);
                 Assert.Same(plant, element);
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using DRAVEVIO.Cloud.Stub;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -27,7 +26,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
         {
             // A sync that an earlier test's sign-in started ends on the cleared session first.
             HostedApp.ShowLogin();
-            Thread.Sleep(1000);
             ApiSettings.SetApiUrl(null);
             var login = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AuthApi.Login(new LoginClientCredentialsRequest { ClientId = "tester", ClientSecret = "x" })).Result;
             DependencyManager.Resolve<ISessionStore>().SetSession(login, "tester@example.com", null);
@@ -45,7 +43,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
 
         public SyncEngineTests(HostedCloudFixture fixture)
         {
-            _engine.SetSyncEngineCallback(this);
+            HostedApp.SyncListener = this;
         }
 
         [Fact]
@@ -83,7 +81,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
             // The configuration data downloads only while none is stored.
             DependencyManager.Resolve<ILocalStorage>().PutData<DateTime?>("ConfigurationDate", null);
 
-            await SyncAsync(force: true);
+            await SyncAsync();
 
             var refreshed = new[] { ChangeLogTaskId.GetConfigData, ChangeLogTaskId.GetAssetTypes, ChangeLogTaskId.GetAssetGroups, ChangeLogTaskId.GetPlant, ChangeLogTaskId.GetAssets, ChangeLogTaskId.GetEvents };
             Assert.All(refreshed, id => Assert.Contains(_events, e => ChangeLogQueue.GetTaskId(e.ChangeLog) == id && e.Status == JobStatus.Success));
@@ -166,17 +164,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic
         }
 
         /// <summary>
-        /// A run started elsewhere (the asset list) may still hold the engine: start again until
-        /// the queue is sent.
+        /// A run started elsewhere (the asset list) may still hold the engine: it ends first.
         /// </summary>
-        private async Task SyncAsync(bool force = false)
+        private async Task SyncAsync()
         {
-            for (var i = 0; i < 50 && (force || _queue.GetAll().Any()); i++)
-            {
-                force = false;
-                await _engine.StartAsync();
-                await Task.Delay(100);
-            }
+            HostedApp.WaitForSync();
+            await _engine.StartAsync();
         }
 
         /// <summary>

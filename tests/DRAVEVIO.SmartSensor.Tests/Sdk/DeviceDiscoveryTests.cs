@@ -26,13 +26,16 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
         {
             _ = SdkTestHost.Radio;
             var found = new ConcurrentDictionary<string, Device>();
-            using (var scan = new CancellationTokenSource(TimeSpan.FromMilliseconds(1500)))
+            // The scan goes on until each simulated sensor advertised.
+            using (var scan = new CancellationTokenSource(HostedApp.Limit))
             {
                 await ConnectivityCoreSdk.Scanner.ScanAsync((device, change) =>
                 {
                     if (change == SensorStautusChangeType.Discovered)
                         found[device.Name] = device;
-                }, TimeSpan.FromSeconds(30), scan.Token);
+                    if (found.Count == SdkTestHost.Radio.Devices.Count)
+                        scan.Cancel();
+                }, HostedApp.Limit, scan.Token);
             }
 
             Assert.Same(CoMoGenericDeviceType.Instance, found[SdkTestHost.Generic].DeviceType);

@@ -12,6 +12,7 @@ using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Utils;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
 
@@ -19,18 +20,6 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
 {
     public class UiTests : IClassFixture<CloudFixture>
     {
-        /// <summary>
-        /// The shape of the callers' BarcodeScanParameters, which the barcode page reads by name.
-        /// </summary>
-        private class ScanParameters
-        {
-            public string Title { get; set; }
-
-            public Action<string> ScanEndAction { get; set; }
-
-            public string QRCode { get; set; }
-        }
-
         public UiTests(CloudFixture cloud) => HostedApp.ShowLogin();
 
         [Fact]
@@ -38,7 +27,7 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
         {
             string scanned = null;
             var navigation = DependencyManager.Resolve<INavigationManager>();
-            await navigation.GoPageAsync<IBarcodeScanPage>(new ScanParameters { Title = "Serial number", ScanEndAction = code => scanned = code });
+            await navigation.GoPageAsync<IBarcodeScanPage>(new BarcodeScanParameters { Title = "Serial number", ScanEndAction = code => scanned = code });
 
             Assert.StartsWith("== Serial number ==", Do("type Code = 1234ABCD"));
             Do("tap Done");
@@ -52,7 +41,7 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
         public void BackClosesPageAndHandsItsDataToClosedCallback()
         {
             object returned = null;
-            var parameters = new ScanParameters();
+            var parameters = new BarcodeScanParameters();
             DependencyManager.Resolve<INavigationManager>().GoPageAsync<IBarcodeScanPage>(parameters, data => returned = data).Wait();
 
             Do("type Code = QR-42");
@@ -72,7 +61,6 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
 
             Assert.Contains("-- Delete --\nDelete the asset?\n<Cancel>\n<Delete>", Do("answer Delete"));
             WaitFor(() => result != null);
-            System.IO.File.WriteAllText("/tmp/ui2-dbg.txt", Screen.Render());
 
             Assert.Equal(DialogResult.Confirm, result);
             Assert.IsAssignableFrom<ILoginPage>(Screen.Top);
@@ -84,8 +72,11 @@ namespace DRAVEVIO.SmartSensor.Tests.UI
             Do("tap Login");
             WaitFor(() => Screen.Top.Title == "Sign in");
             Do("type Email = rows@example.com");
-            Do("tap Sign in");
-            WaitFor(() => Screen.Top is IAssetListPage);
+            HostedApp.WithSync(() =>
+            {
+                Do("tap Sign in");
+                WaitFor(() => Screen.Top is IAssetListPage);
+            });
             var organizationId = DependencyManager.Resolve<ISessionStore>().AuthSession.OrganizationID ?? 0;
             var asset = new AssetExtendedResponse { UniqueID = Guid.NewGuid().ToString(), AssetName = "Pump 3", OrganizationID = organizationId };
             // The sign-in's sync replaces the stored assets with the cloud's, so a row it removed is stored again.

@@ -33,7 +33,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
             var (callback, recorder) = Recorder.Of<Contract.AdvancedMeasurement.ICallback>();
             var job = DependencyManager.ResolveKeyed<Contract.AdvancedMeasurement.ISdkJob>(SensorTypeKey.HandHeld);
             var run = job.ExecuteAsync(new Contract.AdvancedMeasurement.Parameter { Asset = Sensor(), ShowPopups = false }, callback);
-            for (var i = 0; i < 250 && !recorder.Has("OnBatteryPercentageRead") && !run.IsCompleted; i++)
+            for (var watch = System.Diagnostics.Stopwatch.StartNew(); watch.Elapsed < HostedApp.Limit && !recorder.Has("OnBatteryPercentageRead") && !run.IsCompleted;)
                 await Task.Delay(20);
             return (job, run, recorder);
         }

@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using DRAVEVIO.MsrDevice.Stub;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
@@ -21,13 +19,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
     [Collection(SdkTestHost.Name)]
     public class MsrJobsTests
     {
-        private static readonly MsrDeviceStub Unit = new MsrDeviceStub();
-        internal static readonly string UnitUrl = Unit.Start();
-
         public MsrJobsTests()
         {
             HostedApp.Start();
-            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, UnitUrl);
         }
 
         private static AssetExtendedResponse Sensor(int assetId = 0) =>

@@ -71,10 +71,16 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
 
             Assert.True(recorder.Has("OnSelectSensorForFirmwareUpdateSuccess"));
             Assert.NotNull(await DependencyManager.Resolve<FirmwareFileRepository>().FindAsync(f => f.FirmwareId == update.UpdateFirmwareID));
-            // The scanned sensor comes without its passkey: reading its firmware fails and offers a retry.
-            HostedApp.WaitFor(() => Screen.Render().Contains("<Retry>"));
+            // The scanned sensor comes without its passkey: the update page asks for it, and without it
+            // the update ends with its failure.
+            HostedApp.WaitFor(() => Screen.Render().Contains("-- Enter passkey --"));
             Assert.Contains("== Firmware Update ==", Render());
-            MainLoop.Current.Invoke(() => Assert.True(Screen.Do("tap Cancel")));
+            foreach (var (shown, answer) in new[] { ("-- Enter passkey --", "answer Cancel"), ("<Retry>", "answer Cancel"), ("<OK>", "answer OK") })
+            {
+                HostedApp.WaitFor(() => Screen.Render().Contains(shown));
+                MainLoop.Current.Invoke(() => Assert.True(Screen.Do(answer), answer));
+            }
+            HostedApp.WaitFor(() => !Screen.Render().Contains("== Firmware Update =="));
         }
 
         [Fact]

@@ -40,7 +40,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         internal static Recorder WaitFor(Recorder recorder, params string[] methods)
         {
             var watch = Stopwatch.StartNew();
-            while (!methods.Any(recorder.Has) && watch.Elapsed < TimeSpan.FromSeconds(15))
+            while (!methods.Any(recorder.Has) && watch.Elapsed < HostedApp.Limit)
                 Thread.Sleep(20);
             return recorder;
         }

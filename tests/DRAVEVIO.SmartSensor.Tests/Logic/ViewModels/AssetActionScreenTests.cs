@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
@@ -10,7 +9,6 @@ using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
-using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Dashboard;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
@@ -134,9 +132,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             {
                 SensorTypeKey = SensorTypeKey.CoMoBasePump, DeviceID = "10150005", FirmwareVersion = "5.7.0", ConfigurationProfiles = profiles.ToList()
             });
-            // The replacement checks the profiles against the package drop, which the sync after sign-in stores.
-            for (var i = 0; i < 200 && DependencyManager.Resolve<PackageDropRepository>().GetSensorTypeAsync(SensorType.CoMoBase).Result == null; i++)
-                Thread.Sleep(50);
+            // The replacement checks the profiles against the package drop, which the sync after sign-in has stored.
             AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.ReplaceSensor);
             WaitFor(() => Render().Contains("<PROCEED>"));
             Do("answer PROCEED");

@@ -5,6 +5,7 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
+using DRAVEVIO.SmartSensor.Common.Network.Error;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
@@ -79,17 +80,23 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("tap Login");
             HostedApp.WaitFor(() => Screen.Top.Title == "Sign in");
             Do("type Email = assets@example.com");
-            Do("tap Sign in");
-            HostedApp.WaitFor(() => Screen.Top is IAssetListPage);
+            HostedApp.WithSync(() =>
+            {
+                Do("tap Sign in");
+                HostedApp.WaitFor(() => Screen.Top is IAssetListPage);
+            });
             asset ??= new AssetExtendedResponse
             {
                 AssetName = name, SerialNumber = "SN-" + name, SensorTypeKey = SensorTypeKey.CoMoBaseMotor, DeviceID = Guid.NewGuid().ToString("N")
             };
             asset.AssetName = name;
-            var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false)).Result;
-            // Stored as the commissioning leaves it: a sync the sign-in started may have read the cloud already.
+            ApiError failure = null;
+            var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false).OnFailure(e => failure = e)).Result;
+            Assert.True(added != null, failure?.ToString());
+            // Stored as the commissioning leaves it; the list's sync, ended before the asset opens, keeps it.
             DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
-            MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
+            UpdateDeclined = false;
+            HostedApp.WithSync(() => MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>()));
 
             // The list's sync may replace its rows between the screen shown and the tap.
             // The dashboard as it opened: an update offered at its opening may be on top of it by now.
@@ -105,13 +112,18 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         /// <summary>
+        /// Whether Opened declined the firmware update that the dashboard opened last offered.
+        /// </summary>
+        internal static bool UpdateDeclined { get; set; }
+
+        /// <summary>
         /// The dashboard on the screen once its menu is built (on the UI thread); the firmware update
         /// that its opening offers for a sensor with a newer release is declined.
         /// </summary>
         internal static AssetDashboardViewModel Opened()
         {
             if (Screen.Render().Contains("-- Firmware update --"))
-                Screen.Do("answer Cancel");
+                UpdateDeclined = Screen.Do("answer Cancel");
             return (Screen.Top.BindingContext as AssetDashboardViewModel)?.MenuItems != null ? (AssetDashboardViewModel)Screen.Top.BindingContext : null;
         }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using DRAVEVIO.MsrDevice.Stub;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -12,12 +10,10 @@ using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
-using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningSelection;
 using DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset;
-using DRAVEVIO.SmartSensor.Tests.Logic.Jobs;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
 using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
@@ -42,7 +38,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         [Fact]
         public void SelectionOfGenericProfilesGivesTheUnitsChannelsAndTheirFeature()
         {
-            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, MsrJobsTests.UnitUrl);
             var channelsProfile = new ConfigurationProfile { ConfigurationProfileId = 21, ConfigurationProfileName = "Pump channels", AssetTypeId = AssetTypeId.Pump, AssetTypeDescription = "Pump", AllowMultipleSelection = true };
             var profiles = new[]
             {
@@ -82,9 +77,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         {
             SignIn();
             // The sign-in's sync has stored the organization's plants.
-            var plants = DependencyManager.Resolve<PlantRepository>();
-            for (var i = 0; i < 100 && !plants.GetAllAsync().Result.Any(); i++)
-                Thread.Sleep(100);
             var landing = OpenToolset();
             Execute(landing, "GoGatewayCommissionPage");
             WaitFor(() => Render().Contains("-- "));

@@ -118,13 +118,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 
             Assert.Contains("== Firmware Update ==", Render());
             Assert.Contains("SensorType: Pump", Render());
-            // Without the passkey the update ends with its failure, back on the asset list.
+            // Without the passkey the update ends with its failure, back on the scan.
             Do("answer Cancel");
             WaitFor(() => Render().Contains("<Retry>"));
             Do("answer Cancel");
             WaitFor(() => Render().Contains("<OK>"));
             Do("answer OK");
-            WaitFor(() => Screen.Top is IAssetListPage);
+            WaitFor(() => Screen.Top is ISensorScanPage);
         }
 
         [Fact]

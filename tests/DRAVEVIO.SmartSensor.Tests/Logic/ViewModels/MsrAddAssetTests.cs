@@ -29,7 +29,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, UnitUrl);
         }
 
-        public void Dispose() => HostedApp.ShowLogin();
+        public void Dispose()
+        {
+            HostedApp.ShowLogin();
+            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, TestSetup.MsrUrl);
+        }
 
         /// <summary>
         /// Setup (network skipped, platform set), the single pump profile, the nameplate of a unit that
@@ -40,10 +44,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public async Task AddAssetOnTheUnitCommissionsItOnTheCloudAndOpensTheDashboard()
         {
             SignIn();
-            // The sign-in's sync stores the organization's plants that the asset info page lists.
-            var plants = DependencyManager.Resolve<PlantRepository>();
-            for (var i = 0; i < 100 && !(await plants.GetAllAsync()).Any(); i++)
-                await Task.Delay(100);
+            // The sign-in's sync has stored the organization's plants that the asset info page lists.
             Type("tap ShowMenu", "tap AddAsset", "tap PairByQRCode", "type Serial number = M0002385", "tap Done", "answer Skip", "tap Select Pump", "tap DONE");
             WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Type("type AssetName = Pump M7", "type SerialNumber = 4712", "type SelectedPlant = Plant 1", "type SelectedAssetGroup = Organization", "tap Done");
@@ -77,7 +78,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             {
                 var done = false;
                 var watch = System.Diagnostics.Stopwatch.StartNew();
-                while (!done && watch.Elapsed < TimeSpan.FromSeconds(20))
+                while (!done && watch.Elapsed < HostedApp.Limit)
                 {
                     MainLoop.Current.Invoke(() => done = Screen.Do(line));
                     System.Threading.Thread.Sleep(done ? 300 : 50);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
@@ -12,7 +11,6 @@ using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Contracts.Utils;
-using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
@@ -34,9 +32,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public void AddingAnAssetShowsTheMotorNameplateFieldsAndStoresTheValuesTyped()
         {
             SignIn();
-            // The asset info page needs the organization's asset groups, which the sync after sign-in stores.
-            for (var i = 0; i < 200 && !DependencyManager.Resolve<AssetGroupRepository>().GetAllAsync().Result.Any(); i++)
-                Thread.Sleep(50);
+            // The asset info page needs the organization's asset groups, which the sync after sign-in has stored.
             Do("tap ShowMenu");
             Do("tap AddAsset");
             WaitFor(() => Render().Contains("<Pair 10150003>"));
@@ -82,9 +78,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public void MsrMotorNameplateWriteKeepsTheBearingManufacturersReadFromTheUnit()
         {
             SignIn();
-            var catalog = DependencyManager.Resolve<PackageDropRepository>();
-            for (var i = 0; i < 200 && catalog.GetAssetTypeNameAsync(AssetTypeId.Motor).Result == null; i++)
-                Thread.Sleep(50);
+            // The package drop that the builder reads is stored by the sync after sign-in.
             var builder = DependencyManager.ResolveKeyed<INameplateModelBuilder>(SensorTypeKey.MachSenseRMotor);
             var read = new NameplateData
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using DRAVEVIO.Connectivity.SDK.Sensors.HandHeld.Constants;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Constants.Network;
@@ -13,6 +12,7 @@ using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Common.Utils.Basic;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.Model;
 using DRAVEVIO.SmartSensor.Logic.Model.Navigation;
@@ -163,6 +163,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 Assert.Contains("Cavitation: 2", Card(DashboardCardType.HealthParameter));
                 Assert.Contains("PumpTemperature: 32", Card(DashboardCardType.OperationalParameter));
                 // The asset list's sync takes the assets from the cloud: the values stay.
+                HostedApp.WaitForSync();
                 DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
                 var synced = DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.AssetID == dashboard.Asset.AssetID).Result;
                 Assert.Contains(synced.Measurements, m => m.MeasurementTypeCode == "Cavitation" && m.MeasurementValue == "2");
@@ -184,19 +185,15 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             var pump = SdkTestHost.Radio.Devices.Single(d => d.Name == SmartSensorCommandsTests.Pump);
             try
             {
-                // A sync sends the id of the asset as the add flow stored it (once no sync that
-                // started before is running), and the assets taken from the cloud carry it.
-                for (var i = 0; i < 20 && AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID != "1234"; i++)
-                {
-                    DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
-                    DependencyManager.Resolve<ChangeLogQueue>().Add(ChangeLogTaskId.UpdateAID, SmartSensorCommandsTests.Pump);
-                    DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
-                    Thread.Sleep(250);
-                }
-                Assert.Equal("1234", AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID);
+                // A sync sends the id of the asset as the add flow stored it, and the assets taken
+                // from the cloud carry it.
+                DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
+                DependencyManager.Resolve<ChangeLogQueue>().Add(ChangeLogTaskId.UpdateAID, SmartSensorCommandsTests.Pump);
+                HostedApp.WaitForSync();
                 DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+                Assert.Equal("1234", AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID);
 
-                MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
+                HostedApp.WithSync(() => MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>()));
                 AssetDashboardViewModel dashboard = null;
                 for (var i = 0; i < 3 && dashboard == null; i++)
                 {
@@ -210,7 +207,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 WaitLong(() => Render().Contains("-- Enter passkey --") || pump.Written.Count(w => w.Data[0] == 0x14) > before);
                 Assert.True(pump.Written.Count(w => w.Data[0] == 0x14) > before, Render());
                 // The measurements read are posted and the features uploaded while this session lasts.
-                Thread.Sleep(3000);
+                WaitFor(() => !LoadMeasurementsUseCase.IsExecuting());
             }
             finally
             {
@@ -232,12 +229,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
             try
             {
-                // The dashboard's own update check at its opening (a few reads of the database) has
-                // run, and the asset list's sync has dropped the firmware files no asset needed.
-                Thread.Sleep(1500);
                 // The released 2.6.0 is offered at the opening: declined.
-                WaitFor(() => Render().Contains("-- Firmware update --"));
-                MainLoop.Current.Invoke(() => AssetScreenTests.Opened());
+                WaitFor(() => AssetScreenTests.Opened() != null && AssetScreenTests.UpdateDeclined);
                 DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(new FirmwareDetailsResponse { FirmwareID = 900, SensorType = SensorType.Pump, FirmwareVersion = "2.5.1", MeasurementTypes = new List<FirmwareMeasurementTypeResponse>
                 {
                     new FirmwareMeasurementTypeResponse { MeasurementTypeCode = "Cavitation", MeasurementTypeName = "Cavitation", IsHealthParameter = true, IsEnabled = true, IsVisible = true, AssetTypeID = AssetTypeId.Pump },
@@ -254,13 +247,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         /// <summary>
-        /// Waits up to a minute, for flows that connect to a sensor several times.
+        /// Waits for flows that connect to a sensor several times.
         /// </summary>
-        internal static void WaitLong(Func<bool> condition)
-        {
-            var met = false;
-            for (var i = 0; i < 6 && !met; i++)
-                WaitFor(() => met = condition());
-        }
+        internal static void WaitLong(Func<bool> condition) => WaitFor(condition);
     }
 }

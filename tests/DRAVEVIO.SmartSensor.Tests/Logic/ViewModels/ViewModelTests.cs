@@ -121,8 +121,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Execute(login, "Login");
             WaitFor(() => Screen.Top.Title == "Sign in");
             Do("type Email = tester@example.com");
-            Do("tap Sign in");
-            WaitFor(() => Screen.Top?.BindingContext is AssetListViewModel);
+            HostedApp.WithSync(() =>
+            {
+                Do("tap Sign in");
+                WaitFor(() => Screen.Top?.BindingContext is AssetListViewModel);
+            });
             return Assert.IsType<AssetListViewModel>(Screen.Top.BindingContext);
         }
 

@@ -18,24 +18,33 @@ using Xunit;
 namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
 {
     [Collection(ConnectivitySdkCollection.Name)]
-    public class MsrCommandsTests : IMSRListener
+    public class MsrCommandsTests : IMSRListener, IDisposable
     {
-        private static readonly MsrDeviceStub Unit = new MsrDeviceStub();
-        private static readonly string UnitUrl = Unit.Start();
+        private static readonly MsrDeviceStub Unit = TestSetup.Msr;
 
         private readonly Connectivity.SDK.Core.Model.Device _device = MSRUtils.BuildDevice("MSR0001");
         private readonly List<MSRError> _errors = new List<MSRError>();
         private Exception _failure;
 
-        public MsrCommandsTests()
+        /// <summary>
+        /// The other tests find the run's unit again.
+        /// </summary>
+        public void Dispose() => Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, TestSetup.MsrUrl);
+
+        /// <summary>
+        /// A fresh unit of the test's own, for a state that the run's unit must not keep.
+        /// </summary>
+        private static MsrDeviceStub OwnUnit()
         {
-            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, UnitUrl);
+            var unit = new MsrDeviceStub();
+            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, unit.Start());
+            return unit;
         }
 
         [Fact]
         public async Task CommandsNeedTheSessionOfAuthenticate()
         {
-            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, new MsrDeviceStub().Start());
+            OwnUnit();
 
             Assert.Null(await MSRCommands.Instance.GetDeviceInfo.ExecuteAsync(_device, this));
             Assert.Equal(HttpStatusCode.Unauthorized, Assert.IsType<SensorErrorException>(_failure).RestError.StatusCode);
@@ -50,7 +59,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
         public async Task AssetNameplateIsWrittenReadBackAndDeleted()
         {
             // A unit of its own: one given a platform commissions its assets there.
-            Environment.SetEnvironmentVariable(MsrDeviceStub.UrlVariable, new MsrDeviceStub().Start());
+            OwnUnit();
             await MSRCommands.Instance.Authenticate.ExecuteAsync(_device, this);
             var asset = await MSRCommands.Instance.AddNewAsset.ExecuteAsync(_device, this, new MSRAssetRequest
             {
@@ -97,6 +106,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
         [Fact]
         public async Task NetworkAndPlatformSettingsReachTheUnit()
         {
+            // A unit given a platform commissions its assets there: the run's unit is given none.
+            var unit = OwnUnit();
             await MSRCommands.Instance.Authenticate.ExecuteAsync(_device, this);
             var network = new MSRNetworkConfigurationRequest { ConnectionType = MSRConnectionType.Gprs };
             network.Gprs.Apn = "iot.example";
@@ -106,7 +117,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
             var info = await MSRCommands.Instance.GetDeviceInfo.ExecuteAsync(_device, this);
 
             Assert.Equal(("GPRS", MSRConnectionStatus.Connected), (info.ConnectionInterface, info.ConnectionStatus));
-            Assert.Equal("https://cloud.example/", (string)Unit.Platform["Url"]);
+            Assert.Equal("https://cloud.example/", (string)unit.Platform["Url"]);
         }
 
         [Fact]
@@ -131,7 +142,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
             Assert.True(await MSRCommands.Instance.TriggerMeasurement.ExecuteAsync(_device, this));
             Assert.Equal(60, (await MSRCommands.Instance.ReadMeasurementInterval.ExecuteAsync(_device, this)).MeasurementInterval);
 
-            for (var i = 0; i < 50 && Unit.TriggeredMeasurements == before; i++)
+            // The trigger runs detached from the command.
+            for (var watch = System.Diagnostics.Stopwatch.StartNew(); watch.Elapsed < HostedApp.Limit && Unit.TriggeredMeasurements == before;)
                 await Task.Delay(20);
             Assert.Equal(before + 1, Unit.TriggeredMeasurements);
         }
@@ -139,13 +151,15 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.Msr
         [Fact]
         public async Task FirmwareUpdateAnswersAlsoWithoutAnUpdateOnTheUnit()
         {
+            // The run's unit keeps its firmware.
+            var unit = OwnUnit();
             await MSRCommands.Instance.Authenticate.ExecuteAsync(_device, this);
 
             // "update failed" (nothing newer) is an answer, not an error.
             Assert.True(await MSRCommands.Instance.UpdateFirmware.ExecuteAsync(_device, this));
             Assert.Empty(_errors);
 
-            Unit.AvailableFirmware = "3.2.0";
+            unit.AvailableFirmware = "3.2.0";
             Assert.True(await MSRCommands.Instance.UpdateFirmware.ExecuteAsync(_device, this));
             Assert.Equal("3.2.0", await MSRCommands.Instance.ReadFirmware.ExecuteAsync(_device, this));
         }
