@@ -9,7 +9,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network
 {
     /// <summary>
     /// Runs API calls with the session's token. A failure goes to the registered error handlers
-    /// first, then to the call's OnFailure; a 401 ends the session (OnSessionChanged(null)).
+    /// first, then to the call's OnFailure; a 401 ends the session the call was made with (OnSessionChanged(null)).
     /// </summary>
     public class ApiInvoker : IApiInvoker
     {
@@ -26,12 +26,13 @@ namespace DRAVEVIO.SmartSensor.Common.Network
         public async Task<T> InvokeAsync<T>(IApiCall<T> apiCall)
         {
             var call = (ApiCall<T>)apiCall;
+            var session = _sessionStore.AuthSession;
             ApiError error;
             try
             {
                 if (!_connectivityManager.IsNetworkAvailable())
                     throw new System.Net.Http.HttpRequestException("Network not available");
-                ApiSettings.AuthToken.Value = _sessionStore.AuthSession?.AuthToken;
+                ApiSettings.AuthToken.Value = session?.AuthToken;
                 var result = await call.Body();
                 call.Success?.Invoke(result);
                 return result;
@@ -46,7 +47,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network
                 call.Success?.Invoke(default);
                 return default;
             }
-            if (error.ErrorCode == ApiErrorCode.Unauthorized && _sessionStore.AuthSession != null)
+            if (error.ErrorCode == ApiErrorCode.Unauthorized && session != null && _sessionStore.AuthSession == session)
                 _sessionStore.ClearSession();
 
             if (!_errorHandlers.ToList().Any(h => h.OnApiCallFailure(call, error)))

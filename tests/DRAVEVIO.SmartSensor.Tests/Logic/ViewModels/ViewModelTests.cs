@@ -111,7 +111,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         internal static void Open<TPage>(object data = null) where TPage : class, IPage
         {
             MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<INavigationManager>().GoPageAsync<TPage>(data));
-            WaitFor(() => Screen.Top is TPage);
+            // A popup that the page shows at once is over it.
+            WaitFor(() => Screen.Top is TPage || Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.LastOrDefault() is TPage);
         }
 
         internal static AssetListViewModel SignIn()
