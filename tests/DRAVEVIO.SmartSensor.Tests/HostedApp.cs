@@ -5,6 +5,8 @@ using DRAVEVIO.SmartSensor.Apps.Droid;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
+using DRAVEVIO.SmartSensor.Common.DataModels;
+using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
 using Xamarin.Forms;
@@ -87,15 +89,16 @@ namespace DRAVEVIO.SmartSensor.Tests
         }
 
         /// <summary>
-        /// Runs the steps that open the asset list (a sign-in) and waits for the sync that the list starts
-        /// to end, so that it neither replaces what the test stores next nor outlives the session.
+        /// Runs the steps that start a sync (a sign-in opens the asset list, which starts one) and waits
+        /// for it to end, so that it neither replaces what the test stores next nor outlives the session.
         /// </summary>
-        public static void WithSync(Action openAssetList)
+        public static void WithSync(Action startSync)
         {
+            WaitForSync();
             var started = Syncs.Started;
-            openAssetList();
-            WaitFor(() => Syncs.Started > started && Syncs.Finished == Syncs.Started);
-            Assert.True(Syncs.Started > started && Syncs.Finished == Syncs.Started, "no sync ended");
+            startSync();
+            WaitFor(() => Syncs.Started > started && Syncs.Ended);
+            Assert.True(Syncs.Started > started && Syncs.Ended, "no sync ended");
         }
 
         /// <summary>
@@ -107,6 +110,7 @@ namespace DRAVEVIO.SmartSensor.Tests
                 .GetValue(DependencyManager.Resolve<ISyncEngine>());
             Assert.True(running.Wait(Limit), "the sync did not end");
             running.Release();
+            WaitFor(() => Syncs.Ended);
         }
 
         /// <summary>
@@ -115,16 +119,18 @@ namespace DRAVEVIO.SmartSensor.Tests
         public static Page FirstPage => _started.Value;
 
         /// <summary>
-        /// Counts the syncs that started and that ended (one runs at a time).
+        /// Counts the syncs that started and that ended (one runs at a time), and the asset downloads
+        /// whose storing and firmware files go on after their sync has ended (told as the firmware job).
         /// </summary>
         private class SyncCounter : ISyncEngineCallback
         {
             private int _started;
             private int _finished;
+            private int _storing;
 
             public int Started => _started;
 
-            public int Finished => _finished;
+            public bool Ended => _finished == _started && _storing == 0;
 
             public Task OnSyncProcessStartAsync()
             {
@@ -138,7 +144,12 @@ namespace DRAVEVIO.SmartSensor.Tests
                 return SyncListener?.OnSyncProcessFinishAsync() ?? Task.CompletedTask;
             }
 
-            public void OnSyncJobEvent(ChangeLog changeLog, string message, JobStatus status) => SyncListener?.OnSyncJobEvent(changeLog, message, status);
+            public void OnSyncJobEvent(ChangeLog changeLog, string message, JobStatus status)
+            {
+                if (changeLog.Type == EntityType.Firmware && changeLog.Method == ChangeMethod.Get)
+                    Interlocked.Add(ref _storing, status == JobStatus.Downloading ? 1 : status == JobStatus.Success || status == JobStatus.Fail ? -1 : 0);
+                SyncListener?.OnSyncJobEvent(changeLog, message, status);
+            }
         }
     }
 }

@@ -163,8 +163,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 Assert.Contains("Cavitation: 2", Card(DashboardCardType.HealthParameter));
                 Assert.Contains("PumpTemperature: 32", Card(DashboardCardType.OperationalParameter));
                 // The asset list's sync takes the assets from the cloud: the values stay.
-                HostedApp.WaitForSync();
-                DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+                HostedApp.WithSync(() => DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait());
                 var synced = DependencyManager.Resolve<AssetRepository>().FindAsync(a => a.AssetID == dashboard.Asset.AssetID).Result;
                 Assert.Contains(synced.Measurements, m => m.MeasurementTypeCode == "Cavitation" && m.MeasurementValue == "2");
             });
