@@ -39,6 +39,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
         public Func<Guid, byte[]> OnRead { get; set; }
         public List<byte[]> Written { get; } = new List<byte[]>();
         internal ConcurrentDictionary<Guid, Action<byte[]>> Subscriptions { get; } = new ConcurrentDictionary<Guid, Action<byte[]>>();
+
+        /// <summary>
+        /// The notifications sent so far: the next answer follows them, in order as a sensor sends.
+        /// </summary>
+        internal Task Notified { get; set; } = Task.CompletedTask;
     }
 
     public class ScriptedRadio : IBleRadio, IPlatformServices
@@ -62,7 +67,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             var sensor = (ScriptedSensor)device;
             lock (sensor.Written)
                 sensor.Written.Add(data);
-            _ = NotifyAsync(sensor, sensor.OnWrite(characteristic, data).ToList());
+            Notify(sensor, sensor.OnWrite(characteristic, data).ToList());
             return Task.CompletedTask;
         }
 
@@ -70,7 +75,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
         {
             var sensor = (ScriptedSensor)device;
             sensor.Subscriptions[characteristic] = onNotification;
-            _ = NotifyAsync(sensor, sensor.OnWrite(characteristic, null).ToList());
+            Notify(sensor, sensor.OnWrite(characteristic, null).ToList());
             return Task.CompletedTask;
         }
 
@@ -78,6 +83,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
         {
             ((ScriptedSensor)device).Subscriptions.TryRemove(characteristic, out _);
             return Task.CompletedTask;
+        }
+
+        private static void Notify(ScriptedSensor sensor, List<(Guid, byte[])> notifications)
+        {
+            lock (sensor)
+                sensor.Notified = sensor.Notified.ContinueWith(_ => NotifyAsync(sensor, notifications)).Unwrap();
         }
 
         private static async Task NotifyAsync(ScriptedSensor sensor, List<(Guid, byte[])> notifications)
