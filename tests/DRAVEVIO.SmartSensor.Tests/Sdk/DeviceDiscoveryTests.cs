@@ -27,13 +27,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             _ = SdkTestHost.Radio;
             var found = new ConcurrentDictionary<string, Device>();
             // Scans until every simulated device that advertises is found (a busy machine is slow to).
-            using (var scan = new CancellationTokenSource(TimeSpan.FromSeconds(60)))
+            using (var scan = new CancellationTokenSource(HostedApp.Limit))
             {
                 await ConnectivityCoreSdk.Scanner.ScanAsync((device, change) =>
                 {
                     if (change == SensorStautusChangeType.Discovered && (found[device.Name] = device) != null && found.Count >= 15)
                         scan.Cancel();
-                }, TimeSpan.FromSeconds(60), scan.Token);
+                }, HostedApp.Limit, scan.Token);
             }
 
             Assert.Same(CoMoGenericDeviceType.Instance, found[SdkTestHost.Generic].DeviceType);

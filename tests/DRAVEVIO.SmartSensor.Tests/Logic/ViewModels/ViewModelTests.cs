@@ -98,7 +98,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         internal static void Open<TPage>(object data = null) where TPage : class, IPage
         {
             MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<INavigationManager>().GoPageAsync<TPage>(data));
-            WaitFor(() => Screen.Top is TPage);
+            // A popup that the page shows at once is over it.
+            WaitFor(() => Screen.Top is TPage || Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.LastOrDefault() is TPage);
         }
 
         internal static AssetListViewModel SignIn(string email = "tester@example.com")
@@ -108,8 +109,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Execute(login, "Login");
             WaitFor(() => Screen.Top.Title == "Sign in");
             Do($"type Email = {email}");
-            Do("tap Sign in");
-            WaitFor(() => Screen.Top?.BindingContext is AssetListViewModel);
+            HostedApp.WithSync(() =>
+            {
+                Do("tap Sign in");
+                WaitFor(() => Screen.Top?.BindingContext is AssetListViewModel);
+            });
             return Assert.IsType<AssetListViewModel>(Screen.Top.BindingContext);
         }
 
