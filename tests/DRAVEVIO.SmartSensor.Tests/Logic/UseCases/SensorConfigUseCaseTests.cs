@@ -98,7 +98,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             var asset = await AssetAsync("CFG-4", SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric);
 
             MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<ChangePasswordUseCase>().ExecuteAsync(new ChangePasswordUseCase.Parameter { Asset = asset }));
-            Answer("[Old password: ]", "type Old password = 12345678", "type New password = 87654321", "type Confirm password = 87654321", "answer OK");
+            Answer("[Old password: ]", "type Old password = " + SdkTestHost.CoMoPasskey, "type New password = 87654321", "type Confirm password = 87654321", "answer OK");
 
             WaitForScreen("Change password success");
             Assert.Equal("87654321", asset.AuthenticationPassKey);
