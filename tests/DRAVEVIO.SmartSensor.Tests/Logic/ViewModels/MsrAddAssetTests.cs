@@ -59,6 +59,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.StartsWith("MSR0001__", asset.DeviceID);
             Assert.NotNull(asset.UniqueID);
             Assert.Equal(DependencyManager.Resolve<ISessionStore>().AuthSession.AuthToken, (string)Unit.Platform["ApiKey"]);
+            // The nameplate typed for the unit's new (empty) nameplate reaches the asset on the cloud.
+            Assert.Equal("7.5", AssetScreenTests.CloudAsset(asset.AssetID).AssetProperties.Single(p => p.AssetPropertyType == "Pump_Power").AssetPropertyValue);
 
             Type("tap SelectMenuItem Channel configuration");
             WaitFor(() => Render().Contains("-- Channels --"));

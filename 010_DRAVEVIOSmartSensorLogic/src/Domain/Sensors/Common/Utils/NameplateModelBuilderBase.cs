@@ -56,6 +56,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Common.Utils
                 {
                     prop.AssetPropertyValue = model.PrimaryValue;
                 }
+                // A property the sensor did not hold yet (a new unit's empty nameplate) is added.
+                else if (updateExtras)
+                {
+                    nameplateData.Add(NameplateMapperHelpers.CreateProperty(model.PropertyType, model.PrimaryValue));
+                }
             }
             return nameplateData;
         }
