@@ -90,8 +90,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 AssetName = name, SerialNumber = "SN-" + name, SensorTypeKey = SensorTypeKey.CoMoBaseMotor, DeviceID = Guid.NewGuid().ToString("N")
             };
             asset.AssetName = name;
+            // A simulated sensor is freed of the assets that other tests' edits left on it.
+            var api = DependencyManager.Resolve<IApiInvoker>();
+            foreach (var left in api.InvokeAsync(AssetApi.GetAssets(null)).Result.Where(a => a.Sensor?.SensorIdentifier == asset.DeviceID))
+                api.InvokeAsync(AssetApi.DecommissionAsset(left)).Wait();
             ApiError failure = null;
-            var added = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false).OnFailure(e => failure = e)).Result;
+            var added = api.InvokeAsync(AssetApi.CommissionAsset(asset, null, false, false).OnFailure(e => failure = e)).Result;
             Assert.True(added != null, failure?.ToString());
             // Stored as the commissioning leaves it; the list's sync, ended before the asset opens, keeps it.
             DependencyManager.Resolve<AssetRepository>().PutAsync(added).Wait();
