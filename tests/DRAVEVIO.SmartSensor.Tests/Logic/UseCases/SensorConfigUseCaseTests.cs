@@ -7,6 +7,8 @@ using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Models;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
 using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
+using DRAVEVIO.SmartSensor.Common.Network.Apis;
+using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases;
 using DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sensor;
@@ -103,6 +105,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             WaitForScreen("Change password success");
             Assert.Equal("87654321", asset.AuthenticationPassKey);
             Assert.Equal("23015E8667A439C68F5145DD2FCBECF02209", SdkTestHost.Radio.Devices.Single(d => d.Name == SdkTestHost.Generic).Written.Last(w => w.Data[0] == 0x23).Data.ByteArrayToString());
+            // The simulated sensor keeps its passkey: the cloud forgets the new one and its authentication id, as the other tests expect.
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorPassKey(SdkTestHost.Generic, (int)SensorType.CoMoBase, null));
+            await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(SdkTestHost.Generic, (int)SensorType.CoMoBase, null));
         }
 
         [Fact]

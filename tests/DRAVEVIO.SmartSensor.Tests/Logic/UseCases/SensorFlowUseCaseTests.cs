@@ -28,7 +28,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
 
         public void Dispose() => MainLoop.Current.Invoke(() => DependencyManager.Resolve<IPopupManager>().HideAllPopupsAsync());
 
-        private static Recorder LoadMeasurements(AssetExtendedResponse asset)
+        internal static Recorder LoadMeasurements(AssetExtendedResponse asset)
         {
             var (callback, recorder) = Recorder.Of<LoadMeasurementsUseCase.ICallback>();
             var useCase = DependencyManager.Resolve<LoadMeasurementsUseCase>();

@@ -37,12 +37,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
             try
             {
+                // Two loads of the dashboard's asset, as its Load measurements runs them.
                 for (var load = 0; load < 2; load++)
-                {
-                    var synced = dashboard.Asset.LastSyncTimeStamp;
-                    Execute(dashboard, "LoadMeasurement");
-                    SensorScreenTests.WaitLong(() => dashboard.Asset.LastSyncTimeStamp != synced && !LoadMeasurementsUseCase.IsExecuting());
-                }
+                    Assert.True(UseCases.SensorFlowUseCaseTests.LoadMeasurements(dashboard.Asset).Has("OnMeasurementsSuccess"), Render());
 
                 Execute(dashboard, "ShowTrendData");
 
