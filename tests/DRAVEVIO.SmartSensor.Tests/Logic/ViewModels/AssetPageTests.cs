@@ -41,6 +41,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 for (var load = 0; load < 2; load++)
                     Assert.True(UseCases.SensorFlowUseCaseTests.LoadMeasurements(dashboard.Asset).Has("OnMeasurementsSuccess"), Render());
 
+                // The released firmware catalog as a sync stores it (other tests store firmware details of their own).
+                var released = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(FirmwareApi.GetAllFirmwareDetails(default)).Result;
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(released).Wait();
                 Execute(dashboard, "ShowTrendData");
 
                 TrendDataViewModel trend = null;
