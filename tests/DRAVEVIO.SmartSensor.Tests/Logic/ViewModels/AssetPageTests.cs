@@ -41,7 +41,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 for (var load = 0; load < 2; load++)
                     Assert.True(UseCases.SensorFlowUseCaseTests.LoadMeasurements(dashboard.Asset).Has("OnMeasurementsSuccess"), Render());
 
-                // The released firmware catalog as a sync stores it (other tests store firmware details of their own).
+                // The released firmware catalog as a sync stores it, once a running sync ended (other tests store firmware details of their own).
+                HostedApp.WaitForSync();
                 var released = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(FirmwareApi.GetAllFirmwareDetails(default)).Result;
                 DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(released).Wait();
                 Execute(dashboard, "ShowTrendData");
