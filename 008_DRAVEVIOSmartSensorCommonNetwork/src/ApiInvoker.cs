@@ -34,7 +34,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network
                     throw new System.Net.Http.HttpRequestException("Network not available");
                 ApiSettings.AuthToken.Value = session?.AuthToken;
                 var result = await call.Body();
-                call.Success?.Invoke(result);
+                await call.SuccessAsync(result);
                 return result;
             }
             catch (Exception exception)
@@ -44,14 +44,14 @@ namespace DRAVEVIO.SmartSensor.Common.Network
 
             if (error.ErrorCode == ApiErrorCode.NetworkError && call.SucceedsOffline)
             {
-                call.Success?.Invoke(default);
+                await call.SuccessAsync(default);
                 return default;
             }
             if (error.ErrorCode == ApiErrorCode.Unauthorized && session != null && _sessionStore.AuthSession == session)
                 _sessionStore.SetSession(null, null, null);
 
             if (!_errorHandlers.ToList().Any(h => h.OnApiCallFailure(call, error)))
-                call.Failure?.Invoke(error);
+                await call.FailureAsync(error);
             return default;
         }
 

@@ -119,18 +119,16 @@ namespace DRAVEVIO.SmartSensor.Tests
         public static Page FirstPage => _started.Value;
 
         /// <summary>
-        /// Counts the syncs that started and that ended (one runs at a time), and the asset downloads
-        /// whose storing and firmware files go on after their sync has ended (told as the firmware job).
+        /// Counts the syncs that started and that ended (one runs at a time).
         /// </summary>
         private class SyncCounter : ISyncEngineCallback
         {
             private int _started;
             private int _finished;
-            private int _storing;
 
             public int Started => _started;
 
-            public bool Ended => _finished == _started && _storing == 0;
+            public bool Ended => _finished == _started;
 
             public Task OnSyncProcessStartAsync()
             {
@@ -145,11 +143,7 @@ namespace DRAVEVIO.SmartSensor.Tests
             }
 
             public void OnSyncJobEvent(ChangeLog changeLog, string message, JobStatus status)
-            {
-                if (changeLog.Type == EntityType.Firmware && changeLog.Method == ChangeMethod.Get)
-                    Interlocked.Add(ref _storing, status == JobStatus.Downloading ? 1 : status == JobStatus.Success || status == JobStatus.Fail ? -1 : 0);
-                SyncListener?.OnSyncJobEvent(changeLog, message, status);
-            }
+                => SyncListener?.OnSyncJobEvent(changeLog, message, status);
         }
     }
 }

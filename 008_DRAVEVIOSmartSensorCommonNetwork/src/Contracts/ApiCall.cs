@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.Network.Error;
 
@@ -21,19 +22,37 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Contracts
 
         public Func<Task<T>> Body { get; }
 
-        public Action<T> Success { get; private set; }
+        private readonly List<Func<T, Task>> _success = new List<Func<T, Task>>();
+        private readonly List<Func<ApiError, Task>> _failure = new List<Func<ApiError, Task>>();
 
-        public Action<ApiError> Failure { get; private set; }
-
-        public IApiCall<T> OnSuccess(Action<T> onSuccess)
+        /// <summary>
+        /// Runs the success handlers in turn, each to its end (an async one included).
+        /// </summary>
+        public async Task SuccessAsync(T result)
         {
-            Success += onSuccess;
+            foreach (var handler in _success.ToArray())
+                await handler(result);
+        }
+
+        public async Task FailureAsync(ApiError error)
+        {
+            foreach (var handler in _failure.ToArray())
+                await handler(error);
+        }
+
+        public IApiCall<T> OnSuccess(Action<T> onSuccess) => OnSuccess(result => { onSuccess(result); return Task.CompletedTask; });
+
+        public IApiCall<T> OnSuccess(Func<T, Task> onSuccess)
+        {
+            _success.Add(onSuccess);
             return this;
         }
 
-        public IApiCall<T> OnFailure(Action<ApiError> onFailure)
+        public IApiCall<T> OnFailure(Action<ApiError> onFailure) => OnFailure(error => { onFailure(error); return Task.CompletedTask; });
+
+        public IApiCall<T> OnFailure(Func<ApiError, Task> onFailure)
         {
-            Failure += onFailure;
+            _failure.Add(onFailure);
             return this;
         }
     }

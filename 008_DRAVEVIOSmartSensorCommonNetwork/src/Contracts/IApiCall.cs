@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.Network.Error;
 
 namespace DRAVEVIO.SmartSensor.Common.Network.Contracts
@@ -11,6 +12,13 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Contracts
         IApiCall<T> OnSuccess(Action<T> onSuccess);
 
         IApiCall<T> OnFailure(Action<ApiError> onFailure);
+
+        /// <summary>
+        /// An async handler: IApiInvoker.InvokeAsync returns once it has ended.
+        /// </summary>
+        IApiCall<T> OnSuccess(Func<T, Task> onSuccess);
+
+        IApiCall<T> OnFailure(Func<ApiError, Task> onFailure);
     }
 
     public static class ApiCallExtensions
@@ -19,5 +27,7 @@ namespace DRAVEVIO.SmartSensor.Common.Network.Contracts
         /// The same as IApiCall.OnSuccess, for callers that name the result type.
         /// </summary>
         public static IApiCall<T> OnSuccess<T>(this IApiCall<T> apiCall, Action<T> onSuccess) => apiCall.OnSuccess(onSuccess);
+
+        public static IApiCall<T> OnSuccess<T>(this IApiCall<T> apiCall, Func<T, Task> onSuccess) => apiCall.OnSuccess(onSuccess);
     }
 }

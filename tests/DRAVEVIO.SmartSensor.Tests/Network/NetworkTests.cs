@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -147,6 +148,32 @@ namespace DRAVEVIO.SmartSensor.Tests.Network
         {
             Assert.True(await _invoker.InvokeAsync(DeviceApi.CommissionGateway(new GatewayAddRequest { DeviceUid = "GW-1", PlantId = 2 })));
             Assert.Contains(await _invoker.InvokeAsync(DeviceApi.GetAllGateways(1)), g => g.DeviceUid == "GW-1");
+        }
+
+        [Fact]
+        public async Task AsyncHandlers_EndBeforeTheCallReturnsAndTheirExceptionReachesOnFailure()
+        {
+            List<PlantResponse> stored = null;
+            await _invoker.InvokeAsync(PlantApi.GetPlantList(null).OnSuccess(async plants =>
+            {
+                await Task.Delay(50);
+                stored = plants;
+            }));
+            Assert.NotNull(stored);
+
+            ApiError error = null;
+            await _invoker.InvokeAsync(PlantApi.GetPlantList(null)
+                .OnSuccess(async plants =>
+                {
+                    await Task.Yield();
+                    throw new InvalidOperationException("store failed");
+                })
+                .OnFailure(async e =>
+                {
+                    await Task.Yield();
+                    error = e;
+                }));
+            Assert.Contains("store failed", error?.Message);
         }
 
         [Fact]
