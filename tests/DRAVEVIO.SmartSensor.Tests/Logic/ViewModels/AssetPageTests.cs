@@ -43,7 +43,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 // The released firmware catalog as a sync stores it, once a running sync ended (other tests store firmware details of their own).
                 HostedApp.WaitForSync();
                 var released = DependencyManager.Resolve<IApiInvoker>().InvokeAsync(FirmwareApi.GetAllFirmwareDetails(default)).Result;
-                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAsync(released).Wait();
+                DependencyManager.Resolve<FirmwareDetailsRepository>().PutAfterCleanAsync(released).Wait();
                 Execute(dashboard, "ShowTrendData");
 
                 TrendDataViewModel trend = null;
