@@ -128,6 +128,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
 
             var added = (EventLogResponse)SensorUseCaseTests.WaitFor(recorder, "OnAddEventSuccess").Args("OnAddEventSuccess")[0];
             Assert.Equal((asset.AssetID, "Oil leak"), (added.AssetID, added.EventDescription));
+            // Stored, where the dashboard's event card reads the open events from.
+            Assert.Contains(await DependencyManager.Resolve<EventRepository>().FindAllAsync(e => e.AssetID == asset.AssetID), e => e.EventDescription == "Oil leak");
         }
 
         [Fact]

@@ -13,7 +13,8 @@ using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Event
 {
     /// <summary>
-    /// Asks for a comment event (subtype and description) on the asset and posts it.
+    /// Asks for a comment event (subtype and description) on the asset, posts it and stores the
+    /// returned event, where the event card reads the open events from.
     /// </summary>
     public class AddEventUseCase : IUseCase<AddEventUseCase.Parameter, AddEventUseCase.ICallback>
     {
@@ -21,13 +22,15 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Event
         private readonly IPopupManager _popup;
         private readonly ILocalization _localization;
         private readonly PackageDropRepository _packageDropRepo;
+        private readonly EventRepository _eventRepo;
 
-        public AddEventUseCase(IApiInvoker apiInvoker, IPopupManager popup, ILocalization localization, PackageDropRepository packageDropRepository)
+        public AddEventUseCase(IApiInvoker apiInvoker, IPopupManager popup, ILocalization localization, PackageDropRepository packageDropRepository, EventRepository eventRepository)
         {
             _apiInvoker = apiInvoker;
             _popup = popup;
             _localization = localization;
             _packageDropRepo = packageDropRepository;
+            _eventRepo = eventRepository;
         }
 
         public async Task ExecuteAsync(Parameter parameter, ICallback callback = null)
@@ -42,7 +45,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Event
                 await _popup.ShowProgressAsync();
                 var request = new EventLogAddRequest { AssetID = parameter.Asset.AssetID, EventTypeID = (int)EventLogType.Comment, EventLogDescription = description, EventLogSubTypeID = subTypeId };
                 await _apiInvoker.InvokeAsync(EventLogApi.AddEvent(request)
-                    .OnSuccess(response => callback?.OnAddEventSuccess(response))
+                    .OnSuccess(async response =>
+                    {
+                        await _eventRepo.PutAsync(response);
+                        callback?.OnAddEventSuccess(response);
+                    })
                     .OnFailure(error => _popup.ShowMessageAsync(_localization.GetString("Text_Error"), error.Message ?? _localization.GetString("Error_Common"))));
                 await _popup.HideProgressAsync();
             });
