@@ -23,13 +23,15 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         private readonly IConnectivityManager _connectivity;
         private readonly SensorFeatureRepository _sensorFeatureRepository;
         private readonly ChangeLogQueue _changeLogQueue;
+        private readonly AssetRepository _assetRepository;
 
-        public AddFeatureUseCase(IApiInvoker apiInvoker, IConnectivityManager connectivity, SensorFeatureRepository sensorFeatureRepository, ChangeLogQueue changeLogQueue)
+        public AddFeatureUseCase(IApiInvoker apiInvoker, IConnectivityManager connectivity, SensorFeatureRepository sensorFeatureRepository, ChangeLogQueue changeLogQueue, AssetRepository assetRepository)
         {
             _apiInvoker = apiInvoker;
             _connectivity = connectivity;
             _sensorFeatureRepository = sensorFeatureRepository;
             _changeLogQueue = changeLogQueue;
+            _assetRepository = assetRepository;
         }
 
         public async Task ExecuteAsync(Parameters parameter, ICallback callback = null)
@@ -45,18 +47,18 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             if (!_connectivity.IsNetworkAvailable())
             {
                 await QueueAsync(request);
-                OnAdded(parameter.Asset, features, callback);
+                await OnAddedAsync(parameter.Asset, features, callback);
                 return;
             }
 
             await _apiInvoker.InvokeAsync(SensorApi.PostSensorFeatures(request)
-                .OnSuccess(_ => OnAdded(parameter.Asset, features, callback))
+                .OnSuccess(_ => OnAddedAsync(parameter.Asset, features, callback))
                 .OnFailure(async error =>
                 {
                     if (error.ErrorCode == ApiErrorCode.NetworkError || error.ErrorCode == ApiErrorCode.RequestTimeout)
                     {
                         await QueueAsync(request);
-                        OnAdded(parameter.Asset, features, callback);
+                        await OnAddedAsync(parameter.Asset, features, callback);
                     }
                     else
                     {
@@ -70,13 +72,16 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         }
 
         /// <summary>
-        /// The asset keeps the features sent, each in place of the one of its key, so its cards show
-        /// them before the next sync.
+        /// The asset keeps the features sent, each in place of the one of its key, and is stored, so its
+        /// cards show them before the next sync, also when it is opened again from the asset list.
         /// </summary>
-        private static void OnAdded(AssetExtendedResponse asset, List<SensorFeatureValueRequest> features, ICallback callback)
+        private async Task OnAddedAsync(AssetExtendedResponse asset, List<SensorFeatureValueRequest> features, ICallback callback)
         {
             if (asset?.Sensor != null)
+            {
                 asset.Sensor.Features = (asset.Sensor.Features ?? new List<SensorFeatureValueRequest>()).Where(f => features.All(n => n.FeatureKey != f.FeatureKey)).Concat(features).ToList();
+                await _assetRepository.PutAsync(asset);
+            }
             callback?.OnAddSensorFeatureSuccess(features);
         }
 

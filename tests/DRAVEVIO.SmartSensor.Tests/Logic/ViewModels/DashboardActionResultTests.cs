@@ -89,11 +89,29 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                     SensorFeatureConstants.AccelerometerRangeConfiguration));
 
                 WaitFor(() => !Render().Contains("Set accelerometer range success"));
-                AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.SetAccelerometerRange);
+                AssetScreenTests.SelectMenuItem(Reopen("Pump 31"), DashboardMenuAction.SetAccelerometerRange);
                 SensorScreenTests.WaitLong(() => Render().Contains("-- Accelerometer range --"));
                 Assert.Contains("[Range: Eight]", Render());
                 Do("answer Cancel");
             });
+        }
+
+        /// <summary>
+        /// Back to the asset list, where no sync runs, and the asset opened again from its row (which
+        /// a change of the asset store may replace between the screen shown and the tap).
+        /// </summary>
+        private static AssetDashboardViewModel Reopen(string name)
+        {
+            Do("back");
+            AssetDashboardViewModel reopened = null;
+            for (var i = 0; i < 3 && reopened == null; i++)
+            {
+                WaitFor(() => Render().Contains($"<OpenAsset {name}>"));
+                MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
+                WaitFor(() => (reopened = AssetScreenTests.Opened()) != null);
+            }
+            Assert.True(reopened != null, Render());
+            return reopened;
         }
 
         [Fact]
