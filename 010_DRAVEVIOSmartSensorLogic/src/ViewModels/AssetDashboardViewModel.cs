@@ -96,6 +96,9 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             if (!Asset.AssetProperties.Any())
                 await _assetRepo.LoadAssetDetailAsync(Asset);
 
+            // The asset's picture, as the asset info page loads it, so that full screen opens it.
+            Asset.AssetImageSource = await PictureUtils.GetAssetImageAsync(Asset);
+
             MenuItems = await _dashboardMenu.BuildMenuAsync(Asset);
 
             await _measurementUnitUtils.InitializeAsync();

@@ -19,7 +19,6 @@ using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
-using Xamarin.Forms;
 using Xunit;
 using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
 
@@ -212,14 +211,19 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public void AssetPictureStaysAfterEditingTheAssetInformation()
         {
             var dashboard = AssetScreenTests.OpenDashboard("Motor 31");
-            MainLoop.Current.Invoke(() => dashboard.Asset.AssetImageSource = ImageSource.FromFile("asset.png"));
             AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.EditAssetInformation);
             WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Do("type AssetName = Motor 32");
+            Do("tap AddAssetPicture");
+            WaitFor(() => Render().Contains("<TakePicture>"));
+            Do("tap TakePicture");
+            WaitFor(() => Render().Contains("<OpenPicture Picture 1>"));
+            Do("back");
+            WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Do("tap Done");
             WaitFor(() => Screen.Top is IAssetDashboardPage && dashboard.Asset.AssetName == "Motor 32");
 
-            Execute(dashboard, "GoPictureFullScreen");
+            Execute(Reopen("Motor 32"), "GoPictureFullScreen");
 
             WaitFor(() => Screen.Top.BindingContext is PictureDetailViewModel);
             Assert.IsType<PictureDetailViewModel>(Screen.Top.BindingContext);
