@@ -19,7 +19,6 @@ using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using DRAVEVIO.SmartSensor.Tests.Sdk;
 using DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor;
-using Xamarin.Forms;
 using Xunit;
 using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.ViewModelTests;
 
@@ -89,11 +88,29 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                     SensorFeatureConstants.AccelerometerRangeConfiguration));
 
                 WaitFor(() => !Render().Contains("Set accelerometer range success"));
-                AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.SetAccelerometerRange);
+                AssetScreenTests.SelectMenuItem(Reopen("Pump 31"), DashboardMenuAction.SetAccelerometerRange);
                 SensorScreenTests.WaitLong(() => Render().Contains("-- Accelerometer range --"));
                 Assert.Contains("[Range: Eight]", Render());
                 Do("answer Cancel");
             });
+        }
+
+        /// <summary>
+        /// Back to the asset list, where no sync runs, and the asset opened again from its row (which
+        /// a change of the asset store may replace between the screen shown and the tap).
+        /// </summary>
+        private static AssetDashboardViewModel Reopen(string name)
+        {
+            Do("back");
+            AssetDashboardViewModel reopened = null;
+            for (var i = 0; i < 3 && reopened == null; i++)
+            {
+                WaitFor(() => Render().Contains($"<OpenAsset {name}>"));
+                MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
+                WaitFor(() => (reopened = AssetScreenTests.Opened()) != null);
+            }
+            Assert.True(reopened != null, Render());
+            return reopened;
         }
 
         [Fact]
@@ -194,14 +211,19 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public void AssetPictureStaysAfterEditingTheAssetInformation()
         {
             var dashboard = AssetScreenTests.OpenDashboard("Motor 31");
-            MainLoop.Current.Invoke(() => dashboard.Asset.AssetImageSource = ImageSource.FromFile("asset.png"));
             AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.EditAssetInformation);
             WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Do("type AssetName = Motor 32");
+            Do("tap AddAssetPicture");
+            WaitFor(() => Render().Contains("<TakePicture>"));
+            Do("tap TakePicture");
+            WaitFor(() => Render().Contains("<OpenPicture Picture 1>"));
+            Do("back");
+            WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Do("tap Done");
             WaitFor(() => Screen.Top is IAssetDashboardPage && dashboard.Asset.AssetName == "Motor 32");
 
-            Execute(dashboard, "GoPictureFullScreen");
+            Execute(Reopen("Motor 32"), "GoPictureFullScreen");
 
             WaitFor(() => Screen.Top.BindingContext is PictureDetailViewModel);
             Assert.IsType<PictureDetailViewModel>(Screen.Top.BindingContext);
