@@ -245,6 +245,8 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Services
                     Close(popup, () => closedCallBack?.Invoke(DialogResult.Confirm, oldPassword.Text, newPassword.Text));
             });
             popup.Dismissed = () => Close(popup, () => closedCallBack?.Invoke(DialogResult.Close, null, null));
+            // The popup asks for input: it takes the progress's place, so Cancel leaves the page usable.
+            await HideProgressAsync();
             await ShowAsync(popup);
         }
 

@@ -98,8 +98,15 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
         public async Task ChangedPasskeyGoesToTheCloudAndTheSensor()
         {
             var asset = await AssetAsync("CFG-4", SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric);
+            Action changePasskey = () => MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<ChangePasswordUseCase>().ExecuteAsync(new ChangePasswordUseCase.Parameter { Asset = asset }));
 
-            MainLoop.Current.Invoke(() => _ = DependencyManager.Resolve<ChangePasswordUseCase>().ExecuteAsync(new ChangePasswordUseCase.Parameter { Asset = asset }));
+            // Cancel leaves no progress over the page.
+            changePasskey();
+            Answer("[Old password: ]", "answer Cancel");
+            HostedApp.WaitFor(() => !Screen.Render().Contains("[Old password: ]"));
+            Assert.False(DependencyManager.Resolve<IPopupManager>().IsProgressShown());
+
+            changePasskey();
             Answer("[Old password: ]", "type Old password = " + SdkTestHost.CoMoPasskey, "type New password = 87654321", "type Confirm password = 87654321", "answer OK");
 
             WaitForScreen("Change password success");
