@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests.Auth;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
@@ -32,6 +33,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             SessionStore.SetSession(session, session.UserName, idToken);
             LocalStorage.PutData("SessionExpired", false);
+            // The sign-in's sync downloads the signed-in user's configuration data, not only the first user's.
+            LocalStorage.PutData<DateTime?>("ConfigurationDate", null);
             await Navigation.GoPageAsRootAsync<IAssetListPage>(new AssetListViewModel.Parameters { IsSyncEnabled = true });
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
 using DRAVEVIO.SmartSensor.Common.DataModels.Enums;
 using DRAVEVIO.SmartSensor.Common.DataModels.Requests;
@@ -8,7 +7,6 @@ using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
-using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 using DRAVEVIO.SmartSensor.Logic.ViewModels;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
@@ -34,12 +32,13 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Do("type SelectedMeasurementUnitStandard = Imperial");
             WaitFor(() => Render().Contains("Settings saved"));
 
-            // After a new sign-in the configuration refresh brings the profile from the cloud, in
-            // place of a stored one without units.
+            // Each sign-in downloads the signed-in user's profile: another user's, then this one's again.
             HostedApp.ShowLogin();
-            DependencyManager.Resolve<UserProfileRepository>().PutAfterCleanAsync(new UserProfileResponse { UserMeasurementUnits = new List<UserMeasurementUnitResponse>() }).Wait();
+            SignIn("other-units@example.com");
+            OpenFromMenu("GoSettings", "[SelectedMeasurementUnitStandard: Metric]");
+            Assert.Contains("[SelectedMeasurementUnitStandard: Metric]", Render());
+            HostedApp.ShowLogin();
             SignIn("units@example.com");
-            OpenFromMenu("RefreshConfiguration", DependencyManager.Resolve<ILocalization>().GetString("Text_RefreshConfigurationSuccess"));
             OpenFromMenu("GoSettings", "[SelectedMeasurementUnitStandard: Imperial]");
 
             Assert.Contains("[SelectedMeasurementUnitStandard: Imperial]", Render());
