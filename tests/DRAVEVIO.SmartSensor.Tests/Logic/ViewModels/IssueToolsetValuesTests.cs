@@ -26,7 +26,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 {
     /// <summary>
     /// The toolset's sensor and gateway pages as the screen shows them, the asset's external reference
-    /// kept in the local database, and raw data stored offline sent by the next sync.
+    /// kept in the local database, and raw data stored offline sent by the next online sync.
     /// </summary>
     public class IssueToolsetValuesTests : IClassFixture<CloudFixture>, IDisposable
     {
@@ -120,6 +120,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                         Values = new List<TimeBasedKPIValueRequest> { new TimeBasedKPIValueRequest { Key = "Velocity", CreatedOn = DateTime.UtcNow, Value = 2.5 } }
                     }
                 });
+                // A sync that runs offline as well keeps the batch for the next one.
+                HostedApp.WaitForSync();
+                await DependencyManager.Resolve<ISyncEngine>().StartAsync();
             }
             finally
             {

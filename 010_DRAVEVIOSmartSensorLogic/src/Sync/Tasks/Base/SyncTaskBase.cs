@@ -57,6 +57,14 @@ namespace DRAVEVIO.SmartSensor.Logic.Sync.Tasks.Base
             await _apiInvoker.InvokeAsync<T>(apiCall
                 .OnSuccess(response =>
                 {
+                    // A call that waits for the network succeeds offline with false (not sent): being
+                    // offline counts as a stop.
+                    if (response is false)
+                    {
+                        Callback?.OnSyncJobStop(ChangeLog, jobName, null);
+                        result = SyncResult.NoNetwork;
+                        return;
+                    }
                     Callback?.OnSyncJobSuccess(ChangeLog, jobName);
                     result = SyncResult.Success;
                 })
