@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
+using DRAVEVIO.DataTransferObjects.Enumerations;
 
 namespace DRAVEVIO.Cloud.Stub
 {
@@ -76,7 +77,9 @@ namespace DRAVEVIO.Cloud.Stub
             Route("POST", "/Device/Register", r => Add("device", "deviceID", r.Body));
             Route("GET", "/Device/Configuration/{uid}", r => Find("deviceConfiguration", "deviceUID", r["uid"]));
             Route("PUT", "/Device/Configuration/{uid}", r => Add("deviceConfiguration", "deviceConfigurationID", new JsonObject { ["deviceUID"] = r["uid"], ["properties"] = r.Body?.DeepClone() }));
-            Route("POST", "/Device/Gateway", r => Add("gateway", "deviceID", Merge(Merge(new JsonObject { ["organizationID"] = OrganizationId },
+            // A commissioned gateway comes online then: its time online counts from it.
+            Route("POST", "/Device/Gateway", r => Add("gateway", "deviceID", Merge(Merge(new JsonObject { ["organizationID"] = OrganizationId, ["lastDeviceStatus"] = "Online",
+                ["lastOnlineStatus"] = true, ["lastOnlineTime"] = DateTime.UtcNow, ["acOnlineStatus"] = true, ["acOnlineTime"] = DateTime.UtcNow },
                 RegisteredSensor(r.Body?["deviceUID"]?.ToString())?["gateway"]), r.Body)));
             Route("GET", "/Device/Gateway", r => Items("gateway").DeepClone());
             Route("GET", "/Device/Gateway/Sensor", r => new JsonArray(Items("gateway").Select(GatewayWithSensors).ToArray()));
@@ -112,7 +115,7 @@ namespace DRAVEVIO.Cloud.Stub
 
         /// <summary>
         /// An add request names the sensor by sensorIdentifier and the types by their IDs; the stored
-        /// asset carries them as its sensor and types.
+        /// asset carries them as its sensor and types, and the time of the change as its last update.
         /// </summary>
         private JsonObject AssetWithSensor(JsonNode body)
         {
@@ -120,6 +123,7 @@ namespace DRAVEVIO.Cloud.Stub
             var sensorId = asset["sensorIdentifier"]?.ToString();
             asset["sensorType"] ??= (asset["sensorTypeID"] ?? asset["sensorTypeId"])?.DeepClone();
             asset["assetType"] ??= asset["assetTypeID"]?.DeepClone();
+            asset["lastUpdatedOn"] = DateTime.UtcNow;
             if (sensorId != null)
             {
                 if (Items("asset").OfType<JsonObject>().Any(a => a["sensor"]?["sensorIdentifier"]?.ToString() == sensorId && a["assetID"]?.ToString() != asset["assetID"]?.ToString()))
@@ -135,7 +139,8 @@ namespace DRAVEVIO.Cloud.Stub
         }
 
         /// <summary>
-        /// An edit sends the asset properties it changed: each replaces the stored one of its type, the others stay.
+        /// An edit sends the asset properties it changed: each replaces the stored one of its type, the others stay;
+        /// the asset's last update is the edit's time.
         /// </summary>
         private static JsonNode EditAsset(JsonObject asset, JsonNode body)
         {
@@ -147,6 +152,7 @@ namespace DRAVEVIO.Cloud.Stub
                 properties.Add(changed.DeepClone());
             }
             changes["assetProperties"] = properties;
+            changes["lastUpdatedOn"] = DateTime.UtcNow;
             return Merge(asset, changes);
         }
 
@@ -159,10 +165,10 @@ namespace DRAVEVIO.Cloud.Stub
             var measurement = Add("measurement", "measurementID", body);
             var asset = Items("asset").OfType<JsonObject>().FirstOrDefault(a => a["uniqueID"]?.ToString() == measurement["assetUniqueID"]?.ToString());
             var trend = (measurement["trendData"] as JsonArray)?.OrderBy(t => t["measurementCreatedOn"]?.ToString()).LastOrDefault();
-            var firmware = Items("firmware").OfType<JsonObject>().FirstOrDefault(f => f["sensorType"]["sensorTypeID"].ToString() == asset?["sensorType"]?.ToString()
+            var firmware = Items("firmware").OfType<JsonObject>().FirstOrDefault(f => f["sensorType"]["sensorTypeID"].ToString() == TypeId<SensorType>(asset?["sensorType"])
                 && f["firmwareVersion"].ToString() == (asset["firmwareVersion"] ?? asset["sensor"]?["firmwareVersion"])?.ToString());
             if (trend != null && firmware?["measurementTypes"] is JsonArray types)
-                asset["measurements"] = new JsonArray(types.Where(t => t["assetTypeID"].ToString() == asset["assetType"]?.ToString()).Select(t =>
+                asset["measurements"] = new JsonArray(types.Where(t => t["assetTypeID"].ToString() == TypeId<AssetType>(asset["assetType"])).Select(t =>
                 {
                     var value = t.DeepClone().AsObject();
                     value["measurementValue"] = (trend["trendValues"] as JsonArray)?.FirstOrDefault(v => v["measurementTypeCode"]?.ToString() == t["measurementTypeCode"].ToString())?["value"]?.DeepClone();
@@ -190,7 +196,8 @@ namespace DRAVEVIO.Cloud.Stub
         {
             if (sensor["subscription"]?["isTrialSubscription"]?.GetValue<bool>() == true)
                 throw new StubException(HttpStatusCode.Conflict, "TrialAlreadyActivated", $"The trial of sensor {sensor["sensorIdentifier"]} was already activated");
-            return sensor["subscription"] = new JsonObject { ["isTrialSubscription"] = true, ["startDate"] = DateTime.UtcNow, ["endDate"] = DateTime.UtcNow.AddDays(30) };
+            return sensor["subscription"] = new JsonObject { ["isTrialSubscription"] = true, ["startDate"] = DateTime.UtcNow, ["endDate"] = DateTime.UtcNow.AddDays(30),
+                ["subscriptionLevel"] = new JsonObject { ["id"] = 2, ["name"] = "Trial", ["description"] = "30-day trial" } };
         }
 
         /// <summary>
@@ -225,13 +232,18 @@ namespace DRAVEVIO.Cloud.Stub
         /// </summary>
         private JsonNode AssetAnswer(JsonNode asset)
         {
-            var answer = WithFirmwareUpdate(asset.AsObject(),
-                Enum.TryParse<DataTransferObjects.Enumerations.SensorType>(asset["sensorType"]?.ToString(), out var type) ? ((int)type).ToString() : null);
+            var answer = WithFirmwareUpdate(asset.AsObject(), TypeId<SensorType>(asset["sensorType"]));
             var sensor = RegisteredSensor(asset["sensor"]?["sensorIdentifier"]?.ToString());
             if (answer["sensor"] is JsonObject details && sensor != null)
                 details["properties"] = sensor["properties"]?.DeepClone();
             return answer;
         }
+
+        /// <summary>
+        /// The number of a type that an asset keeps by its name (or number), as the catalogs name it; null for none.
+        /// </summary>
+        private static string TypeId<T>(JsonNode type) where T : struct, Enum =>
+            Enum.TryParse<T>(type?.ToString(), out var value) ? Convert.ToInt32(value).ToString() : null;
 
         /// <summary>
         /// The firmware file as stored, downloaded without a session as the app fetches it.

@@ -41,7 +41,7 @@ namespace DRAVEVIO.Cloud.Stub
                 ["locationLatitude"] = "48.1374", ["locationLongitude"] = "11.5755" });
             // The sensors the maker registered: those the host's simulated radio serves, by their
             // identifier (the advertised name unless the data names another), firmware, if known,
-            // basic subscription, MAC address (its BLE id) and signal strength; a gateway (the data
+            // basic subscription (its level), MAC address (its BLE id) and signal strength; a gateway (the data
             // names its agent's version) with its name and versions.
             var sensors = Path.Combine(AppContext.BaseDirectory, "Data", "sensors.json");
             if (File.Exists(sensors))
@@ -49,7 +49,7 @@ namespace DRAVEVIO.Cloud.Stub
                 {
                     var sensor = Sensor((device["sensorIdentifier"] ?? device["name"]).ToString(), 0, true);
                     sensor["firmwareVersion"] = device["firmwareVersion"]?.DeepClone();
-                    sensor["subscription"] = new JsonObject { ["isBasicSubscription"] = true };
+                    sensor["subscription"] = new JsonObject { ["isBasicSubscription"] = true, ["subscriptionLevel"] = new JsonObject { ["id"] = 1, ["name"] = "Basic", ["description"] = "Basic" } };
                     sensor["properties"].AsArray().Add(new JsonObject { ["propertyKey"] = "MAC", ["propertyName"] = "MAC", ["propertyValue"] = device["id"].DeepClone() });
                     sensor["rssi"] = device["rssi"]?.DeepClone();
                     if (device["appVersion"] != null)

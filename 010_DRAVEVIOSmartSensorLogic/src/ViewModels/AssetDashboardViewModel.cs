@@ -1828,6 +1828,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
                 // users.
                 if (result == RetrieveRawDataUseCase.Result.Success & isNotAdminUser)
                     VM._dashboardMenu.RemoveMenuItem(DashboardMenuAction.RetrieveRawData);
+                // The sensor card shows the raw data's status that the job posted.
+                VM.GetModule<SensorCardModule>().InitCardContent();
             }
 
             /// <summary>
