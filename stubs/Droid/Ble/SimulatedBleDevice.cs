@@ -18,8 +18,11 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
     /// A channel's "firmware" writes an image and boots it: each "piece" request carries a part of
     /// the image after its offset (uint32), the "boot" request runs the image, whose version is its
     /// three bytes at "versionAt", and the "read" request is answered with "answer" and the running
-    /// version as text. Keeps what the app wrote. An "asleep" sensor does not advertise until it
-    /// is woken (a CoMo in its shipping state, by the phone's NFC field).
+    /// version as text. A channel's "passkey" names its "login" and "change" requests: a login answer
+    /// whose request holds a passkey after the login's bytes accepts that passkey; a change after
+    /// an accepted login puts the passkey that ends the change request in place of the one logged in
+    /// with, for the sensor's lifetime. Keeps what the app wrote. An "asleep" sensor does not
+    /// advertise until it is woken (a CoMo in its shipping state, by the phone's NFC field).
     /// </summary>
     public class SimulatedBleDevice : IBleDevice
     {
@@ -29,6 +32,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
         private readonly List<(Guid Characteristic, byte[] Data)> _written = new List<(Guid, byte[])>();
         private readonly List<byte> _image = new List<byte>();
         private readonly (Guid Write, Guid Notify, JToken Data) _firmware;
+        private readonly (Guid Write, byte[] Login, byte[] Change) _passkey;
+        private Answer _loggedIn;
 
         internal SimulatedBleDevice(JObject data)
         {
@@ -48,6 +53,8 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
             })).ToList();
             _firmware = data["channels"].Where(c => c["firmware"] != null)
                 .Select(c => (Guid.Parse((string)c["write"]), Guid.Parse((string)c["notify"]), c["firmware"])).FirstOrDefault();
+            _passkey = data["channels"].Where(c => c["passkey"] != null).Select(c => (Guid.Parse((string)c["write"]),
+                ((string)c["passkey"]["login"]).HexStringToByteArray(), ((string)c["passkey"]["change"]).HexStringToByteArray())).FirstOrDefault();
             FirmwareVersion = (string)data["firmwareVersion"];
             Asleep = (bool?)data["asleep"] ?? false;
             _values = ((JObject)data["reads"] ?? new JObject()).Properties().ToDictionary(p => Guid.Parse(p.Name), p => ((string)p.Value).HexStringToByteArray());
@@ -82,7 +89,10 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
         internal void OnConnected()
         {
             lock (_used)
+            {
                 _used.Clear();
+                _loggedIn = null;
+            }
             IsConnected = true;
         }
 
@@ -106,6 +116,10 @@ namespace DRAVEVIO.SmartSensor.Apps.Droid.Ble
                     && data.Length >= a.Request.Length && data.Take(a.Request.Length).SequenceEqual(a.Request));
                 if (answer == null)
                     return null;
+                if (_passkey.Write == characteristic && answer.Request.Length > _passkey.Login.Length && answer.Request.Take(_passkey.Login.Length).SequenceEqual(_passkey.Login))
+                    _loggedIn = answer;
+                else if (_passkey.Write == characteristic && _loggedIn != null && answer.Request.SequenceEqual(_passkey.Change))
+                    _loggedIn.Request = _passkey.Login.Concat(data.Skip(data.Length - (_loggedIn.Request.Length - _passkey.Login.Length))).ToArray();
                 if (answer.Once)
                     _used.Add(answer);
                 return (answer.Notify, answer.Frames);
