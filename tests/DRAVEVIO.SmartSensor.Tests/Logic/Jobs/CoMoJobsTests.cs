@@ -80,14 +80,22 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
             Assert.Contains(((Contract.ReadSensorValues.Result)args[2]).SensorFeatures.Features, f => f.FeatureKey == "SetCommissioningSettings");
         }
 
+        /// <summary>
+        /// Changes the passkey of the simulated generic CoMo, which keeps the new one.
+        /// </summary>
+        internal static Task<Recorder> WriteGenericPasskeyAsync(string oldPasskey, string newPasskey) =>
+            Recorder.RunJobAsync<Contract.WritePassword.ISdkJob, Contract.WritePassword.Parameter, Contract.WritePassword.ICallback>(SensorTypeKey.CoMoBaseGeneric,
+                new Contract.WritePassword.Parameter { WithoutAsset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric), OldPassword = oldPasskey, NewPassword = newPasskey });
+
         [Fact]
         public async Task GenericWritePasswordResetsTheSensorToTheNewPasskey()
         {
-            var recorder = await Recorder.RunJobAsync<Contract.WritePassword.ISdkJob, Contract.WritePassword.Parameter, Contract.WritePassword.ICallback>(SensorTypeKey.CoMoBaseGeneric,
-                new Contract.WritePassword.Parameter { WithoutAsset = Sensor(SdkTestHost.Generic, SensorTypeKey.CoMoBaseGeneric), OldPassword = SdkTestHost.CoMoPasskey, NewPassword = "87654321" });
+            var recorder = await WriteGenericPasskeyAsync(SdkTestHost.CoMoPasskey, "87654321");
 
             Assert.Equal(new object[] { true, null }, recorder.Args("OnJobEnd"));
             Assert.Equal("23015E8667A439C68F5145DD2FCBECF02209", SdkTestHost.Radio.Devices.Single(d => d.Name == SdkTestHost.Generic).Written.Last().Data.ByteArrayToString());
+            // The sensor takes the new passkey, and the old one back for the other tests.
+            Assert.Equal(new object[] { true, null }, (await WriteGenericPasskeyAsync("87654321", SdkTestHost.CoMoPasskey)).Args("OnJobEnd"));
         }
 
         [Fact]

@@ -105,7 +105,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             WaitForScreen("Change password success");
             Assert.Equal("87654321", asset.AuthenticationPassKey);
             Assert.Equal("23015E8667A439C68F5145DD2FCBECF02209", SdkTestHost.Radio.Devices.Single(d => d.Name == SdkTestHost.Generic).Written.Last(w => w.Data[0] == 0x23).Data.ByteArrayToString());
-            // The simulated sensor keeps its passkey: the cloud forgets the new one and its authentication id, as the other tests expect.
+            // The sensor keeps the new passkey: it takes its own back, and the cloud forgets the new one and its authentication id, as the other tests expect.
+            Assert.Equal(new object[] { true, null }, (await Jobs.CoMoJobsTests.WriteGenericPasskeyAsync("87654321", SdkTestHost.CoMoPasskey)).Args("OnJobEnd"));
             await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorPassKey(SdkTestHost.Generic, (int)SensorType.CoMoBase, null));
             await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(SensorApi.PostSensorAID(SdkTestHost.Generic, (int)SensorType.CoMoBase, null));
         }

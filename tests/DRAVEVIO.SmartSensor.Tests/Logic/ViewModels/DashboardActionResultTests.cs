@@ -109,6 +109,23 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             });
         }
 
+        /// <summary>
+        /// Changes the passkey on the dashboard and waits for its success.
+        /// </summary>
+        private static void ChangePasskey(AssetDashboardViewModel dashboard, string oldPasskey, string newPasskey)
+        {
+            WaitFor(() => !Render().Contains("Change password success"));
+            AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.ChangePassword);
+            WaitFor(() => Render().Contains("[Old password: ]"));
+            Do("type Old password = " + oldPasskey);
+            Do("type New password = " + newPasskey);
+            Do("type Confirm password = " + newPasskey);
+            Do("answer OK");
+            SensorScreenTests.WaitLong(() => Render().Contains("Change password success"));
+            Assert.Contains("Change password success", Render());
+            Assert.Equal(newPasskey, dashboard.Asset.AuthenticationPassKey);
+        }
+
         [Fact]
         public void PumpSensorPasskeyChangeRunsToSuccess()
         {
@@ -117,18 +134,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             {
                 WithDashboard("Pump 32", SensorTypeKey.Pump, SmartSensorCommandsTests.Pump, "2.6.0", dashboard =>
                 {
-                    AssetScreenTests.SelectMenuItem(dashboard, DashboardMenuAction.ChangePassword);
-                    WaitFor(() => Render().Contains("[Old password: ]"));
-                    Do("type Old password = 1234");
-                    Do("type New password = 4321");
-                    Do("type Confirm password = 4321");
-                    Do("answer OK");
-
-                    SensorScreenTests.WaitLong(() => Render().Contains("Change password success"));
-                    Assert.Contains("Change password success", Render());
-                    Assert.Equal("4321", dashboard.Asset.AuthenticationPassKey);
+                    ChangePasskey(dashboard, "1234", "4321");
                     // The reset request carries the old and the new passkey, each as uint16.
                     Assert.Equal("0200D204E110", pump.Written.Last(w => w.Data[0] == 0x02).Data.ByteArrayToString());
+                    // The sensor takes the new passkey as the old one of the next change, which gives it its own back.
+                    ChangePasskey(dashboard, "4321", "1234");
                 });
             }
             finally

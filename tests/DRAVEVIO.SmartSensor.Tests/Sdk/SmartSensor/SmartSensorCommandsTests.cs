@@ -30,6 +30,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk.SmartSensor
 
             Assert.True(recorder.Has("OnAuthenticateSuccess"));
             Assert.Equal("0200D204E110", LastWritten(0x02).ByteArrayToString());
+            // The sensor keeps the new passkey: the other tests log in with its own again.
+            Assert.True(await Commands.AuthenticateReset.ExecuteAsync(device, listener, new AuthenticateResetRequest { OldPassword = 4321, NewPassword = 1234 }));
         }
 
         [Fact]
