@@ -139,6 +139,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                     Assert.Equal("0200D204E110", pump.Written.Last(w => w.Data[0] == 0x02).Data.ByteArrayToString());
                     // The sensor takes the new passkey as the old one of the next change, which gives it its own back.
                     ChangePasskey(dashboard, "4321", "1234");
+                    // The authentication id that its login queued reaches the cloud before the cloud forgets it.
+                    HostedApp.WithSync(() => DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait());
                 });
             }
             finally
