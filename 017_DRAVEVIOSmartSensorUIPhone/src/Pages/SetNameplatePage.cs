@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
@@ -10,7 +11,9 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     /// The nameplate page as GenericPage lays it out, plus one field per nameplate item: an entry
     /// named after the item (with a picker of its unit when it offers units), or a picker when the
     /// item offers values; a changed value, cut to the item's input length, is validated as the view
-    /// does when a field is left. The summary lists the items with their values.
+    /// does when a field is left; under it the buttons of the commands that take the item's PropertyType
+    /// (QR code, value selection wizard, suggested values) where the item allows them. The summary lists
+    /// the items with their values.
     /// </summary>
     public class SetNameplatePage : GenericPage, ISetNameplatePage
     {
@@ -45,7 +48,24 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
                     entry.TextChanged += (s, e) => Change(viewModel, item, e.NewTextValue);
                     Layout.Children.Add(entry);
                 }
+                if (!viewModel.ShowNameplateSummary)
+                    AddItemCommands(viewModel, item);
             }
+        }
+
+        /// <summary>
+        /// The commands that take an item's PropertyType, as buttons "Command PropertyName" where the item allows them.
+        /// </summary>
+        private void AddItemCommands(SetNameplateViewModel viewModel, NameplateModel item)
+        {
+            var allowed = new Dictionary<string, bool>
+            {
+                ["GoToQRPage"] = item.IsQREnabled,
+                ["GoValueSelectionWizard"] = viewModel.Commands["GoValueSelectionWizard"].CanExecute(item.PropertyType),
+                ["ConvertSuggestedValues"] = item.SuggestedPrimaryValues?.Any() == true,
+            };
+            foreach (var command in allowed.Where(c => c.Value))
+                Layout.Children.Add(new Button { Text = $"{command.Key} {item.PropertyName}", Command = viewModel.Commands[command.Key], CommandParameter = item.PropertyType });
         }
 
         private void OnItemChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) => PostRefresh();

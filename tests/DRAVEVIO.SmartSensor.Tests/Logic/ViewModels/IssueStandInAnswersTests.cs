@@ -15,7 +15,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 {
     /// <summary>
     /// Adding assets from the menu as typed on the console, where the answers come from what the cloud
-    /// replacement holds (bearings, sensor types) and from the simulated sensor's own passkey.
+    /// replacement holds (bearings, sensor types) and from the simulated sensor's own passkey; the
+    /// nameplate page's codes.
     /// </summary>
     public class IssueStandInAnswersTests : IClassFixture<CloudFixture>, IDisposable
     {
@@ -36,9 +37,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Type("type Bearing part number = 6205");
             WaitFor(() => Render().Contains("[Outer diameter: 52]"));
             Type("type Bearing type = Ball", "type Nominal speed = 1500", "type Shaft orientation = Horizontal", "type Cartridge capacity = LC120",
-                "type Grease type = Mineral", "tap Done");
+                "type Grease type = Mineral", "type Cartridge part number = 123456", "type Batch number = B1234", "type Dust and moisture = None",
+                "type Shock load and vibration = None", "type High load = < 10%", "type Temperature = 75 °C", "type Operating hours per day = 8 hours",
+                "type Working days per week = 5 days", "type Fill date = 2512", "type Fill location = Germany", "tap Done");
             WaitFor(() => Render().Contains("ShowNameplateSummary: True"));
-            Type("tap Done", "answer Not now");
+            Type("tap Done");
             // "Done" is also the page's button: answered once the success popup is up.
             SensorScreenTests.WaitLong(() => Screen.Render().Contains("-- Add asset success --"));
             Type("answer Done");
@@ -70,6 +73,32 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Type("tap Select Pump", "tap DONE");
             WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Assert.IsAssignableFrom<ISetAssetInfoPage>(Screen.Top);
+        }
+
+        /// <summary>
+        /// A SALT asset's bearing values come from a typed passport code, its cartridge's from a cartridge
+        /// code after a passport code typed there is refused (its message, then Retry).
+        /// </summary>
+        [Fact]
+        public void SaltAssetReadsItsBearingAndCartridgeFromTypedCodes()
+        {
+            StartAdding("SALT302500000001");
+            Type("type AssetName = Lubricator QR", "type SelectedPlant = Plant 1", "type SelectedAssetGroup = Organization", "tap Done");
+            Type("tap GoToQRPage Bearing part number", "type Code = 6205-2RS,0,52,25,15,1500,0,1,1,1,1,8,5", "tap Done", "answer OK");
+            Type("tap GoToQRPage Cartridge capacity", "type Code = 6205-2RS,0,52,25,15,1500,0,1,1,1,1,8,5", "tap Done");
+            WaitFor(() => Render().Contains("Read cartridge QR error"));
+            Assert.Contains("Read cartridge QR error", Render());
+            Type("answer Retry", "type Code = LM-2512-B1234-ABCDE-12345-123456-0-1", "tap Done", "answer OK", "tap Done");
+            WaitFor(() => Render().Contains("ShowNameplateSummary: True"));
+            Type("tap Done");
+            SensorScreenTests.WaitLong(() => Render().Contains("-- Add asset success --"));
+
+            var api = DependencyManager.Resolve<IApiInvoker>();
+            var asset = api.InvokeAsync(AssetApi.GetAssets(null)).Result.Single(a => a.AssetName == "Lubricator QR");
+            api.InvokeAsync(AssetApi.DecommissionAsset(asset)).Wait();
+            string Value(string type) => asset.AssetProperties.Single(p => p.AssetPropertyType == type).AssetPropertyValue;
+            Assert.Equal(("6205-2RS", "52", "5 days", "LC120", "123456", "Germany"), (Value("SALT_bearingPartNumber"), Value("SALT_bearingOuterDiameter"),
+                Value("SALT_workingDaysTable"), Value("SALT_cartridgeCapacity"), Value("SALT_cartridgePartNumber"), Value("SALT_cartridgeFillLocation")));
         }
 
         /// <summary>
