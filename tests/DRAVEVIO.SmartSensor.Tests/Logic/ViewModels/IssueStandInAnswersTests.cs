@@ -16,7 +16,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
     /// <summary>
     /// Adding assets from the menu as typed on the console, where the answers come from what the cloud
     /// replacement holds (bearings, sensor types) and from the simulated sensor's own passkey; the
-    /// nameplate page's codes.
+    /// nameplate page's codes and bearing number wizard.
     /// </summary>
     public class IssueStandInAnswersTests : IClassFixture<CloudFixture>, IDisposable
     {
@@ -99,6 +99,21 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             string Value(string type) => asset.AssetProperties.Single(p => p.AssetPropertyType == type).AssetPropertyValue;
             Assert.Equal(("6205-2RS", "52", "5 days", "LC120", "123456", "Germany"), (Value("SALT_bearingPartNumber"), Value("SALT_bearingOuterDiameter"),
                 Value("SALT_workingDaysTable"), Value("SALT_cartridgeCapacity"), Value("SALT_cartridgePartNumber"), Value("SALT_cartridgeFillLocation")));
+        }
+
+        /// <summary>
+        /// A motor's DE bearing (an optional field) takes the bearing number chosen in the value selection wizard.
+        /// </summary>
+        [Fact]
+        public void BearingNumberChosenInTheWizardShowsOnTheNameplatePage()
+        {
+            StartAdding("10150003");
+            Type("tap Select Motor", "tap DONE", "type AssetName = Wizard motor", "type SelectedPlant = Plant 1", "type SelectedAssetGroup = Organization", "tap Done");
+            Type("type Motor type = Induction", "tap Done", "tap Done", "answer OK");
+            Type("tap GoValueSelectionWizard DE bearing", "tap SelectBearingNumber 6206-2RS", "tap Done");
+            WaitFor(() => Screen.Top is ISetNameplatePage && Render().Contains("[DE bearing: 6206-2RS]"));
+
+            Assert.Contains("[DE bearing: 6206-2RS]", Render());
         }
 
         /// <summary>
