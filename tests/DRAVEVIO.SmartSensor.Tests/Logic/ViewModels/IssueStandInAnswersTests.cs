@@ -15,7 +15,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
 {
     /// <summary>
     /// Adding assets from the menu as typed on the console, where the answers come from what the cloud
-    /// replacement holds (bearings, sensor types) and from the simulated sensor's own passkey; the
+    /// replacement holds (bearings, sensor types, plants) and from the simulated sensor's own passkey; the
     /// nameplate page's codes and bearing number wizard.
     /// </summary>
     public class IssueStandInAnswersTests : IClassFixture<CloudFixture>, IDisposable
@@ -116,6 +116,26 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             Assert.Contains("[DE bearing: 6206-2RS]", Render());
         }
 
+        /// <summary>
+        /// A plant added from the asset info page (not without a name) is selected there and listed by the
+        /// sync of a new sign-in.
+        /// </summary>
+        [Fact]
+        public void PlantAddedFromTheAssetInfoPageIsSelectedAndListedAfterANewSignIn()
+        {
+            StartAdding("10150001");
+            Type("tap Select Generic machine", "tap DONE", "tap AddPlant");
+            WaitFor(() => Screen.Top is IAddPlantPage);
+            Type("tap Done");
+            Assert.IsAssignableFrom<IAddPlantPage>(Screen.Top);
+            Type("type PlantName = Plant 30", "tap Done");
+            WaitFor(() => Screen.Top is ISetAssetInfoPage && Render().Contains("[SelectedPlant: Plant 30]"));
+            Assert.Contains("[SelectedPlant: Plant 30]", Render());
+
+            HostedApp.ShowLogin();
+            SignIn();
+            Assert.Contains(DependencyManager.Resolve<PlantRepository>().GetAllAsync().Result, p => p.PlantName == "Plant 30" && p.PlantID > 0);
+        }
         /// <summary>
         /// Signed in, with the organization's groups stored, the sensor tapped in the add-asset scan.
         /// </summary>
