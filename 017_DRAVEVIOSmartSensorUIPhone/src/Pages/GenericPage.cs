@@ -19,8 +19,9 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
     /// Lays out a view model plainly: its writable texts as entries, its other values as labels, its
     /// commands as buttons; laid out again whenever a value changes. A list shows a row per item, with
     /// a button for each command that takes such an item, and is laid out again when its items change; a
-    /// command that takes an enum gets a button per member, one that takes a text none; a SelectedX value is a picker over the list
-    /// XList or Xs. Without a view model it shows its title.
+    /// command that takes an enum gets a button per member, one that takes a text none (the page that
+    /// knows its values lays it out); a SelectedX value is a picker over the list XList or Xs. Without a
+    /// view model it shows its title.
     /// </summary>
     public class GenericPage : ContentPage
     {
@@ -119,7 +120,6 @@ namespace DRAVEVIO.SmartSensor.UI.Phone.Pages
             foreach (var command in commands)
             {
                 var type = ParameterType(command.Value);
-                // A command that takes a text gets its value from the page that knows it (per item).
                 if (type != null && (listed.Any(type.IsAssignableFrom) || type == typeof(string)))
                     continue;
                 var members = type?.IsEnum == true ? Enum.GetValues(type).Cast<object>() : new object[] { null };

@@ -123,8 +123,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         [Fact]
         public void PlantAddedFromTheAssetInfoPageIsSelectedAndListedAfterANewSignIn()
         {
-            StartAdding("10150001");
-            Type("tap Select Generic machine", "tap DONE", "tap AddPlant");
+            StartAdding("SALT302500000001");
+            Type("tap AddPlant");
             WaitFor(() => Screen.Top is IAddPlantPage);
             Type("tap Done");
             Assert.IsAssignableFrom<IAddPlantPage>(Screen.Top);
