@@ -1,11 +1,14 @@
 using System;
 using System.Linq;
 using DRAVEVIO.SmartSensor.Apps.Droid.Host;
+using DRAVEVIO.SmartSensor.Common.DataModels.Responses;
 using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts.Views;
+using DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Plant;
 using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
+using DRAVEVIO.SmartSensor.Logic.Sync;
 using DRAVEVIO.SmartSensor.Tests.Network;
 using Xunit;
 using static DRAVEVIO.SmartSensor.Tests.Logic.ViewModels.MsrAddAssetTests;
@@ -135,6 +138,23 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             HostedApp.ShowLogin();
             SignIn();
             Assert.Contains(DependencyManager.Resolve<PlantRepository>().GetAllAsync().Result, p => p.PlantName == "Plant 30" && p.PlantID > 0);
+
+            // Offline the plant is stored as it is and the next sync sends it.
+            var connectivity = DependencyManager.Resolve<IConnectivityManager>();
+            var offline = new PlantResponse { PlantName = "Plant 31", UniqueID = Guid.NewGuid().ToString() };
+            connectivity.ConnectivityDisabled = true;
+            try
+            {
+                DependencyManager.Resolve<AddPlantUseCase>().ExecuteAsync(offline).Wait();
+            }
+            finally
+            {
+                connectivity.ConnectivityDisabled = false;
+            }
+            Assert.Contains(DependencyManager.Resolve<ChangeLogQueue>().GetAll(), c => c.EntityId == offline.UniqueID);
+            HostedApp.WaitForSync();
+            DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
+            Assert.Contains(DependencyManager.Resolve<PlantRepository>().GetAllAsync().Result, p => p.UniqueID == offline.UniqueID && p.PlantID > 0);
         }
         /// <summary>
         /// Signed in, with the organization's groups stored, the sensor tapped in the add-asset scan.
