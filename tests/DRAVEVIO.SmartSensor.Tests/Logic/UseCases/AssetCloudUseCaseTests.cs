@@ -149,6 +149,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.UseCases
             await DependencyManager.Resolve<IApiInvoker>().InvokeAsync(EventLogApi.GetEventLogs(EventLogType.Comment, null).OnSuccess(e => events = e));
             Assert.True(dismissed);
             Assert.True(events.Single(e => e.EventLogId == added.EventLogId).IsClosed);
+            // Stored closed: the dashboard opened again does not list it as open.
+            Assert.True((await DependencyManager.Resolve<EventRepository>().FindAsync(e => e.EventLogId == added.EventLogId))?.IsClosed);
         }
 
         [Fact]

@@ -8,24 +8,28 @@ using DRAVEVIO.SmartSensor.Common.Network.Apis;
 using DRAVEVIO.SmartSensor.Common.Network.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Contracts;
 using DRAVEVIO.SmartSensor.Logic.Domain.Core;
+using DRAVEVIO.SmartSensor.Logic.LocalDb.Repositories;
 
 namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Event
 {
     /// <summary>
     /// Posts a comment on an event, or with IsDismissEnabled closes every event of its group with
-    /// the comment and closing reason.
+    /// the comment and closing reason, and stores the closed event, where the event card reads the
+    /// open events from.
     /// </summary>
     public class EventLogCommentOrDismissUseCase : IUseCase<EventLogCommentOrDismissUseCase.Parameters, Action>
     {
         private readonly IApiInvoker _apiInvoker;
         private readonly IPopupManager _popup;
         private readonly ILocalization _localization;
+        private readonly EventRepository _eventRepo;
 
-        public EventLogCommentOrDismissUseCase(IApiInvoker apiInvoker, IPopupManager popup, ILocalization localization)
+        public EventLogCommentOrDismissUseCase(IApiInvoker apiInvoker, IPopupManager popup, ILocalization localization, EventRepository eventRepository)
         {
             _apiInvoker = apiInvoker;
             _popup = popup;
             _localization = localization;
+            _eventRepo = eventRepository;
         }
 
         public async Task ExecuteAsync(Parameters parameter, Action onCallbackSuccess = null)
@@ -41,12 +45,13 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Event
                 })
                 : EventLogApi.PostComment(comment);
             await _apiInvoker.InvokeAsync(call
-                .OnSuccess(_ =>
+                .OnSuccess(async _ =>
                 {
                     if (parameter.IsDismissEnabled && parameter.EventLog != null)
                     {
                         parameter.EventLog.IsClosed = true;
                         parameter.EventLog.ClosingReason = parameter.ClosingReason;
+                        await _eventRepo.PutAsync(parameter.EventLog);
                     }
                     onCallbackSuccess?.Invoke();
                 })
