@@ -178,8 +178,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         public void EdwinAddedOnAGearboxConfiguresItsOilChange()
         {
             SignIn();
-            for (var i = 0; i < 200 && !DependencyManager.Resolve<AssetGroupRepository>().GetAllAsync().Result.Any(); i++)
-                Thread.Sleep(50);
             Do("tap ShowMenu");
             Do("tap AddAsset");
             DoOnceShown("tap Pair 30350002");

@@ -162,9 +162,6 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         private static void StartAdding(string sensor)
         {
             SignIn();
-            // Polled off the UI thread: the repository's task completes there.
-            for (var i = 0; i < 600 && !DependencyManager.Resolve<AssetGroupRepository>().GetAllAsync().Result.Any(); i++)
-                System.Threading.Thread.Sleep(100);
             Type("tap ShowMenu", "tap AddAsset", $"tap Pair {sensor}");
         }
     }
