@@ -77,6 +77,8 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             WaitFor(() => Screen.Top is ICommissioningToolsetGatewayDetailsPage);
             Assert.Contains("- Container version: 1.0.3", Render());
             Assert.Contains("- Agent version: 2.4.0", Render());
+            // Online since its commissioning.
+            Assert.Contains("- GW online status: Online", Render());
         }
 
         [Fact]
