@@ -102,8 +102,16 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             UpdateDeclined = false;
             HostedApp.WithSync(() => MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>()));
 
-            // The list's sync may replace its rows between the screen shown and the tap.
-            // The dashboard as it opened: an update offered at its opening may be on top of it by now.
+            return OpenFromList(name);
+        }
+
+        /// <summary>
+        /// Opens the asset's dashboard from its row of the asset list: the list's sync may replace its
+        /// rows between the screen shown and the tap. The dashboard as it opened: an update offered at
+        /// its opening may be on top of it by now.
+        /// </summary>
+        internal static AssetDashboardViewModel OpenFromList(string name)
+        {
             AssetDashboardViewModel opened = null;
             for (var i = 0; i < 3 && opened == null; i++)
             {

@@ -96,21 +96,12 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         /// <summary>
-        /// Back to the asset list, where no sync runs, and the asset opened again from its row (which
-        /// a change of the asset store may replace between the screen shown and the tap).
+        /// Back to the asset list, where no sync runs, and the asset opened again from its row.
         /// </summary>
         private static AssetDashboardViewModel Reopen(string name)
         {
             Do("back");
-            AssetDashboardViewModel reopened = null;
-            for (var i = 0; i < 3 && reopened == null; i++)
-            {
-                WaitFor(() => Render().Contains($"<OpenAsset {name}>"));
-                MainLoop.Current.Invoke(() => Screen.Do($"tap OpenAsset {name}"));
-                WaitFor(() => (reopened = AssetScreenTests.Opened()) != null);
-            }
-            Assert.True(reopened != null, Render());
-            return reopened;
+            return AssetScreenTests.OpenFromList(name);
         }
 
         [Fact]
@@ -252,13 +243,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             HostedApp.WaitForSync();
             DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
             MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>());
-            AssetDashboardViewModel reopened = null;
-            for (var i = 0; i < 3 && reopened == null; i++)
-            {
-                WaitFor(() => Render().Contains("<OpenAsset Motor 33>"));
-                MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Motor 33"));
-                WaitFor(() => (reopened = AssetScreenTests.Opened()) != null);
-            }
+            var reopened = AssetScreenTests.OpenFromList("Motor 33");
 
             WaitFor(() => Render().Contains("Oil leak"));
             Assert.Contains(((System.Collections.Generic.IList<EventLogResponse>)reopened.DashboardCards.Single(c => c.Type == DashboardCardType.Event).DataSource),

@@ -207,13 +207,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
                 Assert.Equal("1234", AssetScreenTests.CloudAsset(added.AssetID).AuthenticationID);
 
                 HostedApp.WithSync(() => MainLoop.Current.Invoke(() => DependencyManager.Resolve<INavigationManager>().SetMainPage<IAssetListPage>()));
-                AssetDashboardViewModel dashboard = null;
-                for (var i = 0; i < 3 && dashboard == null; i++)
-                {
-                    WaitFor(() => Render().Contains("<OpenAsset Pump 12>"));
-                    MainLoop.Current.Invoke(() => Screen.Do("tap OpenAsset Pump 12"));
-                    WaitFor(() => (dashboard = AssetScreenTests.Opened()) != null);
-                }
+                var dashboard = AssetScreenTests.OpenFromList("Pump 12");
                 // The trend is read once the sensor took the stored passkey.
                 var before = pump.Written.Count(w => w.Data[0] == 0x14);
                 Execute(dashboard, "LoadMeasurement");
