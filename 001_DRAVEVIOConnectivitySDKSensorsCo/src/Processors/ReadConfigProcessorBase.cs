@@ -27,6 +27,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
         protected override async Task<TTagConfigType> ExecuteAsync(object data)
         {
             _collector = new ByteArrayCollector(ResolveTagConfigSize());
+            _sequenceNumber = 0;
             var sendData = CoMoRequestFactory.BuildReadRequest((byte)0, (byte)0);
             await Transporter.WriteAndListenNotifyUntilCompletedAsync(Addresses.OperationalConfigAddress, sendData, OnDataReceivedAsync, this);
             // Listeners receive the decoded config only after the transporter finishes; it stays
