@@ -60,6 +60,9 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
                 ReadSimultaneousData()
             );
 
+            _accelerometer2Data = null;
+            _simultaneousData = null;
+
             await flow.InvokeAsync();
 
             //Set output
