@@ -41,7 +41,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
         protected override async Task<CoMoSelfTest> ExecuteAsync(CoMoSelfTestRequest request)
         {
             // A firmware version given in the request skips the extra read from the sensor.
-            _firmwareVersion = string.IsNullOrWhiteSpace(request.FirmwareVersion) ? await _readFirmwareProcessor.ExecuteCommandAsync() : request.FirmwareVersion;
+            _firmwareVersion = string.IsNullOrWhiteSpace(request?.FirmwareVersion) ? await _readFirmwareProcessor.ExecuteCommandAsync() : request.FirmwareVersion;
             if (string.IsNullOrWhiteSpace(_firmwareVersion))
             {
                 ThrowErrorEvents(new CoMoError(CoMoErrorType.FirmwareVersionCouldNotBeRead, CoMoErrorCode.Unknown));
@@ -116,6 +116,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
             }
 
             var readRequest = CoMoRequestFactory.BuildReadRequest((byte)7, (byte)Operation.SelfTestGet);
+            _sequenceNumber = 0;
             await Transporter.WriteAndListenNotifyUntilCompletedAsync(Addresses.DeviceConfigAddress, readRequest,
                 OnSelfTestDataReceivedAsync, this);
         }
