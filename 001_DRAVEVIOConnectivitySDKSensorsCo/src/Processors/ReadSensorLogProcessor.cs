@@ -59,6 +59,9 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
                 // Read request with operation code 11, which selects the firmware log.
                 var sendData = CoMoRequestFactory.BuildReadRequest((byte)11);
 
+                _receivedData.Clear();
+                _sequenceNumber = 0;
+
                 await Transporter.WriteAndListenNotifyUntilCompletedAsync(Addresses.OperationalConfigAddress, sendData, OnDataReceivedAsync, this);
 
                 // Listeners receive the same list that is returned to the caller.
