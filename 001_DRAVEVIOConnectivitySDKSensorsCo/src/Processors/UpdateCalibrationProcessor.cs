@@ -59,8 +59,9 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
             }
 
             // The constant is converted in place on the caller's request object, from
-            // BaseFirmwareVersion to the firmware read from the sensor. The comparison and the
-            // write both use the converted value.
+            // BaseFirmwareVersion to the firmware read from the sensor, and restored after the flow.
+            // The comparison and the write both use the converted value.
+            var originalBatteryVoltageConstant = _request.CalibrationData.BatteryVoltageConstant;
             if (_request.CalibrationData.BatteryVoltageConstant.HasValue)
             {
                 _request.CalibrationData.BatteryVoltageConstant = CoMoSensorUtils.ConvertBatteryVoltageConstant(_request.CalibrationData.BatteryVoltageConstant.Value,
@@ -71,7 +72,14 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
             // _isCalibrationUpToDate, which only ReadCalibration changes.
             ProcessorFlow flow = ProcessorFlow.Create(ReadCalibration(), WriteCalibration());
 
-            await flow.InvokeAsync(OnStepFail);
+            try
+            {
+                await flow.InvokeAsync(OnStepFail);
+            }
+            finally
+            {
+                _request.CalibrationData.BatteryVoltageConstant = originalBatteryVoltageConstant;
+            }
 
             return _result;
         }
