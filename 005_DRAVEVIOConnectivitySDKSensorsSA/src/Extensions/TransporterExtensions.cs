@@ -127,7 +127,22 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Extensions
                  }, timeOut);
             // The write must follow StartListenCharacteristicAsync; reversing the order could drop
             // the first notification.
-            await writeOperation();
+            try
+            {
+                await writeOperation();
+            }
+            catch
+            {
+                try
+                {
+                    await transporter.StopListenCharacteristicAsync(address.ListenAddress, false);
+                }
+                catch (Exception ex)
+                {
+                    LogUtils.Log(ex.Message, LogLevel.Error);
+                }
+                throw;
+            }
             await isCompleted.Task;
 
             if (exception != null)
