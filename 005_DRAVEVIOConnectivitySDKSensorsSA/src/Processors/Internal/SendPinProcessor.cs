@@ -41,6 +41,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.SALT.Base.Processors.Internal
 
             // Reset so that a reused processor expects the Ack first again.
             _ackReceived = false;
+            _authStatus = false;
 
             await Transporter.WriteAndListenNotifyUntilCompletedAsync(
                 Addresses.TransmitDataFullAddress, pinRequest, OnSendPinResponseAsync, this);
