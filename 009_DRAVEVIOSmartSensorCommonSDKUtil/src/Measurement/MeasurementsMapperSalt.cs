@@ -71,9 +71,9 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
 
         protected override long GetMeasurementPointTimestampSeconds(SALTMeasurementEntry measurementPoint)
         {
-            // Timestamp selection is the reverse of the mapping above: the dispense log timestamp
-            // wins whenever both parts are present.
-            if (measurementPoint.DispenseLogEntry != null)
+            // Timestamp selection follows the mapping above: the trend timestamp wins whenever
+            // both parts are present.
+            if (measurementPoint.DispenseLogEntry != null && measurementPoint.TrendCurrent == null)
             {
                 return measurementPoint.DispenseLogEntry.Timestamp;
             }
