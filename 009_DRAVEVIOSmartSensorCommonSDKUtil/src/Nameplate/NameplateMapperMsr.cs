@@ -75,8 +75,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
                 return null;
             }
 
-            // Only the first six properties use null-conditional access. A null Machine still
-            // throws when ShaftRotationType is read.
+            // All properties use null-conditional access, so a null Machine yields null values.
             var machine = sensorNameplate.Machine;
 
             var data = new NameplateData()
@@ -87,14 +86,14 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
                 NameplateMapperHelpers.CreateProperty("Nameplate_PowerFact", machine?.PowerFact),
                 NameplateMapperHelpers.CreateProperty("Nameplate_Power", machine?.Power),
                 NameplateMapperHelpers.CreateProperty("Nameplate_LineFrequency", machine?.LineFrequency),
-                NameplateMapperHelpers.CreateProperty(nameof(machine.ShaftRotationType), machine.ShaftRotationType),
-                NameplateMapperHelpers.CreateProperty(nameof(machine.MotorType), machine.MotorType),
-                NameplateMapperHelpers.CreateProperty(nameof(machine.MotorClass), machine.MotorClass),
-                NameplateMapperHelpers.CreateProperty("Nameplate_DSBearing", machine.DSBearing),
-                NameplateMapperHelpers.CreateProperty("Nameplate_NDSBearing", machine.NDSBearing),
-                NameplateMapperHelpers.CreateProperty("Nameplate_DS_Manufacturer", machine.DSManufacturer),
-                NameplateMapperHelpers.CreateProperty("Nameplate_NDS_Manufacturer", machine.NDSManufacturer),
-                NameplateMapperHelpers.CreateProperty(nameof(machine.MotorLoad), machine.MotorLoad)
+                NameplateMapperHelpers.CreateProperty(nameof(machine.ShaftRotationType), machine?.ShaftRotationType),
+                NameplateMapperHelpers.CreateProperty(nameof(machine.MotorType), machine?.MotorType),
+                NameplateMapperHelpers.CreateProperty(nameof(machine.MotorClass), machine?.MotorClass),
+                NameplateMapperHelpers.CreateProperty("Nameplate_DSBearing", machine?.DSBearing),
+                NameplateMapperHelpers.CreateProperty("Nameplate_NDSBearing", machine?.NDSBearing),
+                NameplateMapperHelpers.CreateProperty("Nameplate_DS_Manufacturer", machine?.DSManufacturer),
+                NameplateMapperHelpers.CreateProperty("Nameplate_NDS_Manufacturer", machine?.NDSManufacturer),
+                NameplateMapperHelpers.CreateProperty(nameof(machine.MotorLoad), machine?.MotorLoad)
             };
 
             // Keeps the original request so that a later write can reuse it as the base object.
@@ -105,10 +104,11 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Nameplate
 
         private MSRNameplateGenericRequest MapWriteNameplateGeneric(NameplateData nameplate, int? assetId, string configProfileCode, AssetTypeId assetTypeId)
         {
-            var sensorNameplate = new MSRNameplateGenericRequest
+            var sensorNameplate = new MSRNameplateGenericRequest();
+            if (assetId != null)
             {
-                AssetId = assetId.Value
-            };
+                sensorNameplate.AssetId = assetId.Value;
+            }
 
             nameplate.Foreach(prop =>
             {
