@@ -30,6 +30,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.CoMo.Pump.Jobs
         protected override async Task ExecuteJobAsync(Parameter parameter, ICallback callback = null)
         {
             _result = new Result();
+            _noNameplateSet = false;
             var isSessionStarted = await BeginAsync(parameter.SensorInfo.DeviceID);
             if (!isSessionStarted) return;
 
