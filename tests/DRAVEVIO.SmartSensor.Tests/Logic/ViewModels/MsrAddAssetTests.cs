@@ -36,7 +36,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         /// <summary>
-        /// Setup (network skipped, platform set), the single pump profile, the nameplate of a unit that
+        /// Setup (network set, platform set), the single pump profile, the nameplate of a unit that
         /// has no asset yet, then the unit creates the asset on the cloud and its dashboard opens; its channel
         /// configuration lists the profile's channels, also from the stored asset (the feature kept as JSON).
         /// </summary>
@@ -45,7 +45,7 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         {
             SignIn();
             // The sign-in's sync has stored the organization's plants that the asset info page lists.
-            Type("tap ShowMenu", "tap AddAsset", "tap PairByQRCode", "type Serial number = M0002385", "tap Done", "answer Skip", "tap Select Pump", "tap DONE");
+            Type("tap ShowMenu", "tap AddAsset", "tap PairByQRCode", "type Serial number = M0002385", "tap Done", "answer OK", "tap Select Pump", "tap DONE");
             WaitFor(() => Screen.Top is ISetAssetInfoPage);
             Type("type AssetName = Pump M7", "type SerialNumber = 4712", "type SelectedPlant = Plant 1", "type SelectedAssetGroup = Organization", "tap Done");
             WaitFor(() => Screen.Top is ISetNameplatePage);

@@ -149,9 +149,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.MSR.Jobs
         
         private async Task<bool> IsSetupNetworkConfirmedAsync(MSRDeviceInfoResponse deviceInfo)
         {
-            // The prompt appears only when the unit reports Disconnected; in every other state
+            // The prompt appears only when the unit is not Disconnected; when Disconnected,
             // configuration goes ahead without asking.
-            if (deviceInfo.ConnectionStatus == MSRConnectionStatus.Disconnected)
+            if (deviceInfo.ConnectionStatus != MSRConnectionStatus.Disconnected)
             {
                 var tcs = new TaskCompletionSource<bool>();
                 await _popup.ShowMessageAsync(
