@@ -45,5 +45,16 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.Jobs
             Assert.False((await validator.ValidateAllAsync(new[] { missing }, "1.0")).Item1);
             Assert.Equal((false, "digits"), await validator.ValidateValueAsync(wrong));
         }
+
+        [Fact]
+        public async Task SaltDischargePeriodOfMoreThanTwentySixWeeksInDaysIsCorrectedToMonths()
+        {
+            var validator = DependencyManager.ResolveKeyed<INameplateValidator>(SensorTypeKey.SALTStar);
+            var period = new NameplateModel { PropertyType = "SALT_bearingDischargePeriodValue", PrimaryValue = "200", SecondaryValue = "days" };
+
+            await validator.ValidateValueAsync(period);
+
+            Assert.Equal(("6", "months"), (period.PrimaryValue, period.SecondaryValue));
+        }
     }
 }

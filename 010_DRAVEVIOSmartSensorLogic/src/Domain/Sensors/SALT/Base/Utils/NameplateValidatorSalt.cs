@@ -69,6 +69,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.SALT.Base.Utils
                                 // becomes 10 weeks; the leftover days are dropped.
                                 nameplateModel.PrimaryValue = ((int)(numericValue / DaysCountOfWeek)).ToString();
                                 nameplateModel.SecondaryValue = "weeks";
+                                // Too many weeks -> convert to months, at most the maximum months value
+                                if ((int)(numericValue / DaysCountOfWeek) > MaxDischargePeriodWeeks)
+                                {
+                                    nameplateModel.PrimaryValue = Math.Min((int)(numericValue / DaysCountOfMonth), MaxDischargePeriodMonths).ToString();
+                                    nameplateModel.SecondaryValue = "months";
+                                }
                             }
                             // Discharge period under minimum -> autocorrect to minimum days value
                             else if (numericValue < MinDischargePeriodDays)
