@@ -50,8 +50,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                     // Right is the OK button. Cancel ends the flow without any API call.
                     if (result == DialogResult.Confirm)
                     {
-                        // The progress popup is hidden only on the success path. The failure
-                        // handler shows the error message without a hide call.
+                        // The progress popup is hidden on both the success and failure paths. The
+                        // failure handler hides it before showing the error message.
                         await _popup.ShowProgressAsync();
                         // Here the handlers are async lambdas, so InvokeAsync completing does not
                         // guarantee that navigation or the callbacks have finished.
@@ -71,6 +71,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                             .OnFailure(
                                 async apiError =>
                                 {
+                                    await _popup.HideProgressAsync();
                                     // The raw API error message is shown as is. The caller's error
                                     // callback fires only after that popup task completes.
                                     await _popup.ShowMessageAsync(apiError.Message);
