@@ -44,6 +44,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         /// Plain data for the upload
         /// </summary>
         private Parameter _parameter;
+
+        /// <summary>
+        /// Pending cache entry consumed by the merge, put back if the upload fails
+        /// </summary>
+        private MeasurementData _cachedMeasurements;
         #endregion Attributs
 
         #region Constructors
@@ -76,8 +81,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             var measurementData = _parameter.MeasurementData;
 
             // Cached trend data for this asset is folded into measurementData and the cache entry
-            // is deleted before the upload is attempted. If the upload then fails, that cached
-            // data survives only in this request object.
+            // is deleted before the upload is attempted. If the upload then fails, that cache
+            // entry is put back.
             await MergeMeasurementsWithCacheAsync(measurementData);
 
             // The success handler receives isOnline. When it is false, the request was accepted
@@ -89,10 +94,9 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 parameter.Asset.LastSyncTimeStamp = measurementData.GetLastSyncDateTime();
                 parameter.Asset.LastMeasurementTimeStamp = measurementData.GetLastMeasurementDateTime();
 
-                // UpdateLocalMeasurements is async void and is not awaited. Its template lookup
-                // can still be running when the asset is saved and the callback fires, so the
-                // saved asset may lack the new measurement values.
-                UpdateLocalMeasurements(measurementData);
+                // UpdateLocalMeasurements is awaited, so its template lookup completes before the
+                // asset is saved and the callback fires.
+                await UpdateLocalMeasurements(measurementData);
 
                 // Add the pending measurement to cache
                 if (!isOnline)
@@ -103,7 +107,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 //Save the asset to the local db until "OnModification" is available
                 await _assetRepository.PutAsync(parameter.Asset);
                 callback?.OnPostMeasurementsSuccess();
-            }).OnFailure(apiError =>
+            }).OnFailure(async apiError =>
             {
                 // A network error passes its own message through. Status 412 means nothing was
                 // uploaded, and every other code maps to the generic upload error. The message
@@ -113,6 +117,11 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                                   : (int)apiError.ErrorCode == 412
                                     ? _localization.GetString("Text_NoMeasurementsUploaded")
                                     : _localization.GetString("Text_ErrorUploadMeasurements");
+
+                if (_cachedMeasurements != null)
+                {
+                    await _measurementDataRepository.PutAsync(_cachedMeasurements);
+                }
 
                 callback?.OnPostMeasurementsFail(message);
             }));
@@ -130,6 +139,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
             // The lookup is by asset UniqueID, so each asset has at most one pending cache entry,
             // which this method consumes.
             var cachedMeasurements = await _measurementDataRepository.FindAsync(p => p.AssetUniqueID == _parameter.Asset.UniqueID);
+            _cachedMeasurements = cachedMeasurements;
 
             // Sensor is offline, so new trend data should be added to cache and all trend data should be posted by sending next request
             if (cachedMeasurements != null)
@@ -159,7 +169,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         /// <summary>
         /// Updates the displayed measurements
         /// </summary>
-        private async void UpdateLocalMeasurements(MeasurementData measurementData)
+        private async Task UpdateLocalMeasurements(MeasurementData measurementData)
         {
             // Only the newest trend entry by MeasurementCreatedOn feeds the displayed values.
             // Older merged entries are uploaded but not shown.
