@@ -261,8 +261,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
         private async Task<bool> VerifyTargetProfileEnabledAsync()
         {
             var oldConfigProfiles = ((AssetSensorResponse)_parameters.OriginalAsset).ConfigurationProfiles;
-            // An old asset without any configuration profiles makes this return false, so such a
-            // replacement fails with the profile-not-supported error.
+            // An old asset without any configuration profiles has nothing to check, so this
+            // returns true for such a replacement.
             if (oldConfigProfiles?.Any() == true)
             {
                 var supportedNewConfigProfiles = await FirmwareRepositoryUtils.GetSupportedConfigProfilesAsync(
@@ -273,7 +273,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 // list counts as no match.
                 return oldConfigProfiles?.All(p => supportedNewConfigProfiles?.Any(x => x.ConfigurationProfileName == p.ConfigurationProfileName) == true) == true;
             }
-            return false;
+            return true;
         }
 
         #endregion

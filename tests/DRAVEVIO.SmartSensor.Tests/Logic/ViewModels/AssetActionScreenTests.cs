@@ -158,14 +158,14 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
         }
 
         [Fact]
-        public void ReplaceSensorOfAnAssetWithoutProfileFailsAndScansAgain()
+        public void ReplaceSensorOfAnAssetWithoutProfileHasNoProfileToCheck()
         {
             var dashboard = ReplaceSensorOf("Pump 27");
 
-            WaitFor(() => Render().Contains("Config profile not supported"));
-            Do("answer OK");
-            WaitFor(() => Render().Contains("<Pair 10150006>"));
-            Assert.Equal("10150005", AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).Sensor.SensorIdentifier);
+            WaitFor(() => Render().Contains("-- Old sensor not in range --"));
+            Do("answer Continue");
+            WaitFor(() => Render().Contains("Replace sensor success"));
+            Assert.Equal("10150006", AssetScreenTests.CloudAsset(dashboard.Asset.AssetID).Sensor.SensorIdentifier);
             DependencyManager.Resolve<IApiInvoker>().InvokeAsync(AssetApi.DecommissionAsset(dashboard.Asset)).Wait();
         }
 
