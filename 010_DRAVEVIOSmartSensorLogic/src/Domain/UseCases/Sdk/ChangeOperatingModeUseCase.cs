@@ -39,8 +39,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
         {
             if (isSuccessful)
             {
-                // With no asset the success is never reported: OnChangeOperatingModeEnd is reached
-                // only through the upload callbacks or through a failure.
+                // With no asset there is nothing to upload, so the success is reported directly;
+                // otherwise OnChangeOperatingModeEnd is reached through the upload callbacks.
                 if (Parameters.Asset != null)
                 {
                     // The feature is built from the asset and the requested mode, so the stored
@@ -51,6 +51,10 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
                         Asset = Parameters.Asset,
                         FeatureRequest = feature,
                     }, this);
+                }
+                else
+                {
+                    Callback?.OnChangeOperatingModeEnd(true, string.Empty);
                 }
             }
             else
