@@ -9,7 +9,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
 {
     /// <summary>
     /// Writes WirelessHART settings to the sensor, then stores the matching features on the server;
-    /// success is reported only after both steps.
+    /// success is reported only after both steps, or after the sensor step when there is no asset.
     /// </summary>
     public class WriteWirelessHartSettingsUseCase : SdkBaseUseCase<ISdkJob, WriteWirelessHartSettingsUseCase.Parameter, WriteWirelessHartSettingsUseCase.ICallback>,
         Domain.Sensors.Contracts.Jobs.WriteWirelessHartSettings.ICallback, AddFeatureUseCase.ICallback
@@ -48,8 +48,13 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
 
         private async Task AddWHSensorFeaturesAsync()
         {
-            // With no asset neither success nor failure is reported, so the caller gets no
-            // callback at all.
+            // With no asset there is nothing to store on the server, so success is reported
+            // right after the sensor write.
+            if (Parameters.Asset == null)
+            {
+                Callback?.OnWriteWHSettingsSuccess();
+                return;
+            }
             if (Parameters.Asset != null)
             {
                 await _addFeatureUseCase.ExecuteAsync(new AddFeatureUseCase.Parameters
