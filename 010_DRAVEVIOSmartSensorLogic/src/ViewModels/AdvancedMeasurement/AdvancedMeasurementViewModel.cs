@@ -160,7 +160,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement
         private async void CmdContinue()
         {
             // The progress popup stays up until a callback hides it. If sensor selection is
-            // cancelled, OnSensorSelectionDone never starts anything that would hide it.
+            // cancelled, OnSensorSelectionDone hides it.
             await Popup.ShowProgressAsync();
             if (State == ShowOffState.TurningOnDevice)
                 StartSensorSelection();
@@ -198,6 +198,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.AdvancedMeasurement
             {
                 StartAdvancedMeasurement();
             }
+            else
+                Popup.HideProgressAsync();
         }
 
         private async void StartAdvancedMeasurement()
