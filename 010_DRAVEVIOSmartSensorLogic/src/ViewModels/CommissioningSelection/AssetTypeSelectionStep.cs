@@ -34,7 +34,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningSelection
 
     public override object ForwardExecute() => SelectedAssetType;
 
-    public override void BackExecute() => _closedCallback?.Invoke(DialogResult.Cancelled, null, null);
+    public override void BackExecute() => _closedCallback?.Invoke(DialogResult.Cancel, null, null);
 
     public ObservableCollection<AssetTypeListItem> Items { get; private set; }
 
