@@ -245,7 +245,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningSelection
                 // For a unique type, the single profile with that AssetTypeId is returned
                 // directly, and no further step is added.
                 var uniqueProfile = ConfigurationProfiles?.FirstOrDefault(p => p.AssetTypeId == selectedAssetType.AssetTypeId);
-                OnPopupClosed?.Invoke(DialogResult.Success, new List<ConfigurationProfile> {uniqueProfile}, _channelConfigurationFeatureRequest);
+                OnPopupClosed?.Invoke(DialogResult.Success, new List<ConfigurationProfile> {uniqueProfile}, null);
             }
             else
             {
