@@ -146,7 +146,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.CommissioningToolset
             {
                 StopScanning();
             }
-            else
+            else if (_commissionedSensorIds != null)
             {
                 StartScanning();
             }
