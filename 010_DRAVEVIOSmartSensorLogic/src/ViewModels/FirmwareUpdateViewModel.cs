@@ -241,9 +241,9 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
                     if(fwUtils == null)
                     {
-                        // Fail does not return here. If fwUtils is null, execution still reaches
-                        // the next line and dereferences it.
+                        // Without a utility for this sensor type the step ends here.
                         _firmwareUpdateFlow.Fail();
+                        return;
                     }
 
                     // Clear flags based on firmware version
@@ -382,9 +382,9 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         {
             // The same callback serves two steps. The first read, before the write, records the
             // old version. Any later read, from CheckFirmwareWasUpdated, is compared with the
-            // target version. The first branch is taken only while no old version is known from
-            // either source.
-            if (_oldFwVersion == null && _cachedMeasurementResult?.FirmwareVersion == null)
+            // target version. The first branch is taken only before the firmware write and while
+            // no old version is known from either source.
+            if (!_writeFwDone && _oldFwVersion == null && _cachedMeasurementResult?.FirmwareVersion == null)
             {
                 _oldFwVersion = firmwareVersion;
                 _firmwareUpdateFlow.Next();
@@ -412,7 +412,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
         {
             // After the write, skipIfCancel is true: cancelling the retry popup does nothing
             // further, rather than ending the flow.
-            if (_oldFwVersion == null && _cachedMeasurementResult?.FirmwareVersion == null)
+            if (!_writeFwDone && _oldFwVersion == null && _cachedMeasurementResult?.FirmwareVersion == null)
                 ShowRetryPopup("Dialog_Title_Retry_Read_Firmware", message);
             else
                 ShowRetryPopup("Dialog_Title_Retry_Read_Firmware", message, true);
@@ -439,10 +439,10 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             Logger.Log($"Known.FirmwareVersion={_parameters.SensorInfo.FirmwareVersion}, Sensor.FirmwareVersion={firmwareVersion}",LogLevel.Debug);
 
-            // Throws if the known FirmwareVersion is null. When the two versions differ, the
+            // A null known FirmwareVersion counts as a mismatch. When the two versions differ, the
             // sensor's own version is posted and the update stops, so no firmware is written over
             // a version the backend did not know about.
-            if (_parameters.SensorInfo.FirmwareVersion.Equals(firmwareVersion))
+            if (string.Equals(_parameters.SensorInfo.FirmwareVersion, firmwareVersion))
             {
                 _firmwareUpdateFlow.Next();
             }
