@@ -29,6 +29,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation
         private ActivationParameters _parameters;
         private bool _userConfirmed;
         private bool _nfcScanning;
+        private bool _activationRunning;
+        private bool _activationEnded;
 
         public bool IsActivationMethodNfc
         {
@@ -171,6 +173,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation
         private void StartActivation()
         {
             ActivationStatus = ActivationStatus.Activating;
+            _activationRunning = true;
             StartScanning();
             switch (_parameters.ActivationMethod)
             {
@@ -189,6 +192,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation
             // still be resumed.
             if (success != null)
                 ActivationStatus = success.Value ? ActivationStatus.Completed : ActivationStatus.Failed;
+            _activationRunning = false;
             StopScanning();
             switch (_parameters.ActivationMethod)
             {
@@ -203,6 +207,9 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation
 
         private void CompleteActivation()
         {
+            if (_activationEnded)
+                return;
+            _activationEnded = true;
             _parameters.EndAction?.Invoke();
         }
 
@@ -294,7 +301,8 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels.SensorActivation
             {
                 // A failed connection resumes scanning; the countdown still limits how long the
                 // attempt lasts.
-                StartScanning();
+                if (_activationRunning)
+                    StartScanning();
             }
         }
     }
