@@ -320,12 +320,12 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
                     if (_measurementUnitUtils != null && nameplate.UnitGroup?.MeasurementUnitGroupID != null)
                     {
-                        // The stored suggested value is converted from the unit standard of the
-                        // item's current secondary value, such as its selected unit, into imperial
-                        // before it is formatted.
+                        // The stored suggested value is converted from imperial into the unit
+                        // standard of the item's current secondary value, such as its selected
+                        // unit, before it is formatted.
                         var unitStandard = _measurementUnitUtils.GetUnitStandard(nameplate.UnitGroup.MeasurementUnitGroupID, nameplate.SecondaryValue);
                         convertedValue = _measurementUnitUtils.GetConvertedValue(convertedValue,
-                           nameplate.UnitGroup.MeasurementUnitGroupID, unitStandard, MeasurementUnitStandard.Imperial);
+                           nameplate.UnitGroup.MeasurementUnitGroupID, MeasurementUnitStandard.Imperial, unitStandard);
                     }
 
                     // Numeric suggestions are formatted to the property's precision. Text
