@@ -93,15 +93,17 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb
             TData deletedItem = default(TData);
             await InvokeQueryAsync(connection =>
             {
-                // If no row matches the key, model is null and the delete and mapping that follow
-                // receive null.
+                // If no row matches the key, model is null and nothing is deleted or reported.
                 var model = connection.Find<TDataDb>(key);
+                if (model == null)
+                    return;
                 // Recursive delete also removes children marked for cascade.
                 connection.Delete(model, true);
                 // Mapped before the event so listeners get the removed record.
                 deletedItem = MapUtils.Map<TData>(model);
             });
-            DispatchModifyEvent(RepositoryModifyAction.Remove, deletedItem);
+            if (deletedItem != null)
+                DispatchModifyEvent(RepositoryModifyAction.Remove, deletedItem);
         }
 
         /// <summary>
