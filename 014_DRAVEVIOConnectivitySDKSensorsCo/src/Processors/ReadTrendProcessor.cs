@@ -54,6 +54,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Processors
                 if (payload.Length <= 2)
                 {
                     ThrowErrorEvents(new CoMoError(CoMoErrorType.ResponseError, Base.Models.CoMoErrorCode.InvalidValue));
+                    return Task.FromResult(false);
                 }
                 else
                 {
@@ -72,7 +73,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Processors
                 _collector.Collect(payload);
             }
 
-            // If the first packet was rejected, the collector is still null here.
+            // A rejected first packet returns above, so the collector is set here.
             HandleHeaderErrors(header, _sequenceNumber, _collector.IsComplete());
 
             CoMoSensorUtils.IncrementSequenceNumber(ref _sequenceNumber);
