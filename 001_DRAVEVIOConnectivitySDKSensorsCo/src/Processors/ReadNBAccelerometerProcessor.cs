@@ -29,6 +29,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
         {
             _dataSize = CoMoSensorUtils.GetAccelerometerRawDataSize(request);
             _collector = new ByteArrayCollector(_dataSize);
+            _sequenceNumber = 0;
 
             var sendData = CoMoRequestFactory.BuildWriteRequest(CoMoEncoder.EncodeAccelerometerRequest(request), RequestType.NBAccelerometer, 0);
             await Transporter.WriteAndListenNotifyUntilCompletedAsync(Addresses.RawAddress, sendData, OnDataReceivedAsync, this);

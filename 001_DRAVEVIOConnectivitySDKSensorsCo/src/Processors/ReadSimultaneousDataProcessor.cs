@@ -49,6 +49,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Processors
             // completion.
             _dataSize = CoMoSensorUtils.GetSimultaneousRawDataSize(request);
             _collector = new ByteArrayCollector(_dataSize);
+            _sequenceNumber = 0;
 
             // The encoding depends on the firmware version, which is why the version is read
             // before every fetch.

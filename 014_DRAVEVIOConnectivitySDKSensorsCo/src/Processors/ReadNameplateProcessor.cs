@@ -30,6 +30,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Generic.Processors
             // The collector is sized for exactly one nameplate, so only a full 18-byte payload
             // sequence yields a decoded nameplate.
             _collector = new Core.Utils.ByteArrayCollector(GenericSensorParameters.NameplateSize);
+            _sequenceNumber = 0;
             var sendData = CoMoRequestFactory.BuildReadRequest(1, 0, null);
 
             await Transporter.WriteAndListenNotifyUntilCompletedAsync(
