@@ -21,9 +21,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
     /// replacement holds (bearings, sensor types, plants) and from the simulated sensor's own passkey; the
     /// nameplate page's codes and bearing number wizard.
     /// </summary>
-    public class IssueStandInAnswersTests : IClassFixture<CloudFixture>, IDisposable
+    public class StandInAnswersTests : IClassFixture<CloudFixture>, IDisposable
     {
-        public IssueStandInAnswersTests(CloudFixture cloud) => HostedApp.ShowLogin();
+        public StandInAnswersTests(CloudFixture cloud) => HostedApp.ShowLogin();
 
         public void Dispose() => HostedApp.ShowLogin();
 

@@ -16,9 +16,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
     /// <summary>
     /// The code page's empty entry and the activation of a CoMo sensor by NFC, from the menu.
     /// </summary>
-    public class IssueCodeAndNfcActivationTests : IClassFixture<CloudFixture>, IDisposable
+    public class CodeAndNfcActivationTests : IClassFixture<CloudFixture>, IDisposable
     {
-        public IssueCodeAndNfcActivationTests(CloudFixture cloud) => HostedApp.ShowLogin();
+        public CodeAndNfcActivationTests(CloudFixture cloud) => HostedApp.ShowLogin();
 
         public void Dispose() => HostedApp.ShowLogin();
 

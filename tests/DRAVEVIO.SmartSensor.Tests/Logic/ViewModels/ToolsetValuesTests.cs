@@ -28,11 +28,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
     /// The toolset's sensor and gateway pages as the screen shows them, the asset's external reference
     /// kept in the local database, and raw data stored offline sent by the next online sync.
     /// </summary>
-    public class IssueToolsetValuesTests : IClassFixture<CloudFixture>, IDisposable
+    public class ToolsetValuesTests : IClassFixture<CloudFixture>, IDisposable
     {
         private const string Gateway = "0A:1B:2C:3D:4E:5F";
 
-        public IssueToolsetValuesTests(CloudFixture cloud) => HostedApp.ShowLogin();
+        public ToolsetValuesTests(CloudFixture cloud) => HostedApp.ShowLogin();
 
         public void Dispose() => HostedApp.ShowLogin();
 
