@@ -114,7 +114,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 // handed to the callback is always already localized or already user-facing.
                 var message = apiError.ErrorCode == ApiErrorCode.NetworkError
                                   ? apiError.Message
-                                  : (int)apiError.ErrorCode == 412
+                                  : apiError.ErrorCode == ApiErrorCode.PreconditionFailed
                                     ? _localization.GetString("Text_NoMeasurementsUploaded")
                                     : _localization.GetString("Text_ErrorUploadMeasurements");
 
