@@ -53,8 +53,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                         // The progress popup is hidden on both the success and failure paths. The
                         // failure handler hides it before showing the error message.
                         await _popup.ShowProgressAsync();
-                        // Here the handlers are async lambdas, so InvokeAsync completing does not
-                        // guarantee that navigation or the callbacks have finished.
+                        // The handlers are async lambdas; InvokeAsync awaits them, so navigation and
+                        // the callbacks have finished when it completes.
                         await _apiInvoker.InvokeAsync(UserApi.DeleteUser()
                             .OnSuccess(
                                 async response =>
