@@ -48,13 +48,6 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
 
         private async Task AddWHSensorFeaturesAsync()
         {
-            // With no asset there is nothing to store on the server, so success is reported
-            // right after the sensor write.
-            if (Parameters.Asset == null)
-            {
-                Callback?.OnWriteWHSettingsSuccess();
-                return;
-            }
             if (Parameters.Asset != null)
             {
                 await _addFeatureUseCase.ExecuteAsync(new AddFeatureUseCase.Parameters
@@ -67,6 +60,12 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases.Sdk
                         Features = Parameters.WHSensorFeatures
                     }
                 }, this);
+            }
+            else
+            {
+                // With no asset there is nothing to store on the server, so success is reported
+                // right after the sensor write.
+                Callback?.OnWriteWHSettingsSuccess();
             }
         }
 
