@@ -91,18 +91,16 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb
         public async Task DeleteByKeyAsync(object key)
         {
             TData deletedItem = default(TData);
-            bool found = false;
             await InvokeQueryAsync(connection =>
             {
                 // A missing key gives null from Find, in which case nothing is deleted.
                 var model = connection.Find<TDataDb>(key);
                 if (model == null) return;
-                found = true;
                 connection.Delete(model);
                 deletedItem = MapUtils.Map<TData>(model);
             });
 
-            if (found) DispatchModifyEvent(RepositoryModifyAction.Remove, deletedItem);
+            if (deletedItem != null) DispatchModifyEvent(RepositoryModifyAction.Remove, deletedItem);
         }
 
         /// <summary>
