@@ -25,7 +25,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Contracts
         // Names the callers use for the same buttons.
         Ok = Confirm, OK = Confirm, Positive = Confirm, Yes = Confirm, OkOrRight = Confirm, Success = Confirm,
         Primary = Confirm, Right = Confirm, Second = Confirm, SecondaryButton = Confirm, Action1 = Confirm,
-        Cancelled = Cancel, Center = Neutral
+        Center = Neutral
     }
 
     #endregion Dialog Result
