@@ -119,7 +119,7 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.UseCases
                 var cancellationToken = CancellationTokenSource.Token;
                 // Seeds Temp with the current Main data, so if a download below fails, Temp still
                 // holds the previous values for that part.
-                await CopyConfigDataAsync(DatabaseLocation.Cache, DatabaseLocation.Default, cancellationToken);
+                await CopyConfigDataAsync(DatabaseLocation.Default, DatabaseLocation.Cache, cancellationToken);
 
                 // Run one after another rather than together, so a cancel between steps stops the
                 // rest through ThrowIfCancellationRequested.
