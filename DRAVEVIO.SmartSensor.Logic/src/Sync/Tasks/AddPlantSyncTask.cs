@@ -41,16 +41,15 @@ namespace DRAVEVIO.SmartSensor.Logic.Sync.Tasks
                 return;
             }
 
-            // The local record is removed before the request. On success, the response is stored
-            // in its place, so only the server's copy remains.
-            await _plantRepository.DeleteAsync(addPlant);
-
+            // On success, the local record is removed and the response stored in its place, so only
+            // the server's copy remains; a failed request keeps the local record for the retry.
             var jobName = string.Format(_localization.GetString("Sync_AddPlant"), addPlant.PlantName);
             await InvokeApiAsync(
                 jobName,
                 PlantApi.AddPlant(addPlant).OnSuccess(
                     async response =>
                     {
+                        await _plantRepository.DeleteAsync(addPlant);
                         await _plantRepository.PutAsync(response);
                     }));
         }

@@ -146,6 +146,9 @@ namespace DRAVEVIO.SmartSensor.Tests.Logic.ViewModels
             try
             {
                 DependencyManager.Resolve<AddPlantUseCase>().ExecuteAsync(offline).Wait();
+                // A sync while offline keeps the plant for the next one.
+                HostedApp.WaitForSync();
+                DependencyManager.Resolve<ISyncEngine>().StartAsync().Wait();
             }
             finally
             {
