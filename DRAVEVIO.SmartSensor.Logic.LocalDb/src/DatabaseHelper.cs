@@ -38,13 +38,21 @@ namespace DRAVEVIO.SmartSensor.Logic.LocalDb
         public static Task InitializeAsync() => Task.Run(async () =>
         {
             var sw = Stopwatch.StartNew();
-            // Mapping is configured before tables are created so repositories that resume after
-            // the await can map at once.
-            Mapping.DbMapper.Initialize();
-            await CreateTablesAsync(_mainDatabaseConnection);
-            await CreateTablesAsync(_cacheDatabaseConnection);
-            // Released only after both databases have their tables; an exception earlier leaves
-            // every waiting query blocked.
+            try
+            {
+                // Mapping is configured before tables are created so repositories that resume after
+                // the await can map at once.
+                Mapping.DbMapper.Initialize();
+                await CreateTablesAsync(_mainDatabaseConnection);
+                await CreateTablesAsync(_cacheDatabaseConnection);
+            }
+            catch (Exception ex)
+            {
+                // Waiting queries get the failure instead of waiting forever.
+                _tcs.TrySetException(ex);
+                throw;
+            }
+            // Released only after both databases have their tables.
             _tcs.TrySetResult(true);
             sw.Stop();
             _logger.Log($"[LOCALDB] Initialize DB : {string.Format("{0} secs", sw.Elapsed.TotalSeconds)}");
