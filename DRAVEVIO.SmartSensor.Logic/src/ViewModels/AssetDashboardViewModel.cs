@@ -93,7 +93,7 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
 
             // Asset details are fetched only when the asset came without properties. The asset
             // card reads AssetProperties.
-            if (!Asset.AssetProperties.Any())
+            if (Asset.AssetProperties?.Any() != true)
                 await _assetRepo.LoadAssetDetailAsync(Asset);
 
             // The asset's picture, as the asset info page loads it, so that full screen opens it.
