@@ -104,9 +104,8 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils
             var result = new CoMoBatteryMonitoringMatrix();
             using (var r = new BinaryReaderExt(data, EndianRule.Little))
             {
-                // Older firmware puts the matrix first, in a 60-byte area holding 13 entries of 12
-                // bytes (156 bytes) plus two floats, which is more than 60; only the shown code
-                // fixes these sizes.
+                // Older firmware puts the matrix first, in a 60-byte area: 13 entries of a 4-byte
+                // average current (52 bytes) plus two floats.
                 if (firmware.ToVersion() < "5.6.6".ToVersion())
                 {
                     var areaSize = 60;
@@ -140,8 +139,8 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils
         {
             var result = new CoMoBatteryMatrixConfig();
             result.BatteryMonitoringList = new List<CoMoBatteryMatrixEntry>();
-            // The entry count depends on firmware: 17 entries from 5.6.6, 13 before. The list
-            // index becomes the operation number, so entry order matters.
+            // The entry count depends on firmware: 17 entries from 5.6.6, 13 before, whose entries
+            // carry no time. The list index becomes the operation number, so entry order matters.
             var ix = firmware.ToVersion() >= "5.6.6".ToVersion() ? 17 : 13;
             using (var r = new BinaryReaderExt(data, EndianRule.Little))
             {
@@ -151,7 +150,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.CoMo.Base.Utils
                     {
                         Operation = i,
                         AvgCurrentAmps = r.ReadSingle(),
-                        TimeMS = r.ReadUInt64(),
+                        TimeMS = firmware.ToVersion() >= "5.6.6".ToVersion() ? r.ReadUInt64() : 0,
                     });
                 }
                 result.BatteryInitalChargeAh = r.ReadSingle();

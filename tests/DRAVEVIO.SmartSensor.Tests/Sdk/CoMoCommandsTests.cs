@@ -53,6 +53,11 @@ namespace DRAVEVIO.SmartSensor.Tests.Sdk
             Assert.Equal(17, matrix.BatteryMatrixConfig.BatteryMonitoringList.Count);
             Assert.Equal(19.0f, matrix.BatteryMatrixConfig.BatteryInitalChargeAh);
             Assert.Contains(recorder.Calls, c => c.Method == "OnBatteryRead" && c.Args[0] == matrix);
+
+            // Before 5.6.6 the matrix comes first, in its 60-byte area of 13 entries.
+            var older = await Commands.ReadBatteryMatrix.ExecuteAsync(device, listener, "5.6.0");
+            Assert.Equal(13, older.BatteryMatrixConfig.BatteryMonitoringList.Count);
+            Assert.Equal(1200, older.RemainingBatteryLifetime);
         }
 
         [Fact]
