@@ -33,9 +33,8 @@ namespace DRAVEVIO.SmartSensor.Logic.Domain.Sensors.Edwin.Utils
             if (!model.IsValid)
                 return false;
             edwinSettings.AdInterval = (ushort)model.BleAdvInterval.Value;
-            // Adds 4 to the current flag value rather than setting a bit, so calling this twice
-            // adds 8.
-            edwinSettings.Flags+=4;
+            // Sets bit 2 and leaves the other flags as they are, also when applied twice.
+            edwinSettings.Flags|=4;
             return true;
         }
 
