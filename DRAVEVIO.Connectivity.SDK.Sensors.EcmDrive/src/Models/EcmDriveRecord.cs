@@ -24,7 +24,7 @@ namespace DRAVEVIO.Connectivity.SDK.Sensors.EcmDrive.Models
 
         public float MotorOutputVoltage { get; set; }
 
-        public float MotorOutputCurrent { get; set; }
+        public float MotorOutputFrequency { get; set; }
 
         public float MotorOutputTorque { get; set; }
 

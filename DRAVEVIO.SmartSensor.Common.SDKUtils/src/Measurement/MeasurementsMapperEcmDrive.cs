@@ -28,7 +28,7 @@ namespace DRAVEVIO.SmartSensor.Common.SDKUtils.Mappers.Measurement
                 MeasurementDataField.Build("DCBusVoltage", trend.DcBusVoltage),
                 MeasurementDataField.Build("EstimatedSpeed", trend.MotorOutputSpeed),
                 MeasurementDataField.Build("OutputVoltage", trend.MotorOutputVoltage),
-                MeasurementDataField.Build("OutputFrequency", trend.MotorOutputCurrent),
+                MeasurementDataField.Build("OutputFrequency", trend.MotorOutputFrequency),
                 MeasurementDataField.Build("MotorTorque", trend.MotorOutputTorque),
                 MeasurementDataField.Build("MotorPower", trend.MotorOutputPower),
                 MeasurementDataField.Build("ECMDriveStatus", (int)trend.DriveStatus),
