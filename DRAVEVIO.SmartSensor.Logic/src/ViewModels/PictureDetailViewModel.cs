@@ -90,14 +90,13 @@ namespace DRAVEVIO.SmartSensor.Logic.ViewModels
             // Throws InvalidCastException if navigationData is not a PictureDetailParameters. Null
             // is allowed, and leaves the picture empty and the buttons disabled.
             _parameters = (PictureDetailParameters)navigationData;
+            // Set first: InitPicture reads it to choose where the picture comes from.
+            AreButtonsEnabled = _parameters?.ButtonsEnabled ?? false;
             if (_parameters != null)
             {
                 RequestedPictureType = _parameters.RequestedPictureType;
-                // InitPicture is async void and reads AreButtonsEnabled. That property is only set
-                // on the next line, so on the first pass it still holds its default of false.
                 InitPicture();
             }
-            AreButtonsEnabled = _parameters?.ButtonsEnabled ?? false;
         }
 
         private async void InitPicture()
